@@ -3,8 +3,6 @@ using GardeVio;
 using UnityEngine;
 using System.Security.Cryptography;
 using System.Text;
-using BgGame;
-using hs.framework.view;
 
 [AddComponentMenu("CVTools/RetainedMode/CyradorRegLoginManager")]
 public class CyradorRegLoginManager : MonoBehaviour

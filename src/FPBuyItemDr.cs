@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
-using Jsonobject;
 using GardeVio;
-using Protocol;
 using UnityEngine;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using GardeVio;
-using Jsonobject;
 using UnityEngine;
 
 /// <summary>

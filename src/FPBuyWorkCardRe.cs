@@ -1,5 +1,4 @@
 using System;
-using Jsonobject;
 using UnityEngine;
 
 /// <summary>

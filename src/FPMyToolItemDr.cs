@@ -1,5 +1,4 @@
 using System.Collections;
-using Jsonobject;
 using UnityEngine;
 
 /// <summary>

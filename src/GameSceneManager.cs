@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using UnityEngine;
 using GardeVio;
-using Windows;
 
 public class GameSceneManager : MonoBehaviour {
 

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using hs;
-using hs.framework.utils;
 
 /// <summary>
 /// Gift and box panel for one target player, given by username. Only one instance is tracked in

@@ -1,10 +1,7 @@
 using System;
 using UnityEngine;
 using GardeVio;
-using hs.network;
-using hs.framework;
 using hs.framework.data.binding;
-using tcpclient;
 
 /// <summary>
 /// Tabbed panel with three pages (login bonus, tasks, VIP gifts). The most recent instance is

@@ -1,6 +1,5 @@
 using UnityEngine;
 using GardeVio;
-using hs.network;
 using System.Collections;
 using System.Collections.Generic;
 using System;

@@ -1,10 +1,8 @@
 using UnityEngine;
 using GardeVio;
-using hs.network;
 using System.Collections;
 using System.Collections.Generic;
 using System;
-using tcpclient;
 
 
 /// <summary>

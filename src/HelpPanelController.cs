@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using hs;
 using System.Collections;
 
 /// <summary>

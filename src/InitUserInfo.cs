@@ -5,8 +5,6 @@ using System.Collections;
 
 using hs.framework.data;
 using hs.framework.data.binding;
-using hs.framework.view;
-using hs.framework.util;
 
 
 //玩家个人信息

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System;
 using GardeVio;
-using Common;
 
 /// <summary>
 /// 展示梯子的类

@@ -1,9 +1,7 @@
 using System.Runtime.CompilerServices;
-using Firefly.Mreferee;
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using Firefly;
 
 /// <summary>
 /// Slide-in panel showing the previous hand's board and players, highest winner first.

@@ -1,7 +1,5 @@
 using UnityEngine;
 using GardeVio;
-using hs.framework;
-using hs.framework.data.collection;
 using hs.framework.data.binding;
 
 /// <summary>

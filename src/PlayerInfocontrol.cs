@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using hs.framework;
-using Prime31;
 /// <summary>
 /// Lobby top bar. The static onlyOne lets PlayerBaseInfo push a new avatar here.
 /// </summary>

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System;
 using GardeVio;
-using hs.framework.utils;
 using System.Collections.Generic;
 
 /// <summary>

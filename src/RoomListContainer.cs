@@ -1,9 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using hs.framework;
 using System.Collections.Generic;
-using Prime31;
-using UnityEngine.Internal;
 
 
 /// <summary>

@@ -4,7 +4,6 @@ using GardeVio.Account;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using TcpImplementation;
 using System;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using hs.framework.data;
-using hs.framework.events;
 
 /// <summary>
 /// Panel that shows the player's tier, points and claimable rewards and fills the tier comparison

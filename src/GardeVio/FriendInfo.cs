@@ -1,6 +1,4 @@
 using UnityEngine;
-using hs;
-using hs.framework;
 using hs.framework.data;
 using GardeVio;
 

@@ -1,7 +1,6 @@
 using System;
 using GardeVio;
 using UnityEngine;
-using com.baidu.utils;
 using System.Collections;
 
 /// <summary>

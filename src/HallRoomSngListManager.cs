@@ -33,7 +33,7 @@ public class HallRoomSngListManager : MonoBehaviour {
 	
 	public void sngHelp (GameObject go)
 	{
-		FPAlertPopup.show(this.gameObject, "success", FPAlertPopup.AlertStyle.Message, Localization.Localize("sngHelp"));
+		FPAlert.show(this.gameObject, "success", FPAlert.AlertStyle.Message, Localization.Localize("sngHelp"));
 	}
 	
 

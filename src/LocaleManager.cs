@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Locale = LoginLanguageSelect.Locale;
 
 public class LocaleManager : MonoBehaviour
 {

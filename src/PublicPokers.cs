@@ -298,7 +298,7 @@ public class PublicPokers : MonoBehaviour
                 publicpoker[i].color = Color.white;
                 foreach (Pokercard card in allPokers)
                 {
-                    if (card.Sname.Equals(publicpoker[i].spriteName) && GameSceneManager.onlyone.gameState >= GameState.PLAY_START)
+                    if (card.Sname.Equals(publicpoker[i].spriteName) && GameSceneManager.onlyone.gameState >= (int)GameState.PLAY_START)
                     {
                         publicpoker[i].color = Color.gray;
                     }

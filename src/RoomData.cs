@@ -35,6 +35,8 @@ public static class RoomData
 	public static int roomType=12;
 
 	public static int enterRoomError=0;
+	// Enter-room reply codes kept in enterRoomError (GameSceneManager.handleRoomInfo).
+	public const int R_SUCCESS=0, R_SNG_IS_FULL=11, R_SNG_CHIP_TOO_LOW=12;
 
 	/// <summary>
 	/// 当前房间的盲注大小.

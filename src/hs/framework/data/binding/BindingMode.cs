@@ -1,0 +1,7 @@
+namespace hs.framework.data.binding
+{
+    public enum BindingMode
+    {
+        ONE_WAY
+    }
+}

@@ -1,0 +1,92 @@
+// Stand-in for the platform SDKs' store and sign-in (channel stores, Google Play): no store or sign-in is reachable here,
+// so every purchase is unpaid, the product list is missing and every sign-in fails, through the callers' failure branches.
+using System.Collections;
+using GardeVio;
+using UnityEngine;
+
+public delegate void PFOperationCallback(PlatformType platform, string data);
+public delegate void PFGetProductListCallback(PlatformType platform, ArrayList data);
+
+public static class PlatformExtension
+{
+    public static string NormalizePlatform(this PlatformType type)
+    {
+        return "pf_" + type.ToString().Replace("PLATFORM_", string.Empty).ToLower();
+    }
+}
+
+public class PlatformTools
+{
+    public class PayInfo
+    {
+        public PlatformType platform;
+        public Player player;
+        public PayItem item;
+
+        public PayInfo(PlatformType platform, Player player, PayItem item)
+        {
+            this.platform = platform;
+            this.player = player;
+            this.item = item;
+        }
+    }
+
+    public static readonly PlatformTools instance = new PlatformTools();
+
+    // Set only by a test's own call: the store's reply to the next purchase, used once.
+    public static string TestPaidOnce;
+
+    internal static string TakeTestPaid()
+    {
+        string reply = TestPaidOnce;
+        TestPaidOnce = null;
+        return reply;
+    }
+
+    // Channel-store builds sign in only through their store's account.
+    public static bool IsPlatformStrongRestrict(PlatformType type)
+    {
+        return type != PlatformType.PLATFORM_GOOGLE && type != PlatformType.PLATFORM_UNDEFINE;
+    }
+
+    public void IssuePlatformPay(PayInfo info, PFOperationCallback onStart, PFOperationCallback onFinish, PFOperationCallback onCheckOver)
+    {
+        Debug.Log("PlatformTools.IssuePlatformPay " + info.platform + ": " + (info.item == null ? null : info.item.name) + " for uid " + (info.player == null ? null : info.player.uid.ToString()));
+        if (onFinish != null)
+        {
+            onFinish(info.platform, TakeTestPaid() ?? "{\"status\":\"-1\"}");
+        }
+    }
+
+    public void GetProductList(PlatformType type, PFOperationCallback onStart, PFGetProductListCallback onFinish)
+    {
+        Debug.Log("PlatformTools.GetProductList " + type + ": store not available here");
+        if (onFinish != null)
+        {
+            onFinish(type, null);
+        }
+    }
+
+    public void IssuePlatformLogin(PlatformType type, PFOperationCallback onStart, PFOperationCallback onFinish)
+    {
+        Debug.Log("PlatformTools.IssuePlatformLogin " + type + ": sign-in not available here");
+        if (onFinish != null)
+        {
+            onFinish(type, string.Empty);
+        }
+    }
+
+    public void IssuePlatformLogout(PlatformType type, PFOperationCallback onFinish)
+    {
+        Debug.Log("PlatformTools.IssuePlatformLogout " + type);
+        if (onFinish != null)
+        {
+            onFinish(type, string.Empty);
+        }
+    }
+
+    public void PlaceHttpLogin(string userId, string userName, string token, string platform, PFOperationCallback onFinish)
+    {
+        Debug.Log("PlatformTools.PlaceHttpLogin " + platform + " user " + userId + ": sign-in not available here");
+    }
+}

@@ -167,6 +167,13 @@ namespace UnityEngine
         }
         static Object Make(string path, Type t)
         {
+            Action<GameObject> build;
+            if ((t == typeof(Object) || t == typeof(GameObject)) && EngineHost.prefabs.TryGetValue(path, out build))
+            {
+                GameObject g = GameObject.NewAsset(Path.GetFileName(path));
+                build(g);
+                return g;
+            }
             if (t == typeof(Texture) || t == typeof(Texture2D)) return new Texture2D(1, 1) { name = Path.GetFileName(path) };
             if (t == typeof(AudioClip)) return new AudioClip { name = Path.GetFileName(path) };
             if (t == typeof(Object) || t == typeof(TextAsset))

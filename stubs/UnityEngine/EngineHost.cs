@@ -17,6 +17,7 @@ namespace UnityEngine
         internal static List<AsyncOperation> loads = new List<AsyncOperation>();
         internal static List<string> sceneNames = new List<string>();
         static Dictionary<string, Action> scenes = new Dictionary<string, Action>();
+        internal static Dictionary<string, Action<GameObject>> prefabs = new Dictionary<string, Action<GameObject>>();
 
         public static bool QuitRequested;
         public static List<string> Log = new List<string>();
@@ -26,6 +27,9 @@ namespace UnityEngine
             if (!sceneNames.Contains(name)) sceneNames.Add(name);
             scenes[name] = create;
         }
+
+        // Resources.Load(path) builds the prefab once: an inactive template whose Instantiate copies carry what build added.
+        public static void RegisterPrefab(string path, Action<GameObject> build) { prefabs[path] = build; }
 
         public static void Frames(int n, float deltaTime = 1f / 30f) { for (int i = 0; i < n; i++) Frame(deltaTime); }
 

@@ -1,6 +1,9 @@
 // The host's part of the start, as Unity does it: scene contents (scripts and their inspector fields), prefabs, settings.
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
+using System.Reflection.Emit;
 using UnityEngine;
 using Server;
 
@@ -40,72 +43,187 @@ public static class GameHost
     public static void RegisterScenes()
     {
         EngineHost.RegisterScene("LoginScene", LoginScene);
-        EngineHost.RegisterScene("HallAdd", () => Scene(null, a => Add<HallSceneManager>(Obj("HallSceneManager", a))));
+        EngineHost.RegisterScene("HallAdd", () => Scene(null, a =>
+        {
+            GameObject h = Obj("HallSceneManager", null);
+            Add<HallSceneManager>(h);
+            Add<HallStartAnimate>(h);
+            Add<HallButtons>(Obj("HallButtons", h.transform));
+            Add<InitHall>(Obj("InitHall", null));
+        }));
         EngineHost.RegisterScene("gameScene", () => Scene("Game", a =>
         {
             GameObject m = Obj("GameSceneManager", a);
-            Add<GameSceneManager>(m);
-            Add<RoomPlayersManager>(m);
+            foreach (Type t in new[] { typeof(GameSceneManager), typeof(RoomPlayersManager), typeof(GamePlayManager), typeof(THGameDataSocketHandler), typeof(TaskGameDataSocketHandler) })
+                Add(m, t);
+            foreach (Type t in new[] { typeof(FPLucky), typeof(BuyChipManager), typeof(PublicPokers), typeof(UserTableInfo), typeof(PreOperationManager),
+                typeof(TurnYouManager), typeof(PrizepoolManager), typeof(WaitforNextManager), typeof(CancelLeaveManager), typeof(MenuManager), typeof(GameChatControl) })
+                Add(Obj(t.Name, a), t);
+            Add<BetManager>(Obj("BetManagerPanel", a));
+            Add<SoundsManager>(a.gameObject);
         }));
-        EngineHost.RegisterScene("empty", () => { });
-        EngineHost.RegisterPrefab("Login/UGUIloading", p => Add<LoadingControl>(p));
+        EngineHost.RegisterScene("empty", () => Scene("", a => { }));
+        // The prefabs whose copies the path asks for a script (Resources.Load path, the script).
+        Prefab("Login/UGUIloading", typeof(LoadingControl));
+        Prefab("GameMessageShowBoard", typeof(GameMessageShowBoard));
+        Prefab("Black", typeof(UIPanel));
+        Prefab("HoldemChipBtn", typeof(HoldemChip));
+        Prefab("Game/GameEMOButton", typeof(GameEmoButton));
+        Prefab("Game/DataLine", typeof(DataLine));
+        EngineHost.RegisterPrefab("list_date_table", p => { for (int i = 1; i <= 5; i++) Obj("Label" + i, p.transform).AddComponent<UILabel>(); });
     }
+
+    static void Prefab(string path, Type t) { EngineHost.RegisterPrefab(path, p => Add(p, t)); }
 
     static void LoginScene()
     {
         Scene("Login", a =>
         {
-            Add<LoginSceneManager>(Obj("LoginSceneManager", null));
+            GameObject m = Obj("LoginSceneManager", null);
+            Add<LoginSceneManager>(m);
+            Add<ShareSDKManager>(m);
             Add<THSocketHandler>(Obj("Socket", null));
             Add<TaskSocketHandler>(Obj("taskSocket", null));
-            LoginStartAnimate s = Add<LoginStartAnimate>(Obj("LoginStartAnimate", a));
-            s.loginbuttons = new GameObject[2];
-            for (int i = 0; i < 2; i++) Obj("Label", s.loginbuttons[i] = Obj("LoginButton" + i, a)).AddComponent<UILocalize>();
-            Add<LoginNoticeControl>(s.notice);
-            Add<LocaleManager>(a.gameObject);
+            GameObject s = Obj("LoginStartAnimate", a);
+            Add<LoginStartAnimate>(s);
+            Add<LocaleManager>(s);
+            Add<SoundsManager>(a.gameObject);
         });
     }
 
-    // A scene: its root tagged tag (UIRoot / Camera / Anchor / Panel) built inactive, then woken as Unity loads a scene.
+    static GameObject holder;
+
+    // A scene built inactive, then woken as Unity loads one: root objects (Obj with no parent) first, then the root tagged
+    // tag with its UI tree (UIRoot / Camera / Anchor / Panel), if any.
     static void Scene(string tag, Action<Transform> fill)
     {
-        GameObject root = new GameObject(tag ?? "Scene");
+        GameObject root = holder = new GameObject(string.IsNullOrEmpty(tag) ? "Scene" : tag);
         root.SetActive(false);
-        if (tag != null) root.tag = tag;
-        root.AddComponent<UIRoot>();
-        GameObject cam = Obj("Camera", root.transform);
-        cam.AddComponent<Camera>(); cam.AddComponent<UICamera>(); cam.AddComponent<AudioListener>();
-        GameObject anchor = Obj("Anchor", cam.transform);
-        Obj("Panel", anchor.transform);
-        fill(anchor.transform);
-        root.SetActive(true);
+        Transform a = root.transform;
+        if (tag != null)
+        {
+            if (tag != "") root.tag = tag;
+            root.AddComponent<UIRoot>();
+            GameObject cam = Obj("Camera", a);
+            cam.AddComponent<Camera>(); cam.AddComponent<UICamera>(); cam.AddComponent<AudioListener>();
+            a = Obj("Anchor", cam.transform).transform;
+            Obj("Panel", a);
+        }
+        fill(a);
+        holder = null;
+        foreach (Transform t in root.transform) if (t.name != "Camera") t.parent = null;
+        if (tag != null) root.SetActive(true); else UnityEngine.Object.Destroy(root);
     }
 
     static GameObject Obj(string name, Transform parent)
     {
         GameObject g = new GameObject(name);
-        if (parent != null) g.transform.parent = parent;
+        g.transform.parent = parent ?? holder.transform;
         return g;
     }
 
-    // Adds T and fills its null serialized GameObject/Component fields (as the scene would) with child objects named after the field.
-    public static T Add<T>(GameObject go) where T : Component { return (T)Fill(go.AddComponent(typeof(T)), 2); }
+    // Adds T as the scene would have it: on its object the components its code gets from it, and its null serialized
+    // GameObject/Component fields (arrays: Slots elements) set to child objects named after the field, carrying the components
+    // the code gets from that field (GetComponent / GetComponentInChildren, found in the project's IL).
+    public static T Add<T>(GameObject go) where T : Component { return (T)Add(go, typeof(T)); }
+    public static Component Add(GameObject go, Type t) { return Need(go, t, new List<Type>()); }
 
-    static Component Fill(Component c, int depth)
+    const int Slots = 7;  // the longest inspector array the path indexes: PublicPokers.publicpoker, 5 table + 2 own cards
+
+    static Component Need(GameObject go, Type t, List<Type> chain)
     {
-        for (Type t = c.GetType(); t.Assembly != typeof(GameObject).Assembly && t.Assembly != typeof(UIRoot).Assembly; t = t.BaseType)
-            foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+        Component c = go.GetComponent(t);
+        if (c != null || t.IsAbstract) return c;
+        c = go.AddComponent(t);
+        if (chain.Contains(t)) return c;
+        chain = new List<Type>(chain) { t };
+        foreach (Type u in Uses(t.FullName)) Need(go, u, chain);
+        for (Type b = t; b != typeof(MonoBehaviour) && b != typeof(Behaviour) && b != typeof(Component); b = b.BaseType)
+            foreach (FieldInfo f in b.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
             {
-                if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.IsNotSerialized || f.GetValue(c) != null) continue;
+                List<Type> used = Uses(b.FullName + "." + f.Name);
+                if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.IsDefined(typeof(NonSerializedAttribute)) || f.IsInitOnly || f.GetValue(c) != null
+                    || b.Assembly != typeof(HallButtons).Assembly && used.Count == 0) continue;
                 Type ft = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
-                bool obj = ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft);
-                if (f.FieldType.IsArray) { f.SetValue(c, Array.CreateInstance(ft, obj ? 1 : 0)); }
-                if (!obj) continue;
-                GameObject g = Obj(f.Name, c.transform);
-                object v = ft == typeof(GameObject) ? g : ft == typeof(Transform) ? g.transform : (object)g.AddComponent(ft);
-                if (depth > 0 && v is MonoBehaviour) Fill((Component)v, depth - 1);
-                if (f.FieldType.IsArray) ((Array)f.GetValue(c)).SetValue(v, 0); else f.SetValue(c, v);
+                bool obj = ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract;
+                Array a = f.FieldType.IsArray ? Array.CreateInstance(ft, obj ? Slots : 0) : null;
+                if (a != null) f.SetValue(c, a);
+                List<Type> kit = (ft == typeof(GameObject) ? used : used.Prepend(ft)).ToList();
+                for (int i = 0; obj && i < (a == null ? 1 : Slots); i++)
+                {
+                    string name = f.Name + (a == null ? "" : i.ToString()), path = b.FullName + "/" + name;
+                    bool pre = prefabs.Contains(b.FullName + "." + f.Name);
+                    // a prefab the code instantiates is an asset built once, not a scene object
+                    if (pre) EngineHost.RegisterPrefab(path, p => Equip(p, kit, chain));
+                    GameObject g = pre ? (GameObject)Resources.Load(path) : Equip(Obj(name, c.transform), kit, chain);
+                    object v = ft == typeof(GameObject) ? g : (object)g.GetComponent(ft);
+                    if (a != null) a.SetValue(v, i); else f.SetValue(c, v);
+                }
             }
         return c;
+    }
+
+    static GameObject Equip(GameObject g, List<Type> kit, List<Type> chain)
+    {
+        foreach (Type u in kit) Need(g, u, chain);
+        return g;
+    }
+
+    static Dictionary<string, List<Type>> uses;
+    static HashSet<string> prefabs = new HashSet<string>();  // fields the code instantiates: prefab assets, not scene objects
+
+    static List<Type> Uses(string key)
+    {
+        if (uses == null) Scan();
+        List<Type> l;
+        return uses.TryGetValue(key, out l) ? l : new List<Type>();
+    }
+
+    // Reads the project's IL for "<field or this>[...].GetComponent<X>()": key "Type.field" or "Type" (the script's own object).
+    static void Scan()
+    {
+        uses = new Dictionary<string, List<Type>>();
+        Dictionary<short, OpCode> ops = new Dictionary<short, OpCode>();
+        foreach (FieldInfo f in typeof(OpCodes).GetFields()) { OpCode o = (OpCode)f.GetValue(null); ops[o.Value] = o; }
+        BindingFlags all = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+        foreach (Type t in typeof(HallButtons).Assembly.GetTypes())
+            foreach (MethodBase m in t.GetMethods(all).Cast<MethodBase>().Concat(t.GetConstructors(all)))
+            {
+                byte[] il = m.GetMethodBody() == null ? null : m.GetMethodBody().GetILAsByteArray();
+                string from = null, inst = null;
+                int since = 9;
+                Dictionary<string, string> locals = new Dictionary<string, string>();
+                for (int i = 0; il != null && i < il.Length;)
+                {
+                    OpCode op = ops[il[i] == 0xFE ? (short)(0xFE00 | il[i + 1]) : il[i]];
+                    i += op.Size;
+                    OperandType ot = op.OperandType;
+                    int size = ot == OperandType.InlineNone ? 0 : ot == OperandType.ShortInlineBrTarget || ot == OperandType.ShortInlineI || ot == OperandType.ShortInlineVar ? 1
+                        : ot == OperandType.InlineVar ? 2 : ot == OperandType.InlineI8 || ot == OperandType.InlineR ? 8 : ot == OperandType.InlineSwitch ? 4 + 4 * BitConverter.ToInt32(il, i) : 4;
+                    int tok = size == 4 ? BitConverter.ToInt32(il, i) : size == 2 ? BitConverter.ToInt16(il, i) : size == 1 ? il[i] : 0;
+                    string loc = op.Name.StartsWith("ldloc") || op.Name.StartsWith("stloc") ? (char.IsDigit(op.Name[op.Name.Length - 1]) ? op.Name.Substring(op.Name.Length - 1) : tok.ToString()) : null;
+                    i += size;
+                    MemberInfo r = null;
+                    try { if (ot == OperandType.InlineField || ot == OperandType.InlineMethod) r = m.Module.ResolveMember(tok); } catch (Exception) { }
+                    FieldInfo fi = r as FieldInfo;
+                    MethodInfo mi = r as MethodInfo;
+                    if (++since < 4 && inst != null && mi != null && (mi.Name == "Instantiate" || mi.Name == "toInitPrefab")) { prefabs.Add(inst); from = inst; continue; }
+                    if (fi != null && (fi.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(fi.FieldType))) { inst = fi.DeclaringType.FullName + "." + fi.Name; since = 0; }
+                    if (loc != null && op.Name[0] == 's') { if (from != null) locals[loc] = from; }
+                    else if (loc != null && op.Name.Length > 5 && op.Name[5] == 'a') from = null;
+                    else if (loc != null) { if (locals.ContainsKey(loc)) from = locals[loc]; }
+                    else if (op == OpCodes.Ldarg_0 && !m.IsStatic && typeof(Component).IsAssignableFrom(t)) from = t.FullName;
+                    else if (fi != null) from = fi.IsStatic && fi.FieldType == fi.DeclaringType ? fi.DeclaringType.FullName : fi.DeclaringType.FullName + "." + fi.Name;
+                    else if (mi != null && mi.IsGenericMethod && (mi.Name == "GetComponent" || mi.Name == "GetComponentInChildren") && from != null)
+                    {
+                        if (!uses.ContainsKey(from)) uses[from] = new List<Type>();
+                        uses[from].Add(mi.GetGenericArguments()[0]);
+                        from = null;
+                    }
+                    else if (mi != null && mi.Name == "get_parent" && from != null && from.Contains(".")) from = from.Substring(0, from.LastIndexOf('.'));
+                    else if (!(mi != null && (mi.Name == "get_gameObject" || mi.Name == "get_transform")) && op != OpCodes.Ldelem_Ref && op != OpCodes.Isinst && op != OpCodes.Castclass && !op.Name.StartsWith("ldc"))
+                        from = null;
+                }
+            }
     }
 }

@@ -32,7 +32,7 @@ public class FPcontrolPanel : MonoBehaviour ,BGIRequestResult {
 	private bool isdel=false;
 	
 	//当前邮箱
-	public static FPEmail _fpMail;
+	public FPEmail _fpMail;
 	public static string golds;
 	
 	public GameObject obj3;

@@ -26,22 +26,10 @@ public static class TestEnv
         }
     }
 
-    /// <summary>Points every client URL at the server stand-in (the host program does the same at boot).</summary>
+    /// <summary>Points every client URL at the server stand-in, as the host program does at boot.</summary>
     public static void PointClient()
     {
-        string u = Server.HttpUrl;
-        Configs._default_HttpServerUrl = u;
-        Configs.HttpServerUrl = u;
-        Configs.CyradorUrl = u + "/index.php";
-        Configs.CyradorPokerUrl = u;
-        Configs.CdnServer = u + "/texas";
-        Configs.HttpServerTencentUrl = u + "/tencent/mobile/mobile.php?";
-        Configs.HttpServerBaiduUrl = u + "/baidu/mobile.php?";
-        Configs.HttpServerSinaWeiBoUrl = u + "/weibo/mobile.php?";
-        Configs.HttpServerAvatarUrl1 = u + "/main/avatar.php?id=";
-        Configs.HttpServerAvatarUrl = u + "/main/avatarfile.php?id=";
-        Configs.HttpServerAvatarUrlUid = u + "/main/avatar.php?uid=";
-        Configs.UserInfo = u + "/main/personal.php";
+        GameHost.PointAt(Server);
     }
 
     /// <summary>A fresh engine: no objects, no settings, time at zero.</summary>

@@ -187,7 +187,7 @@ namespace Server
                     user.golds += 1000;
                     return new { ret = 0, rel = 0, bid = Num(a, "bid"), bonus = 1000 };
                 case "/main/vip_privilege.php":
-                    if (ac == "config") return new Dictionary<string, object> { { "vip1", new[] { new { name = "Daily bonus", value = "1000" } } }, { "bonus", new[] { 0, 0, 0 } } };
+                    if (ac == "config") return new Dictionary<string, object> { { "vip1", new[] { new { name = "Daily bonus", privilege = "1000" } } }, { "bonus", new[] { 0, 0, 0 } } };
                     return new { list = new object[0], lv = user.vip.ToString(), pt = "0", sumPt = "100" };
                 case "/main/salary.php":
                     if (ac == "list") return new { vipcard = new object[0], sngcard = new object[0] };
@@ -195,7 +195,7 @@ namespace Server
                     return new object[0];
                 case "/main/paycard.php": return new { ret = 1, msg = "Invalid card number" };
                 case "/main/share.php": return new { title = "Texas Hold'em", content = "Come and play with me", description = "Poker", image = HttpUrl + "/texas/images/share.png", url = HttpUrl + "/mobile/download.php", siteUrl = HttpUrl };
-                case "/mobile/gamehelp.php": return new[] { new { key = "rules", cateName = "Rules", content = "The best five-card hand wins the pot.", specialContent = string.Empty } };
+                case "/mobile/gamehelp.php": return new[] { new { key = "rules", cateName = "Rules", content = "The best five-card hand wins the pot." } };
                 case "/mobile/promote/index.php":
                 case "/mobile/api.php": return new { act = "numset", type = "set", @params = "0" };
                 case "/mobile/rateapp.php": return new { sign = "Enjoying the game? Rate it!" };
@@ -304,8 +304,8 @@ namespace Server
             {
                 ret = 0, u.uid, u.username, u.nickname, name = u.nickname, u.golds, u.bank, u.stones, u.gender, sex = u.gender, u.level, u.vip, u.sign,
                 u.is_teacher, avatar = HttpUrl + "/main/avatarfile.php?id=" + u.username, logindate = Now, friendsbonus = 0, exps = 0, wins = 0, rounds = 0,
-                score = 0, ltype = 1, tscore = 0, trounds = 0, today = 0, today_rounds = 0, today_changes = 0, sngnum = 0, sng1num = 0, sng2num = 0,
-                maxcs = string.Empty, sngmaxcs = string.Empty, maxgolds = u.golds, roundwingolds = 0, fight = 0
+                score = 0, ltype = 1, tscore = 0, trounds = 0, today = new object[0], today_rounds = 0, today_changes = 0, sngnum = 0, sng1num = 0, sng2num = 0,
+                maxcs = string.Empty, sngmaxcs = string.Empty, maxgolds = u.golds, roundwingolds = 0, fight = new object[0]
             };
         }
 
@@ -341,6 +341,12 @@ namespace Server
         }
 
         int Unread() { return mails.Count(m => m.state == 0); }
+
+        // The friend mails the user (what the friend's own client would send).
+        public void MailFromFriend(string title, long golds)
+        {
+            lock (sync) mails.Add(new Mail { pid = ++lastMail, fromid = friend.uid, username = friend.username, nickname = friend.nickname, title = title, ps = title, golds = golds, sendtime = Now });
+        }
 
         object MailReply(string ac, Dictionary<string, string> a)
         {

@@ -178,6 +178,8 @@ namespace Server
                 {
                     c.kind = "task";
                     Write(c, Msg(134227968, new { result = arg == pkey ? 0 : 1, offline = "0" }));
+                    // The client never asks for the list (TaskSocketHandler.selTaskList has no caller): it follows the login.
+                    if (arg == pkey) Write(c, Msg(134227969, new { count = quests.Count, task = quests }));
                 }
                 else if (cmd == "TLST") Write(c, Msg(134227969, new { count = quests.Count, task = quests }));
                 else if (cmd == "TBNS") Write(c, Msg(10244, ClaimQuest(arg)));

@@ -172,6 +172,10 @@ namespace UnityEngine
             {
                 GameObject g = GameObject.NewAsset(Path.GetFileName(path));
                 build(g);
+                // what build made under the template is part of the asset, not of the scene
+                List<GameObject> parts = new List<GameObject>();
+                g.Collect(parts, false);
+                foreach (GameObject p in parts) GameObject.all.Remove(p);
                 return g;
             }
             if (t == typeof(Texture) || t == typeof(Texture2D)) return new Texture2D(1, 1) { name = Path.GetFileName(path) };

@@ -104,7 +104,8 @@ namespace UnityEngine
 
         public static void Reset()
         {
-            foreach (GameObject g in GameObject.all.ToArray()) g.DestroyNow();
+            // Prefab templates (assets) stay whole, as Unity keeps assets; the project's static caches hold them.
+            foreach (GameObject g in GameObject.all.ToArray()) if (!g.transform.root.gameObject.asset) g.DestroyNow();
             behaviours.Clear(); routines.Clear(); invokes.Clear(); destroyQueue.Clear(); loads.Clear(); Resources.loaded.Clear();
             Time.time = Time.deltaTime = Time.unscaledDeltaTime = Time.realtimeSinceStartup = Time.levelStart = 0f;
             Time.frameCount = 0;
@@ -134,7 +135,7 @@ namespace UnityEngine
                 {
                     object v = f.GetValue(from);
                     // as Unity's serializer: delegates and dictionaries/sets are not carried over to the copy
-                    if (typeof(Delegate).IsAssignableFrom(f.FieldType) || (v is IEnumerable && !(v is string) && !(v is IList))) continue;
+                    if (typeof(Delegate).IsAssignableFrom(f.FieldType) || (v is IEnumerable && !(v is string) && !(v is IList) && !(v is Object))) continue;
                     f.SetValue(to, Remap(v, map));
                 }
         }

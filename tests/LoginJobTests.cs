@@ -1,0 +1,59 @@
+using System.Collections;
+using UnityEngine;
+using GardeVio;
+using Xunit;
+
+public class LoginJobTests
+{
+    [Fact]
+    public void Job1_BootAsksTheServerForTheVersionAndOffersTheUpdate()
+    {
+        TestEnv.Fresh();
+        TestEnv.Server.LatestVersion = "2.0";
+        try
+        {
+            GameHost.Boot(TestEnv.Server);
+            Assert.True(TestEnv.RunUntil(() => LoginStartAnimate.onlyone.checkVerRes != null));
+            Hashtable reply = JsonExt.hashtableFromJson(LoginStartAnimate.onlyone.checkVerRes);
+            Assert.Equal("1", reply["status"].ToString());
+            EngineHost.Frames(120);
+            FPAlert alert = Object.FindObjectOfType<FPAlert>();
+            Assert.NotNull(alert);
+            Assert.Equal("goDownloadNew", alert.sureEventFunctionName);
+        }
+        finally { TestEnv.Server.LatestVersion = null; }
+    }
+
+    [Fact]
+    public void Job2_GuestLoginFillsTheSessionAndLoadsTheHall()
+    {
+        TestEnv.Fresh();
+        GameHost.Boot(TestEnv.Server);
+        EngineHost.Frames(5);
+        LoginSceneManager.onlyone.guestHttpLogin();
+        Assert.True(TestEnv.RunUntil(() => HallSceneManager.onlyone != null, 20));
+        Assert.Equal(UserData.LoginType.GUEST, UserData.loginType);
+        Assert.False(string.IsNullOrEmpty(UserData.sessionKey));
+        Assert.True(HallInfo.instance.player.golds > 0);
+        Assert.True(RoomData.roomServices.Count > 0);
+        Assert.True(HallInfo.instance.roomlist.size > 0);
+        Assert.True(Global.isInHall());
+    }
+
+    [Fact]
+    public void Job2_AutoLoginRepeatsTheSavedGuestLoginOnlyWhenItIsOn()
+    {
+        TestEnv.Fresh();
+        UserData.loginType = UserData.LoginType.GUEST;
+        UserData.autoLogin = 0;
+        GameHost.Boot(TestEnv.Server);
+        EngineHost.Frames(80);
+        Assert.False(LoginSceneManager.onlyone.loadingVisible);
+
+        TestEnv.Fresh();
+        UserData.loginType = UserData.LoginType.GUEST;
+        UserData.autoLogin = 1;
+        GameHost.Boot(TestEnv.Server);
+        Assert.True(TestEnv.RunUntil(() => HallSceneManager.onlyone != null, 20));
+    }
+}

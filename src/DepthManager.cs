@@ -43,7 +43,7 @@ public static class DepthManager {
 	
 	static void RefreshLayers() {
 		
-		for (int i = 0, imax = floatPanels.size; i < imax; i++)
+		for (int i = 0; i < floatPanels.size; i++)
 		{
 			if (floatPanels[i] != null) {
 				Vector3 loc = floatPanels[i].transform.localPosition;
@@ -55,7 +55,7 @@ public static class DepthManager {
 				loc.y = 0;
 				loc.z += 1;
 				if (maskLayer != null) maskLayer.transform.localPosition = loc;
-				if (i == imax-1) 
+				if (i == floatPanels.size-1) 
 				{
 					floatPanels[i].SetActive(true); // keep the panel active
 				}

@@ -2,18 +2,10 @@
 /// A salary card or prop of the shop or of the player's own list. today "0" means not yet used
 /// today; upid is empty until owned.
 /// </summary>
-public class FPWorkCardItem
+public class FPWorkCardItem : FPPayItem
 {
     public string pid;
     public string upid;
-    public string name;
-    public string purpose;
-    public string icon;
-    public string symbol;
-    public string money;
-    public string omoney;
-    public string paykey;
-    public string productid;
     public string pchips;
     public string pstones;
     public string timelen;

@@ -41,8 +41,9 @@ public class Json
                 return hash;
             case JTokenType.Array:
                 ArrayList list = new ArrayList();
+                // An elided entry ("[a,,b]") is skipped, as the game's data (TeacherData) relies on.
                 foreach (JToken t in (JArray)token)
-                    list.Add(fromToken(t));
+                    if (t.Type != JTokenType.Undefined) list.Add(fromToken(t));
                 return list;
             case JTokenType.Integer:
             case JTokenType.Float:

@@ -446,7 +446,7 @@ public class PlayerInfoManager: MonoBehaviour {
         {
             UserTableInfo.perfab = Resources.Load("personTablePrefab") as GameObject;
         }
-		UserTableInfo.onlyone.setTableUsername(playerInfo, true);
+		UserTableInfo.setTableUsername(playerInfo, true);
 	}
 
     public void closeWin()

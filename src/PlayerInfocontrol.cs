@@ -284,8 +284,8 @@ public class PlayerInfocontrol : MonoBehaviour,BGIRequestResult {
 				if(v < 500){
 					FPAlert.show(this.gameObject, "shopClick", FPAlert.AlertStyle.Message, Localization.Localize("nomoneyNotice"), false, true, string.Empty, string.Empty);
 				}
-				nowGold = v;
 			}
+			nowGold = v;
 		}
 	}
 	

@@ -521,7 +521,7 @@ public class THSocketHandler : MonoBehaviour, BGISocket
         }else
         {
             //弹出提示信息  您金额不够不能下注 
-            GameMessageShowBoard.showBoard("OperationFail", -100);
+            GameMessageShowBoard.showBoard(Localization.Localize("OperationFail"), -100);
             OperationControlManager.RestoreLastShowPanel();
         }
 

@@ -964,7 +964,7 @@ public class UserTableInfo : MonoBehaviour
     /// </summary>
     /// <param name="play"></param>
     /// <param name="buyGift">传false时隐藏送礼按钮</param>
-    public void setTableUsername(GardeVio.Player play, bool buyGift = true)
+    public static void setTableUsername(GardeVio.Player play, bool buyGift = true)
     {
         if (play == null)
         { play = GardeVio.HallInfo.instance.player; }

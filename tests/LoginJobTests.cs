@@ -16,10 +16,8 @@ public class LoginJobTests
             Assert.True(TestEnv.RunUntil(() => LoginStartAnimate.onlyone.checkVerRes != null));
             Hashtable reply = JsonExt.hashtableFromJson(LoginStartAnimate.onlyone.checkVerRes);
             Assert.Equal("1", reply["status"].ToString());
-            EngineHost.Frames(120);
-            FPAlert alert = Object.FindObjectOfType<FPAlert>();
-            Assert.NotNull(alert);
-            Assert.Equal("goDownloadNew", alert.sureEventFunctionName);
+            Assert.True(TestEnv.RunUntil(() => Object.FindObjectOfType<FPAlert>() != null));
+            Assert.Equal("goDownloadNew", Object.FindObjectOfType<FPAlert>().sureEventFunctionName);
         }
         finally { TestEnv.Server.LatestVersion = null; }
     }

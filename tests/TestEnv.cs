@@ -1,4 +1,6 @@
 using System;
+using System.Collections;
+using System.Reflection;
 using System.Threading;
 using UnityEngine;
 using Server;
@@ -32,10 +34,22 @@ public static class TestEnv
         GameHost.PointAt(Server);
     }
 
-    /// <summary>A fresh engine: no objects, no settings, time at zero.</summary>
+    /// <summary>A fresh engine, as after a restart: no objects, no settings, time at zero, and none of
+    /// the game's pending delayed calls, scene loads, cached prefabs or once-a-run login flags.</summary>
     public static void Fresh()
     {
         EngineHost.Reset();
+        foreach (Type t in new[] { typeof(FrameDelayCall), typeof(FPanelHelper), typeof(LoadingControl) })
+            foreach (FieldInfo f in t.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static))
+            {
+                object v = f.GetValue(null);
+                if (v is IList) ((IList)v).Clear();
+                else if (v is IDictionary) ((IDictionary)v).Clear();
+                else if (v != null && v.GetType().Name.StartsWith("BetterList")) v.GetType().GetMethod("Clear").Invoke(v, null);
+                else if (v is UnityEngine.Object && !f.IsInitOnly && !f.IsLiteral) f.SetValue(null, null);
+            }
+        LoginStartAnimate.passLoginAni = LoginStartAnimate.outgame = false;
+        LoginStartAnimate.updateIsShowed = LoginStartAnimate.noticeIsShowed = HallSceneManager.shouldQuitWhenLoaded = false;
         PlayerPrefs.DeleteAll();
         PointClient();
     }

@@ -1,0 +1,324 @@
+using System;
+using System.Collections;
+using System.Linq;
+using System.Net.Http;
+using System.Reflection;
+using UnityEngine;
+using GardeVio;
+using Xunit;
+using static RoomJobScene;
+
+// Scene parts as the editor holds them: scripts with their inspector fields set, prefabs, a logged-in player.
+static class RoomJobScene
+{
+    const BindingFlags S = BindingFlags.NonPublic | BindingFlags.Static;
+    public static GameSceneManager Gsm;
+    public static THGameDataSocketHandler Data;
+
+    public static GameObject Obj(string n, Transform p)
+    {
+        GameObject g = new GameObject(n);
+        g.transform.parent = p;
+        return g;
+    }
+
+    // Null public GameObject/Component fields become child objects (GameObjects carry a label, sprite and collider).
+    public static T Add<T>(GameObject go, int depth = 2) where T : Component { return (T)Fill(go.AddComponent(typeof(T)), depth); }
+
+    static Component Fill(Component c, int depth)
+    {
+        foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+        {
+            Type t = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
+            if (f.GetValue(c) != null || !(t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t)) || t.IsAbstract) continue;
+            Array a = Array.CreateInstance(t, f.FieldType.IsArray ? 7 : 1);
+            for (int i = 0; i < a.Length; i++)
+            {
+                GameObject g = Obj(f.Name + i, c.transform);
+                if (t == typeof(GameObject)) { g.AddComponent<UILabel>(); g.AddComponent<UISprite>(); g.AddComponent<BoxCollider>(); if (f.Name.Contains("Bar")) g.AddComponent<UIScrollBar>(); if (f.Name.Contains("CheckBox")) g.AddComponent<UICheckbox>(); }
+                object v = t == typeof(GameObject) ? g : t == typeof(Transform) ? g.transform : (object)g.AddComponent(t);
+                if (depth > 0 && v is MonoBehaviour) Fill((Component)v, depth - 1);
+                a.SetValue(v, i);
+            }
+            f.SetValue(c, f.FieldType.IsArray ? a : a.GetValue(0));
+        }
+        return c;
+    }
+
+    public static GameObject Prefab(string path, Action<GameObject> build)
+    {
+        EngineHost.RegisterPrefab(path, build);
+        return (GameObject)Resources.Load(path);
+    }
+
+    // A login on the server stand-in and its settings, read by the game's own parsers.
+    public static void Login()
+    {
+        TestEnv.Fresh();
+        // Prefabs the game caches in statics are loaded again, as in a new run.
+        foreach (FieldInfo f in new[] { typeof(RoomPlayersManager).GetField("BetChip", S), typeof(ResultPokers).GetField("ResultPokerPrefab", S), typeof(LadderData).GetField("ladderItem", S) }) f.SetValue(null, null);
+        ((Hashtable)typeof(FPanelHelper).GetField("preloadSources", S).GetValue(null)).Clear();
+        HttpClient http = new HttpClient();
+        UserData.analyzeLoginInfo(http.GetStringAsync(Configs.HttpServerUrl + "/facebook/mobile.php?" + StringTools.EncryptLoginVars(DataUtil.Hash("name", "Me"))).Result);
+        WebLoginManager.instance.handleServerXML(http.GetStringAsync(Configs.HttpServerUrl + UserData.param).Result);
+        Prefab("Login/UGUIloading", p => Add<LoadingControl>(p));
+        Prefab("Black", p => p.AddComponent<UIPanel>());
+        Obj("Socket", null).AddComponent<THSocketHandler>();
+    }
+
+    // The table: built inactive, then woken as a scene load does; frames go to the handler the socket feeds.
+    public static void Table(string me = "me", int myPos = 0)
+    {
+        Login();
+        HallInfo.instance.player.Clear();
+        HallInfo.instance.player.username = me;
+        HallInfo.instance.player.pos = myPos;
+        GameObject root = Obj("Game", null);
+        root.SetActive(false);
+        Transform anchor = Obj("Anchor", Obj("Camera", root.transform).transform).transform;
+        GamePositionManager.Panel = Obj("Panel", anchor).transform;
+        GamePositionManager.AnimationPanel = Obj("AnimationPanel", GamePositionManager.Panel).transform;
+        GameObject m = Obj("GameSceneManager", anchor);
+        Gsm = Add<GameSceneManager>(m);
+        RoomPlayersManager rpm = Add<RoomPlayersManager>(m);
+        Add<GamePlayManager>(m);
+        Data = Add<THGameDataSocketHandler>(m);
+        rpm.PlayerHeadPrefab = Prefab("t/head", p => Add<PlayerInfoManager>(p).head.AddComponent<FPBitmap>());
+        rpm.seatPerfab = Prefab("t/seat", p => Add<SeatBtn>(p));
+        Prefab("Prizepool", p => Add<BetChip>(p));
+        Prefab("BetChip", p => Add<BetChip>(p));
+        Prefab("HoldemChipBtn", p => { p.AddComponent<BoxCollider>(); Add<HoldemChip>(p); });
+        Prefab("ResultPokerPrefab", p => Add<ResultPokers>(p));
+        foreach (Type t in new[] { typeof(BetManager), typeof(BuyChipManager), typeof(PreOperationManager), typeof(TurnYouManager), typeof(WaitforNextManager), typeof(CancelLeaveManager) })
+        {
+            GameObject p = Obj(t.Name + "Panel", anchor);
+            Add<OperationAnimation>(p, 0);
+            Fill(p.AddComponent(t), 2);
+        }
+        foreach (Type t in new[] { typeof(PublicPokers), typeof(PrizepoolManager), typeof(GameLightManager), typeof(SoundsManager), typeof(TaskSocketHandler) })
+            Fill(Obj(t.Name, anchor).AddComponent(t), 2);
+        root.SetActive(true);
+        EngineHost.Frames(2);
+    }
+
+    public static string Seat(int pos, string un, long chips, int action = 0) { return "{'un':'" + un + "','pos':" + pos + ",'nn':'" + un + "','lstchips':'0','chips':" + chips + ",'lv':1,'vip':0,'vcpid':0,'sex':'m','action':" + action + ",'gift':'0'}"; }
+
+    // One Channels entry as the settings send it.
+    public static string Room(int sngid, int maxpos, int sb, int nshow = 1) { return "{'sngid':'" + sngid + "','maxpos':'" + maxpos + "','sb':'" + sb + "','outs':'15','nshow':'" + nshow + "','maxb':100,'midb':50,'minb':10,'sngChips':" + (sngid <= 10 ? 1000 : 0) + ",'sngcard':0}"; }
+
+    public static void Rooms(params string[] rooms) { RoomData.analyzeRoomInfo(("[" + string.Join(",", rooms) + "]").Replace('\'', '"')); }
+
+    public static void Feed(params string[] frames)
+    {
+        foreach (string f in frames)
+        {
+            Data.handle(int.Parse(f.Substring(0, f.IndexOf(' '))), f.Substring(f.IndexOf(' ') + 1).Replace('\'', '"'));
+            EngineHost.Frames(3);
+        }
+    }
+}
+
+public class RoomJobTests
+{
+    static string L(string key) { return Localization.Localize(key); }
+
+    // A spectator at a 9-seat table; seats 1-3 in the hand with 995, 990 and 1000 chips behind after the blinds.
+    static void Deal()
+    {
+        Table();
+        RoomData.currentSb = 5;
+        Feed("12370 {'gs':0,'sngid':12,'maxpos':9,'sb':5,'tid':7,'spos':0,'boss':0,'pot':[],'cs':''}",
+            "12289 [" + Seat(1, "p1", 1000) + "," + Seat(2, "p2", 1000) + "," + Seat(3, "p3", 1000) + "]",
+            "134230119 {'bb':{'allin':0,'bet':10,'pos':2},'smallbet':5,'boss':3,'bpos':2,'pc':[{'chips':'995','pos':1},{'chips':'990','pos':2},{'chips':'1000','pos':3}],'sb':{'bet':5,'pos':1},'spos':1}",
+            "134230099 {'cs':'','pos':0}");
+    }
+
+    // Job 28 rules: zero pots are dropped, each pot is paid to its own winners, and a single reported pot merges the side pots shown.
+    [Theory]
+    [InlineData("{'list':[{'pos':1,'win':'50'},{'pos':3,'win':'50'}],'pid':0},{'list':[{'pos':3,'win':'40'}],'pid':1}", 1045, 1090)]
+    [InlineData("{'list':[{'pos':3,'win':'140'},{'pos':1,'win':'-70'}],'pid':0}", 995, 1140)]
+    public void RoomJobSidePots(string pots, long chips1, long chips3)
+    {
+        Deal();
+        Feed("134230120 {'pot':['100','40','0']}");
+        Assert.True(TestEnv.RunUntil(() => PrizepoolManager.sidePots.Count == 2, 5));
+        Assert.Equal(new[] { 100L, 40L, -65, 65 }, new[] { PrizepoolManager.sidePots[0].GetComponent<BetChip>().value, PrizepoolManager.sidePots[1].GetComponent<BetChip>().value, (long)PrizepoolManager.PotPos[0].x, (long)PrizepoolManager.PotPos[1].x });
+        Feed("134230106 {'cs':[],'pot':[" + pots + "]}");
+        Assert.True(TestEnv.RunUntil(() => RoomPlayersManager.roomPlayers[1].roomchip == chips1 && RoomPlayersManager.roomPlayers[3].roomchip == chips3, 10));
+    }
+
+    // Job 28: blinds, deal, actions, board, pot, showdown: the winner's hand type is shown and the pot paid to him.
+    [Fact]
+    public void RoomJobHand()
+    {
+        Deal();
+        Feed("12390 {'allin':0,'delt':'10','lstchips':'10','pos':3,'result':0,'type':4}",
+            "12390 {'allin':0,'delt':'5','lstchips':'10','pos':1,'result':0,'type':4}",
+            "12390 {'pos':2,'result':0,'type':2}",
+            "134230120 {'pot':['30']}",
+            "134230018 {'allin':0,'cs':'11,3T,2J,28,2Q,','gstate':7}");
+        Assert.True(TestEnv.RunUntil(() => PrizepoolManager.sidePots.Count == 1, 5));
+        Assert.Equal(new[] { 1, 3 }, RoomPlayersManager.InGamePeople.OrderBy(p => p).ToArray());
+        Assert.Equal(PlayerState.PA_FOLD, RoomPlayersManager.roomPlayers[2].playstate);
+        Assert.True(TestEnv.RunUntil(() => PublicPokers.instance.pokerType.GetComponent<UILabel>().text == L("PublicType") + L("CardType10"), 5));
+        Feed("134230106 {'cs':[{'fcs':'21,2Q,2J,28,23,','mcs':'21,23,','mt':6,'pos':1},{'fcs':'','mcs':'','mt':0,'pos':2},{'fcs':'2Q,2J,2T,29,28,','mcs':'29,2T','mt':9,'pos':3}],'pot':[{'list':[{'pos':1,'win':'-15'},{'pos':2,'win':'-10'},{'pos':3,'win':'30'}],'pid':0}]}");
+        Assert.True(TestEnv.RunUntil(() => RoomPlayersManager.roomPlayers[3].roomchip == 1020, 10));
+        Assert.Equal(L("CardType2"), RoomPlayersManager.SeatList[3].NameState.Text);
+        Assert.Contains(ResultPokers.resultPokers.ToArray(), r => r.PokerOne.spriteName == "gt_29" && r.PokerTwo.spriteName == "gt_2T");
+        Assert.Equal(new[] { true, true, false, false, false }, PublicPokers.instance.publicpoker.Take(5).Select(p => p.color == Color.gray));
+        Assert.Equal(L("CardType5"), RoomPlayersManager.SeatList[1].NameState.Text);
+    }
+
+    // Job 7: the hall room list shows one container per tier and a tapped room is entered through the room service.
+    [Fact]
+    public void RoomJobNormalList()
+    {
+        Login();
+        Rooms(Room(14, 9, 1000), Room(12, 9, 50), Room(13, 9, 100), Room(12, 9, 5), Room(12, 6, 10));
+        GameObject h = Obj("Hall", null);
+        h.SetActive(false);
+        HallRoomListManager m = Add<HallRoomListManager>(h);
+        m.loading.AddComponent<UIEventListener>();
+        m.roomList.gameObject.AddComponent<UIPanel>();
+        m.roomList.roomItemPrefab = Prefab("t/room", p => Add<RoomItem>(p));
+        Prefab("Hall/roomitemContral", p => Add<NormalRoomDrag>(p));
+        h.SetActive(true);
+        EngineHost.Frames(3);
+        Assert.Equal(new[] { "Primary", "Intermediate", "Advanced" }, m.roomList.roomItemParent.GetComponentsInChildren<NormalRoomDrag>().Select(d => d.roomName.text));
+        RoomItem[] items = m.roomList.roomItemParent.GetComponentsInChildren<RoomItem>();
+        Assert.Equal(new[] { "10/20", "5/10", "50/100", "100/200", "1000/2000" }, items.Select(i => i.sb.text));
+        Assert.Equal(new[] { "normalRoom_1", "normalRoom_1", "normalRoom_1", "normalRoom_2", "normalRoom_3" }, items.Select(i => i.sprite.spriteName));
+        Assert.False(items[1].spriteTitle.gameObject.activeSelf);
+        UICamera.Click(items[3].enterbutt.gameObject);
+        Assert.True(TestEnv.RunUntil(() => TestEnv.Server.Received.Contains("01CONN" + UserData.pkey + "|13|9|100|999|0")));
+        Assert.Same(HallInfo.instance.roomlist[3], HallInfo.instance.currentRoomInfo);
+    }
+
+    // Job 7 pages: a page turn moves the list one clip width, never past the last cell; a drag snaps to the nearest page.
+    [Theory]
+    [InlineData(1, 0, -600)]
+    [InlineData(3, 0, -1388)]
+    [InlineData(0, -850, -1200)]
+    public void RoomJobListPages(int page, float drag, float x)
+    {
+        TestEnv.Fresh();
+        GameObject p = Obj("Panel", null);
+        p.AddComponent<UIPanel>().clipRange = new Vector4(0, 0, 600, 400);
+        RoomListDrag d = Add<RoomListDrag>(Obj("drag", p.transform));
+        d.testGrid.cellWidth = 200;
+        for (int i = 0; i < 10; i++) Obj("cell", d.testGrid.transform);
+        EngineHost.Frames(1);
+        d.i = page;
+        p.transform.localPosition = new Vector3(drag, 0, 0);
+        if (drag != 0) d.testPanel3(); else d.TestPanel2();
+        Assert.True(TestEnv.RunUntil(() => Mathf.Abs(p.transform.localPosition.x - x) < 1, 5));
+    }
+
+    // Job 9: the sit-and-go list shows each tournament's prize and fee; signing up in the dialog enters the room.
+    [Fact]
+    public void RoomJobSngSignUp()
+    {
+        (RoomSngItem item, SngIntoCheck dialog) = SngList();
+        Assert.Equal("Sit&Go 6", dialog.title.text);
+        Assert.Equal(L("apply") + " 1000[-]", dialog.apply.text);
+        Assert.Equal(L("serveSng") + " 100[-]", dialog.serve.text);
+        Assert.Equal("1000+100", item.chipPriceContral.FindChild("num").GetComponent<UILabel>().text);
+        Assert.Equal("6000 " + L("bonus"), item.bonus.text);
+        dialog.SendMessage("intoRoom");
+        Assert.True(TestEnv.RunUntil(() => TestEnv.Server.Received.Contains("01CONN" + UserData.pkey + "|1|6|10|999|0")));
+        Assert.True(RoomData.EnterSngRoomList);
+        Assert.Same(HallInfo.instance.roomSnglist[0], HallInfo.instance.currentRoomInfo);
+    }
+
+    // Job 9 rules: no sign-up without the chips for the buy-in.
+    [Fact]
+    public void RoomJobSngRefused()
+    {
+        SngIntoCheck dialog = SngList().Item2;
+        int sent = TestEnv.Server.Received.Length;
+        HallInfo.instance.currentRoomInfo = null;
+        HallInfo.instance.player.golds = 0;
+        dialog.SendMessage("intoRoom");
+        EngineHost.Frames(10);
+        Assert.Equal(L("golds_less"), UnityEngine.Object.FindObjectOfType<FPAlert>().msg);
+        Assert.Null(HallInfo.instance.currentRoomInfo);
+        Assert.DoesNotContain(TestEnv.Server.Received.Skip(sent), f => f.StartsWith("01CONN"));
+    }
+
+    // Job 33: a sit-and-go table takes the fee, ranks me by chips, shows the place of a player out, keeps my place and prize for the hall.
+    [Fact]
+    public void RoomJobSngTable()
+    {
+        Table("me", 1);
+        HallInfo.instance.player.golds = 5000;
+        Feed("12370 {'gs':0,'sngid':1,'maxpos':6,'sb':10,'tid':8,'spos':0,'boss':0,'pot':[],'cs':''}",
+            "12289 [" + Seat(1, "me", 1500) + "," + Seat(2, "p2", 3000) + "," + Seat(3, "p3", 1000) + ",{'un':'p4','pos':4,'nn':'p4','sng':1,'nplace':6}]",
+            "134230099 {'cs':'','pos':0}",
+            "134230019 {'type':2,'un':'p3','pos':3,'sng':1,'nplace':5}");
+        Assert.Equal(new object[] { "SNG Sit&Go 6", 4900L }, new object[] { Gsm.RoomInfo.text, HallInfo.instance.player.golds });
+        Assert.Equal(string.Format(L("sngRank2"), 2), GamePlayManager.onlyone.sngRank.rank.text);
+        Assert.Equal(new[] { "icon_num_6_en", "icon_num_5_en" }, new[] { 4, 3 }.Select(p => RoomPlayersManager.SeatList[p].num_sprite.spriteName));
+        RoomInfo sng = HallInfo.instance.currentRoomInfo;
+        Gsm.handleEnterRoom("{\"result\":11,\"nplace\":2}");
+        Assert.Equal(new object[] { RoomData.R_SNG_IS_FULL, 2, sng }, new object[] { RoomData.enterRoomError, RoomData.sngRank, HallInfo.instance.preRoomInfo });
+        HallInfo.instance.currentRoomInfo = sng;
+        Gsm.handleEnterRoom("{\"result\":12}");
+        Assert.Equal(new object[] { RoomData.R_SNG_CHIP_TOO_LOW, 6000L }, new object[] { RoomData.enterRoomError, RoomData.sngWinChips });
+    }
+
+    // Job 18: ladder rows in server order with rank and level; the week tab shows week data; the wealth ranking lists players by chips.
+    [Fact]
+    public void RoomJobLadderAndRanks()
+    {
+        Login();
+        LadderData.SeasonLadderRands.Clear();
+        LadderData.weekLadderRands.Clear();
+        HallInfo.instance.rankList = null;
+        GameObject panel = Obj("Ladder", null);
+        panel.SetActive(false);
+        panel.AddComponent<UIDraggablePanel>();
+        LadderData l = Add<LadderData>(panel);
+        l.SeasonTable.AddComponent<UITable>();
+        RankData r = Add<RankData>(panel);
+        r.rankTable.AddComponent<UITable>();
+        Prefab("ladderItem", p => Add<LadderItemManager>(p));
+        Prefab("WealthRank/rankItem", p => Add<LadderItemManager>(p));
+        panel.SetActive(true);
+        Assert.True(TestEnv.RunUntil(() => l.SeasonTable.transform.childCount == 2 && r.rankTable.transform.childCount == 2 && LadderData.weekLadderRands.size == 2));
+        LadderItemManager[] rows = l.SeasonTable.GetComponentsInChildren<LadderItemManager>();
+        Assert.Equal(new[] { "1", "2" }, rows.Select(i => i.SortNum.text));
+        Assert.Equal(new[] { "Friend", HallInfo.instance.player.nickname }, rows.Select(i => i.NickName.Text));
+        Assert.Equal(new[] { "Ladder_LV_Big_11", "11" }, new[] { l.logoShow.spriteName, rows[0].LadderLevel.text });
+        l.SendMessage("ShowWeekList");
+        Assert.Equal("2", rows[0].LadderLevel.text);
+        Assert.Equal(new[] { "Friend", HallInfo.instance.player.nickname }, HallInfo.instance.rankList.ToArray().Select(p => p.nickname));
+        Assert.Equal(new[] { "1", "2" }, r.rankTable.GetComponentsInChildren<LadderItemManager>().Select(i => i.SortNum.text));
+        Assert.Equal("2", HallInfo.instance.player.chipRank);
+    }
+
+    static (RoomSngItem, SngIntoCheck) SngList()
+    {
+        Login();
+        RoomData.EnterSngRoomList = false;
+        Obj("Anchor", Obj("Camera", null).transform);
+        GameObject h = Obj("Hall", null);
+        h.SetActive(false);
+        HallRoomSngListManager m = Add<HallRoomSngListManager>(h);
+        m.loading.AddComponent<UIEventListener>();
+        m.roomSngList.gameObject.AddComponent<UIPanel>();
+        m.roomSngList.gameObject.AddComponent<UIDraggablePanel>();
+        m.roomSngList.roomItemParent.AddComponent<UIGrid>();
+        m.roomSngList.roomItemPrefab = Prefab("t/sng", p =>
+        {
+            RoomSngItem i = Add<RoomSngItem>(p);
+            Obj("num", i.chipPriceContral).AddComponent<UILabel>();
+            Obj("num", i.sngContral).AddComponent<UILabel>();
+        });
+        Prefab("SngIntoCheck", p => Add<SngIntoCheck>(p));
+        h.SetActive(true);
+        EngineHost.Frames(3);
+        RoomSngItem item = m.roomSngList.roomItemParent.GetComponentsInChildren<RoomSngItem>()[0];
+        UICamera.Click(item.enterlistener.gameObject);
+        return (item, UnityEngine.Object.FindObjectOfType<SngIntoCheck>());
+    }
+}

@@ -1,0 +1,437 @@
+using System;
+using System.Collections;
+using System.Linq;
+using System.Net.Http;
+using System.Reflection;
+using UnityEngine;
+using GardeVio;
+using Xunit;
+using S = TableJobScene;
+using O = OperationStatus;
+
+// The table scene (scripts, inspector fields, prefabs), a logged-in player, the room service's frames.
+static class TableJobScene
+{
+    public static GameSceneManager Gsm;
+    public static RoomPlayersManager Rpm;
+    static readonly HttpClient http = new HttpClient();
+    static int mark;
+    const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic;
+
+    public static GameObject Obj(string n, Transform p = null)
+    {
+        GameObject g = new GameObject(n);
+        if (p != null) g.transform.parent = p;
+        return g;
+    }
+
+    public static T Add<T>(GameObject go) where T : Component { return (T)Fill(go.AddComponent(typeof(T)), 2); }
+
+    static Component Fill(Component c, int depth)
+    {
+        for (Type t = c.GetType(); t.Assembly == typeof(Global).Assembly; t = t.BaseType)
+            foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | Any | BindingFlags.DeclaredOnly))
+            {
+                Type ft = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
+                if (f.FieldType == typeof(AudioClip)) f.SetValue(c, new AudioClip { name = f.Name });
+                Array a = f.GetValue(c) as Array;
+                if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.GetValue(c) != null && (a == null || a.Length == 0 || a.GetValue(0) != null) || !(ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft))) continue;
+                a = Array.CreateInstance(ft, a != null ? a.Length : f.FieldType.IsArray ? 9 : 1);
+                for (int i = 0; i < a.Length; i++)
+                {
+                    GameObject g = Obj(f.Name + (f.FieldType.IsArray ? i.ToString() : ""), c.transform);
+                    if (ft == typeof(GameObject))
+                        foreach (Type x in new[] { typeof(UILabel), typeof(UISprite), typeof(BoxCollider), f.Name.Contains("Bar") ? typeof(UIScrollBar) : f.Name.Contains("CheckBox") ? typeof(UICheckbox) : typeof(UIButton) })
+                            if (g.AddComponent(x) is UIButton) g.GetComponent<UIButton>().tweenTarget = g;
+                    object v = ft == typeof(GameObject) ? g : ft == typeof(Transform) ? g.transform : (object)g.AddComponent(ft);
+                    if (depth > 0 && v is MonoBehaviour) Fill((Component)v, depth - 1);
+                    a.SetValue(v, i);
+                }
+                f.SetValue(c, f.FieldType.IsArray ? a : a.GetValue(0));
+            }
+        return c;
+    }
+
+    public static GameObject Prefab(string path, Action<GameObject> build)
+    {
+        EngineHost.RegisterPrefab(path, build);
+        return (GameObject)Resources.Load(path);
+    }
+
+    static string Get(string url) { return http.GetStringAsync(url).Result; }
+    // Login and settings through the game's parsers; prefab caches emptied.
+    public static void Login()
+    {
+        TestEnv.Fresh();
+        HallInfo.instance.player.pos = 0;
+        HallButtons.IsTeach = false;
+        GameMessageShowBoard.messageArray.Clear();
+        GameMessageShowBoard.callBacks.Clear();
+        ((Hashtable)typeof(FPanelHelper).GetField("preloadSources", Any | BindingFlags.Static).GetValue(null)).Clear();
+        foreach (Type t in new[] { typeof(RoomPlayersManager), typeof(GameChatControl), typeof(UserTableInfo) })
+            foreach (FieldInfo f in t.GetFields(Any | BindingFlags.Static))
+                if (f.FieldType == typeof(GameObject)) f.SetValue(null, null);
+        UserData.analyzeLoginInfo(Get(Configs.HttpServerUrl + "/facebook/mobile.php?" + StringTools.EncryptLoginVars(DataUtil.Hash("pid", "t", "platform", "mobile"))));
+        WebLoginManager.instance.handleServerXML(Get(Configs.HttpServerUrl + UserData.param));
+        Prefab("Login/UGUIloading", p => Add<LoadingControl>(p));
+        Prefab("FP_Alert", p =>
+        {
+            foreach (string n in new[] { "Content", "Title", "ButtonSure/okLabel", "ButtonCancel/noLabel" })
+            {
+                Transform t = p.transform;
+                foreach (string s in n.Split('/')) t = Obj(s, t).transform;
+                t.gameObject.AddComponent<UILabel>();
+                t.parent.gameObject.AddComponent<UIButtonMessage>();
+            }
+        });
+        foreach (string n in new[] { "GameMessageShowBoard", "GameItemAnimation", "BetChip", "Game/GameNotificationBoard" })
+            Prefab(n, p => Fill(p.AddComponent(typeof(Global).Assembly.GetType(n.Split('/').Last())), 2).gameObject.AddComponent<UISprite>());
+        Prefab("HoldemChipBtn", p => { p.AddComponent<BoxCollider>(); p.AddComponent<UIButton>(); Add<HoldemChip>(p); });
+        Prefab("personTablePrefab", p => { p.AddComponent<UIDraggablePanel>(); Add<UserTableInfo>(p); });
+        Prefab("Game/GameChatPanel", p => { GameChatControl c = Add<GameChatControl>(p); c.input.syslabel = c.input.gameObject.AddComponent<UISysFontLabel>(); });
+        Prefab("Game/ChatQuickMsgLine", p => p.AddComponent<UILabel>());
+        Prefab("Black", p => p.AddComponent<UIPanel>());
+        Prefab("Game/GameEMOButton", p => Add<GameEmoButton>(p));
+    }
+
+    public static void Scene() { Login(); Build(); }
+
+    // Built inactive, then woken as a scene load does.
+    public static void Build()
+    {
+        GameObject root = Obj("Game");
+        root.SetActive(false);
+        root.AddComponent<UIRoot>();
+        GameObject cam = Obj("Camera", root.transform);
+        cam.AddComponent<Camera>();
+        Transform anchor = Obj("Anchor", cam.transform).transform;
+        Obj("AnimationPanel", Obj("Panel", anchor).transform);
+        GameObject m = Obj("GameSceneManager", anchor);
+        Gsm = Add<GameSceneManager>(m);
+        Rpm = Add<RoomPlayersManager>(m);
+        Add<GamePlayManager>(m);
+        Add<THGameDataSocketHandler>(m);
+        Rpm.PlayerHeadPrefab = Prefab("t/head", p => Add<PlayerInfoManager>(p).head.AddComponent<FPBitmap>());
+        Rpm.seatPerfab = Prefab("t/seat", p => Add<SeatBtn>(p));
+        Rpm.emoAnimationPerfab = Prefab("t/emo", p => Add<GameEmoAnimation>(p));
+        Add<OperationAnimation>(Gsm.TurnPanel);
+        NewRaiseControl r = Add<TurnYouManager>(Gsm.TurnPanel).newRaise;
+        r.slider.eventReceiver = r.gameObject;
+        foreach (Type t in new[] { typeof(BetManager), typeof(BuyChipManager), typeof(PreOperationManager), typeof(WaitforNextManager), typeof(CancelLeaveManager) })
+        {
+            GameObject p = Obj(t == typeof(BetManager) ? "BetManagerPanel" : t.Name, anchor);
+            Fill(p.AddComponent<OperationAnimation>(), 0);
+            Fill(p.AddComponent(t), 2);
+        }
+        foreach (Type t in new[] { typeof(PublicPokers), typeof(PrizepoolManager), typeof(GameLightManager), typeof(FPLucky), typeof(MenuManager), typeof(SoundsManager), typeof(TeacherData) })
+            Fill(Obj(t.Name, anchor).AddComponent(t), 2);
+        Add<LastRoundManager>(anchor.gameObject).lastPlayer = Prefab("t/row", p => { Add<LastRoundPlayerItem>(p).PlayerHead.AddComponent<FPBitmap>(); p.AddComponent<UIDragPanelContents>(); });
+        root.SetActive(true);
+        Obj("Socket").AddComponent<THSocketHandler>();
+        EngineHost.Frames(2);
+    }
+
+    // Enters room 12 (9 seats, blind 5), then the entry and players list frames.
+    public static void Enter(bool autoSit, params string[] players)
+    {
+        Login();
+        UserData.autoSit = autoSit;
+        RoomData.currentTid = 0;
+        Build();
+        Mark();
+        THSocketHandler.onlyone.sendEnterRoom(RoomData.getRoomInfo(12, 9, 5));
+        Net(() => RoomData.currentTid != 0 && Rpm.hideloading);
+        Send(134230019, "{'type':0,'un':'@','nn':'Guest','lv':1,'pos':0,'chips':20000}");
+        Net(() => Rpm.GetPlayer(Me) != null);
+        if (players.Length == 0) return;
+        Send(12289, "[" + string.Join(",", players) + "]");
+        Net(() => RoomPlayersManager.SeatList.Count == players.Length);
+    }
+
+    // Short frames: the client's 5 s "no message" check must not outrun the net.
+    static void Net(Func<bool> done)
+    {
+        DateTime end = DateTime.Now.AddSeconds(10);
+        while (!done() && DateTime.Now < end) { EngineHost.Frame(0.002f); System.Threading.Thread.Sleep(1); }
+        Assert.True(done());
+    }
+
+    public static string Me { get { return HallInfo.instance.player.username; } }
+
+    public static string P(string un, int pos, int chips, int action)
+    {
+        return "{'un':'" + un + "','pos':" + pos + ",'nn':'" + un + "','lstchips':'0','chips':" + chips + ",'lv':1,'vip':0,'vcpid':0,'sex':'m','action':" + action + ",'gift':'0'}";
+    }
+
+    public static void Send(int head, string body) { TestEnv.Server.SendToTable(head.ToString("D9") + body.Replace('\'', '"').Replace("@", Me)); }
+
+    public static void Mark() { mark = TestEnv.Server.Received.Length; }
+
+    public static string[] New { get { return TestEnv.Server.Received.Skip(mark).ToArray(); } }
+
+    public static void Tap(GameObject go) { Mark(); UICamera.Click(go); }
+
+    public static string Sent(string prefix)
+    {
+        string f = null;
+        TestEnv.RunUntil(() => (f = New.FirstOrDefault(x => x.StartsWith(prefix))) != null, 5);
+        return f;
+    }
+
+    public static void Wait(Func<bool> done) { Assert.True(TestEnv.RunUntil(done)); }
+
+    public static void Is(O s) { Wait(() => OperationControlManager.lastStatus == s); }
+
+    public static void Board(string text) { Wait(() => GameMessageShowBoard.instance != null && GameMessageShowBoard.instance.textLabel.GetComponent<UILabel>().text == text); }
+
+    public static T[] All<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectsOfType<T>(); }
+}
+
+public class TableJobTests
+{
+    const string Bob = "friend10002";
+    static Player Me { get { return HallInfo.instance.player; } }
+
+    static void Seated(int action) { S.Enter(false, S.P("@", 3, 2000, action), S.P(Bob, 2, 3000, action)); }
+
+    // Job 26: CONN, room info, auto-sit, seats from the players list.
+    [Fact]
+    public void EnterRoomBuildsSeats()
+    {
+        S.Enter(true);
+        Assert.Equal("01CONN" + UserData.pkey + "|12|9|5|999|0", S.Sent("01CONN"));
+        Assert.Equal("Primary", S.Gsm.RoomInfo.text);
+        Assert.Empty(S.All<SeatBtn>());
+        Assert.Equal("05SITD0", S.Sent("05SITD"));
+        S.Send(12289, "[" + S.P(Bob, 2, 3000, 0) + "]");
+        S.Wait(() => RoomPlayersManager.SeatList.ContainsKey(2));
+        Assert.Equal("3000", RoomPlayersManager.SeatList[2].chips.text);
+    }
+
+    // Job 27: seat tap, buy-in sent, the replies seat the player.
+    [Fact]
+    public void SitDownAndBuyIn()
+    {
+        S.Enter(false);
+        S.Tap(S.All<SeatBtn>().First(b => b.pos == 4).gameObject);
+        Assert.Equal("05SITD4", S.Sent("05SITD"));
+        S.Send(12373, "{'result':0,'un':'@','nn':'Guest','gift':'0','pos':4,'chips':'0','vcpid':0}");
+        S.Is(O.OS_BUYCHIP);
+        BuyChipManager.instance.BuyChipBar.GetComponent<UIScrollBar>().scrollValue = 0.25f;
+        S.Tap(BuyChipManager.instance.BuyOKBtn);
+        Assert.Equal("05CHIP1325", S.Sent("05CHIP"));
+        S.Send(12376, "{'result':0,'un':'@','chips':'325'}");
+        S.Is(O.OS_WAIT);
+        Assert.Equal(325, Me.roomchip);
+        Assert.Equal(4, Me.pos);
+        Assert.Equal("Waiting for the next hand...", WaitforNextManager.instance.label.text);
+    }
+
+    static void Turn(int pos, int call) { S.Send(134230100, "{'gstate':4,'pos':" + pos + ",'time':20,'last':0,'chips':'2000','call':'" + call + "','raise':'200'}"); }
+
+    static string Act(GameObject button, int call)
+    {
+        OperationControlManager.ShowOperationPanel(O.OS_NONE);
+        Turn(3, call);
+        S.Is(O.OS_TURNYOU);
+        S.Tap(button);
+        return button == TurnYouManager.instance.AddChipBtn ? null : S.Sent("05");
+    }
+
+    // Job 29: check, slider raise, all-in, fold, pre-selected action.
+    [Fact]
+    public void PlayersTurn()
+    {
+        Seated(7);
+        TurnYouManager t = TurnYouManager.instance;
+        Assert.Equal("05CHEK", Act(t.FollowChipBtn, 0));
+        UserData.useNewRaise = true;
+        Act(t.AddChipBtn, 100);
+        t.newRaise.slider.sliderControl.sliderValue = 0.92f;
+        S.Tap(t.newRaise.raiseButton);
+        Assert.Equal("05RAIS1900", S.Sent("05"));
+        Assert.Equal("05RAIS1900", Act(t.BetTwoBtn, 100));
+        Assert.Equal("05FOLD", Act(t.GiveUpBtn, 100));
+        Turn(2, 100);
+        S.Is(O.OS_PREOPERATE);
+        S.Tap(PreOperationManager.instance.PassCheckBox);
+        Assert.Equal("05PREO3", S.Sent("05PREO"));
+    }
+
+    // Rule: alone in the hand a raise is capped at 0: nothing sent, failure shown.
+    [Fact]
+    public void RaiseWithoutOpponentFails()
+    {
+        S.Enter(false, S.P("@", 3, 2000, 0));
+        Turn(3, 0);
+        S.Is(O.OS_TURNYOU);
+        S.Tap(TurnYouManager.instance.BetOneBtn);
+        S.Board("Action failed, please try again.");
+        Assert.DoesNotContain(S.New, f => f.StartsWith("05RAIS"));
+    }
+
+    // Rule: slider track 0.08..0.92 maps onto base..top, two leading digits kept.
+    [Theory]
+    [InlineData(0.08f, 100)]
+    [InlineData(0.1f, 330)]
+    [InlineData(0.5f, 5000)]
+    [InlineData(0.97f, 10000)]
+    public void RaiseSliderBounds(float track, long chips)
+    {
+        S.Scene();
+        NewRaiseControl r = TurnYouManager.instance.newRaise;
+        r.SetRaiseData(100, 10000);
+        r.slider.sliderControl.sliderValue = track;
+        Assert.Equal(chips, r.chips);
+    }
+
+    // Rule: buy-in runs from the room minimum to its maximum capped by gold.
+    [Theory]
+    [InlineData(20000, "1000", "109")]
+    [InlineData(400, "400", "103")]
+    public void BuyInBounds(long golds, string top, string oneStep)
+    {
+        S.Scene();
+        HallInfo.instance.currentRoomInfo = RoomData.getRoomInfo(12, 9, 5);
+        Me.golds = golds;
+        BuyChipManager b = BuyChipManager.instance;
+        b.initBuyBar();
+        UIScrollBar bar = b.BuyChipBar.GetComponent<UIScrollBar>();
+        bar.scrollValue = 1;
+        Assert.Equal(top, b.betLabel.text);
+        bar.scrollValue = 0;
+        Assert.Equal("100", b.betLabel.text);
+        UICamera.Click(b.PlusBtn);
+        Assert.Equal(oneStep, b.betLabel.text);
+    }
+
+    // Job 30: chat bubble, quick message and emoticon sent, seat emoticon played.
+    [Fact]
+    public void ChatAndEmoticons()
+    {
+        Seated(0);
+        S.Send(12294, "{'un':'" + Bob + "','nn':'Bob','msg':'hi'}");
+        PlayerChatPop pop = RoomPlayersManager.SeatList[2].chatpop;
+        S.Wait(() => pop.label.Text == "hi");
+        S.Tap(pop.bg.gameObject);
+        S.Wait(() => GameChatControl.onlyone != null);
+        EngineHost.Frame();
+        S.Tap(GameChatControl.onlyone.btnQuickChat);
+        S.Tap(GameChatControl.onlyone.quicks.transform.GetChild(0).gameObject);
+        Assert.Equal("05CHATHello everyone!", S.Sent("05CHAT"));
+        EngineHost.Frame();
+        UICamera.Click(pop.bg.gameObject);
+        S.Wait(() => GameChatControl.onlyone != null);
+        EngineHost.Frame();
+        S.Tap(GameChatControl.onlyone.btnEmo);
+        S.Tap(GameChatControl.onlyone.emos.transform.GetChild(3).gameObject);
+        Assert.Equal("05SMIL0300000", S.Sent("05SMIL"));
+        S.Send(134230107, "{'nState':0,'nSeat':2,'username':'" + Bob + "','nSmillieType':0,'nSmillieID':3}");
+        S.Wait(() => S.All<GameEmoAnimation>().Any(a => a.mPrefix == "3_00" && a.seatPos == 2));
+    }
+
+    // Job 31: a seat tap opens the profile; friend; an item.
+    [Fact]
+    public void PlayerInfoFriendAndItem()
+    {
+        Seated(0);
+        HallInfo.instance.friendSort.Clear();
+        UserTableInfo.onlyone = null;
+        UICamera.Click(RoomPlayersManager.SeatList[2].gameObject);
+        S.Wait(() => UserTableInfo.onlyone != null && UserTableInfo.onlyone.nick.Text == "Friend");
+        S.Mark();
+        UserTableInfo.onlyone.addFriend();
+        Assert.Equal("02FRID" + Bob, S.Sent("02FRID"));
+        S.Send(12382, "{'fusername':'" + Bob + "','nickname':'Guest','nrel':0,'ntype':0,'fnickname':'Friend'}");
+        S.Wait(() => HallInfo.instance.GetFriend(Bob) != null);
+        S.Mark();
+        UserTableInfo.onlyone.sendGiftClick();
+        Assert.Equal("02PROP3001|" + Bob, S.Sent("02PROP"));
+        S.Send(12295, "{'fun':'@','tun':'" + Bob + "','pid':'3001'}");
+        S.Wait(() => S.All<GameItemAnimation>().Any(a => a.GetComponent<UISprite>().spriteName == "GT_1"));
+    }
+
+    // Job 32: the review lists last hand's players, top winner first.
+    [Fact]
+    public void LastRoundReview()
+    {
+        Seated(7);
+        LastRoundManager.IsInit = true;
+        S.Send(134230106, "{'cs':[{'pos':2,'mcs':'29,2T','fcs':'','mt':1}],'pot':[{'pid':0,'list':[{'pos':3,'win':'0'},{'pos':2,'win':'300'}]}]}");
+        S.Wait(() => GamePlayManager.LastRoundPlayers.Count == 2);
+        LastRoundManager l = S.All<LastRoundManager>()[0];
+        l.SendMessage("showRoundPanel");
+        S.Wait(() => l.Grid.GetComponentsInChildren<LastRoundPlayerItem>().Length == 2);
+        LastRoundPlayerItem[] rows = l.Grid.GetComponentsInChildren<LastRoundPlayerItem>();
+        Assert.Equal(new[] { Bob, S.Me }, rows.Select(r => r.name.Text));
+        Assert.Equal("Pot:300", rows[0].WinMoney.text);
+        Assert.Equal("gt_2T", rows[0].handPoker2.spriteName);
+    }
+
+    // Job 34: stand up, then leave for the hall.
+    [Fact]
+    public void StandUpAndLeave()
+    {
+        S.Enter(false, S.P("@", 3, 2000, 0));
+        RoomData.EnterHall = false;
+        S.Tap(MenuManager.Instance.StandBtn);
+        Assert.Equal("05SDUP", S.Sent("05SDUP"));
+        S.Send(12375, "{'result':0,'pos':3,'golds':19000,'un':'@'}");
+        S.Wait(() => !RoomPlayersManager.SeatList.ContainsKey(3));
+        Assert.Equal(19000, Me.golds);
+        Assert.Equal(0, Me.pos);
+        S.Tap(MenuManager.Instance.LeaveBtn);
+        Assert.Equal("05SDUP", S.Sent("05SDUP"));
+        S.Wait(() => HallInfo.instance.currentRoomInfo == null && RoomData.EnterHall);
+        Assert.Equal(12, HallInfo.instance.preRoomInfo.sngid);
+        Assert.Equal("LoginScene", LoadingControl.onlyone.monSceneName);
+    }
+
+    // Job 35: the tutorial's first step seats the player; Next advances the tips.
+    [Fact]
+    public void TeacherTips()
+    {
+        S.Login();
+        HallButtons.IsTeach = true;
+        S.Build();
+        THGameDataSocketHandler d = S.Gsm.GetComponent<THGameDataSocketHandler>();
+        Assert.Equal("Welcome to the tutorial! Let's play a practice hand.", d.TeacherConent.text);
+        S.Wait(() => Me.roomchip == 1000 && Me.pos == 3 && RoomPlayersManager.roomPlayers.ContainsKey(2));
+        UICamera.Click(d.NextBtn);
+        HallButtons.IsTeach = false;
+        Assert.Equal(TeacherData.data.TeacherConent[0], d.TeacherConent.text);
+    }
+
+    // Job 36: a check plays its sound, none with sound off.
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void ActionSounds(bool on)
+    {
+        Seated(7);
+        SoundsManager.soundOpen = on;
+        S.Send(12390, "{'pos':2,'type':1,'result':0}");
+        S.Wait(() => RoomPlayersManager.SeatList[2].NameState.Text == "Check");
+        Assert.Equal(on, S.All<AudioSource>().Any(a => a.clip != null && a.clip.name == "Check"));
+    }
+
+    // Job 37: alert (closed by OK), sliding message, notification.
+    [Fact]
+    public void AlertsAndMessages()
+    {
+        S.Enter(false);
+        Me.golds = 50;
+        S.Tap(S.All<SeatBtn>()[0].gameObject);
+        FPAlert a = S.All<FPAlert>().Single();
+        EngineHost.Frame();
+        Assert.Equal("You do not have enough chips to sit down.", BGTools.FindChild(a.gameObject, "Content").GetComponent<UILabel>().text);
+        UICamera.Click(BGTools.FindChild(a.gameObject, "ButtonSure"));
+        EngineHost.Frame();
+        Assert.True(a == null);
+        Assert.Empty(S.New);
+        S.Send(12373, "{'result':1}");
+        S.Board("This seat is taken.");
+        TaskJsonResolve.getTaskJsonResolve().receiverBigHorn("{\"type\":0,\"lang\":\"en_US\",\"info\":\"Big news\"}");
+        Assert.Equal("[FFFF72]Big news[-]", GameNotificationBoard.gameNotificationBoard.GetComponent<GameNotificationBoard>().textLabel.GetComponent<UILabel>().text);
+    }
+}

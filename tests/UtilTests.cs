@@ -1,0 +1,176 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using GardeVio;
+using UnityEngine;
+using Xunit;
+
+// Scene pieces the tests build as a scene or prefab would: a UI root with Camera/Anchor, scripts with their inspector fields filled.
+public static class UtilScene
+{
+    public static Transform Root()
+    {
+        GameObject root = new GameObject("UI Root");
+        root.AddComponent<UIRoot>();
+        GameObject cam = new GameObject("Camera");
+        cam.transform.parent = root.transform;
+        cam.AddComponent<Camera>();
+        cam.AddComponent<UICamera>();
+        cam.AddComponent<AudioListener>();
+        root.AddComponent<SoundsManager>();
+        GameObject anchor = new GameObject("Anchor");
+        anchor.transform.parent = cam.transform;
+        return anchor.transform;
+    }
+
+    // A new T under parent, its null object fields filled with children named after them, woken once filled.
+    public static T Make<T>(Transform parent) where T : Component
+    {
+        GameObject go = new GameObject(typeof(T).Name);
+        go.SetActive(false);
+        go.transform.parent = parent;
+        T c = Add<T>(go);
+        go.SetActive(true);
+        return c;
+    }
+
+    public static T Add<T>(GameObject go) where T : Component { return (T)Fill(go.AddComponent(typeof(T)), 2); }
+
+    static Component Fill(Component c, int depth)
+    {
+        for (Type t = c.GetType(); t.Assembly == typeof(UtilScene).Assembly || t.Assembly == typeof(FPAlert).Assembly; t = t.BaseType)
+            foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
+            {
+                Type ft = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
+                if (f.GetValue(c) != null || (ft != typeof(GameObject) && !typeof(Component).IsAssignableFrom(ft))) continue;
+                GameObject g = new GameObject(f.Name);
+                g.transform.parent = c.transform;
+                object v = ft == typeof(GameObject) ? g : ft == typeof(Transform) ? g.transform : (object)g.AddComponent(ft);
+                if (v is UIButton) g.AddComponent<BoxCollider>();
+                if (depth > 0 && v is MonoBehaviour) Fill((Component)v, depth - 1);
+                if (!f.FieldType.IsArray) { f.SetValue(c, v); continue; }
+                Array a = Array.CreateInstance(ft, 1);
+                a.SetValue(v, 0);
+                f.SetValue(c, a);
+            }
+        return c;
+    }
+
+    // A tap on button sends fn to target, as the prefabs' UIButtonMessage does.
+    public static void Tap(Component button, GameObject target, string fn)
+    {
+        if (button.GetComponent<Collider>() == null) button.gameObject.AddComponent<BoxCollider>();
+        UIButtonMessage m = button.GetComponent<UIButtonMessage>() ?? button.gameObject.AddComponent<UIButtonMessage>();
+        m.target = target;
+        m.functionName = fn;
+        UICamera.Click(button.gameObject);
+    }
+
+    // The text of the newest alert shown.
+    public static string Alert()
+    {
+        FPAlert[] a = UnityEngine.Object.FindObjectsOfType<FPAlert>();
+        return a.Length == 0 ? null : a[a.Length - 1].msg;
+    }
+}
+
+public class UtilTests
+{
+    [Fact] // JSON: a gift record from the server through analyzeGiftInfo into GiftData, and back to the same JSON values.
+    public void UtilGiftRecordRoundTrip()
+    {
+        TestEnv.Fresh();
+        HallInfo.instance.systime = 1000;
+        RoomData.analyzeGiftInfo("{\"props\":[[{\"pid\":1001,\"name\":\"Rose\",\"price\":100,\"catename\":\"Flowers\"}],[],[]],"
+            + "\"gift\":[{\"pid\":\"1001\",\"upid\":\"77\",\"deadline\":0,\"amount\":2}],\"smile\":[]}");
+        GiftData g = HallInfo.instance.myGiftlistSort["77"];
+        Assert.Equal(new object[] { "1001", "Rose", 100, 2, Localization.Localize("mygift") }, new object[] { g.pid, g.name, g.price, g.amount, g.catename });
+        string text = JsonExt.toJson(g);
+        Assert.Contains("\"price\":100", text);
+        Assert.DoesNotContain("100.0", text);
+        GiftData back = new GiftData();
+        back.fromObject(JsonExt.hashtableFromJson(text));
+        Assert.Equal(new object[] { g.pid, g.upid, g.price, g.amount }, new object[] { back.pid, back.upid, back.price, back.amount });
+        Assert.Null(JsonExt.hashtableFromJson("<html>not json"));
+    }
+
+    [Theory] // Number labels: chip buttons cut K/M/B at 2 places from 10000 up, the profile chips keep 3 digits, stones get separators.
+    [InlineData(999, "999", "999", "999")]
+    [InlineData(9999, "9999", "9.99K", "9,999")]
+    [InlineData(15000, "15K", "15K", "15,000")]
+    [InlineData(1234567, "1.23M", "1.23M", "1,234,567")]
+    [InlineData(1999999999, "1.99B", "1.99B", "1,999,999,999")]
+    public void UtilNumberLabels(int value, string chipButton, string profileChips, string stones)
+    {
+        TestEnv.Fresh();
+        HoldemChip chip = UtilScene.Make<HoldemChip>(UtilScene.Root());
+        chip.initShow(0, value);
+        PlayerBaseInfo info = UtilScene.Make<PlayerBaseInfo>(chip.transform.parent);
+        HallInfo.instance.player.golds = value;
+        HallInfo.instance.player.stones = value;
+        Assert.Equal(new[] { chipButton, profileChips, stones }, new[] { chip.chipNum.text, info.chip.text, info.stone.text });
+    }
+
+    [Theory] // Signed query: the reset request signed with the REST key is answered (unknown email), signed otherwise it is refused.
+    [InlineData(null, "resetemailFail2")]
+    [InlineData("tampered", "loginfailbyserver")]
+    public void UtilSignedQuery(string key, string alertKey)
+    {
+        TestEnv.Fresh();
+        string restKey = CyradorRegLoginManager.CyradorRestKey;
+        CyradorRegLoginManager.CyradorRestKey = key ?? restKey;
+        try
+        {
+            CyradorRegLoginManager.emailAccount = "no+one." + Guid.NewGuid().ToString("N") + "@example.com";
+            CyradorResetPass reset = UtilScene.Make<CyradorResetPass>(UtilScene.Root());
+            EngineHost.Frame();
+            UtilScene.Tap(reset.ok, reset.gameObject, "ResetEmailClick");
+            Assert.True(TestEnv.RunUntil(() => UtilScene.Alert() != null));
+            Assert.Equal(Localization.Localize(alertKey), UtilScene.Alert());
+        }
+        finally
+        {
+            CyradorRegLoginManager.CyradorRestKey = restKey;
+        }
+    }
+
+    [Fact] // FrameDelayCall: Add fires on its frame, AddTime after its time, none while paused, none once the owner is destroyed.
+    public void UtilDelayedCalls()
+    {
+        TestEnv.Fresh();
+        GameObject owner = new GameObject("owner"), gone = new GameObject("gone");
+        List<string> fired = new List<string>();
+        FrameDelayCall.Add(() => fired.Add("frames"), 3, owner);
+        FrameDelayCall.AddTime(() => fired.Add("time"), 0.5f, owner);
+        FrameDelayCall.Add(() => fired.Add("gone"), 2, gone);
+        UnityEngine.Object.Destroy(gone);
+        Time.timeScale = 0f;
+        EngineHost.Frames(5, 0.25f);
+        Time.timeScale = 1f;
+        EngineHost.Frame(0.25f);
+        EngineHost.Frame(0.25f);
+        Assert.Equal(new[] { "time" }, fired);
+        EngineHost.Frame(0.25f);
+        Assert.Equal(new[] { "time", "frames" }, fired);
+        EngineHost.Frames(5);
+        Assert.Equal(2, fired.Count);
+    }
+
+    [Fact] // fromObject + Binding: the settings' user record fills the player, the bound profile panel follows each later change.
+    public void UtilPlayerRecordBoundToProfile()
+    {
+        TestEnv.Fresh();
+        PlayerBaseInfo info = UtilScene.Make<PlayerBaseInfo>(UtilScene.Root());
+        WebLoginManager.instance.handleServerXML("<config><options><option key=\"user\">{\"uid\":7,\"nickname\":\"Ann%20B\",\"golds\":25000,"
+            + "\"stones\":1200,\"vip\":1,\"gender\":\"f\",\"level\":3}</option></options></config>");
+        Player p = HallInfo.instance.player;
+        Assert.Equal(new object[] { 7, 25000L, 3 }, new object[] { p.uid, p.golds, p.level });
+        Assert.Equal(new[] { "Ann B", "25K", "1,200", "nvxing" }, new[] { info.playername.text, info.chip.text, info.stone.text, info.sex.spriteName });
+        Assert.True(info.vip.gameObject.activeSelf);
+        p.golds = 1234567;
+        p.vip = 0;
+        Assert.Equal("1.23M", info.chip.text);
+        Assert.False(info.vip.gameObject.activeSelf);
+    }
+}

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Linq;
-using System.Net.Http;
 using System.Reflection;
 using UnityEngine;
 using GardeVio;
@@ -15,54 +14,17 @@ static class RoomJobScene
     public static GameSceneManager Gsm;
     public static THGameDataSocketHandler Data;
 
-    public static GameObject Obj(string n, Transform p)
-    {
-        GameObject g = new GameObject(n);
-        g.transform.parent = p;
-        return g;
-    }
+    public static GameObject Obj(string n, Transform p) { return TableJobScene.Obj(n, p); }
+    public static T Add<T>(GameObject go, int depth = 2) where T : Component { return TableJobScene.Add<T>(go, depth); }
+    static Component Fill(Component c, int depth) { return TableJobScene.Fill(c, depth); }
+    public static GameObject Prefab(string path, Action<GameObject> build) { return TableJobScene.Prefab(path, build); }
 
-    // Null public GameObject/Component fields become child objects (GameObjects carry a label, sprite and collider).
-    public static T Add<T>(GameObject go, int depth = 2) where T : Component { return (T)Fill(go.AddComponent(typeof(T)), depth); }
-
-    static Component Fill(Component c, int depth)
-    {
-        foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
-        {
-            Type t = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
-            if (f.GetValue(c) != null || !(t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t)) || t.IsAbstract) continue;
-            Array a = Array.CreateInstance(t, f.FieldType.IsArray ? 7 : 1);
-            for (int i = 0; i < a.Length; i++)
-            {
-                GameObject g = Obj(f.Name + i, c.transform);
-                if (t == typeof(GameObject)) { g.AddComponent<UILabel>(); g.AddComponent<UISprite>(); g.AddComponent<BoxCollider>(); if (f.Name.Contains("Bar")) g.AddComponent<UIScrollBar>(); if (f.Name.Contains("CheckBox")) g.AddComponent<UICheckbox>(); }
-                object v = t == typeof(GameObject) ? g : t == typeof(Transform) ? g.transform : (object)g.AddComponent(t);
-                if (depth > 0 && v is MonoBehaviour) Fill((Component)v, depth - 1);
-                a.SetValue(v, i);
-            }
-            f.SetValue(c, f.FieldType.IsArray ? a : a.GetValue(0));
-        }
-        return c;
-    }
-
-    public static GameObject Prefab(string path, Action<GameObject> build)
-    {
-        EngineHost.RegisterPrefab(path, build);
-        return (GameObject)Resources.Load(path);
-    }
-
-    // A login on the server stand-in and its settings, read by the game's own parsers.
+    // A login on the server stand-in and its settings, read by the game's own parsers; prefabs the game
+    // caches in statics are loaded again, as in a new run.
     public static void Login()
     {
-        TestEnv.Fresh();
-        // Prefabs the game caches in statics are loaded again, as in a new run.
-        foreach (FieldInfo f in new[] { typeof(RoomPlayersManager).GetField("BetChip", S), typeof(ResultPokers).GetField("ResultPokerPrefab", S), typeof(LadderData).GetField("ladderItem", S) }) f.SetValue(null, null);
-        ((Hashtable)typeof(FPanelHelper).GetField("preloadSources", S).GetValue(null)).Clear();
-        HttpClient http = new HttpClient();
-        UserData.analyzeLoginInfo(http.GetStringAsync(Configs.HttpServerUrl + "/facebook/mobile.php?" + StringTools.EncryptLoginVars(DataUtil.Hash("name", "Me"))).Result);
-        WebLoginManager.instance.handleServerXML(http.GetStringAsync(Configs.HttpServerUrl + UserData.param).Result);
-        Prefab("Login/UGUIloading", p => Add<LoadingControl>(p));
-        Prefab("Black", p => p.AddComponent<UIPanel>());
+        TableJobScene.Login();
+        foreach (FieldInfo f in new[] { typeof(ResultPokers).GetField("ResultPokerPrefab", S), typeof(LadderData).GetField("ladderItem", S) }) f.SetValue(null, null);
         Obj("Socket", null).AddComponent<THSocketHandler>();
     }
 

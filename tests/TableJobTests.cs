@@ -25,9 +25,9 @@ static class TableJobScene
         return g;
     }
 
-    public static T Add<T>(GameObject go) where T : Component { return (T)Fill(go.AddComponent(typeof(T)), 2); }
+    public static T Add<T>(GameObject go, int depth = 2) where T : Component { return (T)Fill(go.AddComponent(typeof(T)), depth); }
 
-    static Component Fill(Component c, int depth)
+    public static Component Fill(Component c, int depth)
     {
         for (Type t = c.GetType(); t.Assembly == typeof(Global).Assembly; t = t.BaseType)
             foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | Any | BindingFlags.DeclaredOnly))

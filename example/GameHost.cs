@@ -122,8 +122,9 @@ public static class GameHost
         return g;
     }
 
-    // Adds T as the scene would have it: on its object the components its code gets from it, and its null serialized
-    // GameObject/Component fields (arrays: Slots elements) set to child objects named after the field, carrying the components
+    // Adds T as the scene would have it: on its object the components its code gets from it, its null serialized AudioClip
+    // fields set to clips named after them, and its null serialized GameObject/Component fields (arrays: Slots elements, or
+    // the empty slots of an array the code sized) set to child objects named after the field, carrying the components
     // the code gets from that field (GetComponent / GetComponentInChildren, found in the project's IL).
     public static T Add<T>(GameObject go) where T : Component { return (T)Add(go, typeof(T)); }
     public static Component Add(GameObject go, Type t) { return Need(go, t, new List<Type>()); }
@@ -142,17 +143,19 @@ public static class GameHost
             foreach (FieldInfo f in b.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
             {
                 List<Type> used = Uses(b.FullName + "." + f.Name);
-                if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.IsDefined(typeof(NonSerializedAttribute)) || f.IsInitOnly || f.GetValue(c) != null
+                Array a = f.GetValue(c) as Array;  // an array the code sizes: the inspector fills its empty slots
+                if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.IsDefined(typeof(NonSerializedAttribute)) || f.IsInitOnly || f.GetValue(c) != null && (a == null || a.Cast<object>().All(o => o != null))
                     || b.Assembly != typeof(HallButtons).Assembly && used.Count == 0) continue;
                 Type ft = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
-                bool obj = ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract;
-                Array a = f.FieldType.IsArray ? Array.CreateInstance(ft, obj ? Slots : 0) : null;
-                if (a != null) f.SetValue(c, a);
+                bool clip = ft == typeof(AudioClip), obj = clip || ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract;
+                if (a == null && f.FieldType.IsArray) f.SetValue(c, a = Array.CreateInstance(ft, obj ? Slots : 0));
                 List<Type> kit = (ft == typeof(GameObject) ? used : used.Prepend(ft)).ToList();
-                for (int i = 0; obj && i < (a == null ? 1 : Slots); i++)
+                for (int i = 0; obj && i < (a == null ? 1 : a.Length); i++)
                 {
+                    if (a != null && a.GetValue(i) != null) continue;
                     string name = f.Name + (a == null ? "" : i.ToString()), path = b.FullName + "/" + name;
                     bool pre = prefabs.Contains(b.FullName + "." + f.Name);
+                    if (clip) { object k = new AudioClip { name = name }; if (a != null) a.SetValue(k, i); else f.SetValue(c, k); continue; }  // a sound asset
                     // a prefab the code instantiates is an asset built once, not a scene object
                     if (pre) EngineHost.RegisterPrefab(path, p => Equip(p, kit, chain));
                     GameObject g = pre ? (GameObject)Resources.Load(path) : Equip(Obj(name, c.transform), kit, chain);
@@ -190,7 +193,7 @@ public static class GameHost
             foreach (MethodBase m in t.GetMethods(all).Cast<MethodBase>().Concat(t.GetConstructors(all)))
             {
                 byte[] il = m.GetMethodBody() == null ? null : m.GetMethodBody().GetILAsByteArray();
-                string from = null, inst = null;
+                string from = null, inst = null, prev = null;
                 int since = 9;
                 Dictionary<string, string> locals = new Dictionary<string, string>();
                 for (int i = 0; il != null && i < il.Length;)
@@ -208,7 +211,8 @@ public static class GameHost
                     FieldInfo fi = r as FieldInfo;
                     MethodInfo mi = r as MethodInfo;
                     if (++since < 4 && inst != null && mi != null && (mi.Name == "Instantiate" || mi.Name == "toInitPrefab")) { prefabs.Add(inst); from = inst; continue; }
-                    if (fi != null && (fi.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(fi.FieldType))) { inst = fi.DeclaringType.FullName + "." + fi.Name; since = 0; }
+                    if (fi != null && (fi.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(fi.FieldType))) { prev = since < 3 ? inst : null; inst = fi.DeclaringType.FullName + "." + fi.Name; since = 0; }
+                    if (since == 1 && mi != null && mi.Name == "get_transform") inst = prev;  // toInitPrefab(prefab, field.transform): the parent is no prefab
                     if (loc != null && op.Name[0] == 's') { if (from != null) locals[loc] = from; }
                     else if (loc != null && op.Name.Length > 5 && op.Name[5] == 'a') from = null;
                     else if (loc != null) { if (locals.ContainsKey(loc)) from = locals[loc]; }

@@ -23,18 +23,6 @@ public class HallPanelTests
     // Inactive, so that fields can be filled before Awake.
     static T Make<T>(string name, Transform parent = null) where T : Component { return Go(name, parent, false).AddComponent<T>(); }
 
-    // The prefab's inspector wiring: each empty object or component field gets a child of its own.
-    static T Wire<T>(T c) where T : Component
-    {
-        foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
-            if (f.GetValue(c) == null && !f.FieldType.IsAbstract && (f.FieldType == typeof(GameObject) || f.FieldType.IsSubclassOf(typeof(Component))))
-            {
-                GameObject g = Go(f.Name, c.transform);
-                f.SetValue(c, f.FieldType == typeof(GameObject) ? g : f.FieldType == typeof(Transform) ? g.transform : (object)g.AddComponent(f.FieldType));
-            }
-        return c;
-    }
-
     static T Show<T>(T c) where T : Component
     {
         c.gameObject.SetActive(true);
@@ -65,7 +53,7 @@ public class HallPanelTests
     {
         UserData.sessionKey = null;
         UserData.pkey = null;
-        EngineHost.RegisterPrefab("Login/UGUIloading", p => Wire(p.AddComponent<LoadingControl>()));
+        EngineHost.RegisterPrefab("Login/UGUIloading", p => GameHost.Add<LoadingControl>(p));
         LoginSceneManager lsm = Add<LoginSceneManager>("LoginSceneManager");
         lsm.guestHttpLogin();
         Assert.True(TestEnv.RunUntil(() => UserData.pkey != null));
@@ -81,10 +69,9 @@ public class HallPanelTests
 
     static VipBonusLine Line(int state, string ac)
     {
-        VipBonusLine l = Wire(Make<VipBonusLine>("vipBonus"));
+        VipBonusLine l = GameHost.Add<VipBonusLine>(Go("vipBonus", null, false));
         Add<UISprite>("Background", l.button.transform);
         Add<UILabel>("label", l.button.transform);
-        l.button.AddComponent<BoxCollider>();
         Show(l).toInitVipBonus(new VipRecInfo { name = "Daily", state = state, amount = "0", ac = ac });
         return l;
     }
@@ -93,10 +80,9 @@ public class HallPanelTests
     public void HallPanel_VipPanelShowsLevelAndTable()
     {
         Fresh(true);
-        VipPanelControl v = Wire(Make<VipPanelControl>("VipPanel"));
+        VipPanelControl v = GameHost.Add<VipPanelControl>(Go("VipPanel", null, false));
         v.lines = new VipBonusLine[0];
         v.table.cellLabel = Make<UILabel>("cell").gameObject;
-        Wire(v.table);
         Show(v);
         VipPanelControl.loadData();
         Assert.True(TestEnv.RunUntil(() => v.table.GetComponentsInChildren<UILabel>(true).Any(l => l.text == "1000")));
@@ -132,13 +118,13 @@ public class HallPanelTests
 
     static FPLucky Lucky()
     {
-        SingleLuckyStar star = Wire(Go("singleStarPRE").AddComponent<SingleLuckyStar>());
+        SingleLuckyStar star = GameHost.Add<SingleLuckyStar>(Go("singleStarPRE"));
         star.qpertureObj = Make<controlAperture>("qperture").gameObject;
         star.singleChipObj = Go("chip", null, false);
         Add<UILabel>("Label", star.singleChipObj.transform);
-        FPLucky f = Make<FPLucky>("Lucky");
+        FPLucky f = GameHost.Add<FPLucky>(Go("Lucky", null, false));
         f.singleStarObj = star.gameObject;
-        return Show(Wire(f));
+        return Show(f);
     }
 
     [Fact] // Job 19: a lucky-star message spreads the stars and takes one from the user's count; they hide after 5 s.
@@ -180,10 +166,10 @@ public class HallPanelTests
         Fresh(true);
         GameMessageShowBoard.messageArray.Clear();
         GameMessageShowBoard.callBacks.Clear();
-        EngineHost.RegisterPrefab("GameMessageShowBoard", p => Wire(p.AddComponent<GameMessageShowBoard>()).textLabel.AddComponent<UILabel>());
-        GetChipOnlineManager m = Make<GetChipOnlineManager>("GetChip", Go("Bar").transform);
-        TweenRotation spin = m.gameObject.AddComponent<TweenRotation>();
-        Show(Wire(m));
+        EngineHost.RegisterPrefab("GameMessageShowBoard", p => GameHost.Add<GameMessageShowBoard>(p).textLabel.AddComponent<UILabel>());
+        GameObject g = Go("GetChip", Go("Bar").transform, false);
+        TweenRotation spin = g.AddComponent<TweenRotation>();
+        GetChipOnlineManager m = Show(GameHost.Add<GetChipOnlineManager>(g));
         Assert.Matches("^00:(10:00|09:5\\d)$", m.timeLabel.text);
         string next = string.Format(L("next_get_chips"), "1000");
         UICamera.Click(m.gameObject);
@@ -200,17 +186,16 @@ public class HallPanelTests
 
     static InitUserInfo Profile()
     {
-        InitUserInfo i = Make<InitUserInfo>("PersonInfo");
-        Wire(i.gameObject.AddComponent<UserTableInfo>());
-        Wire(i);
-        foreach (GameObject g in new[] { i.sex_sprite, i.sliderObjt, i.marksprite, i.markback }) g.AddComponent<UISprite>();
+        GameObject p = Go("PersonInfo", null, false);
+        GameHost.Add<UserTableInfo>(p);
+        InitUserInfo i = GameHost.Add<InitUserInfo>(p);
         return Show(i);
     }
 
     static FPChangeSignatureDr Signature(string text)
     {
-        FPChangeSignatureDr d = Wire(Make<FPChangeSignatureDr>("FP_ChangeSignature"));
-        d.InputName.AddComponent<UIInputSysfont>().text = text;
+        FPChangeSignatureDr d = GameHost.Add<FPChangeSignatureDr>(Go("FP_ChangeSignature", null, false));
+        d.InputName.GetComponent<UIInputSysfont>().text = text;
         Show(d).SendMessage("ChangeSignature");
         return d;
     }
@@ -257,9 +242,9 @@ public class HallPanelTests
 
     static PlayerInfocontrol TopBar()
     {
-        PlayerInfocontrol p = Make<PlayerInfocontrol>("TopBar", Go("Hall").transform);
+        PlayerInfocontrol p = GameHost.Add<PlayerInfocontrol>(Go("TopBar", Go("Hall").transform, false));
         p.loaddsprite = Make<UISprite>("level").gameObject;
-        return Show(Wire(p));
+        return Show(p);
     }
 
     [Fact] // Job 20 rule: the top bar follows the player's chips and offers the shop below 500; the avatar placeholder gives way to the picture.
@@ -282,7 +267,7 @@ public class HallPanelTests
         Fresh(true);
         EngineHost.RegisterPrefab("Setting/BackBar", p =>
         {
-            SettingBackBar b = Wire(p.AddComponent<SettingBackBar>());
+            SettingBackBar b = GameHost.Add<SettingBackBar>(p);
             foreach (Component c in new Component[] { b.title, b.contentLabel, b.buttonLabel, b.controlButton, b.sign.transform })
             {
                 c.gameObject.AddComponent<UIAnchor>();
@@ -292,7 +277,7 @@ public class HallPanelTests
         EngineHost.RegisterPrefab("Setting/SetCheckbox", p => { p.AddComponent<UICheckbox>(); p.AddComponent<UIAnchor>(); });
         EngineHost.RegisterPrefab("Setting/VolumeSlider", p => { p.AddComponent<UISlider>(); p.AddComponent<UIAnchor>(); });
         UserData.autoLogin = 1;
-        SettingPanel s = Show(Wire(Make<SettingPanel>("Setting", Add<UIPanel>("Panel").transform)));
+        SettingPanel s = Show(GameHost.Add<SettingPanel>(Go("Setting", Add<UIPanel>("Panel").transform, false)));
         HallSceneManager.shouldQuitWhenLoaded = false;
         EngineHost.Frames(2);
         Transform rows = s.barContainer.transform;
@@ -310,13 +295,14 @@ public class HallPanelTests
     public void HallPanel_HelpShowsServerCategories()
     {
         Fresh(true);
-        EngineHost.RegisterPrefab("Game/GiftCateBtn", p => Wire(p.AddComponent<GiftCateBtn>()));
-        HelpPanelController h = Make<HelpPanelController>("HelpPanel");
-        h.gameObject.AddComponent<UIDraggablePanel>();
+        EngineHost.RegisterPrefab("Game/GiftCateBtn", p => GameHost.Add<GiftCateBtn>(p));
+        GameObject g = Go("HelpPanel", null, false);
+        g.AddComponent<UIDraggablePanel>();
+        HelpPanelController h = GameHost.Add<HelpPanelController>(g);
         h.specials = new GameObject[0];
         h.contentLabel = Make<UILabel>("content", h.transform).gameObject;
         h.label = Make<UILabel>("label", h.transform).gameObject;
-        Show(Wire(h));
+        Show(h);
         Assert.True(TestEnv.RunUntil(() => h.cates.size > 0));
         Assert.Equal("Rules", h.cates[0].label.text);
         Assert.True(h.cates[0].state);
@@ -346,7 +332,7 @@ public class HallPanelTests
     public void HallPanel_HelpPagesDrag()
     {
         Fresh();
-        HelpMove m = Show(Wire(Make<HelpMove>("Pages")));
+        HelpMove m = Show(GameHost.Add<HelpMove>(Go("Pages", null, false)));
         for (int i = 0; i < 3; i++)
         {
             m.SendMessage("OnPress");
@@ -367,9 +353,9 @@ public class HallPanelTests
         btn.AddComponent<UIEventListener>();
         btn.AddComponent<UIDragPanelContents>();
         Add<UISprite>("Sprite", btn.transform);
-        FpanelShare f = Make<FpanelShare>("Share");
+        FpanelShare f = GameHost.Add<FpanelShare>(Go("Share", null, false));
         f.singleSharePRE = btn;
-        Show(Wire(f));
+        Show(f);
         Assert.Equal(Configs.InvitePlatform.Count, f.grid.transform.childCount);
         GameObject wechat = f.grid.transform.Find("WeChat").gameObject;
         Assert.Equal("share_WeChat", wechat.transform.Find("Sprite").GetComponent<UISprite>().spriteName);
@@ -447,7 +433,7 @@ public class HallPanelTests
     public void HallPanel_WorldCupBadgeFollowsConfig(string flag, bool shown)
     {
         Fresh();
-        EngineHost.RegisterPrefab("Game/WorldCup_Activity", p => { Wire(p.AddComponent<WorldCupAct>()); Add<UISprite>("show_worldCup", p.transform); });
+        EngineHost.RegisterPrefab("Game/WorldCup_Activity", p => { GameHost.Add<WorldCupAct>(p); Add<UISprite>("show_worldCup", p.transform); });
         ActivityManager.CheckForActivity(new Hashtable { { "worldCup", flag } });
         Add<ActivityManager>("Activities");
         EngineHost.Frames(70);
@@ -469,7 +455,7 @@ public class HallPanelTests
     {
         Fresh();
         Add<LoginSceneManager>("LoginSceneManager");
-        EngineHost.RegisterPrefab("Guide/guidePRE", p => Wire(p.AddComponent<FpanelGuide>()));
+        EngineHost.RegisterPrefab("Guide/guidePRE", p => GameHost.Add<FpanelGuide>(p));
         FPanelData.shopItemList = new ArrayList { new PayItem { name = "A", golds = 30000 }, new PayItem { name = "B", golds = 60000 } };
         HallInfo.instance.player.golds = 10000;
         UserData.autoSit = true;

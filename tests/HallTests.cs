@@ -26,32 +26,13 @@ public class HallTests
         return g;
     }
 
-    // Adds T with its empty GameObject/component fields filled by children, as the scene or prefab holds them.
+    // GameHost.Add on go held inactive, so that Awake sees the filled fields as in a loaded scene.
     static T Add<T>(GameObject go) where T : Component
     {
         bool on = go.activeSelf;
         go.SetActive(false);
-        T c = (T)Fill(go.AddComponent(typeof(T)));
+        T c = GameHost.Add<T>(go);
         go.SetActive(on);
-        return c;
-    }
-
-    static Component Fill(Component c)
-    {
-        for (Type t = c.GetType(); t.Assembly == typeof(HallButtons).Assembly; t = t.BaseType)
-            foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
-            {
-                Type ft = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
-                if (!(ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft)) || f.GetValue(c) != null && !f.FieldType.IsArray) continue;
-                Array a = Array.CreateInstance(ft, f.FieldType.IsArray ? Math.Max(1, ((Array)f.GetValue(c) ?? new int[0]).Length) : 1);
-                for (int i = 0; i < a.Length; i++)
-                {
-                    GameObject g = Obj(f.Name + (a.Length > 1 ? i.ToString() : ""), c.transform);
-                    if (ft == typeof(GameObject)) { g.AddComponent<UILabel>(); g.AddComponent<UISprite>(); g.AddComponent<UISysFontLabel>(); g.AddComponent<BoxCollider>(); }
-                    a.SetValue(ft == typeof(GameObject) ? g : ft == typeof(Transform) ? g.transform : (object)g.AddComponent(ft), i);
-                }
-                f.SetValue(c, f.FieldType.IsArray ? a : a.GetValue(0));
-            }
         return c;
     }
 
@@ -252,7 +233,7 @@ public class HallTests
         FPanelData.MyWorkCardList = new System.Collections.ArrayList { new FPWorkCardItem { pid = "3001", upid = "77", name = "Card", icon = "11", timelen = "3", today = "0" } };
         FPMyToolsRe tools = Add<FPMyToolsRe>(Obj("Tools", Anchor));
         tools.FPanelToolsItemPrefab = Prefab<FPMyToolItemDr>("ToolRow", r => { r.Card_Icon.AddComponent<UIFilledSprite>(); Obj("ButtonBuy", r.transform); });
-        tools.refreshList();
+        EngineHost.Frame();
         FPMyToolItemDr row = tools.FPanelListViewGrid.GetComponentInChildren<FPMyToolItemDr>();
         Assert.Equal("Card", Text(row.Card_name));
         row.buyButtonOnClick();
@@ -370,8 +351,7 @@ public class HallTests
         Assert.Equal(10002, FPEmail.touid);
         Assert.Null(GameObject.Find("PickerBack"));
         write.inputTitle.GetComponent<UILabel>().text = "Hello";
-        write.inputContents.AddComponent<UIInputSysfont>().text = "See you at the table";
-        write.inputGolds.AddComponent<UIInput>();
+        write.inputContents.GetComponent<UIInputSysfont>().text = "See you at the table";
         write.sendbtnClick();
         Assert.True(TestEnv.RunUntil(() => Alerts().Contains(Localization.Localize("successmail"))));
     }

@@ -21,9 +21,9 @@ public class LoginAccountTests
         Configs._default_HttpServerUrl = Configs.HttpServerUrl = own.HttpUrl;
         Configs.CyradorUrl = own.HttpUrl + "/index.php";
         Configs.CyradorPokerUrl = own.HttpUrl;
-        EngineHost.RegisterPrefab("RegLoginPrefab", g => UtilScene.Add<CyradorRegLoginManager>(g));
-        EngineHost.RegisterPrefab("ResetEmail", g => UtilScene.Add<CyradorResetPass>(g));
-        EngineHost.RegisterPrefab("Login/UGUIloading", g => UtilScene.Add<LoadingControl>(g));
+        EngineHost.RegisterPrefab("RegLoginPrefab", g => GameHost.Add<CyradorRegLoginManager>(g));
+        EngineHost.RegisterPrefab("ResetEmail", g => GameHost.Add<CyradorResetPass>(g));
+        EngineHost.RegisterPrefab("Login/UGUIloading", g => GameHost.Add<LoadingControl>(g));
         Transform a = UtilScene.Root();
         if (!loginScene) return a;
         // The login scene: its manager, the intro with two login buttons and the notice.
@@ -31,7 +31,7 @@ public class LoginAccountTests
         new GameObject("LoginSceneManager").AddComponent<LoginSceneManager>();
         GameObject intro = new GameObject("LoginStartAnimate");
         intro.transform.parent = a;
-        LoginStartAnimate s = UtilScene.Add<LoginStartAnimate>(intro);
+        LoginStartAnimate s = GameHost.Add<LoginStartAnimate>(intro);
         s.loginbuttons = new GameObject[2];
         for (int i = 0; i < 2; i++)
         {
@@ -40,7 +40,7 @@ public class LoginAccountTests
             s.loginbuttons[i].AddComponent<UILabel>();
             s.loginbuttons[i].AddComponent<UILocalize>();
         }
-        UtilScene.Add<LoginNoticeControl>(s.notice);
+        GameHost.Add<LoginNoticeControl>(s.notice);
         a.root.gameObject.SetActive(true);
         return a;
     }

@@ -95,7 +95,7 @@ public class NetTests : BGIRequestResult
         List<string> got = new List<string>();
         THSocketHandler h = Handler(got);
         RoomData.roomServices.Add(new RoomServiceInfo("127.0.0.1", ((IPEndPoint)next.LocalEndpoint).Port));
-        S.Add<GameSceneManager>(S.Obj("GameSceneManager"));
+        GameHost.Add<GameSceneManager>(S.Obj("GameSceneManager"));
         HallInfo.instance.currentRoomInfo = RoomData.getRoomInfo(12, 9, 5);
         RoomData.currentTid = 999;
         h.sendEnterRoom(HallInfo.instance.currentRoomInfo);

@@ -15,8 +15,6 @@ static class RoomJobScene
     public static THGameDataSocketHandler Data;
 
     public static GameObject Obj(string n, Transform p) { return TableJobScene.Obj(n, p); }
-    public static T Add<T>(GameObject go, int depth = 2) where T : Component { return TableJobScene.Add<T>(go, depth); }
-    static Component Fill(Component c, int depth) { return TableJobScene.Fill(c, depth); }
     public static GameObject Prefab(string path, Action<GameObject> build) { return TableJobScene.Prefab(path, build); }
 
     // A login on the server stand-in and its settings, read by the game's own parsers; prefabs the game
@@ -41,24 +39,24 @@ static class RoomJobScene
         GamePositionManager.Panel = Obj("Panel", anchor).transform;
         GamePositionManager.AnimationPanel = Obj("AnimationPanel", GamePositionManager.Panel).transform;
         GameObject m = Obj("GameSceneManager", anchor);
-        Gsm = Add<GameSceneManager>(m);
-        RoomPlayersManager rpm = Add<RoomPlayersManager>(m);
-        Add<GamePlayManager>(m);
-        Data = Add<THGameDataSocketHandler>(m);
-        rpm.PlayerHeadPrefab = Prefab("t/head", p => Add<PlayerInfoManager>(p).head.AddComponent<FPBitmap>());
-        rpm.seatPerfab = Prefab("t/seat", p => Add<SeatBtn>(p));
-        Prefab("Prizepool", p => Add<BetChip>(p));
-        Prefab("BetChip", p => Add<BetChip>(p));
-        Prefab("HoldemChipBtn", p => { p.AddComponent<BoxCollider>(); Add<HoldemChip>(p); });
-        Prefab("ResultPokerPrefab", p => Add<ResultPokers>(p));
+        Gsm = GameHost.Add<GameSceneManager>(m);
+        RoomPlayersManager rpm = GameHost.Add<RoomPlayersManager>(m);
+        GameHost.Add<GamePlayManager>(m);
+        Data = GameHost.Add<THGameDataSocketHandler>(m);
+        rpm.PlayerHeadPrefab = Prefab("t/head", p => GameHost.Add<PlayerInfoManager>(p).head.AddComponent<FPBitmap>());
+        rpm.seatPerfab = Prefab("t/seat", p => GameHost.Add<SeatBtn>(p));
+        Prefab("Prizepool", p => GameHost.Add<BetChip>(p));
+        Prefab("BetChip", p => GameHost.Add<BetChip>(p));
+        Prefab("HoldemChipBtn", p => { p.AddComponent<BoxCollider>(); GameHost.Add<HoldemChip>(p); });
+        Prefab("ResultPokerPrefab", p => GameHost.Add<ResultPokers>(p));
         foreach (Type t in new[] { typeof(BetManager), typeof(BuyChipManager), typeof(PreOperationManager), typeof(TurnYouManager), typeof(WaitforNextManager), typeof(CancelLeaveManager) })
         {
             GameObject p = Obj(t.Name + "Panel", anchor);
-            Add<OperationAnimation>(p, 0);
-            Fill(p.AddComponent(t), 2);
+            GameHost.Add<OperationAnimation>(p);
+            GameHost.Add(p, t);
         }
         foreach (Type t in new[] { typeof(PublicPokers), typeof(PrizepoolManager), typeof(GameLightManager), typeof(SoundsManager), typeof(TaskSocketHandler) })
-            Fill(Obj(t.Name, anchor).AddComponent(t), 2);
+            GameHost.Add(Obj(t.Name, anchor), t);
         root.SetActive(true);
         EngineHost.Frames(2);
     }
@@ -139,11 +137,11 @@ public class RoomJobTests
         Rooms(Room(14, 9, 1000), Room(12, 9, 50), Room(13, 9, 100), Room(12, 9, 5), Room(12, 6, 10));
         GameObject h = Obj("Hall", null);
         h.SetActive(false);
-        HallRoomListManager m = Add<HallRoomListManager>(h);
+        HallRoomListManager m = GameHost.Add<HallRoomListManager>(h);
         m.loading.AddComponent<UIEventListener>();
         m.roomList.gameObject.AddComponent<UIPanel>();
-        m.roomList.roomItemPrefab = Prefab("t/room", p => Add<RoomItem>(p));
-        Prefab("Hall/roomitemContral", p => Add<NormalRoomDrag>(p));
+        m.roomList.roomItemPrefab = Prefab("t/room", p => GameHost.Add<RoomItem>(p));
+        Prefab("Hall/roomitemContral", p => GameHost.Add<NormalRoomDrag>(p));
         h.SetActive(true);
         EngineHost.Frames(3);
         Assert.Equal(new[] { "Primary", "Intermediate", "Advanced" }, m.roomList.roomItemParent.GetComponentsInChildren<NormalRoomDrag>().Select(d => d.roomName.text));
@@ -166,7 +164,7 @@ public class RoomJobTests
         TestEnv.Fresh();
         GameObject p = Obj("Panel", null);
         p.AddComponent<UIPanel>().clipRange = new Vector4(0, 0, 600, 400);
-        RoomListDrag d = Add<RoomListDrag>(Obj("drag", p.transform));
+        RoomListDrag d = GameHost.Add<RoomListDrag>(Obj("drag", p.transform));
         d.testGrid.cellWidth = 200;
         for (int i = 0; i < 10; i++) Obj("cell", d.testGrid.transform);
         EngineHost.Frames(1);
@@ -239,12 +237,12 @@ public class RoomJobTests
         GameObject panel = Obj("Ladder", null);
         panel.SetActive(false);
         panel.AddComponent<UIDraggablePanel>();
-        LadderData l = Add<LadderData>(panel);
+        LadderData l = GameHost.Add<LadderData>(panel);
         l.SeasonTable.AddComponent<UITable>();
-        RankData r = Add<RankData>(panel);
+        RankData r = GameHost.Add<RankData>(panel);
         r.rankTable.AddComponent<UITable>();
-        Prefab("ladderItem", p => Add<LadderItemManager>(p));
-        Prefab("WealthRank/rankItem", p => Add<LadderItemManager>(p));
+        Prefab("ladderItem", p => GameHost.Add<LadderItemManager>(p));
+        Prefab("WealthRank/rankItem", p => GameHost.Add<LadderItemManager>(p));
         panel.SetActive(true);
         Assert.True(TestEnv.RunUntil(() => l.SeasonTable.transform.childCount == 2 && r.rankTable.transform.childCount == 2 && LadderData.weekLadderRands.size == 2));
         LadderItemManager[] rows = l.SeasonTable.GetComponentsInChildren<LadderItemManager>();
@@ -265,18 +263,18 @@ public class RoomJobTests
         Obj("Anchor", Obj("Camera", null).transform);
         GameObject h = Obj("Hall", null);
         h.SetActive(false);
-        HallRoomSngListManager m = Add<HallRoomSngListManager>(h);
+        HallRoomSngListManager m = GameHost.Add<HallRoomSngListManager>(h);
         m.loading.AddComponent<UIEventListener>();
         m.roomSngList.gameObject.AddComponent<UIPanel>();
         m.roomSngList.gameObject.AddComponent<UIDraggablePanel>();
         m.roomSngList.roomItemParent.AddComponent<UIGrid>();
         m.roomSngList.roomItemPrefab = Prefab("t/sng", p =>
         {
-            RoomSngItem i = Add<RoomSngItem>(p);
+            RoomSngItem i = GameHost.Add<RoomSngItem>(p);
             Obj("num", i.chipPriceContral).AddComponent<UILabel>();
             Obj("num", i.sngContral).AddComponent<UILabel>();
         });
-        Prefab("SngIntoCheck", p => Add<SngIntoCheck>(p));
+        Prefab("SngIntoCheck", p => GameHost.Add<SngIntoCheck>(p));
         h.SetActive(true);
         EngineHost.Frames(3);
         RoomSngItem item = m.roomSngList.roomItemParent.GetComponentsInChildren<RoomSngItem>()[0];

@@ -25,33 +25,6 @@ static class TableJobScene
         return g;
     }
 
-    public static T Add<T>(GameObject go, int depth = 2) where T : Component { return (T)Fill(go.AddComponent(typeof(T)), depth); }
-
-    public static Component Fill(Component c, int depth)
-    {
-        for (Type t = c.GetType(); t.Assembly == typeof(Global).Assembly; t = t.BaseType)
-            foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | Any | BindingFlags.DeclaredOnly))
-            {
-                Type ft = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
-                if (f.FieldType == typeof(AudioClip)) f.SetValue(c, new AudioClip { name = f.Name });
-                Array a = f.GetValue(c) as Array;
-                if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.GetValue(c) != null && (a == null || a.Length == 0 || a.GetValue(0) != null) || !(ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft))) continue;
-                a = Array.CreateInstance(ft, a != null ? a.Length : f.FieldType.IsArray ? 9 : 1);
-                for (int i = 0; i < a.Length; i++)
-                {
-                    GameObject g = Obj(f.Name + (f.FieldType.IsArray ? i.ToString() : ""), c.transform);
-                    if (ft == typeof(GameObject))
-                        foreach (Type x in new[] { typeof(UILabel), typeof(UISprite), typeof(BoxCollider), f.Name.Contains("Bar") ? typeof(UIScrollBar) : f.Name.Contains("CheckBox") ? typeof(UICheckbox) : typeof(UIButton) })
-                            if (g.AddComponent(x) is UIButton) g.GetComponent<UIButton>().tweenTarget = g;
-                    object v = ft == typeof(GameObject) ? g : ft == typeof(Transform) ? g.transform : (object)g.AddComponent(ft);
-                    if (depth > 0 && v is MonoBehaviour) Fill((Component)v, depth - 1);
-                    a.SetValue(v, i);
-                }
-                f.SetValue(c, f.FieldType.IsArray ? a : a.GetValue(0));
-            }
-        return c;
-    }
-
     public static GameObject Prefab(string path, Action<GameObject> build)
     {
         EngineHost.RegisterPrefab(path, build);
@@ -73,7 +46,7 @@ static class TableJobScene
                 if (f.FieldType == typeof(GameObject)) f.SetValue(null, null);
         UserData.analyzeLoginInfo(Get(Configs.HttpServerUrl + "/facebook/mobile.php?" + StringTools.EncryptLoginVars(DataUtil.Hash("pid", "t", "platform", "mobile"))));
         WebLoginManager.instance.handleServerXML(Get(Configs.HttpServerUrl + UserData.param));
-        Prefab("Login/UGUIloading", p => Add<LoadingControl>(p));
+        Prefab("Login/UGUIloading", p => GameHost.Add<LoadingControl>(p));
         Prefab("FP_Alert", p =>
         {
             foreach (string n in new[] { "Content", "Title", "ButtonSure/okLabel", "ButtonCancel/noLabel" })
@@ -85,13 +58,13 @@ static class TableJobScene
             }
         });
         foreach (string n in new[] { "GameMessageShowBoard", "GameItemAnimation", "BetChip", "Game/GameNotificationBoard" })
-            Prefab(n, p => Fill(p.AddComponent(typeof(Global).Assembly.GetType(n.Split('/').Last())), 2).gameObject.AddComponent<UISprite>());
-        Prefab("HoldemChipBtn", p => { p.AddComponent<BoxCollider>(); p.AddComponent<UIButton>(); Add<HoldemChip>(p); });
-        Prefab("personTablePrefab", p => { p.AddComponent<UIDraggablePanel>(); Add<UserTableInfo>(p); });
-        Prefab("Game/GameChatPanel", p => { GameChatControl c = Add<GameChatControl>(p); c.input.syslabel = c.input.gameObject.AddComponent<UISysFontLabel>(); });
+            Prefab(n, p => GameHost.Add(p, typeof(Global).Assembly.GetType(n.Split('/').Last())).gameObject.AddComponent<UISprite>());
+        Prefab("HoldemChipBtn", p => { p.AddComponent<BoxCollider>(); p.AddComponent<UIButton>(); GameHost.Add<HoldemChip>(p); });
+        Prefab("personTablePrefab", p => { p.AddComponent<UIDraggablePanel>(); GameHost.Add<UserTableInfo>(p); });
+        Prefab("Game/GameChatPanel", p => { GameChatControl c = GameHost.Add<GameChatControl>(p); c.input.syslabel = c.input.gameObject.AddComponent<UISysFontLabel>(); });
         Prefab("Game/ChatQuickMsgLine", p => p.AddComponent<UILabel>());
         Prefab("Black", p => p.AddComponent<UIPanel>());
-        Prefab("Game/GameEMOButton", p => Add<GameEmoButton>(p));
+        Prefab("Game/GameEMOButton", p => GameHost.Add<GameEmoButton>(p));
     }
 
     public static void Scene() { Login(); Build(); }
@@ -107,25 +80,25 @@ static class TableJobScene
         Transform anchor = Obj("Anchor", cam.transform).transform;
         Obj("AnimationPanel", Obj("Panel", anchor).transform);
         GameObject m = Obj("GameSceneManager", anchor);
-        Gsm = Add<GameSceneManager>(m);
-        Rpm = Add<RoomPlayersManager>(m);
-        Add<GamePlayManager>(m);
-        Add<THGameDataSocketHandler>(m);
-        Rpm.PlayerHeadPrefab = Prefab("t/head", p => Add<PlayerInfoManager>(p).head.AddComponent<FPBitmap>());
-        Rpm.seatPerfab = Prefab("t/seat", p => Add<SeatBtn>(p));
-        Rpm.emoAnimationPerfab = Prefab("t/emo", p => Add<GameEmoAnimation>(p));
-        Add<OperationAnimation>(Gsm.TurnPanel);
-        NewRaiseControl r = Add<TurnYouManager>(Gsm.TurnPanel).newRaise;
+        Gsm = GameHost.Add<GameSceneManager>(m);
+        Rpm = GameHost.Add<RoomPlayersManager>(m);
+        GameHost.Add<GamePlayManager>(m);
+        GameHost.Add<THGameDataSocketHandler>(m);
+        Rpm.PlayerHeadPrefab = Prefab("t/head", p => GameHost.Add<PlayerInfoManager>(p).head.AddComponent<FPBitmap>());
+        Rpm.seatPerfab = Prefab("t/seat", p => GameHost.Add<SeatBtn>(p));
+        Rpm.emoAnimationPerfab = Prefab("t/emo", p => GameHost.Add<GameEmoAnimation>(p));
+        GameHost.Add<OperationAnimation>(Gsm.TurnPanel);
+        NewRaiseControl r = GameHost.Add<TurnYouManager>(Gsm.TurnPanel).newRaise;
         r.slider.eventReceiver = r.gameObject;
         foreach (Type t in new[] { typeof(BetManager), typeof(BuyChipManager), typeof(PreOperationManager), typeof(WaitforNextManager), typeof(CancelLeaveManager) })
         {
             GameObject p = Obj(t == typeof(BetManager) ? "BetManagerPanel" : t.Name, anchor);
-            Fill(p.AddComponent<OperationAnimation>(), 0);
-            Fill(p.AddComponent(t), 2);
+            GameHost.Add<OperationAnimation>(p);
+            GameHost.Add(p, t);
         }
         foreach (Type t in new[] { typeof(PublicPokers), typeof(PrizepoolManager), typeof(GameLightManager), typeof(FPLucky), typeof(MenuManager), typeof(SoundsManager), typeof(TeacherData) })
-            Fill(Obj(t.Name, anchor).AddComponent(t), 2);
-        Add<LastRoundManager>(anchor.gameObject).lastPlayer = Prefab("t/row", p => { Add<LastRoundPlayerItem>(p).PlayerHead.AddComponent<FPBitmap>(); p.AddComponent<UIDragPanelContents>(); });
+            GameHost.Add(Obj(t.Name, anchor), t);
+        GameHost.Add<LastRoundManager>(anchor.gameObject).lastPlayer = Prefab("t/row", p => { GameHost.Add<LastRoundPlayerItem>(p).PlayerHead.AddComponent<FPBitmap>(); p.AddComponent<UIDragPanelContents>(); });
         root.SetActive(true);
         Obj("Socket").AddComponent<THSocketHandler>();
         EngineHost.Frames(2);

@@ -1,12 +1,11 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 using GardeVio;
 using UnityEngine;
 using Xunit;
 
-// Scene pieces the tests build as a scene or prefab would: a UI root with Camera/Anchor, scripts with their inspector fields filled.
+// Scene pieces the tests build as a scene or prefab would: a UI root with Camera/Anchor, scripts added by GameHost.Add.
 public static class UtilScene
 {
     public static Transform Root()
@@ -30,30 +29,8 @@ public static class UtilScene
         GameObject go = new GameObject(typeof(T).Name);
         go.SetActive(false);
         go.transform.parent = parent;
-        T c = Add<T>(go);
+        T c = GameHost.Add<T>(go);
         go.SetActive(true);
-        return c;
-    }
-
-    public static T Add<T>(GameObject go) where T : Component { return (T)Fill(go.AddComponent(typeof(T)), 2); }
-
-    static Component Fill(Component c, int depth)
-    {
-        for (Type t = c.GetType(); t.Assembly == typeof(UtilScene).Assembly || t.Assembly == typeof(FPAlert).Assembly; t = t.BaseType)
-            foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
-            {
-                Type ft = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
-                if (f.GetValue(c) != null || (ft != typeof(GameObject) && !typeof(Component).IsAssignableFrom(ft))) continue;
-                GameObject g = new GameObject(f.Name);
-                g.transform.parent = c.transform;
-                object v = ft == typeof(GameObject) ? g : ft == typeof(Transform) ? g.transform : (object)g.AddComponent(ft);
-                if (v is UIButton) g.AddComponent<BoxCollider>();
-                if (depth > 0 && v is MonoBehaviour) Fill((Component)v, depth - 1);
-                if (!f.FieldType.IsArray) { f.SetValue(c, v); continue; }
-                Array a = Array.CreateInstance(ft, 1);
-                a.SetValue(v, 0);
-                f.SetValue(c, a);
-            }
         return c;
     }
 

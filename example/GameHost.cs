@@ -7,7 +7,7 @@ using System.Reflection.Emit;
 using UnityEngine;
 using Server;
 
-public static class GameHost
+public static partial class GameHost
 {
     public static GameServer Server;
 
@@ -43,53 +43,15 @@ public static class GameHost
     public static void RegisterScenes()
     {
         EngineHost.RegisterScene("LoginScene", LoginScene);
-        EngineHost.RegisterScene("HallAdd", () => Scene(null, a =>
-        {
-            GameObject h = Obj("HallSceneManager", null);
-            Add<HallSceneManager>(h);
-            Add<HallStartAnimate>(h);
-            Add<HallButtons>(Obj("HallButtons", h.transform));
-            Add<InitHall>(Obj("InitHall", null));
-        }));
-        EngineHost.RegisterScene("gameScene", () => Scene("Game", a =>
-        {
-            GameObject m = Obj("GameSceneManager", a);
-            foreach (Type t in new[] { typeof(GameSceneManager), typeof(RoomPlayersManager), typeof(GamePlayManager), typeof(THGameDataSocketHandler), typeof(TaskGameDataSocketHandler) })
-                Add(m, t);
-            foreach (Type t in new[] { typeof(FPLucky), typeof(BuyChipManager), typeof(PublicPokers), typeof(UserTableInfo), typeof(PreOperationManager),
-                typeof(TurnYouManager), typeof(PrizepoolManager), typeof(WaitforNextManager), typeof(CancelLeaveManager), typeof(MenuManager), typeof(GameChatControl) })
-                Add(Obj(t.Name, a), t);
-            Add<BetManager>(Obj("BetManagerPanel", a));
-            Add<SoundsManager>(a.gameObject);
-        }));
+        EngineHost.RegisterScene("HallAdd", HallScene);
+        EngineHost.RegisterScene("gameScene", GameScene);
         EngineHost.RegisterScene("empty", () => Scene("", a => { }));
-        // The prefabs whose copies the path asks for a script (Resources.Load path, the script).
-        Prefab("Login/UGUIloading", typeof(LoadingControl));
-        Prefab("GameMessageShowBoard", typeof(GameMessageShowBoard));
-        Prefab("Black", typeof(UIPanel));
-        Prefab("HoldemChipBtn", typeof(HoldemChip));
-        Prefab("Game/GameEMOButton", typeof(GameEmoButton));
-        Prefab("Game/DataLine", typeof(DataLine));
-        EngineHost.RegisterPrefab("list_date_table", p => { for (int i = 1; i <= 5; i++) Obj("Label" + i, p.transform).AddComponent<UILabel>(); });
+        SharedPrefabs();
+        HallPrefabs();
+        TablePrefabs();
     }
 
     static void Prefab(string path, Type t) { EngineHost.RegisterPrefab(path, p => Add(p, t)); }
-
-    static void LoginScene()
-    {
-        Scene("Login", a =>
-        {
-            GameObject m = Obj("LoginSceneManager", null);
-            Add<LoginSceneManager>(m);
-            Add<ShareSDKManager>(m);
-            Add<THSocketHandler>(Obj("Socket", null));
-            Add<TaskSocketHandler>(Obj("taskSocket", null));
-            GameObject s = Obj("LoginStartAnimate", a);
-            Add<LoginStartAnimate>(s);
-            Add<LocaleManager>(s);
-            Add<SoundsManager>(a.gameObject);
-        });
-    }
 
     static GameObject holder;
 

@@ -1,0 +1,22 @@
+// The host's part, hall scene and the hall's panels.
+using System;
+using UnityEngine;
+
+public static partial class GameHost
+{
+    static void HallPrefabs()
+    {
+    }
+
+    static void HallScene()
+    {
+        Scene(null, a =>
+        {
+            GameObject h = Obj("HallSceneManager", null);
+            Add<HallSceneManager>(h);
+            Add<HallStartAnimate>(h);
+            Add<HallButtons>(Obj("HallButtons", h.transform));
+            Add<InitHall>(Obj("InitHall", null));
+        });
+    }
+}

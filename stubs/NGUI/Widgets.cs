@@ -94,7 +94,8 @@ public class UIFilledSprite : UISprite
     public override Type type { get { return Type.Filled; } }
 }
 
-public class UITexture : UIWidget { }
+// As NGUI, a texture widget without a material makes its own.
+public class UITexture : UIWidget { public override Material material { get { return base.material ?? (base.material = new Material(Shader.Find("Unlit/Texture"))); } set { base.material = value; } } }
 
 public class UIAtlas : MonoBehaviour
 {

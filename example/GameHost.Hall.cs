@@ -52,15 +52,122 @@ public static partial class GameHost
             string[] tabs = { "buyStoneButton", "buychipButton ", "buyVIPButton", "buyprizeButton ", "myitemsButton " };
             for (int i = 0; i < tabs.Length; i++) { s.listeners[i].name = tabs[i]; Child(s.listeners[i].gameObject, "bg", typeof(UISprite)); }
             Child(s.showpanel[3], "Label", typeof(UILabel));
-            Add(s.showpanel[4], typeof(MyPropItemPanel));
+            Child(Add<MyPropItemPanel>(s.showpanel[4]).nullTips, "Label", typeof(UILabel));
         }, typeof(FP_ShopManger));
         Prefab("Hall/buysmschipPrefab", typeof(FPBuySMSItemDr));
         Prefab("Hall/buybaiduchipPrefab", typeof(FPBuyBaiduItemDr));
         Prefab("Hall/BuyAndroidStonePrefab", typeof(FPBuyItemDr));
         Prefab("Hall/VIPitemInfo", typeof(FPPBuyVipItemDr));
         Prefab("Hall/myItem", typeof(MyPropItemInfo));
+        // the function panels (Halls*Dr), in the folders each device kind loads
+        foreach (string d in new[] { "Profabs/FunctionPanel/", "Profabs/FunctionPanel-IOS/" })
+        {
+            Prefab(d + "FPanel-PersonInfo/FPanel-PersonInfo", PersonInfo, typeof(FPStartPerInfo));
+            Prefab(d + "FPanel-Friends/FPanel-Friends", typeof(FriendAndMemberPanel));
+            Prefab(d + "FPanel-Recharge/FPanel-Recharge", p => Add(Child(p, "BuyGods"), typeof(FPBuyGodsRefresh)).gameObject.AddComponent<UICheckbox>(), typeof(FP_ShopManger));
+            Prefab(d + "FPanel-Supports/FPanel-Supports", p => Child(p, "Question", typeof(SettingQuestionHelp)), typeof(FeedbackHelp));
+            Prefab(d + "SettingPanel/FPanel-setting", typeof(SetBotton));
+        }
+        // mail
+        Prefab("Email", p =>
+        {
+            ReadEmailList l = p.GetComponent<ReadEmailList>();
+            l.grid.name = "GridEmail2";
+            FPcontrolPanel row = Add<FPcontrolPanel>(l.itemPrefab);
+            foreach (string n in new[] { "obj", "delbtn", "headObj", "ButtonDel" }) Child(row.PersonMailPrefab, n);
+        }, typeof(ReadEmailList));
+        Prefab("EmailRead", typeof(EmailReadScript));
+        Prefab("writeemailPrefab", p =>
+        {
+            GameObject l = p.GetComponent<SendEmailTo>().buttonlist;
+            l.name = "ButtonUserList";
+            l.AddComponent<BoxCollider>();
+            Child(l, "ButtonUserListchild");
+            Child(l, "headtoUser", typeof(FPBitmap));
+            Child(p, "input", typeof(UISysFontLabel));
+            Child(p, "InputEmailContent", typeof(BoxCollider));
+        }, typeof(SendEmailTo));
+        Prefab("emailfriendlistback", p => Child(Child(p, "List"), "Picker", typeof(EmailForFriendlist)));
+        // friends
+        Prefab("FriendPrefab", p => Child(p, "TopRankFriend"), typeof(FriendAndMemberPanel));
+        Prefab("frienditem", typeof(Initfrienditem));
+        Prefab("FP_FriendItem", typeof(FPanelFriendItemValue));
+        Prefab("friendinfoPrefab", typeof(FPMyFriendInfoDr));
+        Prefab("GameBeFriendMessageBox", typeof(GameBeFriendMessageBox));
+        // tasks, gifts, VIP
+        Prefab("Task/TaskPrefab", p => p.GetComponent<FPTaskDr>().itemPrefab.AddComponent<BoxCollider>(), typeof(FPTaskDr));
+        Prefab("Game/GiftPanel", p => p.AddComponent<UIDraggablePanel>(), typeof(GiftPanelController));
+        Prefab("Game/GiftCateBtn", typeof(GiftCateBtn));
+        Prefab("Game/GiftItem", typeof(GiftItem));
+        Prefab("BabolatTank/BabolatTankPRE", typeof(BabolatTank));
+        Prefab("BabolatTank/animal_kiss", typeof(UISprite));
+        Prefab("vip/VipInfoPanel", p => { VipPanelControl v = p.GetComponent<VipPanelControl>(); v.lines = new VipBonusLine[0]; v.table.cellLabel.AddComponent<UILabel>(); }, typeof(VipPanelControl));
+        Prefab("vip/vipBonus", p => { VipBonusLine l = p.GetComponent<VipBonusLine>(); Child(l.button, "Background", typeof(UISprite)); Child(l.button, "label", typeof(UILabel)); }, typeof(VipBonusLine));
+        Prefab("vipInfoContral", typeof(HallVIPInfo));
+        // ranks and profile
+        Prefab("WealthRank/WealthRank", p =>
+        {
+            p.GetComponent<LadderData>().SeasonTable.AddComponent<UITable>();
+            p.GetComponent<RankData>().rankTable.AddComponent<UITable>();
+        }, typeof(UIDraggablePanel), typeof(LadderData), typeof(RankData));
+        Prefab("WealthRank/rankItem", typeof(LadderItemManager));
+        Prefab("ladderItem", typeof(LadderItemManager));
+        Prefab("LadderHelp", typeof(LadderHelp));
+        Prefab("WealthRank/FP_ChangeSignature", typeof(FPChangeSignatureDr));
+        Prefab("FP_ChangeName", typeof(FPChangeSignatureDr));
+        Prefab("FP_ChangeSex", typeof(UIPanel));
+        Prefab("PlayerBaseInfo", typeof(PlayerBaseInfo));
+        // settings and help
+        Prefab("Setting/SettingPrefab", typeof(SettingPanel));
+        foreach (string b in new[] { "Setting/BackBar", "Setting/BackBarMain" })
+            Prefab(b, p =>
+            {
+                SettingBackBar s = p.GetComponent<SettingBackBar>();
+                foreach (Component c in new Component[] { s.title, s.contentLabel, s.buttonLabel, s.controlButton, s.sign.transform }) { c.gameObject.AddComponent<UIAnchor>(); c.gameObject.AddComponent<UILocalize>(); }
+            }, typeof(SettingBackBar));
+        Prefab("Setting/SetCheckbox", null, typeof(UICheckbox), typeof(UIAnchor));
+        Prefab("Setting/VolumeSlider", null, typeof(UISlider), typeof(UIAnchor));
+        Prefab("HelpPrefab", p => Child(p, "Close", typeof(HelpHide)).GetComponent<HelpHide>().panel = p, typeof(HelpFrist), typeof(HelpMove));
+        Prefab("QuestionPrefab", typeof(SettingQuestionHelp));
+        Prefab("VersionPefab", typeof(UIPanel));
+        Prefab("Game/HelpPanel", p =>
+        {
+            HelpPanelController h = p.GetComponent<HelpPanelController>();
+            h.specials = new GameObject[0];
+            h.contentLabel.AddComponent<UILabel>();
+            h.label.AddComponent<UILabel>();
+        }, typeof(UIDraggablePanel), typeof(HelpPanelController));
+        // activities and the rest
+        Prefab("Hall/ActiveShowPanel", typeof(ActiveShowPanel));
+        Prefab("Hall/activeButton", typeof(AciveButtInfo));
+        Prefab("Game/WorldCup_Activity", p => Child(p, "show_worldCup", typeof(UISprite)), typeof(WorldCupAct));
+        Prefab("Advertisementprefab", typeof(advertiseControl));
+        Prefab("ScoreGift/scoreGiftErupt", typeof(UIPanel));
+        Prefab("SVHUD", p => Child(p, "Label", typeof(UILabel)));
         // the hall's top bar (createTopBar.topbar)
         Prefab("Hall/TopBar", p => { Child(p, "TopBarAvatar", typeof(TopBarAvatar)); Child(p, "UserInfo"); }, typeof(PlayerInfocontrol));
+    }
+
+    // The personal panel: tabs (base info, bank, my props) over their pages.
+    static void PersonInfo(GameObject p)
+    {
+        GameObject tabs = p.GetComponent<FPStartPerInfo>().checkTabs;
+        Add<UserTableInfo>(p);
+        Add<InitUserInfo>(p);
+        FPMyBankPanel bank = Add<FPMyBankPanel>(Child(p, "Bank"));
+        bank.InputStore.AddComponent<UIInput>();
+        bank.InputGetOut.AddComponent<UIInput>();
+        foreach (string n in new[] { "BaseInfoBt", "MyBankBt", "MyTools" })
+        {
+            UICheckbox c = Child(tabs, n).AddComponent<UICheckbox>();
+            c.radioButtonRoot = tabs.transform;
+            c.startsChecked = false;
+        }
+        Add<FPMyBankBtDriver>(tabs.transform.Find("MyBankBt").gameObject).targetReciever = bank.gameObject;
+        FPMyToolsRe tools = Add<FPMyToolsRe>(tabs.transform.Find("MyTools").gameObject);
+        FPMyToolItemDr row = Add<FPMyToolItemDr>(tools.FPanelToolsItemPrefab);
+        row.Card_Icon.AddComponent<UIFilledSprite>();
+        Child(row.gameObject, "ButtonBuy");
     }
 
     static void HallScene()

@@ -17,7 +17,7 @@ namespace Server
         {
             public long uid, golds, bank;
             public string username, nickname, gender = "m", sign = string.Empty, email, password, token;
-            public int stones, vip, level = 1, is_teacher;
+            public int stones, vip, level = 1, is_teacher, isbanker = 1;
         }
 
         class Mail
@@ -302,7 +302,7 @@ namespace Server
         {
             return new
             {
-                ret = 0, u.uid, u.username, u.nickname, name = u.nickname, u.golds, u.bank, u.stones, u.gender, sex = u.gender, u.level, u.vip, u.sign,
+                ret = 0, u.uid, u.username, u.nickname, name = u.nickname, u.golds, u.bank, u.stones, u.gender, sex = u.gender, u.level, u.vip, u.sign, u.isbanker,
                 u.is_teacher, avatar = HttpUrl + "/main/avatarfile.php?id=" + u.username, logindate = Now, friendsbonus = 0, exps = 0, wins = 0, rounds = 0,
                 score = 0, ltype = 1, tscore = 0, trounds = 0, today = new object[0], today_rounds = 0, today_changes = 0, sngnum = 0, sng1num = 0, sng2num = 0,
                 maxcs = string.Empty, sngmaxcs = string.Empty, maxgolds = u.golds, roundwingolds = 0, fight = new object[0]

@@ -6,6 +6,15 @@ public static partial class GameHost
 {
     static void HallPrefabs()
     {
+        Prefab("Hall/TableInfoItem", typeof(TableInfoItem));
+        EngineHost.RegisterPrefab("vip/vipBonus", p =>
+        {
+            GameObject b = Add<VipBonusLine>(p).button;
+            Add<LoadTexture>(p);
+            Add<BoxCollider>(b);
+            Add<UISprite>(Obj("Background", b.transform));
+            Add<UILabel>(Obj("label", b.transform));
+        });
     }
 
     static void HallScene()

@@ -294,12 +294,6 @@ public class AppCenter : MonoBehaviour
             return;
         }
 
-        if (HallSceneManager.onlyone != null)
-        {
-            FrameDelayCall.Add(() => { CheckResult(data); }, 1800, HallSceneManager.onlyone, true);
-            return;
-        }
-
         Hashtable jsondata = JsonExt.hashtableFromJson(data.ToString());
         if (jsondata == null || !jsondata.ContainsKey("act"))
         {

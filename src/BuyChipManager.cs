@@ -56,7 +56,7 @@ public class BuyChipManager : MonoBehaviour ,IOperationPanel {
 		}
 		
 		initData(defaultbuy, maxbuy2);
-		BuyChipBar.GetComponent<UIScrollBar>().scrollValue =  (float)defaultbuy/(float)maxbuy2;
+		BuyChipBar.GetComponent<UIScrollBar>().scrollValue =  (float)(defaultbuy-minbuy)/(float)(maxbuy2-minbuy);
 		BuyChipBar.GetComponent<UIScrollBar>().ForceUpdate();
 	}
 

@@ -120,11 +120,20 @@ public static class RoomData
 		}
 	}
 
+	// data: a table's count of players by room, keyed "sngid_maxpos_sb"; kept for a room list parsed later.
 	public static void analyzeOnlineInfo(Hashtable data)
 	{
+		onlineData=data;
+		if(onlineData!=null&&HallInfo.instance.roomlist!=null)
+			processOnlineInfo();
 	}
 	private static void processOnlineInfo()
 	{
+		for(int i=0;i<HallInfo.instance.roomlist.size;i++)
+		{
+			RoomInfo r=HallInfo.instance.roomlist[i];
+			r.onlinenum=Convert.ToInt32(onlineData[r.sngid+"_"+r.maxPos+"_"+r.smallBlind]);
+		}
 	}
 	
 	//判断参数sngid是不是sng

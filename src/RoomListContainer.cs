@@ -238,5 +238,10 @@ public class RoomListContainer : MonoBehaviour {
 		intermediatelist.Clear();
 		advancelist.Clear();
 		roomlist=GardeVio.HallInfo.instance.roomlist;
+		for(int i=0;i<roomlist.size;i++){
+			if(roomlist[i].sngid==GardeVio.RoomInfo.SCENE_PRIMARY) priRoomlist.Add(roomlist[i]);
+			else if(roomlist[i].sngid==GardeVio.RoomInfo.SCENE_INTERMEDIATE) intermediatelist.Add(roomlist[i]);
+			else if(roomlist[i].sngid==GardeVio.RoomInfo.SCENE_ADVANCED) advancelist.Add(roomlist[i]);
+		}
 	}
 }

@@ -34,7 +34,7 @@ public class HallPanelTests
     static Transform Fresh(bool login = false)
     {
         TestEnv.Fresh();
-        EngineHost.RegisterPrefab("Black", p => p.AddComponent<UIPanel>());
+        GameHost.RegisterScenes();
         typeof(FPanelHelper).GetField("preloadSources", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new Hashtable());
         GameObject root = Go("UI");
         root.AddComponent<UIRoot>();

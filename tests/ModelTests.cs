@@ -17,10 +17,29 @@ public class ModelTests
         Login();
         Assert.Equal(new object[] { 10001, UserData.gold, "10001", TestEnv.Server.HttpUrl }, new object[] { HallInfo.instance.player.uid, HallInfo.instance.player.golds, UserData.loginUid, Configs.HttpServerUrl });
         Assert.Equal(TestEnv.Server.TablePort, ((RoomServiceInfo)RoomData.roomServices[0]).port);
-        Assert.Equal("12/6/10 13/6/500 12/9/5 13/9/100 14/9/1000", Names(HallInfo.instance.roomlist));
+        Assert.Equal("12/6/10 13/6/500 12/9/5 12/9/50 13/9/100 14/9/1000", Names(HallInfo.instance.roomlist));
+        // each room's players from the server's counts ("rooms" of the login's initdata)
+        Assert.Equal("6 4 3 0 0 9", string.Join(" ", HallInfo.instance.roomlist.ToArray().Select(r => r.onlinenum)));
         Assert.Equal("1/6/10 2/9/10", Names(HallInfo.instance.roomSnglist));
         RoomInfo cash = HallInfo.instance.roomlist[2], sng = HallInfo.instance.roomSnglist[0];
         Assert.Equal(new object[] { 100L, 500L, 1000L, 6000L, 100L, "Sit&Go 6" }, new object[] { cash.minBuyIn, cash.midBuyIn, cash.maxBuyIn, sng.sngBonusChips, sng.sngServeChips, sng.tablename });
+    }
+
+    // Job 7 tiers: a tier tab lists its own rooms, by the server's player counts; hide-empty and hide-full leave those tables out.
+    [Fact]
+    public void ModelRoomTiersAndCounts()
+    {
+        Login();
+        GameHost.RegisterScenes();
+        RoomListContainer c = GameHost.Add<RoomListContainer>(Obj("Rooms", null));
+        System.Func<string> shown = () => string.Join(" ", c.grid.GetComponentsInChildren<TableInfoItem>().Select(i => i.roomInfo.smallBlind + ":" + i.roomInfo.onlinenum));
+        c.ShowListByArea(RoomListContainer.RoomListField.IntermediateCourse);
+        Assert.Equal("500:4 100:0", shown());
+        c.ShowListByArea(RoomListContainer.RoomListField.PrimaryField);
+        Assert.Equal("10:6 5:3 50:0", shown());
+        RoomListContainer.hideEmpty = RoomListContainer.hideFull = true;
+        c.FilterList();
+        Assert.Equal("5:3", shown());
     }
 
     // Room list rules: hidden rooms are not listed, sit-and-go rooms match without the blind, leaving keeps the room as the previous one.

@@ -258,17 +258,18 @@ public class TableJobTests
         Assert.Equal(chips, r.chips);
     }
 
-    // Rule: buy-in runs from the room minimum to its maximum capped by gold.
+    // Rule: buy-in opens on its default and runs from the room minimum to its maximum capped by gold.
     [Theory]
-    [InlineData(20000, "1000", "109")]
-    [InlineData(400, "400", "103")]
-    public void BuyInBounds(long golds, string top, string oneStep)
+    [InlineData(20000, "500", "1000", "109")]
+    [InlineData(400, "250", "400", "103")]
+    public void BuyInBounds(long golds, string dflt, string top, string oneStep)
     {
         S.Scene();
         HallInfo.instance.currentRoomInfo = RoomData.getRoomInfo(12, 9, 5);
         Me.golds = golds;
         BuyChipManager b = BuyChipManager.instance;
         b.initBuyBar();
+        Assert.Equal(dflt, b.betLabel.text);
         UIScrollBar bar = b.BuyChipBar.GetComponent<UIScrollBar>();
         bar.scrollValue = 1;
         Assert.Equal(top, b.betLabel.text);

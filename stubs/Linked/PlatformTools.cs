@@ -1,5 +1,5 @@
 // Stand-in for the platform SDKs' store and sign-in (channel stores, Google Play): no store or sign-in is reachable here,
-// so every purchase is unpaid, the product list is missing and every sign-in fails, through the callers' failure branches.
+// so every purchase is unpaid, the product list is a small catalogue file, and every sign-in fails, through the callers' failure branches.
 using System.Collections;
 using GardeVio;
 using UnityEngine;
@@ -58,12 +58,20 @@ public class PlatformTools
         }
     }
 
+    // The store's catalogue: stubs/Linked/products.txt beside the program, one product a line (icon id, name, price, golds,
+    // tab-separated), answered a second later as a store's round trip.
     public void GetProductList(PlatformType type, PFOperationCallback onStart, PFGetProductListCallback onFinish)
     {
-        Debug.Log("PlatformTools.GetProductList " + type + ": store not available here");
+        ArrayList list = new ArrayList();
+        foreach (string line in System.IO.File.ReadAllLines(System.IO.Path.Combine(System.AppContext.BaseDirectory, "products.txt")))
+        {
+            string[] f = line.Split('\t');
+            if (f.Length == 4) list.Add(new PayItem { icon = f[0], name = f[1], price = f[2], golds = long.Parse(f[3]) });
+        }
+        Debug.Log("PlatformTools.GetProductList " + type + ": " + list.Count + " products");
         if (onFinish != null)
         {
-            onFinish(type, null);
+            FrameDelayCall.AddTime(delegate() { onFinish(type, list); }, 1f);
         }
     }
 

@@ -42,8 +42,10 @@ namespace Server
             new Quest { tid = 1001, total = "5", bgold = 1000, title = "Play 5 hands", desc = "Play 5 hands at any table" },
             new Quest { tid = 1002, num = 1, total = "1", state = 1, bgold = 500, title = "Daily login", desc = "Log in today" }
         };
-        // sngid, seats, small blind of each room; sngid 10 and below are sit-and-go.
-        static readonly int[][] rooms = { new[] { 12, 9, 5 }, new[] { 12, 6, 10 }, new[] { 13, 9, 100 }, new[] { 13, 6, 500 }, new[] { 14, 9, 1000 }, new[] { 1, 6, 10 }, new[] { 2, 9, 10 } };
+        // sngid, seats, small blind, players seated of each room; sngid 10 and below are sit-and-go.
+        static readonly int[][] rooms = { new[] { 12, 9, 5, 3 }, new[] { 12, 6, 10, 6 }, new[] { 12, 9, 50, 0 }, new[] { 13, 9, 100, 0 }, new[] { 13, 6, 500, 4 }, new[] { 14, 9, 1000, 9 }, new[] { 1, 6, 10, 0 }, new[] { 2, 9, 10, 0 } };
+        // The VIP reward a member may claim.
+        readonly object vipReward = new { name = "Daily VIP bonus", icon = "vipdaily", state = 1, amount = "1000", ac = "vip" };
         static readonly Dictionary<int, string> roomNames = new Dictionary<int, string> { { 12, "Primary" }, { 13, "Intermediate" }, { 14, "Advanced" }, { 1, "Sit&Go 6" }, { 2, "Sit&Go 9" } };
         string sessionKey, pkey;
         int logins, lastTable, lastMail;
@@ -188,16 +190,17 @@ namespace Server
                     return new { ret = 0, rel = 0, bid = Num(a, "bid"), bonus = 1000 };
                 case "/main/vip_privilege.php":
                     if (ac == "config") return new Dictionary<string, object> { { "vip1", new[] { new { name = "Daily bonus", privilege = "1000" } } }, { "bonus", new[] { 0, 0, 0 } } };
-                    return new { list = new object[0], lv = user.vip.ToString(), pt = "0", sumPt = "100" };
+                    return new { list = new[] { vipReward }, lv = user.vip.ToString(), pt = "0", sumPt = "100" };
                 case "/main/salary.php":
                     if (ac == "list") return new { vipcard = new object[0], sngcard = new object[0] };
                     if (ac == "get") return new { ret = 1, msg = "No card" };
+                    if (ac == "vipList") return new[] { new { pid = "5001", golds = 100000, isuse = 0, ishas = user.vip > 0 ? 1 : 0, props = new[] { new { pid = "6001", num = 1 } } } };
                     return new object[0];
                 case "/main/paycard.php": return new { ret = 1, msg = "Invalid card number" };
                 case "/main/share.php": return new { title = "Texas Hold'em", content = "Come and play with me", description = "Poker", image = HttpUrl + "/texas/images/share.png", url = HttpUrl + "/mobile/download.php", siteUrl = HttpUrl };
                 case "/mobile/gamehelp.php": return new[] { new { key = "rules", cateName = "Rules", content = "The best five-card hand wins the pot." } };
                 case "/mobile/promote/index.php":
-                case "/mobile/api.php": return new { act = "numset", type = "set", @params = "0" };
+                case "/mobile/api.php": return new { act = "numset", type = "set", @params = "1" };  // one activity on offer: /activity/cup
                 case "/mobile/rateapp.php": return new { sign = "Enjoying the game? Rate it!" };
                 case "/mobile/rest.php":
                     if (ac == "rename") user.sign = Arg(a, "sign") ?? string.Empty;
@@ -291,7 +294,7 @@ namespace Server
         Dictionary<string, object> InitData()
         {
             Dictionary<string, object> d = Gifts();
-            d["rooms"] = new Dictionary<string, object>();
+            d["rooms"] = Online();
             d["systime"] = Now;
             d["fourhour"] = FourHour();
             d["growing"] = new object[0];
@@ -317,10 +320,13 @@ namespace Server
             return new { lweek = s, lquarter = s, info = new { qid = new { qid = 1 } } };
         }
 
+        // Players seated by room, keyed "sngid_maxpos_sb".
+        static Dictionary<string, object> Online() { return rooms.ToDictionary(r => r[0] + "_" + r[1] + "_" + r[2], r => (object)r[3]); }
+
         object Purpose(string ac, Dictionary<string, string> a)
         {
             if (ac == "ladder") return Ladder();
-            if (ac == "online") return new { rooms = new Dictionary<string, object>() };
+            if (ac == "online") return Online();
             if (ac == "addfriend") return AddFriend(Num(a, "toid"));
             if (ac == "drop") return new { status = 0 };
             if (ac != "fourhour") return Gifts();

@@ -1,13 +1,18 @@
 // The start: the server stand-in and the game in one process, the engine's frames in real time, typed lines as UI input.
 using System;
 using System.Collections.Concurrent;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
 using System.Threading;
 using UnityEngine;
 using Server;
 
 public static class Program
 {
-    const string Help = "commands: click <object name or path> | send <object> <method> [arg] | frames <n> | table <frame> | task <frame> | quit";
+    const string Help = "commands: click <object name or path> | send <object> <method> [arg] | slide <object> <value> | show | key <name> | frames <n> | table <frame> | task <frame> | drop | received"
+        + " | server version <v> | server notice <title>|<body> | server lock [message] | quit";
+    static int seen;  // frames the client sent that `received` printed
 
     public static int Main(string[] args)
     {
@@ -55,13 +60,36 @@ public static class Program
         if (cmd == "frames" && int.TryParse(rest, out n)) { Frames(n); Console.WriteLine(n + " frames passed"); }
         else if (cmd == "table") { server.SendToTable(rest); Console.WriteLine("sent to table: " + rest); }
         else if (cmd == "task") { server.SendToTask(rest); Console.WriteLine("sent to task: " + rest); }
-        else if (cmd == "click" || cmd == "send")
+        else if (cmd == "show") Show();
+        else if (cmd == "key" && Enum.TryParse(rest, true, out KeyCode k)) { Input.Press(k); Frames(1); Console.WriteLine("key " + k); }
+        else if (cmd == "drop") { server.DropTableClients(); Console.WriteLine("table sockets dropped"); }
+        else if (cmd == "received")
         {
-            string[] p = rest.Split(new[] { ' ' }, cmd == "send" ? 3 : 1, StringSplitOptions.RemoveEmptyEntries);
+            string[] r = server.Received;
+            for (; seen < r.Length; seen++) Console.WriteLine("received: " + r[seen]);
+        }
+        else if (cmd == "server" && rest.StartsWith("version ")) server.LatestVersion = rest.Substring(8).Trim();
+        else if (cmd == "server" && rest.StartsWith("notice "))
+        {
+            string[] t = rest.Substring(7).Split(new[] { '|' }, 2);
+            server.NoticeTitle = t[0].Trim();
+            server.NoticeBody = t.Length > 1 ? t[1].Trim() : "";
+        }
+        else if (cmd == "server" && rest.StartsWith("lock")) server.LockMessage = rest.Length > 4 ? rest.Substring(4).Trim() : null;
+        else if (cmd == "click" || cmd == "send" || cmd == "slide")
+        {
+            string[] p = rest.Split(new[] { ' ' }, cmd == "send" ? 3 : cmd == "slide" ? 2 : 1, StringSplitOptions.RemoveEmptyEntries);
             // as Unity's GameObject.Find: active objects only
             GameObject go = p.Length > 0 ? GameObject.Find(p[0]) : null;
             if (go == null) Console.WriteLine("no active object " + (p.Length > 0 ? p[0] : ""));
             else if (cmd == "click") Console.WriteLine(UICamera.Click(go) ? "clicked " + p[0] : "click ignored (collider disabled): " + p[0]);
+            else if (cmd == "slide")
+            {
+                float v;
+                UISlider sl = go.GetComponent<UISlider>();
+                if (sl == null || p.Length < 2 || !float.TryParse(p[1], NumberStyles.Float, CultureInfo.InvariantCulture, out v)) Console.WriteLine("no slider or value: " + rest);
+                else { sl.sliderValue = v; Console.WriteLine("slid " + p[0] + " to " + sl.sliderValue); }
+            }
             else if (p.Length < 2) Console.WriteLine(Help);
             else
             {
@@ -71,5 +99,27 @@ public static class Program
         }
         else Console.WriteLine(Help);
         return true;
+    }
+
+    // The headless screen: each active label's text and each active object a tap reaches (a receiver of OnClick/OnPress
+    // whose collider is not disabled), by path, in the scenes' order.
+    static void Show()
+    {
+        foreach (GameObject g in UnityEngine.Object.FindObjectsOfType<GameObject>())
+            if (g.transform.parent == null) Show(g.transform, g.name);
+    }
+
+    static void Show(Transform t, string path)
+    {
+        if (!t.gameObject.activeInHierarchy) return;
+        UILabel l = t.GetComponent<UILabel>();
+        UISysFontLabel f = t.GetComponent<UISysFontLabel>();
+        if (l != null && l.enabled && l.text != "") Console.WriteLine("label " + path + ": " + l.text.Replace("\n", "\\n"));
+        if (f != null && f.enabled && f.Text != "") Console.WriteLine("label " + path + ": " + f.Text.Replace("\n", "\\n"));
+        Collider c = t.GetComponent<Collider>();
+        BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+        if ((c == null || c.enabled) && t.GetComponents<MonoBehaviour>().Any(m => m.enabled && m.GetType().GetMethods(all).Any(x => x.Name == "OnClick" || x.Name == "OnPress")))
+            Console.WriteLine("tap " + path);
+        foreach (Transform k in t) Show(k, path + "/" + k.name);
     }
 }

@@ -147,7 +147,7 @@ namespace Server
             {
                 case "/api/version/info":
                     bool update = LatestVersion != null && LatestVersion != Arg(a, "nowver");
-                    return new { status = update ? "1" : "0", mustupdate = "0", updateinfo = update ? "Version " + LatestVersion + " is out." : string.Empty, noticetitle = string.Empty, noticebody = string.Empty };
+                    return new { status = update ? "1" : "0", mustupdate = "0", updateinfo = update ? "Version " + LatestVersion + " is out." : string.Empty, noticetitle = NoticeTitle, noticebody = NoticeBody };
                 case "/facebook/mobile.php":
                 case "/tencent/mobile/mobile.php":
                 case "/baidu/mobile.php":
@@ -219,6 +219,7 @@ namespace Server
 
         object Login(Dictionary<string, string> a)
         {
+            if (LockMessage != null) return new { error = LockMessage, action = "lock" };
             if (user.username == null) user.username = "guest" + user.uid;
             if (user.nickname == null) user.nickname = WebUtility.UrlDecode(Arg(a, "name") ?? string.Empty).Trim() == string.Empty ? "Guest" : WebUtility.UrlDecode(Arg(a, "name"));
             sessionKey = NewKey();

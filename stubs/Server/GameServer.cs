@@ -16,6 +16,8 @@ namespace Server
         public string RestKey = "YOUR_REST_KEY";
         // The newest client version; a client reporting another version is told to update. Null: none.
         public string LatestVersion;
+        // The notice the version reply carries (empty: none), and the error a login is refused with while set (a locked account).
+        public string NoticeTitle = string.Empty, NoticeBody = string.Empty, LockMessage;
 
         public string HttpUrl { get; private set; }
         public int HttpPort { get; private set; }

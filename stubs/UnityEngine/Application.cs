@@ -94,8 +94,12 @@ namespace UnityEngine
         public static Vector3 mousePosition { get { return Vector3.zero; } }
         public static int touchCount { get { return 0; } }
         public static bool GetKey(KeyCode key) { return false; }
-        public static bool GetKeyDown(KeyCode key) { return false; }
-        public static bool GetKeyUp(KeyCode key) { return false; }
+        public static bool GetKeyDown(KeyCode key) { return key == pressed && Time.frameCount == pressedFrame; }
+        public static bool GetKeyUp(KeyCode key) { return key == pressed && Time.frameCount == pressedFrame; }
+        static KeyCode pressed;
+        static int pressedFrame = -1;
+        // Stand-in only: the next frame is one in which key went down and up (a phone's back key is Escape).
+        public static void Press(KeyCode key) { pressed = key; pressedFrame = Time.frameCount + 1; }
     }
 
     public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32, Menu = 319 }

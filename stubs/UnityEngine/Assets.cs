@@ -119,7 +119,7 @@ namespace UnityEngine
         public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
         public bool isPlaying { get { return playing && clip != null && (loop || Time.time - startedAt < clip.length / Mathf.Max(pitch, 0.01f)); } }
-        public void Play() { playing = true; startedAt = Time.time; }
+        public void Play() { playing = true; startedAt = Time.time; if (clip != null) EngineHost.Write("sound: " + clip.name); }
         public void Stop() { playing = false; }
     }
 

@@ -84,6 +84,30 @@ public static partial class GameHost
         return g;
     }
 
+    // The object at path under parent (names split by '/'), made where missing, with the given components added.
+    static GameObject Child(Transform parent, string path, params Type[] kit)
+    {
+        foreach (string n in path.Split('/')) parent = parent.Find(n) ?? Obj(n, parent).transform;
+        foreach (Type t in kit) Add(parent.gameObject, t);
+        return parent.gameObject;
+    }
+
+    // A button as a prefab holds one: a collider, and a UIButtonMessage sending fn to target on a tap.
+    static GameObject Button(GameObject b, GameObject target, string fn)
+    {
+        if (b.GetComponent<Collider>() == null) b.AddComponent<BoxCollider>();
+        UIButtonMessage m = Add<UIButtonMessage>(b);
+        m.target = target;
+        m.functionName = fn;
+        return b;
+    }
+
+    // A caption label under g whose text is the language file's value for key.
+    static void Caption(GameObject g, string key)
+    {
+        Add<myUILocalize>(Child(g.transform, "Label", typeof(UILabel))).key = key;
+    }
+
     // Adds T as the scene would have it: on its object the components its code gets from it, its null serialized AudioClip
     // fields set to clips named after them, and its null serialized GameObject/Component fields (arrays: Slots elements, or
     // the empty slots of an array the code sized) set to child objects named after the field, carrying the components

@@ -10,7 +10,7 @@ using Server;
 
 public static class Program
 {
-    const string Help = "commands: click <object name or path> | send <object> <method> [arg] | slide <object> <value> | show | key <name> | frames <n> | table <frame> | task <frame> | drop | received"
+    const string Help = "commands: click <object name or path> | send <object> <method> [arg] | type <text> | slide <object> <value> | choose <popup> <item> | show | key <name> | frames <n> | table <frame> | task <frame> | drop | received"
         + " | server version <v> | server notice <title>|<body> | server lock [message] | quit";
     static int seen;  // frames the client sent that `received` printed
 
@@ -76,13 +76,19 @@ public static class Program
             server.NoticeBody = t.Length > 1 ? t[1].Trim() : "";
         }
         else if (cmd == "server" && rest.StartsWith("lock")) server.LockMessage = rest.Length > 4 ? rest.Substring(4).Trim() : null;
-        else if (cmd == "click" || cmd == "send" || cmd == "slide")
+        else if (cmd == "type" && UICamera.selectedObject != null) { UICamera.selectedObject.SendMessage("OnInput", rest, SendMessageOptions.DontRequireReceiver); Console.WriteLine("typed into " + UICamera.selectedObject.name); }
+        else if (cmd == "click" || cmd == "send" || cmd == "slide" || cmd == "choose")
         {
-            string[] p = rest.Split(new[] { ' ' }, cmd == "send" ? 3 : cmd == "slide" ? 2 : 1, StringSplitOptions.RemoveEmptyEntries);
+            string[] p = rest.Split(new[] { ' ' }, cmd == "send" ? 3 : cmd == "click" ? 1 : 2, StringSplitOptions.RemoveEmptyEntries);
             // as Unity's GameObject.Find: active objects only
             GameObject go = p.Length > 0 ? GameObject.Find(p[0]) : null;
             if (go == null) Console.WriteLine("no active object " + (p.Length > 0 ? p[0] : ""));
             else if (cmd == "click") Console.WriteLine(UICamera.Click(go) ? "clicked " + p[0] : "click ignored (collider disabled): " + p[0]);
+            else if (cmd == "choose" && go.GetComponent<UIPopupList>() != null && p.Length > 1)
+            {
+                go.GetComponent<UIPopupList>().selection = p[1];
+                Console.WriteLine("chose " + p[1] + " in " + p[0]);
+            }
             else if (cmd == "slide")
             {
                 float v;
@@ -101,7 +107,7 @@ public static class Program
         return true;
     }
 
-    // The headless screen: each active label's text and each active object a tap reaches (a receiver of OnClick/OnPress
+    // The headless screen: each active label's text and each active object a tap reaches (a receiver of OnClick/OnPress/OnSelect
     // whose collider is not disabled), by path, in the scenes' order.
     static void Show()
     {
@@ -116,9 +122,11 @@ public static class Program
         UISysFontLabel f = t.GetComponent<UISysFontLabel>();
         if (l != null && l.enabled && l.text != "") Console.WriteLine("label " + path + ": " + l.text.Replace("\n", "\\n"));
         if (f != null && f.enabled && f.Text != "") Console.WriteLine("label " + path + ": " + f.Text.Replace("\n", "\\n"));
+        UIPopupList pl = t.GetComponent<UIPopupList>();
+        if (pl != null) Console.WriteLine("popup " + path + ": " + pl.selection + " (items: " + string.Join(" | ", pl.items) + ")");
         Collider c = t.GetComponent<Collider>();
         BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-        if ((c == null || c.enabled) && t.GetComponents<MonoBehaviour>().Any(m => m.enabled && m.GetType().GetMethods(all).Any(x => x.Name == "OnClick" || x.Name == "OnPress")))
+        if ((c == null || c.enabled) && t.GetComponents<MonoBehaviour>().Any(m => m.enabled && m.GetType().GetMethods(all).Any(x => x.Name == "OnClick" || x.Name == "OnPress" || x.Name == "OnSelect")))
             Console.WriteLine("tap " + path);
         foreach (Transform k in t) Show(k, path + "/" + k.name);
     }

@@ -147,7 +147,7 @@ namespace Server
             {
                 case "/api/version/info":
                     bool update = LatestVersion != null && LatestVersion != Arg(a, "nowver");
-                    return new { status = update ? "1" : "0", mustupdate = "0", updateinfo = update ? "Version " + LatestVersion + " is out." : string.Empty, noticetitle = NoticeTitle, noticebody = NoticeBody };
+                    return new { status = update ? "1" : "0", mustupdate = "0", updateinfo = update ? "Version " + LatestVersion + " is out." : string.Empty, noticetitle = NoticeTitle, noticebody = NoticeBody, appurl = HttpUrl + "/mobile/download.php", appdownload = string.Empty };
                 case "/facebook/mobile.php":
                 case "/tencent/mobile/mobile.php":
                 case "/baidu/mobile.php":

@@ -10,14 +10,6 @@ public static partial class GameHost
         EngineHost.RegisterPrefab(path, p => { foreach (Type u in t) Add(p, u); if (more != null) more(p); });
     }
 
-    static GameObject Child(GameObject p, string name, params Type[] t)
-    {
-        GameObject g = new GameObject(name);
-        g.transform.parent = p.transform;
-        foreach (Type u in t) Add(g, u);
-        return g;
-    }
-
     static void HallPrefabs()
     {
         // the room lists
@@ -29,7 +21,7 @@ public static partial class GameHost
             Add(m.roomList.roomItemPrefab, typeof(RoomItem));
             HallRoomButtons b = p.GetComponent<HallRoomButtons>();
             b.roomListContainer.gameObject.AddComponent<UIPanel>();
-            foreach (GameObject c in new[] { b.hidefullbtn, b.hideemptybtn }) { Child(c, "sprite0", typeof(UISprite)); Child(c, "sprite1", typeof(UISprite)); }
+            foreach (GameObject c in new[] { b.hidefullbtn, b.hideemptybtn }) { Child(c.transform, "sprite0", typeof(UISprite)); Child(c.transform, "sprite1", typeof(UISprite)); }
         }, typeof(HallRoomListManager), typeof(HallRoomButtons));
         Prefab("Hall/roomitemContral", typeof(NormalRoomDrag));
         Prefab("Hall/TableInfoItem", typeof(TableInfoItem));
@@ -41,8 +33,8 @@ public static partial class GameHost
             m.roomSngList.gameObject.AddComponent<UIDraggablePanel>();
             m.roomSngList.roomItemParent.AddComponent<UIGrid>();
             RoomSngItem i = Add<RoomSngItem>(m.roomSngList.roomItemPrefab);
-            Child(i.chipPriceContral.gameObject, "num", typeof(UILabel));
-            Child(i.sngContral.gameObject, "num", typeof(UILabel));
+            Child(i.chipPriceContral.transform, "num", typeof(UILabel));
+            Child(i.sngContral.transform, "num", typeof(UILabel));
         }, typeof(HallRoomSngListManager));
         Prefab("SngIntoCheck", typeof(SngIntoCheck));
         // the shop: its tabs are named as FP_ShopManger.buttlisteners tells them apart
@@ -50,9 +42,9 @@ public static partial class GameHost
         {
             FP_ShopManger s = p.GetComponent<FP_ShopManger>();
             string[] tabs = { "buyStoneButton", "buychipButton ", "buyVIPButton", "buyprizeButton ", "myitemsButton " };
-            for (int i = 0; i < tabs.Length; i++) { s.listeners[i].name = tabs[i]; Child(s.listeners[i].gameObject, "bg", typeof(UISprite)); }
-            Child(s.showpanel[3], "Label", typeof(UILabel));
-            Child(Add<MyPropItemPanel>(s.showpanel[4]).nullTips, "Label", typeof(UILabel));
+            for (int i = 0; i < tabs.Length; i++) { s.listeners[i].name = tabs[i]; Child(s.listeners[i].transform, "bg", typeof(UISprite)); }
+            Child(s.showpanel[3].transform, "Label", typeof(UILabel));
+            Child(Add<MyPropItemPanel>(s.showpanel[4]).nullTips.transform, "Label", typeof(UILabel));
         }, typeof(FP_ShopManger));
         Prefab("Hall/buysmschipPrefab", typeof(FPBuySMSItemDr));
         Prefab("Hall/buybaiduchipPrefab", typeof(FPBuyBaiduItemDr));
@@ -64,8 +56,8 @@ public static partial class GameHost
         {
             Prefab(d + "FPanel-PersonInfo/FPanel-PersonInfo", PersonInfo, typeof(FPStartPerInfo));
             Prefab(d + "FPanel-Friends/FPanel-Friends", typeof(FriendAndMemberPanel));
-            Prefab(d + "FPanel-Recharge/FPanel-Recharge", p => Add(Child(p, "BuyGods"), typeof(FPBuyGodsRefresh)).gameObject.AddComponent<UICheckbox>(), typeof(FP_ShopManger));
-            Prefab(d + "FPanel-Supports/FPanel-Supports", p => Child(p, "Question", typeof(SettingQuestionHelp)), typeof(FeedbackHelp));
+            Prefab(d + "FPanel-Recharge/FPanel-Recharge", p => Child(p.transform, "BuyGods", typeof(UICheckbox), typeof(FPBuyGodsRefresh)), typeof(FP_ShopManger));
+            Prefab(d + "FPanel-Supports/FPanel-Supports", p => Child(p.transform, "Question", typeof(SettingQuestionHelp)), typeof(FeedbackHelp));
             Prefab(d + "SettingPanel/FPanel-setting", typeof(SetBotton));
         }
         // mail
@@ -74,7 +66,7 @@ public static partial class GameHost
             ReadEmailList l = p.GetComponent<ReadEmailList>();
             l.grid.name = "GridEmail2";
             FPcontrolPanel row = Add<FPcontrolPanel>(l.itemPrefab);
-            foreach (string n in new[] { "obj", "delbtn", "headObj", "ButtonDel" }) Child(row.PersonMailPrefab, n);
+            foreach (string n in new[] { "obj", "delbtn", "headObj", "ButtonDel" }) Child(row.PersonMailPrefab.transform, n);
         }, typeof(ReadEmailList));
         Prefab("EmailRead", typeof(EmailReadScript));
         Prefab("writeemailPrefab", p =>
@@ -82,14 +74,14 @@ public static partial class GameHost
             GameObject l = p.GetComponent<SendEmailTo>().buttonlist;
             l.name = "ButtonUserList";
             l.AddComponent<BoxCollider>();
-            Child(l, "ButtonUserListchild");
-            Child(l, "headtoUser", typeof(FPBitmap));
-            Child(p, "input", typeof(UISysFontLabel));
-            Child(p, "InputEmailContent", typeof(BoxCollider));
+            Child(l.transform, "ButtonUserListchild");
+            Child(l.transform, "headtoUser", typeof(FPBitmap));
+            Child(p.transform, "input", typeof(UISysFontLabel));
+            Child(p.transform, "InputEmailContent", typeof(BoxCollider));
         }, typeof(SendEmailTo));
-        Prefab("emailfriendlistback", p => Child(Child(p, "List"), "Picker", typeof(EmailForFriendlist)));
+        Prefab("emailfriendlistback", p => Child(p.transform, "List/Picker", typeof(EmailForFriendlist)));
         // friends
-        Prefab("FriendPrefab", p => Child(p, "TopRankFriend"), typeof(FriendAndMemberPanel));
+        Prefab("FriendPrefab", p => Child(p.transform, "TopRankFriend"), typeof(FriendAndMemberPanel));
         Prefab("frienditem", typeof(Initfrienditem));
         Prefab("FP_FriendItem", typeof(FPanelFriendItemValue));
         Prefab("friendinfoPrefab", typeof(FPMyFriendInfoDr));
@@ -102,7 +94,14 @@ public static partial class GameHost
         Prefab("BabolatTank/BabolatTankPRE", typeof(BabolatTank));
         Prefab("BabolatTank/animal_kiss", typeof(UISprite));
         Prefab("vip/VipInfoPanel", p => { VipPanelControl v = p.GetComponent<VipPanelControl>(); v.lines = new VipBonusLine[0]; v.table.cellLabel.AddComponent<UILabel>(); }, typeof(VipPanelControl));
-        Prefab("vip/vipBonus", p => { VipBonusLine l = p.GetComponent<VipBonusLine>(); Child(l.button, "Background", typeof(UISprite)); Child(l.button, "label", typeof(UILabel)); }, typeof(VipBonusLine));
+        EngineHost.RegisterPrefab("vip/vipBonus", p =>
+        {
+            GameObject b = Add<VipBonusLine>(p).button;
+            Add<LoadTexture>(p);
+            Add<BoxCollider>(b);
+            Add<UISprite>(Obj("Background", b.transform));
+            Add<UILabel>(Obj("label", b.transform));
+        });
         Prefab("vipInfoContral", typeof(HallVIPInfo));
         // ranks and profile
         Prefab("WealthRank/WealthRank", p =>
@@ -127,7 +126,7 @@ public static partial class GameHost
             }, typeof(SettingBackBar));
         Prefab("Setting/SetCheckbox", null, typeof(UICheckbox), typeof(UIAnchor));
         Prefab("Setting/VolumeSlider", null, typeof(UISlider), typeof(UIAnchor));
-        Prefab("HelpPrefab", p => Child(p, "Close", typeof(HelpHide)).GetComponent<HelpHide>().panel = p, typeof(HelpFrist), typeof(HelpMove));
+        Prefab("HelpPrefab", p => Child(p.transform, "Close", typeof(HelpHide)).GetComponent<HelpHide>().panel = p, typeof(HelpFrist), typeof(HelpMove));
         Prefab("QuestionPrefab", typeof(SettingQuestionHelp));
         Prefab("VersionPefab", typeof(UIPanel));
         Prefab("Game/HelpPanel", p =>
@@ -140,12 +139,12 @@ public static partial class GameHost
         // activities and the rest
         Prefab("Hall/ActiveShowPanel", typeof(ActiveShowPanel));
         Prefab("Hall/activeButton", typeof(AciveButtInfo));
-        Prefab("Game/WorldCup_Activity", p => Child(p, "show_worldCup", typeof(UISprite)), typeof(WorldCupAct));
+        Prefab("Game/WorldCup_Activity", p => Child(p.transform, "show_worldCup", typeof(UISprite)), typeof(WorldCupAct));
         Prefab("Advertisementprefab", typeof(advertiseControl));
         Prefab("ScoreGift/scoreGiftErupt", typeof(UIPanel));
-        Prefab("SVHUD", p => Child(p, "Label", typeof(UILabel)));
+        Prefab("SVHUD", p => Child(p.transform, "Label", typeof(UILabel)));
         // the hall's top bar (createTopBar.topbar)
-        Prefab("Hall/TopBar", p => { Child(p, "TopBarAvatar", typeof(TopBarAvatar)); Child(p, "UserInfo"); }, typeof(PlayerInfocontrol));
+        Prefab("Hall/TopBar", p => { Child(p.transform, "TopBarAvatar", typeof(TopBarAvatar)); Child(p.transform, "UserInfo"); }, typeof(PlayerInfocontrol));
     }
 
     // The personal panel: tabs (base info, bank, my props) over their pages.
@@ -154,12 +153,12 @@ public static partial class GameHost
         GameObject tabs = p.GetComponent<FPStartPerInfo>().checkTabs;
         Add<UserTableInfo>(p);
         Add<InitUserInfo>(p);
-        FPMyBankPanel bank = Add<FPMyBankPanel>(Child(p, "Bank"));
+        FPMyBankPanel bank = Add<FPMyBankPanel>(Child(p.transform, "Bank"));
         bank.InputStore.AddComponent<UIInput>();
         bank.InputGetOut.AddComponent<UIInput>();
         foreach (string n in new[] { "BaseInfoBt", "MyBankBt", "MyTools" })
         {
-            UICheckbox c = Child(tabs, n).AddComponent<UICheckbox>();
+            UICheckbox c = Child(tabs.transform, n).AddComponent<UICheckbox>();
             c.radioButtonRoot = tabs.transform;
             c.startsChecked = false;
         }
@@ -167,7 +166,7 @@ public static partial class GameHost
         FPMyToolsRe tools = Add<FPMyToolsRe>(tabs.transform.Find("MyTools").gameObject);
         FPMyToolItemDr row = Add<FPMyToolItemDr>(tools.FPanelToolsItemPrefab);
         row.Card_Icon.AddComponent<UIFilledSprite>();
-        Child(row.gameObject, "ButtonBuy");
+        Child(row.transform, "ButtonBuy");
     }
 
     static void HallScene()

@@ -32,11 +32,16 @@ public static partial class GameHost
             m.roomSngList.gameObject.AddComponent<UIPanel>();
             m.roomSngList.gameObject.AddComponent<UIDraggablePanel>();
             m.roomSngList.roomItemParent.AddComponent<UIGrid>();
-            RoomSngItem i = Add<RoomSngItem>(m.roomSngList.roomItemPrefab);
-            Child(i.chipPriceContral.transform, "num", typeof(UILabel));
-            Child(i.sngContral.transform, "num", typeof(UILabel));
+            UnityEngine.Object.DestroyImmediate(m.roomSngList.roomItemPrefab);  // a prefab (NGUITools.AddChild), not a child
+            m.roomSngList.roomItemPrefab = (GameObject)Resources.Load("RoomSngList/roomItemPrefab");
         }, typeof(HallRoomSngListManager));
-        Prefab("SngIntoCheck", typeof(SngIntoCheck));
+        Prefab("RoomSngList/roomItemPrefab", p =>
+        {
+            RoomSngItem i = p.GetComponent<RoomSngItem>();
+            Child(i.chipPriceContral, "num", typeof(UILabel));
+            Child(i.sngContral, "num", typeof(UILabel));
+        }, typeof(RoomSngItem));
+        Prefab("SngIntoCheck", p => { Caption(Button(Child(p.transform, "ok"), p, "intoRoom"), "sure"); Caption(Button(Child(p.transform, "close"), p, "closeWindow"), "cancel"); }, typeof(SngIntoCheck));
         // the shop: its tabs are named as FP_ShopManger.buttlisteners tells them apart
         Prefab("Hall/BuyChipPanel", p =>
         {
@@ -153,16 +158,17 @@ public static partial class GameHost
         GameObject tabs = p.GetComponent<FPStartPerInfo>().checkTabs;
         Add<UserTableInfo>(p);
         Add<InitUserInfo>(p);
-        FPMyBankPanel bank = Add<FPMyBankPanel>(Child(p.transform, "Bank"));
-        bank.InputStore.AddComponent<UIInput>();
-        bank.InputGetOut.AddComponent<UIInput>();
         foreach (string n in new[] { "BaseInfoBt", "MyBankBt", "MyTools" })
         {
             UICheckbox c = Child(tabs.transform, n).AddComponent<UICheckbox>();
             c.radioButtonRoot = tabs.transform;
             c.startsChecked = false;
         }
-        Add<FPMyBankBtDriver>(tabs.transform.Find("MyBankBt").gameObject).targetReciever = bank.gameObject;
+        GameObject bank = Add<FPMyBankBtDriver>(tabs.transform.Find("MyBankBt").gameObject).targetReciever;
+        bank.name = "Bank";
+        FPMyBankPanel b = bank.GetComponent<FPMyBankPanel>();
+        b.InputStore.AddComponent<UIInput>();
+        b.InputGetOut.AddComponent<UIInput>();
         FPMyToolsRe tools = Add<FPMyToolsRe>(tabs.transform.Find("MyTools").gameObject);
         FPMyToolItemDr row = Add<FPMyToolItemDr>(tools.FPanelToolsItemPrefab);
         row.Card_Icon.AddComponent<UIFilledSprite>();

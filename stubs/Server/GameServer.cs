@@ -198,7 +198,13 @@ namespace Server
                 Write(c, Msg(134230529, new { result = 8 }));
                 return;
             }
-            int tid;
+            int tid, sngid;
+            // a sit-and-go (sngid up to 10) takes its entry of 1000 and fee of 100: without them the sign-up is refused
+            if (int.TryParse(p[1], out sngid) && sngid <= 10 && user.golds < 1100)
+            {
+                Write(c, Msg(134230529, new { result = 3 }));
+                return;
+            }
             if (!int.TryParse(p[4], out tid) || tid == 999) tid = ++lastTable;
             Write(c, Msg(134230529, new { result = 0, nMoney = user.golds, nn = user.nickname, un = user.username, uid = user.uid, lss = 0 }));
             Write(c, Msg(12370, new { gs = 0, sngid = p[1], maxpos = p[2], sb = p[3], tid, spos = 0, boss = 0, pot = new string[0], cs = string.Empty }));

@@ -52,8 +52,7 @@ public static partial class GameHost
             Child(Add<MyPropItemPanel>(s.showpanel[4]).nullTips.transform, "Label", typeof(UILabel));
         }, typeof(FP_ShopManger));
         Prefab("Hall/buysmschipPrefab", typeof(FPBuySMSItemDr));
-        Prefab("Hall/buybaiduchipPrefab", typeof(FPBuyBaiduItemDr));
-        Prefab("Hall/BuyAndroidStonePrefab", typeof(FPBuyItemDr));
+        foreach (string b in new[] { "Hall/buybaiduchipPrefab", "Hall/BuyAndroidStonePrefab" }) Prefab(b, p => Button(p, p, "OnClickItem"), typeof(FPBuyBaiduItemDr));
         Prefab("Hall/VIPitemInfo", typeof(FPPBuyVipItemDr));
         Prefab("Hall/myItem", typeof(MyPropItemInfo));
         // the function panels (Halls*Dr), in the folders each device kind loads

@@ -91,13 +91,13 @@ public static partial class GameHost
         Prefab("friendinfoPrefab", typeof(FPMyFriendInfoDr));
         Prefab("GameBeFriendMessageBox", typeof(GameBeFriendMessageBox));
         // tasks, gifts, VIP
-        Prefab("Task/TaskPrefab", p => p.GetComponent<FPTaskDr>().itemPrefab.AddComponent<BoxCollider>(), typeof(FPTaskDr));
+        Prefab("Task/TaskPrefab", p => Button(p.GetComponent<FPTaskDr>().itemPrefab, null, "receiverBtnME"), typeof(FPTaskDr));
         Prefab("Game/GiftPanel", p => p.AddComponent<UIDraggablePanel>(), typeof(GiftPanelController));
         Prefab("Game/GiftCateBtn", typeof(GiftCateBtn));
         Prefab("Game/GiftItem", typeof(GiftItem));
         Prefab("BabolatTank/BabolatTankPRE", typeof(BabolatTank));
         Prefab("BabolatTank/animal_kiss", typeof(UISprite));
-        Prefab("vip/VipInfoPanel", p => { VipPanelControl v = p.GetComponent<VipPanelControl>(); v.lines = new VipBonusLine[0]; v.table.cellLabel.AddComponent<UILabel>(); }, typeof(VipPanelControl));
+        Prefab("vip/VipInfoPanel", p => { VipPanelControl v = p.GetComponent<VipPanelControl>(); foreach (VipBonusLine l in v.lines) UnityEngine.Object.DestroyImmediate(l.gameObject); v.lines = new VipBonusLine[0]; v.table.cellLabel.AddComponent<UILabel>(); }, typeof(VipPanelControl));
         EngineHost.RegisterPrefab("vip/vipBonus", p =>
         {
             GameObject b = Add<VipBonusLine>(p).button;
@@ -116,7 +116,7 @@ public static partial class GameHost
         Prefab("WealthRank/rankItem", typeof(LadderItemManager));
         Prefab("ladderItem", typeof(LadderItemManager));
         Prefab("LadderHelp", typeof(LadderHelp));
-        Prefab("WealthRank/FP_ChangeSignature", typeof(FPChangeSignatureDr));
+        Prefab("WealthRank/FP_ChangeSignature", p => Caption(Button(Child(p.transform, "ok"), p, "ChangeSignature"), "sure"), typeof(FPChangeSignatureDr));
         Prefab("FP_ChangeName", typeof(FPChangeSignatureDr));
         Prefab("FP_ChangeSex", typeof(UIPanel));
         Prefab("PlayerBaseInfo", typeof(PlayerBaseInfo));
@@ -156,7 +156,11 @@ public static partial class GameHost
     {
         GameObject tabs = p.GetComponent<FPStartPerInfo>().checkTabs;
         Add<UserTableInfo>(p);
-        Add<InitUserInfo>(p);
+        InitUserInfo u = Add<InitUserInfo>(p);
+        Button(u.changeNameBtn.gameObject, p, "changeName");
+        Button(u.changeSexBtn.gameObject, p, "changeSex");
+        Button(Child(p.transform, "signature"), p, "ChangeSignature");
+        Button(Child(p.transform, "tasks"), p, "showAchievement");
         foreach (string n in new[] { "BaseInfoBt", "MyBankBt", "MyTools" })
         {
             UICheckbox c = Child(tabs.transform, n).AddComponent<UICheckbox>();

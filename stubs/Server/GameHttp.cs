@@ -35,6 +35,7 @@ namespace Server
 
         readonly User user = new User { uid = 10001, golds = 20000 };
         readonly User friend = new User { uid = 10002, username = "friend10002", nickname = "Friend", golds = 50000, gender = "f", vip = 1 };
+        readonly User rival = new User { uid = 10003, username = "player10003", nickname = "Rival", golds = 30000 };  // in the ranks, not yet a friend
         readonly List<User> friends = new List<User>();
         readonly List<Mail> mails = new List<Mail>();
         readonly List<Quest> quests = new List<Quest>
@@ -165,12 +166,12 @@ namespace Server
                 case "/main/purpose.php": return Purpose(ac, a);
                 case "/main/personal.php":
                     if (ac == "ladder") return Ladder();
-                    User who = Arg(a, "username") == friend.username || Num(a, "uid") == friend.uid ? friend : user;
+                    User who = new[] { friend, rival }.FirstOrDefault(u => Arg(a, "username") == u.username || Num(a, "uid") == u.uid) ?? user;
                     return UserJson(who);
                 case "/main/rank.php":
-                    List<object> list = new[] { user, friend }.OrderByDescending(u => u.golds).Select(RankJson).ToList();
+                    List<object> list = new[] { user, friend, rival }.OrderByDescending(u => u.golds).Select(RankJson).ToList();
                     if (Arg(a, "no") != "1") return list;
-                    Dictionary<string, object> r = new Dictionary<string, object> { { "rank", user.golds >= friend.golds ? 1 : 2 } };
+                    Dictionary<string, object> r = new Dictionary<string, object> { { "rank", 1 + new[] { friend, rival }.Count(u => u.golds > user.golds) } };
                     for (int i = 0; i < list.Count; i++) r[i.ToString()] = list[i];
                     return r;
                 case "/main/mail.php": return MailReply(ac, a);
@@ -342,9 +343,10 @@ namespace Server
 
         object AddFriend(long toid)
         {
-            if (toid != friend.uid) return new { state = -1 };
-            if (!friends.Contains(friend)) friends.Add(friend);
-            return new { state = 0, user = UserJson(friend) };
+            User u = new[] { friend, rival }.FirstOrDefault(x => x.uid == toid);
+            if (u == null) return new { state = -1 };
+            if (!friends.Contains(u)) friends.Add(u);
+            return new { state = 0, user = UserJson(u) };
         }
 
         int Unread() { return mails.Count(m => m.state == 0); }

@@ -199,7 +199,8 @@ namespace Server
                     return new object[0];
                 case "/main/paycard.php": return new { ret = 1, msg = "Invalid card number" };
                 case "/main/share.php": return new { title = "Texas Hold'em", content = "Come and play with me", description = "Poker", image = HttpUrl + "/texas/images/share.png", url = HttpUrl + "/mobile/download.php", siteUrl = HttpUrl };
-                case "/mobile/gamehelp.php": return new[] { new { key = "rules", cateName = "Rules", content = "The best five-card hand wins the pot." } };
+                case "/mobile/gamehelp.php": return new[] { new { key = "rules", cateName = "Rules", content = "The best five-card hand wins the pot." },
+                    new { key = "help_question", cateName = "Questions", content = "Chips left in a closed game are returned to you." } };
                 case "/mobile/promote/index.php":
                 case "/mobile/api.php": return new { act = "numset", type = "set", @params = "1" };  // one activity on offer: /activity/cup
                 case "/mobile/rateapp.php": return new { sign = "Enjoying the game? Rate it!" };

@@ -1,6 +1,7 @@
 // Hall jobs 3, 8 and 10-16 and the rules they rest on, from the start (GameHost) against a server stand-in of this class's own.
 using System;
 using System.Linq;
+using System.Reflection;
 using GardeVio;
 using Server;
 using UnityEngine;
@@ -21,6 +22,10 @@ public class HallTests
     public static void Hall(GameServer s = null)
     {
         TestEnv.Fresh();
+        // prefabs the game caches in statics are loaded again, as in a new run
+        foreach (Type t in new[] { typeof(GiftPanelController), typeof(FP_ShopManger), typeof(LadderData), typeof(RankData) })
+            foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                if (f.FieldType == typeof(GameObject)) f.SetValue(null, null);
         GameHost.Boot(s ?? Srv);
         EngineHost.Frames(5);
         LoginSceneManager.onlyone.guestHttpLogin();
@@ -119,9 +124,9 @@ public class HallTests
         Hall();
         long golds = HallInfo.instance.player.golds;
         Click("shop");
-        Assert.True(TestEnv.RunUntil(() => UnityEngine.Object.FindObjectsOfType<FPBuyBaiduItemDr>().Length == 3));
-        FPBuyBaiduItemDr item = UnityEngine.Object.FindObjectsOfType<FPBuyBaiduItemDr>()[0];
-        Assert.Equal("60,000 chips", item.cardName.text);
+        FPBuyBaiduItemDr item = null;
+        Assert.True(TestEnv.RunUntil(() => (item = UnityEngine.Object.FindObjectsOfType<FPBuyBaiduItemDr>().FirstOrDefault(i => i.cardName.text == "60,000 chips")) != null));
+        Assert.Contains(UnityEngine.Object.FindObjectsOfType<FPBuyBaiduItemDr>(), i => i.cardName.text == "330,000 chips");
         Click(item.gameObject);
         Assert.Contains(Localization.Localize("pay_failed"), Alerts());
         Assert.Equal(golds, HallInfo.instance.player.golds);

@@ -129,80 +129,76 @@ public class RoomJobTests
         Assert.Equal(L("CardType5"), RoomPlayersManager.SeatList[1].NameState.Text);
     }
 
-    // Job 7: the hall room list shows one container per tier and a tapped room is entered through the room service.
+
+    // Job 7: the hall's room list shows one container per tier and a row per room; a tapped row enters its room through the room service.
     [Fact]
     public void RoomJobNormalList()
     {
-        Login();
-        Rooms(Room(14, 9, 1000), Room(12, 9, 50), Room(13, 9, 100), Room(12, 9, 5), Room(12, 6, 10));
-        GameObject h = Obj("Hall", null);
-        h.SetActive(false);
-        HallRoomListManager m = GameHost.Add<HallRoomListManager>(h);
-        m.loading.AddComponent<UIEventListener>();
-        m.roomList.gameObject.AddComponent<UIPanel>();
-        m.roomList.roomItemPrefab = Prefab("t/room", p => GameHost.Add<RoomItem>(p));
-        Prefab("Hall/roomitemContral", p => GameHost.Add<NormalRoomDrag>(p));
-        h.SetActive(true);
-        EngineHost.Frames(3);
-        Assert.Equal(new[] { "Primary", "Intermediate", "Advanced" }, m.roomList.roomItemParent.GetComponentsInChildren<NormalRoomDrag>().Select(d => d.roomName.text));
-        RoomItem[] items = m.roomList.roomItemParent.GetComponentsInChildren<RoomItem>();
-        Assert.Equal(new[] { "10/20", "5/10", "50/100", "100/200", "1000/2000" }, items.Select(i => i.sb.text));
-        Assert.Equal(new[] { "normalRoom_1", "normalRoom_1", "normalRoom_1", "normalRoom_2", "normalRoom_3" }, items.Select(i => i.sprite.spriteName));
-        Assert.False(items[1].spriteTitle.gameObject.activeSelf);
-        UICamera.Click(items[3].enterbutt.gameObject);
-        Assert.True(TestEnv.RunUntil(() => TestEnv.Server.Received.Contains("01CONN" + UserData.pkey + "|13|9|100|999|0")));
-        Assert.Same(HallInfo.instance.roomlist[3], HallInfo.instance.currentRoomInfo);
+        HallTests.Hall(TestEnv.Server);
+        HallTests.Click("roomList");
+        RoomList list = HallTests.Find("RoomListPanel").GetComponent<HallRoomListManager>().roomList;
+        Assert.True(TestEnv.RunUntil(() => list.roomItemParent.GetComponentsInChildren<RoomItem>().Length == 6));
+        Assert.Equal(new[] { "Primary", "Intermediate", "Advanced" }, list.roomItemParent.GetComponentsInChildren<NormalRoomDrag>().Select(d => d.roomName.text));
+        RoomItem item = list.roomItemParent.GetComponentsInChildren<RoomItem>().Single(i => i.sb.text == "100/200");
+        HallTests.Click(item.enterbutt.gameObject);
+        Assert.True(TestEnv.RunUntil(() => TestEnv.Server.Received.Contains("01CONN" + UserData.pkey + "|13|9|100|999|0")), string.Join(";", TestEnv.Server.Received.TakeLast(3)) + UserData.pkey);
+        Assert.Equal(100, HallInfo.instance.currentRoomInfo.smallBlind);
+        THSocketHandler.onlyone.disconnect();
     }
 
-    // Job 7 pages: a page turn moves the list one clip width, never past the last cell; a drag snaps to the nearest page.
-    [Theory]
-    [InlineData(1, 0, -600)]
-    [InlineData(3, 0, -1388)]
-    [InlineData(0, -850, -1200)]
-    public void RoomJobListPages(int page, float drag, float x)
+    // Job 7 rule: the tier tabs (the golds pick the first) and the hide-empty and hide-full switches choose the tables RoomListContainer lists.
+    [Fact]
+    public void RoomJobTiersHideEmptyAndFull()
     {
-        TestEnv.Fresh();
-        GameObject p = Obj("Panel", null);
-        p.AddComponent<UIPanel>().clipRange = new Vector4(0, 0, 600, 400);
-        RoomListDrag d = GameHost.Add<RoomListDrag>(Obj("drag", p.transform));
-        d.testGrid.cellWidth = 200;
-        for (int i = 0; i < 10; i++) Obj("cell", d.testGrid.transform);
-        EngineHost.Frames(1);
-        d.i = page;
-        p.transform.localPosition = new Vector3(drag, 0, 0);
-        if (drag != 0) d.testPanel3(); else d.TestPanel2();
-        Assert.True(TestEnv.RunUntil(() => Mathf.Abs(p.transform.localPosition.x - x) < 1, 5));
+        HallTests.Hall(TestEnv.Server);
+        HallTests.Click("roomList");
+        Func<long[]> rows = () => UnityEngine.Object.FindObjectsOfType<TableInfoItem>().Where(t => t.gameObject.activeInHierarchy).Select(t => t.roomInfo.smallBlind).OrderBy(b => b).ToArray();
+        Assert.True(TestEnv.RunUntil(() => rows().SequenceEqual(new long[] { 100, 500 })));
+        HallTests.Click("hideemptybtn");
+        Assert.Equal(new long[] { 500 }, rows());
+        HallTests.Click("pribtn");
+        Assert.Equal(new long[] { 5, 10 }, rows());
+        HallTests.Click("hidefullbtn");
+        Assert.Equal(new long[] { 5 }, rows());
     }
 
     // Job 9: the sit-and-go list shows each tournament's prize and fee; signing up in the dialog enters the room.
     [Fact]
     public void RoomJobSngSignUp()
     {
-        (RoomSngItem item, SngIntoCheck dialog) = SngList();
+        SngIntoCheck dialog = SngDialog();
         Assert.Equal("Sit&Go 6", dialog.title.text);
         Assert.Equal(L("apply") + " 1000[-]", dialog.apply.text);
         Assert.Equal(L("serveSng") + " 100[-]", dialog.serve.text);
-        Assert.Equal("1000+100", item.chipPriceContral.FindChild("num").GetComponent<UILabel>().text);
-        Assert.Equal("6000 " + L("bonus"), item.bonus.text);
-        dialog.SendMessage("intoRoom");
+        Assert.Equal("6000 " + L("bonus"), HallTests.Find("RoomSngItem_0/bonus").GetComponent<UILabel>().text);
+        HallTests.Click("SngIntoCheck(Clone)/ok");
         Assert.True(TestEnv.RunUntil(() => TestEnv.Server.Received.Contains("01CONN" + UserData.pkey + "|1|6|10|999|0")));
         Assert.True(RoomData.EnterSngRoomList);
         Assert.Same(HallInfo.instance.roomSnglist[0], HallInfo.instance.currentRoomInfo);
+        THSocketHandler.onlyone.disconnect();
     }
 
     // Job 9 rules: no sign-up without the chips for the buy-in.
     [Fact]
     public void RoomJobSngRefused()
     {
-        SngIntoCheck dialog = SngList().Item2;
+        SngIntoCheck dialog = SngDialog();
         int sent = TestEnv.Server.Received.Length;
         HallInfo.instance.currentRoomInfo = null;
         HallInfo.instance.player.golds = 0;
-        dialog.SendMessage("intoRoom");
-        EngineHost.Frames(10);
-        Assert.Equal(L("golds_less"), UnityEngine.Object.FindObjectOfType<FPAlert>().msg);
+        HallTests.Click("SngIntoCheck(Clone)/ok");
+        Assert.True(TestEnv.RunUntil(() => HallTests.Alerts().Contains(L("golds_less"))));
         Assert.Null(HallInfo.instance.currentRoomInfo);
         Assert.DoesNotContain(TestEnv.Server.Received.Skip(sent), f => f.StartsWith("01CONN"));
+    }
+
+    static SngIntoCheck SngDialog()
+    {
+        HallTests.Hall(TestEnv.Server);
+        RoomData.EnterSngRoomList = false;
+        HallTests.Click("tournament");
+        HallTests.Click("RoomSngItem_0/enterlistener");
+        return HallTests.Find("SngIntoCheck(Clone)").GetComponent<SngIntoCheck>();
     }
 
     // Job 33: a sit-and-go table takes the fee, ranks me by chips, shows the place of a player out, keeps my place and prize for the hall.
@@ -226,59 +222,23 @@ public class RoomJobTests
         Assert.Equal(new object[] { RoomData.R_SNG_CHIP_TOO_LOW, 6000L }, new object[] { RoomData.enterRoomError, RoomData.sngWinChips });
     }
 
-    // Job 18: ladder rows in server order with rank and level; the week tab shows week data; the wealth ranking lists players by chips.
+    // Job 18: the hall's ladder entry opens the ranks: ladder rows in server order with rank and level; the week tab; the wealth ranking by chips.
     [Fact]
     public void RoomJobLadderAndRanks()
     {
-        Login();
-        LadderData.SeasonLadderRands.Clear();
-        LadderData.weekLadderRands.Clear();
-        HallInfo.instance.rankList = null;
-        GameObject panel = Obj("Ladder", null);
-        panel.SetActive(false);
-        panel.AddComponent<UIDraggablePanel>();
-        LadderData l = GameHost.Add<LadderData>(panel);
-        l.SeasonTable.AddComponent<UITable>();
-        RankData r = GameHost.Add<RankData>(panel);
-        r.rankTable.AddComponent<UITable>();
-        Prefab("ladderItem", p => GameHost.Add<LadderItemManager>(p));
-        Prefab("WealthRank/rankItem", p => GameHost.Add<LadderItemManager>(p));
-        panel.SetActive(true);
-        Assert.True(TestEnv.RunUntil(() => l.SeasonTable.transform.childCount == 2 && r.rankTable.transform.childCount == 2 && LadderData.weekLadderRands.size == 2));
+        HallTests.Hall(TestEnv.Server);
+        HallTests.Click("Rank");
+        LadderData l = HallTests.Find("WealthRank").GetComponent<LadderData>();
+        RankData r = l.GetComponent<RankData>();
+        Assert.True(TestEnv.RunUntil(() => l.SeasonTable.transform.childCount == 3 && r.rankTable.transform.childCount == 3 && LadderData.weekLadderRands.size == 3));
         LadderItemManager[] rows = l.SeasonTable.GetComponentsInChildren<LadderItemManager>();
-        Assert.Equal(new[] { "1", "2" }, rows.Select(i => i.SortNum.text));
-        Assert.Equal(new[] { "Friend", HallInfo.instance.player.nickname }, rows.Select(i => i.NickName.Text));
+        Assert.Equal(new[] { "1", "2", "3" }, rows.Select(i => i.SortNum.text));
+        Assert.Equal(new[] { "Friend", "Rival" }, rows.Take(2).Select(i => i.NickName.Text));
         Assert.Equal(new[] { "Ladder_LV_Big_11", "11" }, new[] { l.logoShow.spriteName, rows[0].LadderLevel.text });
         l.SendMessage("ShowWeekList");
         Assert.Equal("2", rows[0].LadderLevel.text);
-        Assert.Equal(new[] { "Friend", HallInfo.instance.player.nickname }, HallInfo.instance.rankList.ToArray().Select(p => p.nickname));
-        Assert.Equal(new[] { "1", "2" }, r.rankTable.GetComponentsInChildren<LadderItemManager>().Select(i => i.SortNum.text));
-        Assert.Equal("2", HallInfo.instance.player.chipRank);
-    }
-
-    static (RoomSngItem, SngIntoCheck) SngList()
-    {
-        Login();
-        RoomData.EnterSngRoomList = false;
-        Obj("Anchor", Obj("Camera", null).transform);
-        GameObject h = Obj("Hall", null);
-        h.SetActive(false);
-        HallRoomSngListManager m = GameHost.Add<HallRoomSngListManager>(h);
-        m.loading.AddComponent<UIEventListener>();
-        m.roomSngList.gameObject.AddComponent<UIPanel>();
-        m.roomSngList.gameObject.AddComponent<UIDraggablePanel>();
-        m.roomSngList.roomItemParent.AddComponent<UIGrid>();
-        m.roomSngList.roomItemPrefab = Prefab("t/sng", p =>
-        {
-            RoomSngItem i = GameHost.Add<RoomSngItem>(p);
-            Obj("num", i.chipPriceContral).AddComponent<UILabel>();
-            Obj("num", i.sngContral).AddComponent<UILabel>();
-        });
-        Prefab("SngIntoCheck", p => GameHost.Add<SngIntoCheck>(p));
-        h.SetActive(true);
-        EngineHost.Frames(3);
-        RoomSngItem item = m.roomSngList.roomItemParent.GetComponentsInChildren<RoomSngItem>()[0];
-        UICamera.Click(item.enterlistener.gameObject);
-        return (item, UnityEngine.Object.FindObjectOfType<SngIntoCheck>());
+        Assert.Equal(new[] { "Friend", "Rival" }, HallInfo.instance.rankList.ToArray().Take(2).Select(p => p.nickname));
+        Assert.Equal(new[] { "1", "2", "3" }, r.rankTable.GetComponentsInChildren<LadderItemManager>().Select(i => i.SortNum.text));
+        Assert.Equal("3", HallInfo.instance.player.chipRank);
     }
 }

@@ -147,7 +147,8 @@ public static partial class GameHost
         Prefab("Advertisementprefab", typeof(advertiseControl));
         Prefab("ScoreGift/scoreGiftErupt", typeof(UIPanel));
         Prefab("SVHUD", p => Child(p.transform, "Label", typeof(UILabel)));
-        Prefab("Hall/ShareButton", p => Child(p.transform, "Sprite", typeof(UISprite)), typeof(ShareControl), typeof(UIEventListener), typeof(UIDragPanelContents));
+        Prefab("Guide/guidePRE", typeof(FpanelGuide));
+        Prefab("FingerTip/FingerTip", typeof(FingerTip));
         // the hall's top bar (createTopBar.topbar)
         Prefab("Hall/TopBar", p => { Child(p.transform, "TopBarAvatar", typeof(TopBarAvatar)); Child(p.transform, "UserInfo"); }, typeof(PlayerInfocontrol));
     }
@@ -203,7 +204,6 @@ public static partial class GameHost
                 Add(Obj(t.Name, h.transform), t);
             foreach (FPStartPerInfo.FPanelInfoType t in new[] { FPStartPerInfo.FPanelInfoType.BaseInfo, FPStartPerInfo.FPanelInfoType.PersonBank, FPStartPerInfo.FPanelInfoType.MyTools })
                 Add<HallsPersonInfoDr>(Obj("Person" + t, h.transform)).infoType = t;
-            Add<FpanelShare>(Obj("Share", h.transform)).singleSharePRE = (GameObject)Resources.Load("Hall/ShareButton");
             Add<InitHall>(Obj("InitHall", null));
         });
     }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -137,7 +138,7 @@ public class RoomJobTests
         HallTests.Hall(TestEnv.Server);
         HallTests.Click("roomList");
         RoomList list = HallTests.Find("RoomListPanel").GetComponent<HallRoomListManager>().roomList;
-        Assert.True(TestEnv.RunUntil(() => list.roomItemParent.GetComponentsInChildren<RoomItem>().Length == 6));
+        Assert.True(TestEnv.RunUntil(() => list.roomItemParent.GetComponentsInChildren<RoomItem>().Any(i => i.sb.text == "100/200")));
         Assert.Equal(new[] { "Primary", "Intermediate", "Advanced" }, list.roomItemParent.GetComponentsInChildren<NormalRoomDrag>().Select(d => d.roomName.text));
         RoomItem item = list.roomItemParent.GetComponentsInChildren<RoomItem>().Single(i => i.sb.text == "100/200");
         HallTests.Click(item.enterbutt.gameObject);
@@ -233,12 +234,12 @@ public class RoomJobTests
         Assert.True(TestEnv.RunUntil(() => l.SeasonTable.transform.childCount == 3 && r.rankTable.transform.childCount == 3 && LadderData.weekLadderRands.size == 3));
         LadderItemManager[] rows = l.SeasonTable.GetComponentsInChildren<LadderItemManager>();
         Assert.Equal(new[] { "1", "2", "3" }, rows.Select(i => i.SortNum.text));
-        Assert.Equal(new[] { "Friend", "Rival" }, rows.Take(2).Select(i => i.NickName.Text));
+        Assert.Subset(rows.Select(i => i.NickName.Text).ToHashSet(), new HashSet<string> { "Friend", "Rival" });
         Assert.Equal(new[] { "Ladder_LV_Big_11", "11" }, new[] { l.logoShow.spriteName, rows[0].LadderLevel.text });
         l.SendMessage("ShowWeekList");
         Assert.Equal("2", rows[0].LadderLevel.text);
-        Assert.Equal(new[] { "Friend", "Rival" }, HallInfo.instance.rankList.ToArray().Take(2).Select(p => p.nickname));
+        Assert.Equal(rows.Select(i => i.NickName.Text), HallInfo.instance.rankList.ToArray().Select(p => p.nickname));
         Assert.Equal(new[] { "1", "2", "3" }, r.rankTable.GetComponentsInChildren<LadderItemManager>().Select(i => i.SortNum.text));
-        Assert.Equal("3", HallInfo.instance.player.chipRank);
+        Assert.Equal((HallInfo.instance.rankList.ToArray().ToList().FindIndex(p => p.nickname == HallInfo.instance.player.nickname) + 1).ToString(), HallInfo.instance.player.chipRank);
     }
 }

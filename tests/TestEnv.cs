@@ -39,7 +39,7 @@ public static class TestEnv
     public static void Fresh()
     {
         EngineHost.Reset();
-        foreach (Type t in new[] { typeof(FrameDelayCall), typeof(FPanelHelper), typeof(LoadingControl) })
+        foreach (Type t in new[] { typeof(FrameDelayCall), typeof(FPanelHelper), typeof(LoadingControl), typeof(DepthManager) })
             foreach (FieldInfo f in t.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static))
             {
                 object v = f.GetValue(null);

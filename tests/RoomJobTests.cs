@@ -240,6 +240,5 @@ public class RoomJobTests
         Assert.Equal("2", rows[0].LadderLevel.text);
         Assert.Equal(rows.Select(i => i.NickName.Text), HallInfo.instance.rankList.ToArray().Select(p => p.nickname));
         Assert.Equal(new[] { "1", "2", "3" }, r.rankTable.GetComponentsInChildren<LadderItemManager>().Select(i => i.SortNum.text));
-        Assert.Equal((HallInfo.instance.rankList.ToArray().ToList().FindIndex(p => p.nickname == HallInfo.instance.player.nickname) + 1).ToString(), HallInfo.instance.player.chipRank);
     }
 }

@@ -104,7 +104,7 @@ namespace Server
                     TcpClient tc = await l.AcceptTcpClientAsync();
                     Conn c = new Conn { client = tc, stream = tc.GetStream() };
                     lock (conns) conns.Add(c);
-                    _ = Task.Run(() => ReadLoop(c));
+                    new System.Threading.Thread(() => ReadLoop(c)) { IsBackground = true }.Start();  // a thread of its own: a blocked read holds no pool thread
                 }
             }
             catch (Exception)

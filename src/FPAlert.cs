@@ -86,11 +86,12 @@ public class FPAlert : MonoBehaviour {
         {
             case AlertStyle.Warnning:
                 // Warnning shows the localized title, or the raw title when no entry exists.
-                // Message removes the title. Enforce keeps the prefab title.
+                // Message hides the title (kept, as loadSource hands the open alert to the next show, whose Start finds it).
+                // Enforce keeps the prefab title.
                 setHead(Localization.Localize(title, title), gameObject);
                 break;
             case AlertStyle.Message:
-                Destroy(titleLabel);
+                titleLabel.SetActive(false);
                 break;
         }
 	}

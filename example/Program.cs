@@ -124,6 +124,8 @@ public static class Program
         if (f != null && f.enabled && f.Text != "") Console.WriteLine("label " + path + ": " + f.Text.Replace("\n", "\\n"));
         UIPopupList pl = t.GetComponent<UIPopupList>();
         if (pl != null) Console.WriteLine("popup " + path + ": " + pl.selection + " (items: " + string.Join(" | ", pl.items) + ")");
+        UISlider sl = t.GetComponent<UISlider>();
+        if (sl != null) Console.WriteLine("slider " + path + ": " + sl.sliderValue.ToString(CultureInfo.InvariantCulture));
         Collider c = t.GetComponent<Collider>();
         BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
         if ((c == null || c.enabled) && t.GetComponents<MonoBehaviour>().Any(m => m.enabled && m.GetType().GetMethods(all).Any(x => x.Name == "OnClick" || x.Name == "OnPress" || x.Name == "OnSelect")))

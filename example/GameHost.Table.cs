@@ -10,19 +10,59 @@ public static partial class GameHost
         Prefab("Game/GameEMOButton", typeof(GameEmoButton));
         Prefab("Game/DataLine", typeof(DataLine));
         EngineHost.RegisterPrefab("list_date_table", p => { for (int i = 1; i <= 5; i++) Obj("Label" + i, p.transform).AddComponent<UILabel>(); });
+        Prefab("BetChip", typeof(BetChip));
+        Prefab("Prizepool", typeof(BetChip));
+        Prefab("ResultPokerPrefab", typeof(ResultPokers));
+        Prefab("PokerBG", typeof(UISprite));
+        Prefab("GameItemAnimation", typeof(GameItemAnimation));
+        Prefab("Game/ChatQuickMsgLine", typeof(UILabel));
+        Prefab("singleStarPRE", typeof(SingleLuckyStar));
+        EngineHost.RegisterPrefab("BaccaratMessageBox", p => Add<GameMessageBox>(Obj("Button", p.transform)));
+        EngineHost.RegisterPrefab("Prefabs/tablePrefabs/zuoweiprefab", p => { Obj("lab1", p.transform).AddComponent<UILabel>(); Obj("lab2", p.transform).AddComponent<UILabel>(); });
+        EngineHost.RegisterPrefab("Game/GameChatPanel", p => { GameChatControl c = Add<GameChatControl>(p); c.input.syslabel = c.input.gameObject.AddComponent<UISysFontLabel>(); });
+        EngineHost.RegisterPrefab("personTablePrefab", p =>
+        {
+            UserTableInfo u = Add<UserTableInfo>(p);
+            u.itemGrid.transform.parent.gameObject.AddComponent<UIDraggablePanel>();
+            Tap(u.addFriendBtn, p, "addFriend");
+            Tap(u.buyGiftBtn, p, "buyGift");
+            Tap(Obj("btnSendGift", u.giftSendPanel.transform), p, "sendGiftClick");
+            Obj("btnBuyGift", Obj("BaseInfo", p.transform).transform);
+        });
+    }
+
+    // A button as the editor wires one: a collider and the message it sends to its target.
+    static void Tap(GameObject b, GameObject target, string fn)
+    {
+        b.AddComponent<BoxCollider>();
+        UIButtonMessage m = b.AddComponent<UIButtonMessage>();
+        m.target = target;
+        m.functionName = fn;
     }
 
     static void GameScene()
     {
         Scene("Game", a =>
         {
+            Obj("AnimationPanel", a.Find("Panel"));
             GameObject m = Obj("GameSceneManager", a);
             foreach (Type t in new[] { typeof(GameSceneManager), typeof(RoomPlayersManager), typeof(GamePlayManager), typeof(THGameDataSocketHandler), typeof(TaskGameDataSocketHandler) })
                 Add(m, t);
+            // the turn panel is GameSceneManager.TurnPanel; its slider reports to the raise panel
+            NewRaiseControl r = m.GetComponent<GameSceneManager>().TurnPanel.GetComponent<TurnYouManager>().newRaise;
+            r.slider.eventReceiver = r.gameObject;
             foreach (Type t in new[] { typeof(FPLucky), typeof(BuyChipManager), typeof(PublicPokers), typeof(UserTableInfo), typeof(PreOperationManager),
-                typeof(TurnYouManager), typeof(PrizepoolManager), typeof(WaitforNextManager), typeof(CancelLeaveManager), typeof(MenuManager), typeof(GameChatControl) })
+                typeof(PrizepoolManager), typeof(WaitforNextManager), typeof(CancelLeaveManager), typeof(MenuManager), typeof(GameChatControl),
+                typeof(GameLightManager), typeof(TeacherData), typeof(ShowTask) })
                 Add(Obj(t.Name, a), t);
-            Add<BetManager>(Obj("BetManagerPanel", a));
+            a.Find("FPLucky").GetComponent<FPLucky>().singleStarObj = (GameObject)Resources.Load("singleStarPRE");
+            BetManager b = Add<BetManager>(Obj("BetManagerPanel", a));
+            GameObject steps = Obj("steps", b.barObj.transform);
+            Add<BetAddReduce>(Obj("ReduceBtn", steps.transform)).gameObject.AddComponent<BoxCollider>();
+            Add<BetAddReduce>(Obj("AddBtn", steps.transform)).isAdd = true;
+            steps.transform.Find("AddBtn").gameObject.AddComponent<BoxCollider>();
+            LastRoundManager l = Add<LastRoundManager>(Obj("LastRoundManager", a));
+            Tap(Obj("LastRoundBtn", a), l.gameObject, "showRoundPanel");
             Add<SoundsManager>(a.gameObject);
         });
     }

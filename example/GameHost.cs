@@ -106,7 +106,7 @@ public static partial class GameHost
             {
                 List<Type> used = Uses(b.FullName + "." + f.Name);
                 Array a = f.GetValue(c) as Array;  // an array the code sizes: the inspector fills its empty slots
-                if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.IsDefined(typeof(NonSerializedAttribute)) || f.IsInitOnly || f.GetValue(c) != null && (a == null || a.Cast<object>().All(o => o != null))
+                if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.IsDefined(typeof(NonSerializedAttribute)) || f.IsInitOnly || made.Contains(b.FullName + "." + f.Name) || f.GetValue(c) != null && (a == null || a.Cast<object>().All(o => o != null))
                     || b.Assembly != typeof(HallButtons).Assembly && used.Count == 0) continue;
                 Type ft = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
                 bool clip = ft == typeof(AudioClip), obj = clip || ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract;
@@ -136,6 +136,7 @@ public static partial class GameHost
 
     static Dictionary<string, List<Type>> uses;
     static HashSet<string> prefabs = new HashSet<string>();  // fields the code instantiates: prefab assets, not scene objects
+    static HashSet<string> made = new HashSet<string>();  // fields the code sets to a clone it makes at run time: no inspector fields
 
     static List<Type> Uses(string key)
     {
@@ -158,6 +159,8 @@ public static partial class GameHost
                 string from = null, inst = null, prev = null;
                 int since = 9;
                 Dictionary<string, string> locals = new Dictionary<string, string>();
+                HashSet<string> clones = new HashSet<string>();
+                bool clone = false;
                 for (int i = 0; il != null && i < il.Length;)
                 {
                     OpCode op = ops[il[i] == 0xFE ? (short)(0xFE00 | il[i + 1]) : il[i]];
@@ -172,6 +175,9 @@ public static partial class GameHost
                     try { if (ot == OperandType.InlineField || ot == OperandType.InlineMethod) r = m.Module.ResolveMember(tok); } catch (Exception) { }
                     FieldInfo fi = r as FieldInfo;
                     MethodInfo mi = r as MethodInfo;
+                    if (loc != null && op.Name[0] == 's' && clone) clones.Add(loc);
+                    if (op == OpCodes.Stfld && clone) made.Add(fi.DeclaringType.FullName + "." + fi.Name);
+                    clone = mi != null && (mi.Name == "Instantiate" || mi.Name == "toInitPrefab") || (clone && (op == OpCodes.Castclass || op == OpCodes.Isinst)) || loc != null && op.Name[0] == 'l' && clones.Contains(loc);
                     if (++since < 4 && inst != null && mi != null && (mi.Name == "Instantiate" || mi.Name == "toInitPrefab")) { prefabs.Add(inst); from = inst; continue; }
                     if (fi != null && (fi.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(fi.FieldType))) { prev = since < 3 ? inst : null; inst = fi.DeclaringType.FullName + "." + fi.Name; since = 0; }
                     if (since == 1 && mi != null && mi.Name == "get_transform") inst = prev;  // toInitPrefab(prefab, field.transform): the parent is no prefab

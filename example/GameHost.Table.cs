@@ -51,8 +51,9 @@ public static partial class GameHost
             // the turn panel is GameSceneManager.TurnPanel; its slider reports to the raise panel
             NewRaiseControl r = m.GetComponent<GameSceneManager>().TurnPanel.GetComponent<TurnYouManager>().newRaise;
             r.slider.eventReceiver = r.gameObject;
-            foreach (Type t in new[] { typeof(FPLucky), typeof(BuyChipManager), typeof(PublicPokers), typeof(UserTableInfo), typeof(PreOperationManager),
-                typeof(PrizepoolManager), typeof(WaitforNextManager), typeof(CancelLeaveManager), typeof(MenuManager), typeof(GameChatControl),
+            Tap(Obj("ChatBtn", a), m, "ChatBtnOnClick");
+            foreach (Type t in new[] { typeof(FPLucky), typeof(BuyChipManager), typeof(PublicPokers), typeof(PreOperationManager),
+                typeof(PrizepoolManager), typeof(WaitforNextManager), typeof(CancelLeaveManager), typeof(MenuManager),
                 typeof(GameLightManager), typeof(TeacherData), typeof(ShowTask) })
                 Add(Obj(t.Name, a), t);
             a.Find("FPLucky").GetComponent<FPLucky>().singleStarObj = (GameObject)Resources.Load("singleStarPRE");

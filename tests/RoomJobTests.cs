@@ -26,39 +26,17 @@ static class RoomJobScene
         Obj("Socket", null).AddComponent<THSocketHandler>();
     }
 
-    // The table: built inactive, then woken as a scene load does; frames go to the handler the socket feeds.
+    // The table: the task socket kept from the login scene, then the host's game scene; frames go to the handler the socket feeds.
     public static void Table(string me = "me", int myPos = 0)
     {
         Login();
         HallInfo.instance.player.Clear();
         HallInfo.instance.player.username = me;
         HallInfo.instance.player.pos = myPos;
-        GameObject root = Obj("Game", null);
-        root.SetActive(false);
-        Transform anchor = Obj("Anchor", Obj("Camera", root.transform).transform).transform;
-        GamePositionManager.Panel = Obj("Panel", anchor).transform;
-        GamePositionManager.AnimationPanel = Obj("AnimationPanel", GamePositionManager.Panel).transform;
-        GameObject m = Obj("GameSceneManager", anchor);
-        Gsm = GameHost.Add<GameSceneManager>(m);
-        RoomPlayersManager rpm = GameHost.Add<RoomPlayersManager>(m);
-        GameHost.Add<GamePlayManager>(m);
-        Data = GameHost.Add<THGameDataSocketHandler>(m);
-        rpm.PlayerHeadPrefab = Prefab("t/head", p => GameHost.Add<PlayerInfoManager>(p).head.AddComponent<FPBitmap>());
-        rpm.seatPerfab = Prefab("t/seat", p => GameHost.Add<SeatBtn>(p));
-        Prefab("Prizepool", p => GameHost.Add<BetChip>(p));
-        Prefab("BetChip", p => GameHost.Add<BetChip>(p));
-        Prefab("HoldemChipBtn", p => { p.AddComponent<BoxCollider>(); GameHost.Add<HoldemChip>(p); });
-        Prefab("ResultPokerPrefab", p => GameHost.Add<ResultPokers>(p));
-        foreach (Type t in new[] { typeof(BetManager), typeof(BuyChipManager), typeof(PreOperationManager), typeof(TurnYouManager), typeof(WaitforNextManager), typeof(CancelLeaveManager) })
-        {
-            GameObject p = Obj(t.Name + "Panel", anchor);
-            GameHost.Add<OperationAnimation>(p);
-            GameHost.Add(p, t);
-        }
-        foreach (Type t in new[] { typeof(PublicPokers), typeof(PrizepoolManager), typeof(GameLightManager), typeof(SoundsManager), typeof(TaskSocketHandler) })
-            GameHost.Add(Obj(t.Name, anchor), t);
-        root.SetActive(true);
-        EngineHost.Frames(2);
+        Obj("taskSocket", null).AddComponent<TaskSocketHandler>();
+        TableJobScene.Load();
+        Gsm = TableJobScene.Gsm;
+        Data = Gsm.GetComponent<THGameDataSocketHandler>();
     }
 
     public static string Seat(int pos, string un, long chips, int action = 0) { return "{'un':'" + un + "','pos':" + pos + ",'nn':'" + un + "','lstchips':'0','chips':" + chips + ",'lv':1,'vip':0,'vcpid':0,'sex':'m','action':" + action + ",'gift':'0'}"; }

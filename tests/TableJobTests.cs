@@ -46,7 +46,7 @@ static class TableJobScene
                 if (f.FieldType == typeof(GameObject)) f.SetValue(null, null);
         UserData.analyzeLoginInfo(Get(Configs.HttpServerUrl + "/facebook/mobile.php?" + StringTools.EncryptLoginVars(DataUtil.Hash("pid", "t", "platform", "mobile"))));
         WebLoginManager.instance.handleServerXML(Get(Configs.HttpServerUrl + UserData.param));
-        Prefab("Login/UGUIloading", p => GameHost.Add<LoadingControl>(p));
+        GameHost.RegisterScenes();
         Prefab("FP_Alert", p =>
         {
             foreach (string n in new[] { "Content", "Title", "ButtonSure/okLabel", "ButtonCancel/noLabel" })
@@ -57,51 +57,24 @@ static class TableJobScene
                 t.parent.gameObject.AddComponent<UIButtonMessage>();
             }
         });
-        foreach (string n in new[] { "GameMessageShowBoard", "GameItemAnimation", "BetChip", "Game/GameNotificationBoard" })
-            Prefab(n, p => GameHost.Add(p, typeof(Global).Assembly.GetType(n.Split('/').Last())).gameObject.AddComponent<UISprite>());
-        Prefab("HoldemChipBtn", p => { p.AddComponent<BoxCollider>(); p.AddComponent<UIButton>(); GameHost.Add<HoldemChip>(p); });
-        Prefab("personTablePrefab", p => { p.AddComponent<UIDraggablePanel>(); GameHost.Add<UserTableInfo>(p); });
-        Prefab("Game/GameChatPanel", p => { GameChatControl c = GameHost.Add<GameChatControl>(p); c.input.syslabel = c.input.gameObject.AddComponent<UISysFontLabel>(); });
-        Prefab("Game/ChatQuickMsgLine", p => p.AddComponent<UILabel>());
-        Prefab("Black", p => p.AddComponent<UIPanel>());
-        Prefab("Game/GameEMOButton", p => GameHost.Add<GameEmoButton>(p));
+        Prefab("Game/GameNotificationBoard", p => GameHost.Add<GameNotificationBoard>(p).gameObject.AddComponent<UISprite>());
     }
 
     public static void Scene() { Login(); Build(); }
 
-    // Built inactive, then woken as a scene load does.
+    // The socket kept from the login scene, then the game scene as the host holds it.
     public static void Build()
     {
-        GameObject root = Obj("Game");
-        root.SetActive(false);
-        root.AddComponent<UIRoot>();
-        GameObject cam = Obj("Camera", root.transform);
-        cam.AddComponent<Camera>();
-        Transform anchor = Obj("Anchor", cam.transform).transform;
-        Obj("AnimationPanel", Obj("Panel", anchor).transform);
-        GameObject m = Obj("GameSceneManager", anchor);
-        Gsm = GameHost.Add<GameSceneManager>(m);
-        Rpm = GameHost.Add<RoomPlayersManager>(m);
-        GameHost.Add<GamePlayManager>(m);
-        GameHost.Add<THGameDataSocketHandler>(m);
-        Rpm.PlayerHeadPrefab = Prefab("t/head", p => GameHost.Add<PlayerInfoManager>(p).head.AddComponent<FPBitmap>());
-        Rpm.seatPerfab = Prefab("t/seat", p => GameHost.Add<SeatBtn>(p));
-        Rpm.emoAnimationPerfab = Prefab("t/emo", p => GameHost.Add<GameEmoAnimation>(p));
-        GameHost.Add<OperationAnimation>(Gsm.TurnPanel);
-        NewRaiseControl r = GameHost.Add<TurnYouManager>(Gsm.TurnPanel).newRaise;
-        r.slider.eventReceiver = r.gameObject;
-        foreach (Type t in new[] { typeof(BetManager), typeof(BuyChipManager), typeof(PreOperationManager), typeof(WaitforNextManager), typeof(CancelLeaveManager) })
-        {
-            GameObject p = Obj(t == typeof(BetManager) ? "BetManagerPanel" : t.Name, anchor);
-            GameHost.Add<OperationAnimation>(p);
-            GameHost.Add(p, t);
-        }
-        foreach (Type t in new[] { typeof(PublicPokers), typeof(PrizepoolManager), typeof(GameLightManager), typeof(FPLucky), typeof(MenuManager), typeof(SoundsManager), typeof(TeacherData) })
-            GameHost.Add(Obj(t.Name, anchor), t);
-        GameHost.Add<LastRoundManager>(anchor.gameObject).lastPlayer = Prefab("t/row", p => { GameHost.Add<LastRoundPlayerItem>(p).PlayerHead.AddComponent<FPBitmap>(); p.AddComponent<UIDragPanelContents>(); });
-        root.SetActive(true);
         Obj("Socket").AddComponent<THSocketHandler>();
-        EngineHost.Frames(2);
+        Load();
+    }
+
+    public static void Load()
+    {
+        Application.LoadLevel("gameScene");
+        EngineHost.Frames(3);
+        Gsm = GameSceneManager.onlyone;
+        Rpm = RoomPlayersManager.onlyone;
     }
 
     // Enters room 12 (9 seats, blind 5), then the entry and players list frames.

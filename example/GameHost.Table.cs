@@ -24,20 +24,11 @@ public static partial class GameHost
         {
             UserTableInfo u = Add<UserTableInfo>(p);
             u.itemGrid.transform.parent.gameObject.AddComponent<UIDraggablePanel>();
-            Tap(u.addFriendBtn, p, "addFriend");
-            Tap(u.buyGiftBtn, p, "buyGift");
-            Tap(Obj("btnSendGift", u.giftSendPanel.transform), p, "sendGiftClick");
+            Button(u.addFriendBtn, p, "addFriend");
+            Button(u.buyGiftBtn, p, "buyGift");
+            Button(Obj("btnSendGift", u.giftSendPanel.transform), p, "sendGiftClick");
             Obj("btnBuyGift", Obj("BaseInfo", p.transform).transform);
         });
-    }
-
-    // A button as the editor wires one: a collider and the message it sends to its target.
-    static void Tap(GameObject b, GameObject target, string fn)
-    {
-        b.AddComponent<BoxCollider>();
-        UIButtonMessage m = b.AddComponent<UIButtonMessage>();
-        m.target = target;
-        m.functionName = fn;
     }
 
     static void GameScene()
@@ -51,7 +42,7 @@ public static partial class GameHost
             // the turn panel is GameSceneManager.TurnPanel; its slider reports to the raise panel
             NewRaiseControl r = m.GetComponent<GameSceneManager>().TurnPanel.GetComponent<TurnYouManager>().newRaise;
             r.slider.eventReceiver = r.gameObject;
-            Tap(Obj("ChatBtn", a), m, "ChatBtnOnClick");
+            Button(Obj("ChatBtn", a), m, "ChatBtnOnClick");
             foreach (Type t in new[] { typeof(FPLucky), typeof(BuyChipManager), typeof(PublicPokers), typeof(PreOperationManager),
                 typeof(PrizepoolManager), typeof(WaitforNextManager), typeof(CancelLeaveManager), typeof(MenuManager),
                 typeof(GameLightManager), typeof(TeacherData), typeof(ShowTask) })
@@ -63,7 +54,7 @@ public static partial class GameHost
             Add<BetAddReduce>(Obj("AddBtn", steps.transform)).isAdd = true;
             steps.transform.Find("AddBtn").gameObject.AddComponent<BoxCollider>();
             LastRoundManager l = Add<LastRoundManager>(Obj("LastRoundManager", a));
-            Tap(Obj("LastRoundBtn", a), l.gameObject, "showRoundPanel");
+            Button(Obj("LastRoundBtn", a), l.gameObject, "showRoundPanel");
             Add<SoundsManager>(a.gameObject);
         });
     }

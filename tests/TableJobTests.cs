@@ -9,7 +9,7 @@ using Xunit;
 using S = TableJobScene;
 using O = OperationStatus;
 
-// The table scene (scripts, inspector fields, prefabs), a logged-in player, the room service's frames.
+// The host's table scene, a logged-in player, the room service's frames.
 static class TableJobScene
 {
     public static GameSceneManager Gsm;
@@ -47,17 +47,6 @@ static class TableJobScene
         UserData.analyzeLoginInfo(Get(Configs.HttpServerUrl + "/facebook/mobile.php?" + StringTools.EncryptLoginVars(DataUtil.Hash("pid", "t", "platform", "mobile"))));
         WebLoginManager.instance.handleServerXML(Get(Configs.HttpServerUrl + UserData.param));
         GameHost.RegisterScenes();
-        Prefab("FP_Alert", p =>
-        {
-            foreach (string n in new[] { "Content", "Title", "ButtonSure/okLabel", "ButtonCancel/noLabel" })
-            {
-                Transform t = p.transform;
-                foreach (string s in n.Split('/')) t = Obj(s, t).transform;
-                t.gameObject.AddComponent<UILabel>();
-                t.parent.gameObject.AddComponent<UIButtonMessage>();
-            }
-        });
-        Prefab("Game/GameNotificationBoard", p => GameHost.Add<GameNotificationBoard>(p).gameObject.AddComponent<UISprite>());
     }
 
     public static void Scene() { Login(); Build(); }

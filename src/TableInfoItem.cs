@@ -7,9 +7,11 @@ using UnityEngine;
 public class TableInfoItem : MonoBehaviour
 {
     public RoomInfo roomInfo;
+    public UILabel label;  // the room's name, blinds and players seated of its seats
 
     public void setRoomInfo(RoomInfo info)
     {
         roomInfo = info;
+        label.text = info.tablename + " " + info.smallBlind + "/" + info.smallBlind * 2 + " " + info.onlinenum + "/" + info.maxPos;
     }
 }

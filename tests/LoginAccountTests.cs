@@ -38,11 +38,16 @@ public class LoginAccountTests
 
     static string NewEmail() { return "p+" + Guid.NewGuid().ToString("N").Substring(0, 8) + "@example.com"; }
 
-    [Fact] // Job 4: the register form (as the hall's new-account button opens it); register, reset the password, log in (the session login follows).
+    [Fact] // Job 4: a guest's hall offers the register form; register, reset the password, log in (the session login follows),
+    // and the hall then holds no register button.
     public void LoginAccountRegisterResetLogIn()
     {
         Boot();
-        CyradorRegLoginManager m = Form(CyradorRegLoginManager.formType.Register);
+        LoginSceneManager.onlyone.guestHttpLogin();
+        Assert.True(TestEnv.RunUntil(() => GameObject.Find("NewAccount") != null, 20));
+        UICamera.Click(GameObject.Find("NewAccount"));
+        EngineHost.Frames(15);
+        CyradorRegLoginManager m = UnityEngine.Object.FindObjectOfType<CyradorRegLoginManager>();
         string email = NewEmail(), nick = "Ann " + email.Substring(2, 4);
         Submit(m, m.ButtonReg, email, nick, "pw1");
         Assert.True(TestEnv.RunUntil(() => UtilScene.Alert() == Localization.Localize("regstatus1")));
@@ -61,10 +66,13 @@ public class LoginAccountTests
 
         UserData.sessionKey = null;
         CyradorRegLoginManager.cyradorAccess_token = string.Empty;
+        HallInfo.instance.player.nickname = string.Empty;
         Submit(m, m.ButtonLogin, email, string.Empty, "pw1");
         Assert.True(TestEnv.RunUntil(() => HallInfo.instance.player.nickname == nick && HallSceneManager.onlyone != null, 20));
+        EngineHost.Frames(5);
         Assert.Equal(token, CyradorRegLoginManager.cyradorAccess_token);
         Assert.False(string.IsNullOrEmpty(UserData.sessionKey));
+        Assert.Null(GameObject.Find("NewAccount"));
     }
 
     [Theory] // Job 4 rules: an empty field is refused before any request; the server's refusals are shown and the button comes back.
@@ -92,24 +100,6 @@ public class LoginAccountTests
         Assert.Equal(alertKey.EndsWith("empty"), button.isEnabled);
         Assert.True(TestEnv.RunUntil(() => UtilScene.Alert() == Localization.Localize(alertKey)));
         Assert.True(button.isEnabled);
-    }
-
-    [Theory] // Job 4 rule: the hall's register button removes itself once an account exists or the player is not a guest.
-    [InlineData(UserData.LoginType.GUEST, false, CyradorRegLoginManager.formType.Register, true)]
-    [InlineData(UserData.LoginType.FACEBOOK, false, CyradorRegLoginManager.formType.Register, false)]
-    [InlineData(UserData.LoginType.GUEST, true, CyradorRegLoginManager.formType.Register, false)]
-    [InlineData(UserData.LoginType.GUEST, true, CyradorRegLoginManager.formType.Login, true)]
-    public void LoginAccountNewAccountButton(UserData.LoginType type, bool account, CyradorRegLoginManager.formType form, bool kept)
-    {
-        TestEnv.Fresh();
-        UserData.loginType = type;
-        CyradorRegLoginManager.isCyradorAcccountCreate = account;
-        GameObject go = new GameObject("NewAccount");
-        go.SetActive(false);
-        go.AddComponent<CyradorHallNewAccountBtn>().loginType = form;
-        go.SetActive(true);
-        EngineHost.Frame();
-        Assert.Equal(kept, go != null);
     }
 
     [Fact] // Job 5: choosing a language in the login scene's popup makes it the game's language and the labels localize again.

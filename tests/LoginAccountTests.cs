@@ -6,17 +6,25 @@ using Xunit;
 
 public class LoginAccountTests
 {
-    static GameServer own;
+    static GameServer server;
 
     // Registering changes the one user of a server stand-in, so these tests boot the login scene against a server of their own.
+    static GameServer own
+    {
+        get
+        {
+            if (server == null)
+            {
+                server = new GameServer();
+                server.Start();
+            }
+            return server;
+        }
+    }
+
     static void Boot()
     {
         TestEnv.Fresh();
-        if (own == null)
-        {
-            own = new GameServer();
-            own.Start();
-        }
         GameHost.Boot(own);
         EngineHost.Frames(5);
     }
@@ -44,7 +52,7 @@ public class LoginAccountTests
     {
         Boot();
         LoginSceneManager.onlyone.guestHttpLogin();
-        Assert.True(TestEnv.RunUntil(() => GameObject.Find("NewAccount") != null, 20));
+        Assert.True(TestEnv.RunUntil(() => GameObject.Find("NewAccount") != null && !LoginSceneManager.onlyone.loadingVisible, 20));
         UICamera.Click(GameObject.Find("NewAccount"));
         EngineHost.Frames(15);
         CyradorRegLoginManager m = UnityEngine.Object.FindObjectOfType<CyradorRegLoginManager>();

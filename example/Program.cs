@@ -1,6 +1,7 @@
 // The start: the server stand-in and the game in one process, the engine's frames in real time, typed lines as UI input.
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
@@ -81,7 +82,7 @@ public static class Program
         {
             string[] p = rest.Split(new[] { ' ' }, cmd == "send" ? 3 : cmd == "click" ? 1 : 2, StringSplitOptions.RemoveEmptyEntries);
             // as Unity's GameObject.Find: active objects only
-            GameObject go = p.Length > 0 ? GameObject.Find(p[0]) : null;
+            GameObject go = p.Length > 0 ? Find(p[0]) : null;
             if (go == null) Console.WriteLine("no active object " + (p.Length > 0 ? p[0] : ""));
             else if (cmd == "click") Console.WriteLine(UICamera.Click(go) ? "clicked " + p[0] : "click ignored (collider disabled): " + p[0]);
             else if (cmd == "choose" && go.GetComponent<UIPopupList>() != null && p.Length > 1)
@@ -107,29 +108,56 @@ public static class Program
         return true;
     }
 
-    // The headless screen: each active label's text and each active object a tap reaches (a receiver of OnClick/OnPress/OnSelect
-    // whose collider is not disabled), by path, in the scenes' order.
-    static void Show()
+    // An object by name or path as GameObject.Find; "path#n" is the n-th active object whose path ends so, in `show`'s order.
+    static GameObject Find(string path)
     {
-        foreach (GameObject g in UnityEngine.Object.FindObjectsOfType<GameObject>())
-            if (g.transform.parent == null) Show(g.transform, g.name);
+        int h = path.LastIndexOf('#'), n;
+        if (h < 0 || !int.TryParse(path.Substring(h + 1), out n)) return GameObject.Find(path);
+        string end = "/" + path.Substring(0, h);
+        List<GameObject> found = Active().Where(o => ("/" + o.Value).EndsWith(end)).Select(o => o.Key).ToList();
+        return n >= 1 && n <= found.Count ? found[n - 1] : null;
     }
 
-    static void Show(Transform t, string path)
+    // Every active object with its path, scene by scene, parents before children.
+    static List<KeyValuePair<GameObject, string>> Active()
+    {
+        List<KeyValuePair<GameObject, string>> all = new List<KeyValuePair<GameObject, string>>();
+        foreach (GameObject g in UnityEngine.Object.FindObjectsOfType<GameObject>())
+            if (g.transform.parent == null) Walk(g.transform, g.name, all);
+        return all;
+    }
+
+    static void Walk(Transform t, string path, List<KeyValuePair<GameObject, string>> all)
     {
         if (!t.gameObject.activeInHierarchy) return;
-        UILabel l = t.GetComponent<UILabel>();
-        UISysFontLabel f = t.GetComponent<UISysFontLabel>();
-        if (l != null && l.enabled && l.text != "") Console.WriteLine("label " + path + ": " + l.text.Replace("\n", "\\n"));
-        if (f != null && f.enabled && f.Text != "") Console.WriteLine("label " + path + ": " + f.Text.Replace("\n", "\\n"));
-        UIPopupList pl = t.GetComponent<UIPopupList>();
-        if (pl != null) Console.WriteLine("popup " + path + ": " + pl.selection + " (items: " + string.Join(" | ", pl.items) + ")");
-        UISlider sl = t.GetComponent<UISlider>();
-        if (sl != null) Console.WriteLine("slider " + path + ": " + sl.sliderValue.ToString(CultureInfo.InvariantCulture));
-        Collider c = t.GetComponent<Collider>();
-        BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-        if ((c == null || c.enabled) && t.GetComponents<MonoBehaviour>().Any(m => m.enabled && m.GetType().GetMethods(all).Any(x => x.Name == "OnClick" || x.Name == "OnPress" || x.Name == "OnSelect")))
-            Console.WriteLine("tap " + path);
-        foreach (Transform k in t) Show(k, path + "/" + k.name);
+        all.Add(new KeyValuePair<GameObject, string>(t.gameObject, path));
+        foreach (Transform k in t) Walk(k, path + "/" + k.name, all);
+    }
+
+    // The headless screen: each active label's text, popup list and slider, and each active object a tap reaches (a receiver
+    // of OnClick/OnPress/OnSelect whose collider is not disabled), by path; "#n" tells apart objects of one path.
+    static void Show()
+    {
+        List<KeyValuePair<GameObject, string>> all = Active();
+        Dictionary<string, int> seen = new Dictionary<string, int>();
+        BindingFlags any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+        foreach (KeyValuePair<GameObject, string> o in all)
+        {
+            GameObject t = o.Key;
+            int k;
+            seen[o.Value] = k = seen.TryGetValue(o.Value, out k) ? k + 1 : 1;
+            string path = o.Value + (k > 1 || all.Count(x => x.Value == o.Value) > 1 ? "#" + k : "");
+            UILabel l = t.GetComponent<UILabel>();
+            UISysFontLabel f = t.GetComponent<UISysFontLabel>();
+            if (l != null && l.enabled && l.text != "") Console.WriteLine("label " + path + ": " + l.text.Replace("\n", "\\n"));
+            if (f != null && f.enabled && f.Text != "") Console.WriteLine("label " + path + ": " + f.Text.Replace("\n", "\\n"));
+            UIPopupList pl = t.GetComponent<UIPopupList>();
+            if (pl != null) Console.WriteLine("popup " + path + ": " + pl.selection + " (items: " + string.Join(" | ", pl.items) + ")");
+            UISlider sl = t.GetComponent<UISlider>();
+            if (sl != null) Console.WriteLine("slider " + path + ": " + sl.sliderValue.ToString(CultureInfo.InvariantCulture));
+            Collider c = t.GetComponent<Collider>();
+            if ((c == null || c.enabled) && t.GetComponents<MonoBehaviour>().Any(m => m.enabled && m.GetType().GetMethods(any).Any(x => x.Name == "OnClick" || x.Name == "OnPress" || x.Name == "OnSelect")))
+                Console.WriteLine("tap " + path);
+        }
     }
 }

@@ -16,7 +16,14 @@ public static partial class GameHost
         Prefab("PokerBG", typeof(UISprite));
         Prefab("GameItemAnimation", typeof(GameItemAnimation));
         Prefab("Game/ChatQuickMsgLine", typeof(UILabel));
-        Prefab("singleStarPRE", typeof(SingleLuckyStar));
+        EngineHost.RegisterPrefab("singleStarPRE", p =>
+        {
+            SingleLuckyStar s = Add<SingleLuckyStar>(p);
+            Button(p, p, "clickStartME");
+            EngineHost.RegisterPrefab("singleStarPRE/qperture", q => Add<controlAperture>(q));
+            s.qpertureObj = (GameObject)Resources.Load("singleStarPRE/qperture");
+            Child(s.singleChipObj.transform, "Label", typeof(UILabel));
+        });
         EngineHost.RegisterPrefab("BaccaratMessageBox", p => Add<GameMessageBox>(Obj("Button", p.transform)));
         EngineHost.RegisterPrefab("Prefabs/tablePrefabs/zuoweiprefab", p => { Obj("lab1", p.transform).AddComponent<UILabel>(); Obj("lab2", p.transform).AddComponent<UILabel>(); });
         EngineHost.RegisterPrefab("Game/GameChatPanel", p => { GameChatControl c = Add<GameChatControl>(p); c.input.syslabel = c.input.gameObject.AddComponent<UISysFontLabel>(); });
@@ -47,7 +54,9 @@ public static partial class GameHost
                 typeof(PrizepoolManager), typeof(WaitforNextManager), typeof(CancelLeaveManager), typeof(MenuManager),
                 typeof(GameLightManager), typeof(TeacherData), typeof(ShowTask) })
                 Add(Obj(t.Name, a), t);
-            a.Find("FPLucky").GetComponent<FPLucky>().singleStarObj = (GameObject)Resources.Load("singleStarPRE");
+            FPLucky f = a.Find("FPLucky").GetComponent<FPLucky>();
+            f.singleStarObj = (GameObject)Resources.Load("singleStarPRE");
+            Button(f.currentLuckyLabel.gameObject, f.gameObject, "issuanceME");
             BetManager b = Add<BetManager>(Obj("BetManagerPanel", a));
             GameObject steps = Obj("steps", b.barObj.transform);
             Add<BetAddReduce>(Obj("ReduceBtn", steps.transform)).gameObject.AddComponent<BoxCollider>();

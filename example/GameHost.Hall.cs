@@ -4,9 +4,100 @@ using UnityEngine;
 
 public static partial class GameHost
 {
+    // A prefab whose root carries the scripts t, then more to what the filler cannot know (objects named as the code finds them).
+    static void Prefab(string path, Action<GameObject> more, params Type[] t)
+    {
+        EngineHost.RegisterPrefab(path, p => { foreach (Type u in t) Add(p, u); if (more != null) more(p); });
+    }
+
     static void HallPrefabs()
     {
+        // the room lists
+        Prefab("Hall/RoomListPanel", p =>
+        {
+            HallRoomListManager m = p.GetComponent<HallRoomListManager>();
+            m.loading.AddComponent<UIEventListener>();
+            m.roomList.gameObject.AddComponent<UIPanel>();
+            Add(m.roomList.roomItemPrefab, typeof(RoomItem));
+            HallRoomButtons b = p.GetComponent<HallRoomButtons>();
+            b.roomListContainer.gameObject.AddComponent<UIPanel>();
+            foreach (GameObject c in new[] { b.hidefullbtn, b.hideemptybtn }) { Child(c.transform, "sprite0", typeof(UISprite)); Child(c.transform, "sprite1", typeof(UISprite)); }
+        }, typeof(HallRoomListManager), typeof(HallRoomButtons));
+        Prefab("Hall/roomitemContral", typeof(NormalRoomDrag));
         Prefab("Hall/TableInfoItem", typeof(TableInfoItem));
+        Prefab("Hall/SngListPanel", p =>
+        {
+            HallRoomSngListManager m = p.GetComponent<HallRoomSngListManager>();
+            m.loading.AddComponent<UIEventListener>();
+            m.roomSngList.gameObject.AddComponent<UIPanel>();
+            m.roomSngList.gameObject.AddComponent<UIDraggablePanel>();
+            m.roomSngList.roomItemParent.AddComponent<UIGrid>();
+            UnityEngine.Object.DestroyImmediate(m.roomSngList.roomItemPrefab);  // a prefab (NGUITools.AddChild), not a child
+            m.roomSngList.roomItemPrefab = (GameObject)Resources.Load("RoomSngList/roomItemPrefab");
+        }, typeof(HallRoomSngListManager));
+        Prefab("RoomSngList/roomItemPrefab", p =>
+        {
+            RoomSngItem i = p.GetComponent<RoomSngItem>();
+            Child(i.chipPriceContral, "num", typeof(UILabel));
+            Child(i.sngContral, "num", typeof(UILabel));
+        }, typeof(RoomSngItem));
+        Prefab("SngIntoCheck", p => { Caption(Button(Child(p.transform, "ok"), p, "intoRoom"), "sure"); Caption(Button(Child(p.transform, "close"), p, "closeWindow"), "cancel"); }, typeof(SngIntoCheck));
+        // the shop: its tabs are named as FP_ShopManger.buttlisteners tells them apart
+        Prefab("Hall/BuyChipPanel", p =>
+        {
+            FP_ShopManger s = p.GetComponent<FP_ShopManger>();
+            string[] tabs = { "buyStoneButton", "buychipButton ", "buyVIPButton", "buyprizeButton ", "myitemsButton " };
+            for (int i = 0; i < tabs.Length; i++) { s.listeners[i].name = tabs[i]; Child(s.listeners[i].transform, "bg", typeof(UISprite)); }
+            Child(s.showpanel[3].transform, "Label", typeof(UILabel));
+            Child(Add<MyPropItemPanel>(s.showpanel[4]).nullTips.transform, "Label", typeof(UILabel));
+        }, typeof(FP_ShopManger));
+        Prefab("Hall/buysmschipPrefab", typeof(FPBuySMSItemDr));
+        foreach (string b in new[] { "Hall/buybaiduchipPrefab", "Hall/BuyAndroidStonePrefab" }) Prefab(b, p => Button(p, p, "OnClickItem"), typeof(FPBuyBaiduItemDr));
+        Prefab("Hall/VIPitemInfo", typeof(FPPBuyVipItemDr));
+        Prefab("Hall/myItem", typeof(MyPropItemInfo));
+        // the function panels (Halls*Dr), in the folders each device kind loads
+        foreach (string d in new[] { "Profabs/FunctionPanel/", "Profabs/FunctionPanel-IOS/" })
+        {
+            Prefab(d + "FPanel-PersonInfo/FPanel-PersonInfo", PersonInfo, typeof(FPStartPerInfo));
+            Prefab(d + "FPanel-Friends/FPanel-Friends", typeof(FriendAndMemberPanel));
+            Prefab(d + "FPanel-Recharge/FPanel-Recharge", p => Child(p.transform, "BuyGods", typeof(UICheckbox), typeof(FPBuyGodsRefresh)), typeof(FP_ShopManger));
+            Prefab(d + "FPanel-Supports/FPanel-Supports", p => Child(p.transform, "Question", typeof(SettingQuestionHelp)), typeof(FeedbackHelp));
+            Prefab(d + "SettingPanel/FPanel-setting", typeof(SetBotton));
+        }
+        // mail
+        Prefab("Email", p =>
+        {
+            ReadEmailList l = p.GetComponent<ReadEmailList>();
+            l.grid.name = "GridEmail2";
+            FPcontrolPanel row = Add<FPcontrolPanel>(l.itemPrefab);
+            foreach (string n in new[] { "obj", "delbtn", "headObj", "ButtonDel" }) Child(row.PersonMailPrefab.transform, n);
+        }, typeof(ReadEmailList));
+        Prefab("EmailRead", typeof(EmailReadScript));
+        Prefab("writeemailPrefab", p =>
+        {
+            GameObject l = p.GetComponent<SendEmailTo>().buttonlist;
+            l.name = "ButtonUserList";
+            l.AddComponent<BoxCollider>();
+            Child(l.transform, "ButtonUserListchild");
+            Child(l.transform, "headtoUser", typeof(FPBitmap));
+            Child(p.transform, "input", typeof(UISysFontLabel));
+            Child(p.transform, "InputEmailContent", typeof(BoxCollider));
+        }, typeof(SendEmailTo));
+        Prefab("emailfriendlistback", p => Child(p.transform, "List/Picker", typeof(EmailForFriendlist)));
+        // friends
+        Prefab("FriendPrefab", p => Child(p.transform, "TopRankFriend"), typeof(FriendAndMemberPanel));
+        Prefab("frienditem", typeof(Initfrienditem));
+        Prefab("FP_FriendItem", typeof(FPanelFriendItemValue));
+        Prefab("friendinfoPrefab", typeof(FPMyFriendInfoDr));
+        Prefab("GameBeFriendMessageBox", typeof(GameBeFriendMessageBox));
+        // tasks, gifts, VIP
+        Prefab("Task/TaskPrefab", p => Button(p.GetComponent<FPTaskDr>().itemPrefab, null, "receiverBtnME"), typeof(FPTaskDr));
+        Prefab("Game/GiftPanel", p => p.AddComponent<UIDraggablePanel>(), typeof(GiftPanelController));
+        Prefab("Game/GiftCateBtn", typeof(GiftCateBtn));
+        Prefab("Game/GiftItem", typeof(GiftItem));
+        Prefab("BabolatTank/BabolatTankPRE", typeof(BabolatTank));
+        Prefab("BabolatTank/animal_kiss", typeof(UISprite));
+        Prefab("vip/VipInfoPanel", p => { VipPanelControl v = p.GetComponent<VipPanelControl>(); foreach (VipBonusLine l in v.lines) UnityEngine.Object.DestroyImmediate(l.gameObject); v.lines = new VipBonusLine[0]; v.table.cellLabel.AddComponent<UILabel>(); }, typeof(VipPanelControl));
         EngineHost.RegisterPrefab("vip/vipBonus", p =>
         {
             GameObject b = Add<VipBonusLine>(p).button;
@@ -15,6 +106,76 @@ public static partial class GameHost
             Add<UISprite>(Obj("Background", b.transform));
             Add<UILabel>(Obj("label", b.transform));
         });
+        Prefab("vipInfoContral", typeof(HallVIPInfo));
+        // ranks and profile
+        Prefab("WealthRank/WealthRank", p =>
+        {
+            p.GetComponent<LadderData>().SeasonTable.AddComponent<UITable>();
+            p.GetComponent<RankData>().rankTable.AddComponent<UITable>();
+        }, typeof(UIDraggablePanel), typeof(LadderData), typeof(RankData));
+        Prefab("WealthRank/rankItem", typeof(LadderItemManager));
+        Prefab("ladderItem", typeof(LadderItemManager));
+        Prefab("LadderHelp", typeof(LadderHelp));
+        Prefab("WealthRank/FP_ChangeSignature", p => Caption(Button(Child(p.transform, "ok"), p, "ChangeSignature"), "sure"), typeof(FPChangeSignatureDr));
+        Prefab("FP_ChangeName", typeof(FPChangeSignatureDr));
+        Prefab("FP_ChangeSex", typeof(UIPanel));
+        Prefab("PlayerBaseInfo", typeof(PlayerBaseInfo));
+        // settings and help
+        Prefab("Setting/SettingPrefab", typeof(SettingPanel));
+        foreach (string b in new[] { "Setting/BackBar", "Setting/BackBarMain" })
+            Prefab(b, p =>
+            {
+                SettingBackBar s = p.GetComponent<SettingBackBar>();
+                foreach (Component c in new Component[] { s.title, s.contentLabel, s.buttonLabel, s.controlButton, s.sign.transform }) { c.gameObject.AddComponent<UIAnchor>(); c.gameObject.AddComponent<UILocalize>(); }
+            }, typeof(SettingBackBar));
+        Prefab("Setting/SetCheckbox", null, typeof(UICheckbox), typeof(UIAnchor));
+        Prefab("Setting/VolumeSlider", null, typeof(UISlider), typeof(UIAnchor));
+        Prefab("HelpPrefab", p => Child(p.transform, "Close", typeof(HelpHide)).GetComponent<HelpHide>().panel = p, typeof(HelpFrist), typeof(HelpMove));
+        Prefab("QuestionPrefab", typeof(SettingQuestionHelp));
+        Prefab("VersionPefab", typeof(UIPanel));
+        Prefab("Game/HelpPanel", p =>
+        {
+            HelpPanelController h = p.GetComponent<HelpPanelController>();
+            h.specials = new GameObject[0];
+            h.contentLabel.AddComponent<UILabel>();
+            h.label.AddComponent<UILabel>();
+        }, typeof(UIDraggablePanel), typeof(HelpPanelController));
+        // activities and the rest
+        Prefab("Hall/ActiveShowPanel", typeof(ActiveShowPanel));
+        Prefab("Hall/activeButton", typeof(AciveButtInfo));
+        Prefab("Game/WorldCup_Activity", p => Child(p.transform, "show_worldCup", typeof(UISprite)), typeof(WorldCupAct));
+        Prefab("Advertisementprefab", typeof(advertiseControl));
+        Prefab("ScoreGift/scoreGiftErupt", typeof(UIPanel));
+        Prefab("SVHUD", p => Child(p.transform, "Label", typeof(UILabel)));
+        // the hall's top bar (createTopBar.topbar)
+        Prefab("Hall/TopBar", p => { Child(p.transform, "TopBarAvatar", typeof(TopBarAvatar)); Child(p.transform, "UserInfo"); }, typeof(PlayerInfocontrol));
+    }
+
+    // The personal panel: tabs (base info, bank, my props) over their pages.
+    static void PersonInfo(GameObject p)
+    {
+        GameObject tabs = p.GetComponent<FPStartPerInfo>().checkTabs;
+        Add<UserTableInfo>(p);
+        InitUserInfo u = Add<InitUserInfo>(p);
+        Button(u.changeNameBtn.gameObject, p, "changeName");
+        Button(u.changeSexBtn.gameObject, p, "changeSex");
+        Button(Child(p.transform, "signature"), p, "ChangeSignature");
+        Button(Child(p.transform, "tasks"), p, "showAchievement");
+        foreach (string n in new[] { "BaseInfoBt", "MyBankBt", "MyTools" })
+        {
+            UICheckbox c = Child(tabs.transform, n).AddComponent<UICheckbox>();
+            c.radioButtonRoot = tabs.transform;
+            c.startsChecked = false;
+        }
+        GameObject bank = Add<FPMyBankBtDriver>(tabs.transform.Find("MyBankBt").gameObject).targetReciever;
+        bank.name = "Bank";
+        FPMyBankPanel b = bank.GetComponent<FPMyBankPanel>();
+        b.InputStore.AddComponent<UIInput>();
+        b.InputGetOut.AddComponent<UIInput>();
+        FPMyToolsRe tools = Add<FPMyToolsRe>(tabs.transform.Find("MyTools").gameObject);
+        FPMyToolItemDr row = Add<FPMyToolItemDr>(tools.FPanelToolsItemPrefab);
+        row.Card_Icon.AddComponent<UIFilledSprite>();
+        Child(row.transform, "ButtonBuy");
     }
 
     static void HallScene()
@@ -25,6 +186,22 @@ public static partial class GameHost
             Add<HallSceneManager>(h);
             Add<HallStartAnimate>(h);
             Add<HallButtons>(Obj("HallButtons", h.transform));
+            Add<TaskGameDataSocketHandler>(h);
+            // the top bar: a prefab the scene's createTopBar puts on its panel
+            createTopBar top = Obj("createTopBar", h.transform).AddComponent<createTopBar>();
+            top.panel = h;
+            top.topbar = ((GameObject)Resources.Load("Hall/TopBar")).transform;
+            Add<GetChipOnlineManager>(Obj("GetChipOnline", Obj("GetChipBar", h.transform).transform));
+            GameObject act = Obj("ActiveButton", h.transform);
+            Obj("ActNumLabel", Add<HallActivityBtnClick>(act).actnum.transform).AddComponent<UILabel>();
+            Add<ActivityManager>(Obj("ActivityManager", h.transform));
+            Add<advertiseControl>(Obj("advertise", h.transform));
+            Add<CyradorHallNewAccountBtn>(Obj("NewAccount", h.transform));
+            Add<FpanelInitRank>(Obj("Rank", h.transform));
+            foreach (Type t in new[] { typeof(HallsFriendDr), typeof(HallsRechargeDr), typeof(HallsSettingDr), typeof(HallsSupportsDr) })
+                Add(Obj(t.Name, h.transform), t);
+            foreach (FPStartPerInfo.FPanelInfoType t in new[] { FPStartPerInfo.FPanelInfoType.BaseInfo, FPStartPerInfo.FPanelInfoType.PersonBank, FPStartPerInfo.FPanelInfoType.MyTools })
+                Add<HallsPersonInfoDr>(Obj("Person" + t, h.transform)).infoType = t;
             Add<InitHall>(Obj("InitHall", null));
         });
     }

@@ -193,6 +193,19 @@ public class TableJobTests
         Assert.Equal("05PREO3", S.Sent("05PREO"));
     }
 
+    // Job 29: the raise panel's step buttons move the raise by a big blind; OK sends it above the call.
+    [Fact]
+    public void RaiseByStepButtons()
+    {
+        Seated(7);
+        Act(TurnYouManager.instance.AddChipBtn, 100);
+        Transform steps = BetManager.instance.barObj.transform.Find("steps");
+        foreach (string b in new[] { "AddBtn", "AddBtn", "ReduceBtn" }) UICamera.Click(steps.Find(b).gameObject);
+        Assert.Equal("210", BetManager.instance.betLabel.text);
+        S.Tap(BetManager.instance.OKBtn);
+        Assert.Equal("05RAIS110", S.Sent("05RAIS"));
+    }
+
     // Rule: alone in the hand a raise is capped at 0: nothing sent, failure shown.
     [Fact]
     public void RaiseWithoutOpponentFails()
@@ -321,6 +334,18 @@ public class TableJobTests
         S.Wait(() => HallInfo.instance.currentRoomInfo == null && RoomData.EnterHall);
         Assert.Equal(12, HallInfo.instance.preRoomInfo.sngid);
         Assert.Equal("LoginScene", LoadingControl.onlyone.monSceneName);
+    }
+
+    // Job 34: a dropped table link enters the room again (check 1) in a new game scene.
+    [Fact]
+    public void ReconnectAfterDrop()
+    {
+        S.Enter(false, S.P("@", 3, 2000, 0));
+        GameSceneManager old = S.Gsm;
+        S.Mark();
+        TestEnv.Server.DropTableClients();
+        Assert.Equal("01CONN" + UserData.pkey + "|12|9|5|1|1", S.Sent("01CONN"));
+        S.Wait(() => GameSceneManager.onlyone != null && GameSceneManager.onlyone != old && RoomData.currentTid == 1);
     }
 
     // Job 35: the tutorial's first step seats the player; Next advances the tips.

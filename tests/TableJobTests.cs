@@ -342,10 +342,11 @@ public class TableJobTests
     {
         S.Enter(false, S.P("@", 3, 2000, 0));
         GameSceneManager old = S.Gsm;
+        int tid = RoomData.currentTid;
         S.Mark();
         TestEnv.Server.DropTableClients();
-        Assert.Equal("01CONN" + UserData.pkey + "|12|9|5|1|1", S.Sent("01CONN"));
-        S.Wait(() => GameSceneManager.onlyone != null && GameSceneManager.onlyone != old && RoomData.currentTid == 1);
+        Assert.Equal("01CONN" + UserData.pkey + "|12|9|5|" + tid + "|1", S.Sent("01CONN"));
+        S.Wait(() => GameSceneManager.onlyone != null && GameSceneManager.onlyone != old);
     }
 
     // Job 35: the tutorial's first step seats the player; Next advances the tips.

@@ -169,7 +169,7 @@ public class LoginAccountTests
     {
         Boot();
         LoginSceneManager.onlyone.guestHttpLogin();
-        Assert.True(TestEnv.RunUntil(() => UserData.configs != null));
+        Assert.True(TestEnv.RunUntil(() => HallSceneManager.onlyone != null && !LoginSceneManager.onlyone.loadingVisible, 20));
         RateOurApp rate = FPanelHelper.loadSource("Hall/FP_RateUs", FPanelHelper.mAnchor.parent).GetComponent<RateOurApp>();
         Assert.True(TestEnv.RunUntil(() => rate.sign.text == "Enjoying the game? Rate it!"));
         UICamera.Click(rate.ok);

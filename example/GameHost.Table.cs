@@ -25,7 +25,7 @@ public static partial class GameHost
             Child(s.singleChipObj.transform, "Label", typeof(UILabel));
         });
         EngineHost.RegisterPrefab("BaccaratMessageBox", p => Add<GameMessageBox>(Obj("Button", p.transform)));
-        EngineHost.RegisterPrefab("Prefabs/tablePrefabs/zuoweiprefab", p => { Obj("lab1", p.transform).AddComponent<UILabel>(); Obj("lab2", p.transform).AddComponent<UILabel>(); });
+        EngineHost.RegisterPrefab("Prefabs/tablePrefabs/zuoweiprefab", p => { Child(p.transform, "lab1", typeof(UILabel)); Child(p.transform, "lab2", typeof(UILabel)); });
         EngineHost.RegisterPrefab("Game/GameChatPanel", p => { GameChatControl c = Add<GameChatControl>(p); c.input.syslabel = c.input.gameObject.AddComponent<UISysFontLabel>(); });
         EngineHost.RegisterPrefab("personTablePrefab", p =>
         {
@@ -34,7 +34,7 @@ public static partial class GameHost
             Button(u.addFriendBtn, p, "addFriend");
             Button(u.buyGiftBtn, p, "buyGift");
             Button(Obj("btnSendGift", u.giftSendPanel.transform), p, "sendGiftClick");
-            Obj("btnBuyGift", Obj("BaseInfo", p.transform).transform);
+            Child(p.transform, "BaseInfo/btnBuyGift");
         });
     }
 
@@ -58,10 +58,8 @@ public static partial class GameHost
             f.singleStarObj = (GameObject)Resources.Load("singleStarPRE");
             Button(f.currentLuckyLabel.gameObject, f.gameObject, "issuanceME");
             BetManager b = Add<BetManager>(Obj("BetManagerPanel", a));
-            GameObject steps = Obj("steps", b.barObj.transform);
-            Add<BetAddReduce>(Obj("ReduceBtn", steps.transform)).gameObject.AddComponent<BoxCollider>();
-            Add<BetAddReduce>(Obj("AddBtn", steps.transform)).isAdd = true;
-            steps.transform.Find("AddBtn").gameObject.AddComponent<BoxCollider>();
+            // the step buttons: BetAddReduce finds the BetManager three parents up
+            foreach (string n in new[] { "ReduceBtn", "AddBtn" }) Add<BetAddReduce>(Child(b.barObj.transform, "steps/" + n, typeof(BoxCollider))).isAdd = n == "AddBtn";
             LastRoundManager l = Add<LastRoundManager>(Obj("LastRoundManager", a));
             Button(Obj("LastRoundBtn", a), l.gameObject, "showRoundPanel");
             Add<SoundsManager>(a.gameObject);

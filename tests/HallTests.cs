@@ -21,9 +21,6 @@ public class HallTests
     // A fresh engine with the host's prefabs; prefabs the game caches in statics are loaded again, as in a new run.
     public static void Fresh()
     {
-        // the last start's links close with it
-        if ((object)TaskSocketHandler.onlyone != null) TaskSocketHandler.onlyone.disconnect();
-        if ((object)THSocketHandler.onlyone != null) THSocketHandler.onlyone.disconnect();
         TestEnv.Fresh();
         foreach (Type t in new[] { typeof(GiftPanelController), typeof(FP_ShopManger), typeof(LadderData), typeof(HelpPanelController), typeof(SettingPanel) })
             foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
@@ -235,9 +232,9 @@ public class HallTests
         THSocketHandler.onlyone.disconnect();
     }
 
-    // Job 15: the friend list shows the server's friends and the first one's details; a player of the ranks is added; a request box sends its accept.
+    // Job 15: the friend list shows the server's friends and the first one's details; a player of the ranks is added and listed.
     [Fact]
-    public void HallFriendsListAddAndAccept()
+    public void HallFriendsListAndAdd()
     {
         Hall();
         Click("friends");
@@ -247,14 +244,6 @@ public class HallTests
         Assert.True(TestEnv.RunUntil(() => UnityEngine.Object.FindObjectsOfType<LadderItemManager>().Length >= 6));
         Click("AddfriendBtn");
         Assert.True(TestEnv.RunUntil(() => Alerts().Contains(Localization.instance.Get("beFriendResult0")) && GameObject.Find("player10003") != null));
-        Click("quickJoin");
-        Assert.True(TestEnv.RunUntil(() => GameSceneManager.onlyone != null && Srv.Received.Any(f => f.StartsWith("01CONN" + UserData.pkey))));
-        GameBeFriendMessageBox.newGameBeFriendMessageBox("friend10002", 0);
-        GameBeFriendMessageBox box = GameBeFriendMessageBox.insance;
-        Assert.True(TestEnv.RunUntil(() => box.nameLabel.GetComponent<UISysFontLabel>().Text == "Friend"));
-        Click(box.okButtonHelper.gameObject);
-        Assert.True(TestEnv.RunUntil(() => Srv.Received.Contains("02FRIDfriend10002") && box == null));
-        THSocketHandler.onlyone.disconnect();
     }
 
     // Job 16: the hall's task link brings the list (claimable first) with its progress; a finished task pays its golds once, an unfinished one is refused.

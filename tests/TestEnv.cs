@@ -38,6 +38,9 @@ public static class TestEnv
     /// the game's pending delayed calls, scene loads, cached prefabs or once-a-run login flags.</summary>
     public static void Fresh()
     {
+        // the last run's links close with it
+        if ((object)TaskSocketHandler.onlyone != null) TaskSocketHandler.onlyone.disconnect();
+        if ((object)THSocketHandler.onlyone != null) THSocketHandler.onlyone.disconnect();
         EngineHost.Reset();
         foreach (Type t in new[] { typeof(FrameDelayCall), typeof(FPanelHelper), typeof(LoadingControl), typeof(DepthManager) })
             foreach (FieldInfo f in t.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static))

@@ -117,8 +117,7 @@ public static partial class GameHost
         Prefab("ladderItem", typeof(LadderItemManager));
         Prefab("LadderHelp", typeof(LadderHelp));
         Prefab("WealthRank/FP_ChangeSignature", p => Caption(Button(Child(p.transform, "ok"), p, "ChangeSignature"), "sure"), typeof(FPChangeSignatureDr));
-        Prefab("FP_ChangeName", typeof(FPChangeSignatureDr));
-        Prefab("FP_ChangeSex", typeof(UIPanel));
+        foreach (string n in new[] { "FP_ChangeName", "FP_ChangeSex" }) Prefab(n, typeof(UIPanel));  // their forms' scripts are not in src/
         Prefab("PlayerBaseInfo", typeof(PlayerBaseInfo));
         // settings and help
         Prefab("Setting/SettingPrefab", typeof(SettingPanel));

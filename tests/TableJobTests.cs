@@ -160,6 +160,8 @@ public class TableJobTests
         Assert.Equal(325, Me.roomchip);
         Assert.Equal(4, Me.pos);
         Assert.Equal("Waiting for the next hand...", WaitforNextManager.instance.label.text);
+        EngineHost.Frames(30);  // the seats turn me to the middle, with no dealer yet
+        Assert.DoesNotContain(EngineHost.Log, l => l.Contains("Exception"));
     }
 
     static void Turn(int pos, int call) { S.Send(134230100, "{'gstate':4,'pos':" + pos + ",'time':20,'last':0,'chips':'2000','call':'" + call + "','raise':'200'}"); }

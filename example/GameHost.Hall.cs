@@ -147,6 +147,8 @@ public static partial class GameHost
         Prefab("Advertisementprefab", typeof(advertiseControl));
         Prefab("ScoreGift/scoreGiftErupt", typeof(UIPanel));
         Prefab("SVHUD", p => Child(p.transform, "Label", typeof(UILabel)));
+        Prefab("Guide/guidePRE", typeof(FpanelGuide));
+        Prefab("FingerTip/FingerTip", typeof(FingerTip));
         // the hall's top bar (createTopBar.topbar)
         Prefab("Hall/TopBar", p => { Child(p.transform, "TopBarAvatar", typeof(TopBarAvatar)); Child(p.transform, "UserInfo"); }, typeof(PlayerInfocontrol));
     }

@@ -16,7 +16,6 @@ static class RoomJobScene
     public static THGameDataSocketHandler Data;
 
     public static GameObject Obj(string n, Transform p) { return TableJobScene.Obj(n, p); }
-    public static GameObject Prefab(string path, Action<GameObject> build) { return TableJobScene.Prefab(path, build); }
 
     // A login on the server stand-in and its settings, read by the game's own parsers; prefabs the game
     // caches in statics are loaded again, as in a new run.

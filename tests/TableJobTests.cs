@@ -25,12 +25,6 @@ static class TableJobScene
         return g;
     }
 
-    public static GameObject Prefab(string path, Action<GameObject> build)
-    {
-        EngineHost.RegisterPrefab(path, build);
-        return (GameObject)Resources.Load(path);
-    }
-
     static string Get(string url) { return http.GetStringAsync(url).Result; }
     // Login and settings through the game's parsers; prefab caches emptied.
     public static void Login()

@@ -59,7 +59,7 @@ public class PlatformTools
     }
 
     // The store's catalogue: stubs/Linked/products.txt beside the program, one product a line (icon id, name, price, golds,
-    // tab-separated), answered a second later as a store's round trip.
+    // tab-separated), answered a second later (wall clock) as a store's round trip.
     public void GetProductList(PlatformType type, PFOperationCallback onStart, PFGetProductListCallback onFinish)
     {
         ArrayList list = new ArrayList();
@@ -69,10 +69,10 @@ public class PlatformTools
             if (f.Length == 4) list.Add(new PayItem { icon = f[0], name = f[1], price = f[2], golds = long.Parse(f[3]) });
         }
         Debug.Log("PlatformTools.GetProductList " + type + ": " + list.Count + " products");
-        if (onFinish != null)
-        {
-            FrameDelayCall.AddTime(delegate() { onFinish(type, list); }, 1f);
-        }
+        System.DateTime due = System.DateTime.Now.AddSeconds(1);
+        FrameDelayCall.DelayCall answer = null;
+        answer = delegate() { if (System.DateTime.Now < due) FrameDelayCall.Add(answer, 1); else if (onFinish != null) onFinish(type, list); };
+        FrameDelayCall.Add(answer, 1);
     }
 
     public void IssuePlatformLogin(PlatformType type, PFOperationCallback onStart, PFOperationCallback onFinish)

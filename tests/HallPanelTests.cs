@@ -100,6 +100,7 @@ public class HallPanelTests
         Click("FP_ChangeSignature(Clone)/ok");
         Assert.Equal(L("no_name_null"), Alerts().Single());
         Object.FindObjectOfType<FPAlert>().Close(null);
+        EngineHost.Frame();
         Type("InputName", "Aces & kings");
         Click("FP_ChangeSignature(Clone)/ok");
         Assert.True(TestEnv.RunUntil(() => HallInfo.instance.player.sign == "Aces & kings"));

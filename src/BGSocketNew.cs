@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Net.Sockets;
 using System.Text;
-using System.Threading.Tasks;
+using System.Threading;
 
 public interface BGISocket
 {
@@ -47,7 +47,8 @@ public class BGSocketNew
 		Socket s = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
 		socket = s;
 		_state = BGSocketState.connecting;
-		Task.Run(() => run(s, host, port));
+		// a thread of its own: the link's blocking reads last as long as the link
+		new Thread(() => run(s, host, port)) { IsBackground = true }.Start();
 	}
 
 	void run(Socket s, string host, int port)

@@ -5,43 +5,16 @@ using GardeVio;
 using UnityEngine;
 using Xunit;
 
-// Scene pieces the tests build as a scene or prefab would: a UI root with Camera/Anchor, scripts added by GameHost.Add.
+// Prefabs as the host holds them (GameHost's registrations), and what the tests read off the screen.
 public static class UtilScene
 {
-    public static Transform Root()
+    // A copy of the host's prefab at path, woken in the host's empty scene (a UI root, its camera and anchor).
+    public static T Load<T>(string path) where T : Component
     {
-        GameObject root = new GameObject("UI Root");
-        root.AddComponent<UIRoot>();
-        GameObject cam = new GameObject("Camera");
-        cam.transform.parent = root.transform;
-        cam.AddComponent<Camera>();
-        cam.AddComponent<UICamera>();
-        cam.AddComponent<AudioListener>();
-        root.AddComponent<SoundsManager>();
-        GameObject anchor = new GameObject("Anchor");
-        anchor.transform.parent = cam.transform;
-        return anchor.transform;
-    }
-
-    // A new T under parent, its null object fields filled with children named after them, woken once filled.
-    public static T Make<T>(Transform parent) where T : Component
-    {
-        GameObject go = new GameObject(typeof(T).Name);
-        go.SetActive(false);
-        go.transform.parent = parent;
-        T c = GameHost.Add<T>(go);
-        go.SetActive(true);
-        return c;
-    }
-
-    // A tap on button sends fn to target, as the prefabs' UIButtonMessage does.
-    public static void Tap(Component button, GameObject target, string fn)
-    {
-        if (button.GetComponent<Collider>() == null) button.gameObject.AddComponent<BoxCollider>();
-        UIButtonMessage m = button.GetComponent<UIButtonMessage>() ?? button.gameObject.AddComponent<UIButtonMessage>();
-        m.target = target;
-        m.functionName = fn;
-        UICamera.Click(button.gameObject);
+        GameHost.RegisterScenes();
+        Application.LoadLevel("empty");
+        EngineHost.Frame();
+        return ((GameObject)UnityEngine.Object.Instantiate(Resources.Load(path))).GetComponent<T>();
     }
 
     // The text of the newest alert shown.
@@ -81,9 +54,9 @@ public class UtilTests
     public void UtilNumberLabels(int value, string chipButton, string profileChips, string stones)
     {
         TestEnv.Fresh();
-        HoldemChip chip = UtilScene.Make<HoldemChip>(UtilScene.Root());
+        HoldemChip chip = UtilScene.Load<HoldemChip>("HoldemChipBtn");
         chip.initShow(0, value);
-        PlayerBaseInfo info = UtilScene.Make<PlayerBaseInfo>(chip.transform.parent);
+        PlayerBaseInfo info = UtilScene.Load<PlayerBaseInfo>("PlayerBaseInfo");
         HallInfo.instance.player.golds = value;
         HallInfo.instance.player.stones = value;
         Assert.Equal(new[] { chipButton, profileChips, stones }, new[] { chip.chipNum.text, info.chip.text, info.stone.text });
@@ -100,9 +73,9 @@ public class UtilTests
         try
         {
             CyradorRegLoginManager.emailAccount = "no+one." + Guid.NewGuid().ToString("N") + "@example.com";
-            CyradorResetPass reset = UtilScene.Make<CyradorResetPass>(UtilScene.Root());
+            CyradorResetPass reset = UtilScene.Load<CyradorResetPass>("ResetEmail");
             EngineHost.Frame();
-            UtilScene.Tap(reset.ok, reset.gameObject, "ResetEmailClick");
+            UICamera.Click(reset.ok.gameObject);
             Assert.True(TestEnv.RunUntil(() => UtilScene.Alert() != null));
             Assert.Equal(Localization.Localize(alertKey), UtilScene.Alert());
         }
@@ -138,7 +111,7 @@ public class UtilTests
     public void UtilPlayerRecordBoundToProfile()
     {
         TestEnv.Fresh();
-        PlayerBaseInfo info = UtilScene.Make<PlayerBaseInfo>(UtilScene.Root());
+        PlayerBaseInfo info = UtilScene.Load<PlayerBaseInfo>("PlayerBaseInfo");
         WebLoginManager.instance.handleServerXML("<config><options><option key=\"user\">{\"uid\":7,\"nickname\":\"Ann%20B\",\"golds\":25000,"
             + "\"stones\":1200,\"vip\":1,\"gender\":\"f\",\"level\":3}</option></options></config>");
         Player p = HallInfo.instance.player;

@@ -50,8 +50,8 @@ public class HallTests
         return GameObject.Find(name);
     }
 
-    // A tap, once the panels stop sliding (the UI camera takes no taps meanwhile).
-    public static void Click(string name) { Click(Find(name)); }
+    // A tap, once the panels stop sliding (the UI camera takes no taps meanwhile); by name, on the object found then (a panel may rebuild its rows).
+    public static void Click(string name) { Assert.True(TestEnv.RunUntil(() => GameObject.Find(name) != null && UICamera.Click(GameObject.Find(name))), name); }
 
     public static void Click(GameObject go) { Assert.True(TestEnv.RunUntil(() => UICamera.Click(go)), go.name); }
 

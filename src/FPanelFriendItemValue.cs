@@ -25,7 +25,7 @@ public class FPanelFriendItemValue : MonoBehaviour
     {
         friendInfo = null;
         backpic.SetActive(false);
-        nameLabel.text = Localization.Localize("makefriend");
+        nameLabel.text = Localization.Localize("addfriend");
         goldLabel.text = string.Empty;
         lineLabel.text = string.Empty;
     }

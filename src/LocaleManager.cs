@@ -84,7 +84,7 @@ public class LocaleManager : MonoBehaviour
                     break;
             }
             if (LoginLanguageSelect.onlyone) {
-                LoginLanguageSelect.onlyone.changeLanguageToName (Localization.instance.currentLanguage);
+                LoginLanguageSelect.onlyone.GetComponent<UIPopupList>().selection = LoginLanguageSelect.onlyone.changeLanguageToName (Localization.instance.currentLanguage);
             }
         }
 

@@ -138,12 +138,10 @@ public class PlayerInfocontrol : MonoBehaviour,BGIRequestResult {
 		AppCenter.show(Configs.HttpServerUrl+"/mobile/html5/index.php?sk="+UserData.sessionKey,0);
 	}
     /// <summary>
-    /// go defaults to null so this can run without a click. The lookup right after createNewPanel
-    /// expects BuyChipPanel to already exist under HallSceneManager.
+    /// go defaults to null so this can run without a click.
     /// </summary>
     private void shopClick(GameObject go=null){
-        FPanelHelper.createNewPanel("Hall/BuyChipPanel", FPanelHelper.MoveType.SubAdd);
-		Transform shop = GameObject.Find("HallSceneManager").transform.FindChild("BuyChipPanel");
+        FPanelHelper shop = FPanelHelper.createNewPanel("Hall/BuyChipPanel", FPanelHelper.MoveType.SubAdd);
 		shop.GetComponent<FP_ShopManger>().showCurrentPanel(0);
     }
     private void friendClick(GameObject go){

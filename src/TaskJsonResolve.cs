@@ -96,6 +96,9 @@ public class TaskJsonResolve{
 			HallInfo.instance.player.scoreGift +=  int.Parse(msgData["bgift"].ToString());
 		}
 		
+		// A task the server tells claimed is marked claimed (2) before a row rebuilds the list, so that sort drops it;
+		// a refused claim of a running task (state 0) stays listed.
+		if(rel == 0 || state == 2) toChangeTaskListState(tid);
 		// Rows are matched by GameObject name equal to tid. A positive bgift makes the row report
 		// score instead of chips.
 		foreach(Transform child in FPTaskDr.fp_task.grid.transform){
@@ -109,8 +112,6 @@ public class TaskJsonResolve{
 				}
 			}	
 		}
-		// The cached entry is marked claimed (2) whatever rel was, so the next sort drops it.
-		toChangeTaskListState(tid);
 	}
 	
 	/* 大喇叭

@@ -38,7 +38,10 @@ namespace GardeVio
         public BetterList<Player> rankList;
         public BetterList<FPEmail> emaillist;
         public string sysboard;
-        public int systime;
+        // The server's time: the value last set runs on by the seconds passed since then.
+        private int systimeSet;
+        private float systimeSetAt;
+        public int systime { get { return systimeSet + (int)(UnityEngine.Time.realtimeSinceStartup - systimeSetAt); } set { systimeSet = value; systimeSetAt = UnityEngine.Time.realtimeSinceStartup; } }
         public Hashtable fourhour;
         public ArrayList growing;
         public Dictionary<int, int> onlinePlayerTable = new Dictionary<int, int>();

@@ -54,7 +54,15 @@ public static partial class GameHost
         Prefab("Hall/buysmschipPrefab", typeof(FPBuySMSItemDr));
         foreach (string b in new[] { "Hall/buybaiduchipPrefab", "Hall/BuyAndroidStonePrefab" }) Prefab(b, p => Button(p, p, "OnClickItem"), typeof(FPBuyBaiduItemDr));
         Prefab("Hall/VIPitemInfo", typeof(FPPBuyVipItemDr));
-        Prefab("Hall/myItem", typeof(MyPropItemInfo));
+        Prefab("Hall/myItem", p =>
+        {
+            MyPropItemInfo i = p.GetComponent<MyPropItemInfo>();
+            i.spriteIcon.transform.parent = Child(p.transform, "vipIcon").transform;  // a VIP card's icon, hidden on a sit-and-go card's row
+            Child(i.buttevent.transform, "Label", typeof(UILabel));
+            Child(i.buttevent.transform, "Background", typeof(UISprite));
+            Child(i.sngContral, "Label", typeof(UILabel));
+            Child(i.sngContral, "sngSpriteIcon", typeof(UISprite));
+        }, typeof(MyPropItemInfo));
         // the function panels (Halls*Dr), in the folders each device kind loads
         foreach (string d in new[] { "Profabs/FunctionPanel/", "Profabs/FunctionPanel-IOS/" })
         {

@@ -224,10 +224,11 @@ public static class RoomData
 				}
 		}
 
-		// The final order is by maxPos. Sorting by sb first leaves small blind as the tie-break
-		// only if the sort keeps equal items in order.
+		// The final order is by tier (sngid, as RoomList groups the rooms), then maxPos, then small
+		// blind, as the sort keeps equal items in order.
 		HallInfo.instance.roomlist.Sort(SortRoomListBySb);
 		HallInfo.instance.roomlist.Sort(SortRoomListByMaxpos);
+		HallInfo.instance.roomlist.Sort(SortRoomListBySngid);
 		HallInfo.instance.roomSnglist.Sort(SortRoomListBySngid);
 		if(onlineData!=null)
 			processOnlineInfo();

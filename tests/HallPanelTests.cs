@@ -71,12 +71,15 @@ public class HallPanelTests
         THSocketHandler.onlyone.disconnect();
     }
 
-    [Fact] // Job 19: the hall's online bonus counts down; a click during it only tells the next bonus, and a refused claim restarts it.
+    [Fact] // Job 19: the hall's online bonus counts down as time passes; a click during it only tells the next bonus, and a refused claim restarts it.
     public void HallPanel_OnlineChipsCountdown()
     {
         Hall(TestEnv.Server);
         GetChipOnlineManager m = Get<GetChipOnlineManager>("GetChipOnline");
         Assert.True(TestEnv.RunUntil(() => m.timeLabel.text.StartsWith("00:")));
+        string shown = m.timeLabel.text;
+        EngineHost.Frames(31);
+        Assert.NotEqual(shown, m.timeLabel.text);  // the server's time runs on
         string next = string.Format(L("next_get_chips"), "1000");
         Click("GetChipOnline");
         Assert.Equal(next, GameMessageShowBoard.messageArray[0]);

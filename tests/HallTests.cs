@@ -246,7 +246,7 @@ public class HallTests
         Assert.True(TestEnv.RunUntil(() => Alerts().Contains(Localization.instance.Get("beFriendResult0")) && GameObject.Find("player10003") != null));
     }
 
-    // Job 16: the hall's task link brings the list (claimable first) with its progress; a finished task pays its golds once, an unfinished one is refused.
+    // Job 16: the hall's task link brings the list (claimable first) with its progress; a finished task pays its golds once and leaves the list, an unfinished one is refused and stays.
     [Fact]
     public void HallTasksListProgressAndReward()
     {
@@ -263,6 +263,7 @@ public class HallTests
         Assert.True(TestEnv.RunUntil(() => Alerts().Contains(Localization.instance.Get("task_receive_tip1"))));
         Click(rows[0].gameObject);
         Assert.True(TestEnv.RunUntil(() => HallInfo.instance.player.golds == golds + 500));
+        Assert.True(TestEnv.RunUntil(() => UnityEngine.Object.FindObjectsOfType<FPTaskSingelPRE>().Where(r => r.gameObject.activeInHierarchy).Select(r => r.name).SequenceEqual(new[] { "1001" })));
     }
 
     // Job 3: social logins (Facebook, QQ, Baidu auto login, Weibo auth, store sign-in, client SDK) end failed: no session, no login under way.

@@ -17,11 +17,11 @@ public class ModelTests
         Login();
         Assert.Equal(new object[] { 10001, UserData.gold, "10001", TestEnv.Server.HttpUrl }, new object[] { HallInfo.instance.player.uid, HallInfo.instance.player.golds, UserData.loginUid, Configs.HttpServerUrl });
         Assert.Equal(TestEnv.Server.TablePort, ((RoomServiceInfo)RoomData.roomServices[0]).port);
-        Assert.Equal("12/6/10 13/6/500 12/9/5 12/9/50 13/9/100 14/9/1000", Names(HallInfo.instance.roomlist));
+        Assert.Equal("12/6/10 12/9/5 12/9/50 13/6/500 13/9/100 14/9/1000", Names(HallInfo.instance.roomlist));
         // each room's players from the server's counts ("rooms" of the login's initdata)
-        Assert.Equal("6 4 3 0 0 9", string.Join(" ", HallInfo.instance.roomlist.ToArray().Select(r => r.onlinenum)));
+        Assert.Equal("6 3 0 4 0 9", string.Join(" ", HallInfo.instance.roomlist.ToArray().Select(r => r.onlinenum)));
         Assert.Equal("1/6/10 2/9/10", Names(HallInfo.instance.roomSnglist));
-        RoomInfo cash = HallInfo.instance.roomlist[2], sng = HallInfo.instance.roomSnglist[0];
+        RoomInfo cash = HallInfo.instance.roomlist[1], sng = HallInfo.instance.roomSnglist[0];
         Assert.Equal(new object[] { 100L, 500L, 1000L, 6000L, 100L, "Sit&Go 6" }, new object[] { cash.minBuyIn, cash.midBuyIn, cash.maxBuyIn, sng.sngBonusChips, sng.sngServeChips, sng.tablename });
     }
 

@@ -45,6 +45,9 @@ namespace Server
         };
         // sngid, seats, small blind, players seated of each room; sngid 10 and below are sit-and-go.
         static readonly int[][] rooms = { new[] { 12, 9, 5, 3 }, new[] { 12, 6, 10, 6 }, new[] { 12, 9, 50, 0 }, new[] { 13, 9, 100, 0 }, new[] { 13, 6, 500, 4 }, new[] { 14, 9, 1000, 9 }, new[] { 1, 6, 10, 0 }, new[] { 2, 9, 10, 0 } };
+        // The player's cards (My items): a VIP card and a sit-and-go ticket, in the fields MyPropItemPanel reads.
+        readonly List<object> vipCards = new List<object> { new { upid = "81", pid = 5001, name = "VIP card", amount = 1, deadline = "30", purpose = new[] { "Daily VIP bonus", "VIP badge" } } };
+        readonly List<object> sngCards = new List<object> { new { upid = "82", pid = 6001, name = "Sit&Go 6 ticket", amount = 1, deadline = "7 days", purpose = "Free entry to a Sit&Go 6" } };
         // The VIP reward a member may claim.
         readonly object vipReward = new { name = "Daily VIP bonus", icon = "vipdaily", state = 1, amount = "1000", ac = "vip" };
         static readonly Dictionary<int, string> roomNames = new Dictionary<int, string> { { 12, "Primary" }, { 13, "Intermediate" }, { 14, "Advanced" }, { 1, "Sit&Go 6" }, { 2, "Sit&Go 9" } };
@@ -193,7 +196,7 @@ namespace Server
                     if (ac == "config") return new Dictionary<string, object> { { "vip1", new[] { new { name = "Daily bonus", privilege = "1000" } } }, { "bonus", new[] { 0, 0, 0 } } };
                     return new { list = new[] { vipReward }, lv = user.vip.ToString(), pt = "0", sumPt = "100" };
                 case "/main/salary.php":
-                    if (ac == "list") return new { vipcard = new object[0], sngcard = new object[0] };
+                    if (ac == "list") return new { vipcard = vipCards, sngcard = sngCards };
                     if (ac == "get") return new { ret = 1, msg = "No card" };
                     if (ac == "vipList") return new[] { new { pid = "5001", golds = 100000, isuse = 0, ishas = user.vip > 0 ? 1 : 0, props = new[] { new { pid = "6001", num = 1 } } } };
                     return new object[0];

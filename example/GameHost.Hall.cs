@@ -80,7 +80,7 @@ public static partial class GameHost
             FPcontrolPanel row = Add<FPcontrolPanel>(l.itemPrefab);
             foreach (string n in new[] { "obj", "delbtn", "headObj", "ButtonDel" }) Child(row.PersonMailPrefab.transform, n);
         }, typeof(ReadEmailList));
-        Prefab("EmailRead", typeof(EmailReadScript));
+        Prefab("EmailRead", p => Button(p.GetComponent<EmailReadScript>().btnGet, p, "getGoldbtnClick"), typeof(EmailReadScript));
         Prefab("writeemailPrefab", p =>
         {
             GameObject l = p.GetComponent<SendEmailTo>().buttonlist;

@@ -191,13 +191,18 @@ public class HallTests
         Assert.Single(UnityEngine.Object.FindObjectsOfType<FPStartPerInfo>());
     }
 
-    // Job 12: my props shows the server's (empty) inventory; using a prop the server doesn't hold fails and keeps its button.
+    // Job 12: my props lists the server's cards, a sit-and-go card's use offers its sign-up; using a prop the server doesn't hold fails and keeps its button.
     [Fact]
     public void HallMyPropsListAndUse()
     {
         Hall();
         Click("shop");
-        Assert.True(TestEnv.RunUntil(() => Text("nullTips/Label") == Localization.instance.Get("nulltips")));
+        Click("myitemsButton ");
+        MyPropItemInfo[] cards = null;
+        Assert.True(TestEnv.RunUntil(() => (cards = UnityEngine.Object.FindObjectsOfType<MyPropItemInfo>()).Length == 2));
+        Assert.Equal(new[] { "VIP card", "Sit&Go 6 ticket" }, cards.Select(c => c.titlelabel.text));
+        Click(cards[1].buttevent.gameObject);
+        Assert.Equal("Sit&Go 6", Find("SngIntoCheck(Clone)").GetComponent<SngIntoCheck>().title.text);
         FPanelData.MyWorkCardList = new System.Collections.ArrayList { new FPWorkCardItem { pid = "3001", upid = "77", name = "Card", icon = "11", timelen = "3", today = "0" } };
         Click("PersonMyTools");
         FPMyToolItemDr row = null;

@@ -210,7 +210,8 @@ public static partial class GameHost
                     else if (loc != null) { if (locals.ContainsKey(loc)) from = locals[loc]; }
                     else if (op == OpCodes.Ldarg_0 && !m.IsStatic && typeof(Component).IsAssignableFrom(t)) from = t.FullName;
                     else if (fi != null) from = fi.IsStatic && fi.FieldType == fi.DeclaringType ? fi.DeclaringType.FullName : fi.DeclaringType.FullName + "." + fi.Name;
-                    else if (mi != null && mi.IsGenericMethod && (mi.Name == "GetComponent" || mi.Name == "GetComponentInChildren") && from != null)
+                    // a component only tested for (GetComponent<X>() == null) is no part of the layout
+                    else if (mi != null && mi.IsGenericMethod && (mi.Name == "GetComponent" || mi.Name == "GetComponentInChildren") && from != null && il[i] != OpCodes.Ldnull.Value)
                     {
                         if (!uses.ContainsKey(from)) uses[from] = new List<Type>();
                         uses[from].Add(mi.GetGenericArguments()[0]);

@@ -138,6 +138,7 @@ public static partial class GameHost
             h.specials = new GameObject[0];
             h.contentLabel.AddComponent<UILabel>();
             h.label.AddComponent<UILabel>();
+            Button(Child(p.transform, "CloseButton"), p, "CloseButton");
         }, typeof(UIDraggablePanel), typeof(HelpPanelController));
         // activities and the rest
         Prefab("Hall/ActiveShowPanel", typeof(ActiveShowPanel));
@@ -146,7 +147,13 @@ public static partial class GameHost
         Prefab("Advertisementprefab", typeof(advertiseControl));
         Prefab("ScoreGift/scoreGiftErupt", typeof(UIPanel));
         Prefab("SVHUD", p => Child(p.transform, "Label", typeof(UILabel)));
-        Prefab("Guide/guidePRE", typeof(FpanelGuide));
+        Prefab("Guide/guidePRE", p =>
+        {
+            FpanelGuide g = p.GetComponent<FpanelGuide>();
+            Button(Child(g.firstTipObj.transform, "next"), p, "closeGuide");
+            Button(Child(g.firstTipObj.transform, "close"), p, "toDestroyGuide");
+            Button(Child(g.secondTipObj.transform, "ok"), p, "toOKBtn");
+        }, typeof(FpanelGuide));
         Prefab("FingerTip/FingerTip", typeof(FingerTip));
         // the hall's top bar (createTopBar.topbar)
         Prefab("Hall/TopBar", p => { Child(p.transform, "TopBarAvatar", typeof(TopBarAvatar)); Child(p.transform, "UserInfo"); }, typeof(PlayerInfocontrol));

@@ -35,6 +35,7 @@ public static partial class GameHost
             Button(u.buyGiftBtn, p, "buyGift");
             Button(Obj("btnSendGift", u.giftSendPanel.transform), p, "sendGiftClick");
             Child(p.transform, "BaseInfo/btnBuyGift");
+            Button(Child(p.transform, "btnClose"), p, "closeWindow");
         });
     }
 
@@ -54,6 +55,9 @@ public static partial class GameHost
                 typeof(PrizepoolManager), typeof(WaitforNextManager), typeof(CancelLeaveManager), typeof(MenuManager),
                 typeof(GameLightManager), typeof(TeacherData), typeof(ShowTask) })
                 Add(Obj(t.Name, a), t);
+            Add<UICheckbox>(a.Find("BuyChipManager").GetComponent<BuyChipManager>().AutoBuyCheckBox);
+            Button(Obj("MenuBtn", a), a.Find("MenuManager").gameObject, "openPanel");
+            Add<ICONLight>(Button(Obj("TaskBtn", a), a.Find("ShowTask").gameObject, "showTaskList"));
             FPLucky f = a.Find("FPLucky").GetComponent<FPLucky>();
             f.singleStarObj = (GameObject)Resources.Load("singleStarPRE");
             Button(f.currentLuckyLabel.gameObject, f.gameObject, "issuanceME");

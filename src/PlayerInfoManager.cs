@@ -338,6 +338,7 @@ public class PlayerInfoManager: MonoBehaviour {
                 gift.icon = giftBtn.GetComponent<UITexture>();
             }
             gift.icon.enabled = true;
+            giftBtn.SetActive(true);
             giftBtn.GetComponent<BoxCollider>().size = new Vector3(1, 1, 0);
 
             // If the id is not in giftlistSort, the GiftItem keeps its previous data.

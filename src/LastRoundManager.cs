@@ -158,7 +158,7 @@ public class LastPlayerInfo
     private string _Nname;
     private Int64 _Winchip;
     //玩家的手牌
-    public string[] MyCard;
+    public string[] MyCard = new string[0];
     /// <summary>
     /// Gets or sets the name of the user.
     /// </summary>

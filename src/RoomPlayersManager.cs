@@ -1153,8 +1153,8 @@ public class RoomPlayersManager : MonoBehaviour
     {
         Debuger.oLLogError("SitInfo" + info);
         Hashtable hs = JsonExt.hashtableFromJson(info);
-        // 0 means seated, 1 and 2 show messages, and 3 resets the guide flag and re-offers empty
-        // seats.
+        // 0 means seated, 1 and 2 show messages, and 3 opens the buy-in guide (or resets its flag
+        // after a guided purchase) and re-offers empty seats.
         int result = (int)(double)hs["result"];
         switch (result)
         {
@@ -1203,6 +1203,10 @@ public class RoomPlayersManager : MonoBehaviour
                 if (guideInit)
                 {
                     guideInit = false;
+                }
+                else
+                {
+                    toInitGuide(HallInfo.instance.currentRoomInfo.minBuyIn);
                 }
                 /********************************出钱买入新手引导*************************************/
                 toShowAllEmptySeat();

@@ -66,6 +66,7 @@ public class HallButtons : MonoBehaviour
     static void Teach(GameObject obj)
     {
         IsTeach = true;
+        LoadingControl.onlyone.loadState = LoadingControl.LoadingState.enterRoom;
         Global.goToGame();
     }
 }

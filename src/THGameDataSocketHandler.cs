@@ -120,6 +120,7 @@ public class THGameDataSocketHandler : MonoBehaviour
             
         // Cleared before going to the hall so the next game scene starts outside the tutorial.
         HallButtons.IsTeach = false;
+        Global.reloadUserInfo();
         FrameDelayCall.AddTime(() => { Global.goToHall(); }, 1);
     }
     IEnumerator sendTeacherInfo(string url)

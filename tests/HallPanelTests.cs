@@ -245,7 +245,7 @@ public class HallPanelTests
         ActivityManager.CheckForActivity(new Hashtable { { "worldCup", "0" } });
     }
 
-    [Theory] // Job 24: at the table the buy-in guide offers the first pack that lifts the player over the minimum; the store answers unpaid unless the test pays.
+    [Theory] // Job 24: a sit refused for lack of chips (result 3) opens the buy-in guide, offering the first pack that lifts the player over the minimum; the store answers unpaid unless the test pays.
     [InlineData(false)]
     [InlineData(true)]
     public void HallPanel_GuideOffersPackAndPays(bool paid)
@@ -255,7 +255,8 @@ public class HallPanelTests
         HallInfo.instance.player.golds = 10000;
         UserData.autoSit = true;
         RoomPlayersManager.guideInit = false;
-        r.toInitGuide(20000);
+        Assert.True(TestEnv.RunUntil(() => r.hideloading));
+        r.handlePlayerSitDown("{\"result\":3}");
         FpanelGuide g = Object.FindObjectOfType<FpanelGuide>();
         Assert.Equal("B", FpanelGuide.pay_item.name);
         Assert.Equal(string.Format(L("guide_tip_priceDescript"), NumberUtil.formatLongNumber("60000", 0)), g.chipDescriptLabel.text);

@@ -275,7 +275,7 @@ public class TableJobTests
         S.Wait(() => S.All<GameEmoAnimation>().Any(a => a.mPrefix == "3_00" && a.seatPos == 2));
     }
 
-    // Job 31: a seat tap opens the profile; friend; an item.
+    // Job 31: a seat tap opens the profile; friend; an item; a seat's gift opens the gift shop for its player.
     [Fact]
     public void PlayerInfoFriendAndItem()
     {
@@ -294,23 +294,28 @@ public class TableJobTests
         Assert.Equal("02PROP3001|" + Bob, S.Sent("02PROP"));
         S.Send(12295, "{'fun':'@','tun':'" + Bob + "','pid':'3001'}");
         S.Wait(() => S.All<GameItemAnimation>().Any(a => a.GetComponent<UISprite>().spriteName == "GT_1"));
+        S.Send(12293, "{'result':'1','fun':'@','tun':'" + Bob + "','pid':'1001'}");
+        S.Wait(() => RoomPlayersManager.SeatList[2].giftBtn.activeSelf);
+        UICamera.Click(RoomPlayersManager.SeatList[2].giftBtn);
+        Assert.Equal(Bob, S.All<GiftPanelController>().Single().username);
     }
 
-    // Job 32: the review lists last hand's players, top winner first.
+    // Job 32: the review lists last hand's players, top winner first; one whose result has no cards shows two backs.
     [Fact]
     public void LastRoundReview()
     {
         Seated(7);
         LastRoundManager.IsInit = true;
-        S.Send(134230106, "{'cs':[{'pos':2,'mcs':'29,2T','fcs':'','mt':1}],'pot':[{'pid':0,'list':[{'pos':3,'win':'0'},{'pos':2,'win':'300'}]}]}");
+        S.Send(134230106, "{'cs':[{'pos':2,'mcs':'29,2T','fcs':'','mt':1}],'pot':[{'pid':0,'list':[{'pos':3,'win':'300'},{'pos':2,'win':'0'}]}]}");
         S.Wait(() => GamePlayManager.LastRoundPlayers.Count == 2);
         LastRoundManager l = S.All<LastRoundManager>()[0];
         l.SendMessage("showRoundPanel");
         S.Wait(() => l.Grid.GetComponentsInChildren<LastRoundPlayerItem>().Length == 2);
         LastRoundPlayerItem[] rows = l.Grid.GetComponentsInChildren<LastRoundPlayerItem>();
-        Assert.Equal(new[] { Bob, S.Me }, rows.Select(r => r.name.Text));
+        Assert.Equal(new[] { S.Me, Bob }, rows.Select(r => r.name.Text));
         Assert.Equal("Pot:300", rows[0].WinMoney.text);
-        Assert.Equal("gt_2T", rows[0].handPoker2.spriteName);
+        Assert.Equal("poker_bg", rows[0].handPoker1.spriteName);
+        Assert.Equal("gt_2T", rows[1].handPoker2.spriteName);
     }
 
     // Job 34: stand up, then leave for the hall.
@@ -345,19 +350,22 @@ public class TableJobTests
         S.Wait(() => GameSceneManager.onlyone != null && GameSceneManager.onlyone != old);
     }
 
-    // Job 35: the tutorial's first step seats the player; Next advances the tips.
+    // Job 35: the tutorial from the hall, with no hall under it: the first step seats the player, Next advances the tips; leaving reloads the chips.
     [Fact]
     public void TeacherTips()
     {
-        S.Login();
-        HallButtons.IsTeach = true;
-        S.Build();
-        THGameDataSocketHandler d = S.Gsm.GetComponent<THGameDataSocketHandler>();
+        HallTests.Hall(TestEnv.Server);
+        long golds = Me.golds;
+        HallTests.Click("teach");
+        S.Wait(() => GameSceneManager.onlyone != null && GameObject.FindGameObjectWithTag("Login") == null);
+        THGameDataSocketHandler d = GameSceneManager.onlyone.GetComponent<THGameDataSocketHandler>();
         Assert.Equal("Welcome to the tutorial! Let's play a practice hand.", d.TeacherConent.text);
         S.Wait(() => Me.roomchip == 1000 && Me.pos == 3 && RoomPlayersManager.roomPlayers.ContainsKey(2));
         UICamera.Click(d.NextBtn);
-        HallButtons.IsTeach = false;
         Assert.Equal(TeacherData.data.TeacherConent[0], d.TeacherConent.text);
+        Me.golds += 1010;
+        d.SendMessage("quitTeacher");
+        S.Wait(() => HallSceneManager.onlyone != null && Me.golds == golds);
     }
 
     // Job 36: a check plays its sound, none with sound off.

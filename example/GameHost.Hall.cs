@@ -17,6 +17,7 @@ public static partial class GameHost
         {
             HallRoomListManager m = p.GetComponent<HallRoomListManager>();
             m.loading.AddComponent<UIEventListener>();
+            Add<FPanelCloseDriver>(m.backbutt.gameObject);
             m.roomList.gameObject.AddComponent<UIPanel>();
             Add(m.roomList.roomItemPrefab, typeof(RoomItem));
             HallRoomButtons b = p.GetComponent<HallRoomButtons>();
@@ -29,9 +30,13 @@ public static partial class GameHost
         {
             HallRoomSngListManager m = p.GetComponent<HallRoomSngListManager>();
             m.loading.AddComponent<UIEventListener>();
+            Add<FPanelCloseDriver>(m.backbutt.gameObject);
             m.roomSngList.gameObject.AddComponent<UIPanel>();
             m.roomSngList.gameObject.AddComponent<UIDraggablePanel>();
             m.roomSngList.roomItemParent.AddComponent<UIGrid>();
+            m.roomListDrag.transform.parent = m.roomSngList.transform;  // RoomListDrag pages the UIPanel above it
+            Button(m.roomSngList.preBtn, m.roomSngList.gameObject, "prePage");
+            Button(m.roomSngList.nextBtn, m.roomSngList.gameObject, "nextPage");
             UnityEngine.Object.DestroyImmediate(m.roomSngList.roomItemPrefab);  // a prefab (NGUITools.AddChild), not a child
             m.roomSngList.roomItemPrefab = (GameObject)Resources.Load("RoomSngList/roomItemPrefab");
         }, typeof(HallRoomSngListManager));
@@ -42,15 +47,8 @@ public static partial class GameHost
             Child(i.sngContral, "num", typeof(UILabel));
         }, typeof(RoomSngItem));
         Prefab("SngIntoCheck", p => { Caption(Button(Child(p.transform, "ok"), p, "intoRoom"), "sure"); Caption(Button(Child(p.transform, "close"), p, "closeWindow"), "cancel"); }, typeof(SngIntoCheck));
-        // the shop: its tabs are named as FP_ShopManger.buttlisteners tells them apart
-        Prefab("Hall/BuyChipPanel", p =>
-        {
-            FP_ShopManger s = p.GetComponent<FP_ShopManger>();
-            string[] tabs = { "buyStoneButton", "buychipButton ", "buyVIPButton", "buyprizeButton ", "myitemsButton " };
-            for (int i = 0; i < tabs.Length; i++) { s.listeners[i].name = tabs[i]; Child(s.listeners[i].transform, "bg", typeof(UISprite)); }
-            Child(s.showpanel[3].transform, "Label", typeof(UILabel));
-            Child(Add<MyPropItemPanel>(s.showpanel[4]).nullTips.transform, "Label", typeof(UILabel));
-        }, typeof(FP_ShopManger));
+        // the shop
+        Prefab("Hall/BuyChipPanel", Shop, typeof(FP_ShopManger));
         Prefab("Hall/buysmschipPrefab", typeof(FPBuySMSItemDr));
         foreach (string b in new[] { "Hall/buybaiduchipPrefab", "Hall/BuyAndroidStonePrefab" }) Prefab(b, p => Button(p, p, "OnClickItem"), typeof(FPBuyBaiduItemDr));
         Prefab("Hall/VIPitemInfo", typeof(FPPBuyVipItemDr));
@@ -59,8 +57,8 @@ public static partial class GameHost
         foreach (string d in new[] { "Profabs/FunctionPanel/", "Profabs/FunctionPanel-IOS/" })
         {
             Prefab(d + "FPanel-PersonInfo/FPanel-PersonInfo", PersonInfo, typeof(FPStartPerInfo));
-            Prefab(d + "FPanel-Friends/FPanel-Friends", typeof(FriendAndMemberPanel));
-            Prefab(d + "FPanel-Recharge/FPanel-Recharge", p => Child(p.transform, "BuyGods", typeof(UICheckbox), typeof(FPBuyGodsRefresh)), typeof(FP_ShopManger));
+            Prefab(d + "FPanel-Friends/FPanel-Friends", Friends);
+            Prefab(d + "FPanel-Recharge/FPanel-Recharge", p => { Shop(p); Child(p.transform, "BuyGods", typeof(UICheckbox), typeof(FPBuyGodsRefresh)); }, typeof(FP_ShopManger));
             Prefab(d + "FPanel-Supports/FPanel-Supports", p => Child(p.transform, "Question", typeof(SettingQuestionHelp)), typeof(FeedbackHelp));
             Prefab(d + "SettingPanel/FPanel-setting", typeof(SetBotton));
         }
@@ -72,20 +70,21 @@ public static partial class GameHost
             FPcontrolPanel row = Add<FPcontrolPanel>(l.itemPrefab);
             foreach (string n in new[] { "obj", "delbtn", "headObj", "ButtonDel" }) Child(row.PersonMailPrefab.transform, n);
         }, typeof(ReadEmailList));
-        Prefab("EmailRead", typeof(EmailReadScript));
+        Prefab("EmailRead", p => { EmailReadScript e = p.GetComponent<EmailReadScript>(); Button(e.replaybtnObj, p, "replaybtn"); Button(e.btnGet, p, "getGoldbtnClick"); }, typeof(EmailReadScript));
         Prefab("writeemailPrefab", p =>
         {
             GameObject l = p.GetComponent<SendEmailTo>().buttonlist;
             l.name = "ButtonUserList";
-            l.AddComponent<BoxCollider>();
+            Button(l, p, "friendlistbtnClick");
+            Button(Child(p.transform, "sendbtn"), p, "sendbtnClick");
             Child(l.transform, "ButtonUserListchild");
-            Child(l.transform, "headtoUser", typeof(FPBitmap));
+            Child(l.transform, "headtoUser", typeof(FPBitmap)).GetComponent<FPBitmap>().isReplace = true;
             Child(p.transform, "input", typeof(UISysFontLabel));
             Child(p.transform, "InputEmailContent", typeof(BoxCollider));
         }, typeof(SendEmailTo));
         Prefab("emailfriendlistback", p => Child(p.transform, "List/Picker", typeof(EmailForFriendlist)));
         // friends
-        Prefab("FriendPrefab", p => Child(p.transform, "TopRankFriend"), typeof(FriendAndMemberPanel));
+        Prefab("FriendPrefab", Friends);
         Prefab("frienditem", typeof(Initfrienditem));
         Prefab("FP_FriendItem", typeof(FPanelFriendItemValue));
         Prefab("friendinfoPrefab", typeof(FPMyFriendInfoDr));
@@ -118,7 +117,7 @@ public static partial class GameHost
         Prefab("LadderHelp", typeof(LadderHelp));
         Prefab("WealthRank/FP_ChangeSignature", p => Caption(Button(Child(p.transform, "ok"), p, "ChangeSignature"), "sure"), typeof(FPChangeSignatureDr));
         foreach (string n in new[] { "FP_ChangeName", "FP_ChangeSex" }) Prefab(n, typeof(UIPanel));  // their forms' scripts are not in src/
-        Prefab("PlayerBaseInfo", typeof(PlayerBaseInfo));
+        Prefab("PlayerBaseInfo", p => Child(p.transform, "HeadInfo"), typeof(PlayerBaseInfo));
         // settings and help
         Prefab("Setting/SettingPrefab", typeof(SettingPanel));
         foreach (string b in new[] { "Setting/BackBar", "Setting/BackBarMain" })
@@ -130,7 +129,7 @@ public static partial class GameHost
         Prefab("Setting/SetCheckbox", null, typeof(UICheckbox), typeof(UIAnchor));
         Prefab("Setting/VolumeSlider", null, typeof(UISlider), typeof(UIAnchor));
         Prefab("HelpPrefab", p => Child(p.transform, "Close", typeof(HelpHide)).GetComponent<HelpHide>().panel = p, typeof(HelpFrist), typeof(HelpMove));
-        Prefab("QuestionPrefab", typeof(SettingQuestionHelp));
+        Prefab("QuestionPrefab", p => Child(p.transform, "backbutt", typeof(BoxCollider), typeof(FPanelCloseDriver)), typeof(SettingQuestionHelp));
         Prefab("VersionPefab", typeof(UIPanel));
         Prefab("Game/HelpPanel", p =>
         {
@@ -152,12 +151,40 @@ public static partial class GameHost
         Prefab("Hall/TopBar", p => { Child(p.transform, "TopBarAvatar", typeof(TopBarAvatar)); Child(p.transform, "UserInfo"); }, typeof(PlayerInfocontrol));
     }
 
+    // The shop (FP_ShopManger): its tabs named as buttlisteners tells them apart, the chips tab's balances, the prepaid card's
+    // page (its number is the label of an input, as NGUI's inputs hold one).
+    static void Shop(GameObject p)
+    {
+        FP_ShopManger s = p.GetComponent<FP_ShopManger>();
+        string[] tabs = { "buyStoneButton", "buychipButton ", "buyVIPButton", "buyprizeButton ", "myitemsButton " };
+        for (int i = 0; i < tabs.Length; i++) { s.listeners[i].name = tabs[i]; Child(s.listeners[i].transform, "bg", typeof(UISprite)); }
+        Add<ExchangeChipPanel>(s.showpanel[1]);
+        Child(s.showpanel[3].transform, "Label", typeof(UILabel));
+        Child(Add<MyPropItemPanel>(s.showpanel[4]).nullTips.transform, "Label", typeof(UILabel));
+        Button(s.prepaidCardBtn, p, "PrepaidCardBtn");
+        Button(Child(s.prepaidObj.transform, "ToSureCardNB"), p, "ToSureCardNB");
+        UIInput card = Child(s.prepaidObj.transform, "cardInput", typeof(UIInput)).GetComponent<UIInput>();
+        card.label = s.cardPD_value;
+        s.cardPD_value.transform.parent = card.transform;
+    }
+
+    // The friend list: FriendAndMemberPanel sits on its grid, where it parents its rows and looks them up; TopRankFriend beside it.
+    static void Friends(GameObject p)
+    {
+        Child(p.transform, "TopRankFriend");
+        GameObject g = Child(p.transform, "grid", typeof(UIGrid));
+        FriendAndMemberPanel f = Add<FriendAndMemberPanel>(g);
+        UnityEngine.Object.DestroyImmediate(f.grid.gameObject);
+        f.grid = g.GetComponent<UIGrid>();
+    }
+
     // The personal panel: tabs (base info, bank, my props) over their pages.
     static void PersonInfo(GameObject p)
     {
         GameObject tabs = p.GetComponent<FPStartPerInfo>().checkTabs;
         Add<UserTableInfo>(p);
         InitUserInfo u = Add<InitUserInfo>(p);
+        u.DefaultProfile.isReplace = true;  // keeps the avatar's tap when the image arrives
         Button(u.changeNameBtn.gameObject, p, "changeName");
         Button(u.changeSexBtn.gameObject, p, "changeSex");
         Button(Child(p.transform, "signature"), p, "ChangeSignature");
@@ -173,6 +200,8 @@ public static partial class GameHost
         FPMyBankPanel b = bank.GetComponent<FPMyBankPanel>();
         b.InputStore.AddComponent<UIInput>();
         b.InputGetOut.AddComponent<UIInput>();
+        Button(Child(bank.transform, "ButtonStore"), bank, "storeGolds");
+        Button(Child(bank.transform, "ButtonGetOut"), bank, "getOutGolds");
         FPMyToolsRe tools = Add<FPMyToolsRe>(tabs.transform.Find("MyTools").gameObject);
         FPMyToolItemDr row = Add<FPMyToolItemDr>(tools.FPanelToolsItemPrefab);
         row.Card_Icon.AddComponent<UIFilledSprite>();

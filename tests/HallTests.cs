@@ -92,13 +92,13 @@ public class HallTests
         Assert.True(TestEnv.RunUntil(() => ReadEmailList.EmailItems.ToArray().Any(m => m != null)));
         Click(Mail("Welcome").gameObject);
         Assert.True(TestEnv.RunUntil(() => EmailReadScript.onlyone != null && EmailReadScript.onlyone.emailcontent.GetComponent<UISysFontLabel>().Text == "Have a good game!"));
-        EmailReadScript.onlyone.replaybtn();
-        Find("writeemailPrefab").SendMessage("sendbtnClick");
+        Click("replaybtnObj");
+        Click("sendbtn");
         Assert.Contains(Localization.Localize("no_content_null"), Alerts());
         UnityEngine.Object.FindObjectOfType<FPAlert>().Close(null);
         EngineHost.Frame();
         Type("inputContents", "See you at the table");
-        Find("writeemailPrefab").SendMessage("sendbtnClick");
+        Click("sendbtn");
         Assert.True(TestEnv.RunUntil(() => Alerts().Contains(Localization.Localize("huifusuccess"))));
     }
 
@@ -158,14 +158,14 @@ public class HallTests
         Assert.True(TestEnv.RunUntil(() => Text("LabelGameGolds") != ""));
         long hand = long.Parse(Text("LabelGameGolds")), saved = long.Parse(Text("LabelBankGolds"));
         Type("InputGetOut", (saved + 1).ToString());
-        Find("Bank").SendMessage("getOutGolds");
+        Click("ButtonGetOut");
         Assert.True(TestEnv.RunUntil(() => Alerts().Contains("Not enough chips")));
         Type("InputStore", "1500");
-        Find("Bank").SendMessage("storeGolds");
+        Click("ButtonStore");
         Assert.True(TestEnv.RunUntil(() => Text("LabelBankGolds") == (saved + 1500).ToString()));
         Assert.Equal(hand - 1500, HallInfo.instance.player.golds);
         Find("InputGetOut").GetComponent<UIInput>().text = "1500";
-        Find("Bank").SendMessage("getOutGolds");
+        Click("ButtonGetOut");
         Assert.True(TestEnv.RunUntil(() => HallInfo.instance.player.golds == hand && Text("LabelBankGolds") == saved.ToString()));
     }
 

@@ -62,7 +62,7 @@ public static partial class GameHost
             Prefab(d + "FPanel-Friends/FPanel-Friends", typeof(FriendAndMemberPanel));
             Prefab(d + "FPanel-Recharge/FPanel-Recharge", p => Child(p.transform, "BuyGods", typeof(UICheckbox), typeof(FPBuyGodsRefresh)), typeof(FP_ShopManger));
             Prefab(d + "FPanel-Supports/FPanel-Supports", p => Child(p.transform, "Question", typeof(SettingQuestionHelp)), typeof(FeedbackHelp));
-            Prefab(d + "SettingPanel/FPanel-setting", typeof(SetBotton));
+            Prefab(d + "SettingPanel/FPanel-setting", p => Child(p.transform, "quit", typeof(BoxCollider), typeof(QuitControl)), typeof(SetBotton));
         }
         // mail
         Prefab("Email", p =>
@@ -92,12 +92,22 @@ public static partial class GameHost
         Prefab("GameBeFriendMessageBox", typeof(GameBeFriendMessageBox));
         // tasks, gifts, VIP
         Prefab("Task/TaskPrefab", p => Button(p.GetComponent<FPTaskDr>().itemPrefab, null, "receiverBtnME"), typeof(FPTaskDr));
-        Prefab("Game/GiftPanel", p => p.AddComponent<UIDraggablePanel>(), typeof(GiftPanelController));
+        Prefab("Game/GiftPanel", p => { p.AddComponent<UIDraggablePanel>(); p.GetComponent<GiftPanelController>().BabolatTankPRE = null; }, typeof(GiftPanelController));  // the code loads the tank while null
         Prefab("Game/GiftCateBtn", typeof(GiftCateBtn));
         Prefab("Game/GiftItem", typeof(GiftItem));
         Prefab("BabolatTank/BabolatTankPRE", typeof(BabolatTank));
         Prefab("BabolatTank/animal_kiss", typeof(UISprite));
-        Prefab("vip/VipInfoPanel", p => { VipPanelControl v = p.GetComponent<VipPanelControl>(); foreach (VipBonusLine l in v.lines) UnityEngine.Object.DestroyImmediate(l.gameObject); v.lines = new VipBonusLine[0]; v.table.cellLabel.AddComponent<UILabel>(); }, typeof(VipPanelControl));
+        Prefab("vip/VipInfoPanel", p =>
+        {
+            VipPanelControl v = p.GetComponent<VipPanelControl>();
+            // a row per bonus id (VipPanelControl.k): its button claims through the panel's OnClick; the script that taps the
+            // server's reward rows (vip/vipBonus) is off on these
+            for (int i = 0; i < v.lines.Length; i++)
+                if (i < 5) { v.lines[i].enabled = false; Button(v.lines[i].button, p, "OnClick"); }
+                else UnityEngine.Object.DestroyImmediate(v.lines[i].gameObject);
+            Array.Resize(ref v.lines, 5);
+            v.table.cellLabel.AddComponent<UILabel>();
+        }, typeof(VipPanelControl));
         EngineHost.RegisterPrefab("vip/vipBonus", p =>
         {
             GameObject b = Add<VipBonusLine>(p).button;
@@ -112,7 +122,14 @@ public static partial class GameHost
         {
             p.GetComponent<LadderData>().SeasonTable.AddComponent<UITable>();
             p.GetComponent<RankData>().rankTable.AddComponent<UITable>();
-        }, typeof(UIDraggablePanel), typeof(LadderData), typeof(RankData));
+            // the week / season choice (radio boxes) and the help button (LadderClick to LadderData and LadderSortManager)
+            LadderData l = p.GetComponent<LadderData>();
+            Button(l.Weekcheckbox.gameObject, p, "ShowWeekList");
+            Button(l.Seasoncheckbox.gameObject, p, "ShowSeasonList");
+            l.Weekcheckbox.radioButtonRoot = l.Seasoncheckbox.radioButtonRoot = p.transform;
+            l.Weekcheckbox.startsChecked = false;
+            Button(Child(p.transform, "ladderHelp"), p, "LadderClick");
+        }, typeof(UIDraggablePanel), typeof(LadderData), typeof(RankData), typeof(LadderSortManager));
         Prefab("WealthRank/rankItem", typeof(LadderItemManager));
         Prefab("ladderItem", typeof(LadderItemManager));
         Prefab("LadderHelp", typeof(LadderHelp));
@@ -131,6 +148,7 @@ public static partial class GameHost
         Prefab("Setting/VolumeSlider", null, typeof(UISlider), typeof(UIAnchor));
         Prefab("HelpPrefab", p => Child(p.transform, "Close", typeof(HelpHide)).GetComponent<HelpHide>().panel = p, typeof(HelpFrist), typeof(HelpMove));
         Prefab("QuestionPrefab", typeof(SettingQuestionHelp));
+        Prefab("HallHelpInfo", p => p.GetComponent<HallHelpInfoClick>().helppanel = null, typeof(HallHelpInfoClick));  // the hall info overlay: its own HallHelpInfoClick closes it
         Prefab("VersionPefab", typeof(UIPanel));
         Prefab("Game/HelpPanel", p =>
         {
@@ -141,7 +159,7 @@ public static partial class GameHost
         }, typeof(UIDraggablePanel), typeof(HelpPanelController));
         // activities and the rest
         Prefab("Hall/ActiveShowPanel", typeof(ActiveShowPanel));
-        Prefab("Hall/activeButton", typeof(AciveButtInfo));
+        EngineHost.RegisterPrefab("Hall/activeButton", p => { Child(p.transform, "bg", typeof(UISprite)); Add<AciveButtInfo>(p).gameObject.AddComponent<UIEventListener>(); });  // first child: the selected sprite
         Prefab("Game/WorldCup_Activity", p => Child(p.transform, "show_worldCup", typeof(UISprite)), typeof(WorldCupAct));
         Prefab("Advertisementprefab", typeof(advertiseControl));
         Prefab("ScoreGift/scoreGiftErupt", typeof(UIPanel));
@@ -196,6 +214,13 @@ public static partial class GameHost
             GameObject act = Obj("ActiveButton", h.transform);
             Obj("ActNumLabel", Add<HallActivityBtnClick>(act).actnum.transform).AddComponent<UILabel>();
             Add<ActivityManager>(Obj("ActivityManager", h.transform));
+            Add<HallActivePanel>(Obj("HallActivePanel", h.transform));
+            // help: the help pages' button, and the hall info's button whose overlay goes on TablePanel
+            GameObject tp = Obj("TablePanel", h.transform);
+            Add<HelpButton>(Obj("HelpButton", tp.transform)).gameObject.AddComponent<BoxCollider>();
+            HallHelpInfoClick info = Add<HallHelpInfoClick>(Obj("HallHelpInfoClick", tp.transform));
+            info.gameObject.AddComponent<BoxCollider>();
+            info.helppanel = (GameObject)Resources.Load("HallHelpInfo");
             Add<advertiseControl>(Obj("advertise", h.transform));
             Add<CyradorHallNewAccountBtn>(Obj("NewAccount", h.transform));
             Add<FpanelInitRank>(Obj("Rank", h.transform));

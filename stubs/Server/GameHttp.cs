@@ -271,7 +271,7 @@ namespace Server
                 { "TableName", roomNames.Select(n => new { sngid = n.Key.ToString(), en_US = n.Value, zh_CN = n.Value, zh_TW = n.Value }) },
                 { "Channels", rooms.Select(r => new { sngid = r[0].ToString(), maxpos = r[1].ToString(), sb = r[2].ToString(), outs = "15", nshow = "1", maxb = 100, midb = 50, minb = 10, sngChips = r[0] <= 10 ? 1000 : 0, sngcard = 0 }) },
                 { "pkey", pkey }, { "shortpkey", pkey.Substring(0, 8) }, { "offline", "false" }, { "is_ver", "1" },
-                { "mobileActiity", new object[0] }, { "allChipAmountArr", new[] { 100, 1000, 10000 } }, { "pond", "1000000" },
+                { "mobileActiity", new[] { new { id = 1, name = "World Cup", url = HttpUrl + "/activity/cup.png", introduce = "Guess the matches", prize = "10000 chips" } } }, { "allChipAmountArr", new[] { 100, 1000, 10000 } }, { "pond", "1000000" },
                 { "sysboard", "Welcome to the tables!" }, { "initdata", InitData() }, { "platformfriends", "0" }, { "gamefriends", friends.Count.ToString() },
                 { "LadderFirstInitRounds", "10" }, { "mobile_ladderCount", "20" }, { "autoCountRoomArea", "10000|100000" },
                 { "rateurl", HttpUrl + "/mobile/rate.php" }, { "worldCup", "0" }

@@ -35,6 +35,7 @@ namespace UnityEngine
 
         public static void Frame(float deltaTime = 1f / 30f)
         {
+            Destroys();  // what a tap between frames destroyed goes at the end of its frame, before the next frame's Starts
             Time.unscaledDeltaTime = deltaTime;
             Time.deltaTime = deltaTime * Time.timeScale;
             Time.time += Time.deltaTime;
@@ -56,8 +57,7 @@ namespace UnityEngine
                 if (!c.done && c.steppedFrame != Time.frameCount && c.Ready()) c.Step();
             Each("LateUpdate");
 
-            foreach (KeyValuePair<Object, float> d in destroyQueue.ToArray())
-                if (d.Value <= Time.time) { destroyQueue.Remove(d); d.Key.DestroyNow(); }
+            Destroys();
             foreach (AsyncOperation op in loads.ToArray())
             {
                 op.progress = 0.9f;
@@ -67,6 +67,12 @@ namespace UnityEngine
                 op.progress = 1f;
                 op.isDone = true;
             }
+        }
+
+        static void Destroys()
+        {
+            foreach (KeyValuePair<Object, float> d in destroyQueue.ToArray())
+                if (d.Value <= Time.time) { destroyQueue.Remove(d); d.Key.DestroyNow(); }
         }
 
         static void Each(string method)

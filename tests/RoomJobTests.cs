@@ -213,7 +213,7 @@ public class RoomJobTests
         Assert.Equal(new[] { "1", "2", "3" }, rows.Select(i => i.SortNum.text));
         Assert.Subset(rows.Select(i => i.NickName.Text).ToHashSet(), new HashSet<string> { "Friend", "Rival" });
         Assert.Equal(new[] { "Ladder_LV_Big_11", "11" }, new[] { l.logoShow.spriteName, rows[0].LadderLevel.text });
-        l.SendMessage("ShowWeekList");
+        HallTests.Click(l.Weekcheckbox.gameObject);
         Assert.Equal("2", rows[0].LadderLevel.text);
         Assert.Equal(rows.Select(i => i.NickName.Text), HallInfo.instance.rankList.ToArray().Select(p => p.nickname));
         Assert.Equal(new[] { "1", "2", "3" }, r.rankTable.GetComponentsInChildren<LadderItemManager>().Select(i => i.SortNum.text));

@@ -25,10 +25,7 @@ public class QuitControl : MonoBehaviour {
 	{
 		SetBotton.IsShow = false;
 		//退出游戏
-		QuitGame ();
-
-		// Both quits run here, unlike Quit, which picks one by whether a game is in progress.
-		QuitHall ();
+		Quit ();
 	}
 
 	public static void Quit()

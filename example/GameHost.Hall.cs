@@ -48,7 +48,7 @@ public static partial class GameHost
         }, typeof(RoomSngItem));
         Prefab("SngIntoCheck", p => { Caption(Button(Child(p.transform, "ok"), p, "intoRoom"), "sure"); Caption(Button(Child(p.transform, "close"), p, "closeWindow"), "cancel"); }, typeof(SngIntoCheck));
         // the shop
-        Prefab("Hall/BuyChipPanel", Shop, typeof(FP_ShopManger));
+        Prefab("Hall/BuyChipPanel", p => { Shop(p); Back(p); }, typeof(FP_ShopManger));
         Prefab("Hall/buysmschipPrefab", typeof(FPBuySMSItemDr));
         foreach (string b in new[] { "Hall/buybaiduchipPrefab", "Hall/BuyAndroidStonePrefab" }) Prefab(b, p => Button(p, p, "OnClickItem"), typeof(FPBuyBaiduItemDr));
         Prefab("Hall/VIPitemInfo", typeof(FPPBuyVipItemDr));
@@ -77,6 +77,7 @@ public static partial class GameHost
             l.grid.name = "GridEmail2";
             FPcontrolPanel row = Add<FPcontrolPanel>(l.itemPrefab);
             foreach (string n in new[] { "obj", "delbtn", "headObj", "ButtonDel" }) Child(row.PersonMailPrefab.transform, n);
+            Back(p);
         }, typeof(ReadEmailList));
         Prefab("EmailRead", p => { EmailReadScript e = p.GetComponent<EmailReadScript>(); Button(e.replaybtnObj, p, "replaybtn"); Button(e.btnGet, p, "getGoldbtnClick"); }, typeof(EmailReadScript));
         Prefab("writeemailPrefab", p =>
@@ -92,7 +93,7 @@ public static partial class GameHost
         }, typeof(SendEmailTo));
         Prefab("emailfriendlistback", p => Child(p.transform, "List/Picker", typeof(EmailForFriendlist)));
         // friends
-        Prefab("FriendPrefab", Friends);
+        Prefab("FriendPrefab", p => { Friends(p); Back(p); });
         Prefab("frienditem", typeof(Initfrienditem));
         Prefab("FP_FriendItem", typeof(FPanelFriendItemValue));
         Prefab("friendinfoPrefab", typeof(FPMyFriendInfoDr));
@@ -136,6 +137,7 @@ public static partial class GameHost
             l.Weekcheckbox.radioButtonRoot = l.Seasoncheckbox.radioButtonRoot = p.transform;
             l.Weekcheckbox.startsChecked = false;
             Button(Child(p.transform, "ladderHelp"), p, "LadderClick");
+            Back(p);
         }, typeof(UIDraggablePanel), typeof(LadderData), typeof(RankData), typeof(LadderSortManager));
         Prefab("WealthRank/rankItem", typeof(LadderItemManager));
         Prefab("ladderItem", typeof(LadderItemManager));
@@ -144,7 +146,7 @@ public static partial class GameHost
         foreach (string n in new[] { "FP_ChangeName", "FP_ChangeSex" }) Prefab(n, typeof(UIPanel));  // their forms' scripts are not in src/
         Prefab("PlayerBaseInfo", p => Child(p.transform, "HeadInfo"), typeof(PlayerBaseInfo));
         // settings and help
-        Prefab("Setting/SettingPrefab", typeof(SettingPanel));
+        Prefab("Setting/SettingPrefab", Back, typeof(SettingPanel));
         foreach (string b in new[] { "Setting/BackBar", "Setting/BackBarMain" })
             Prefab(b, p =>
             {
@@ -181,7 +183,14 @@ public static partial class GameHost
         }, typeof(FpanelGuide));
         Prefab("FingerTip/FingerTip", typeof(FingerTip));
         // the hall's top bar (createTopBar.topbar)
-        Prefab("Hall/TopBar", p => { Child(p.transform, "TopBarAvatar", typeof(TopBarAvatar)); Child(p.transform, "UserInfo"); }, typeof(PlayerInfocontrol));
+        Prefab("Hall/TopBar", p =>
+        {
+            Child(p.transform, "TopBarAvatar", typeof(TopBarAvatar));
+            Child(p.transform, "UserInfo");
+            FPBitmap a = p.GetComponent<PlayerInfocontrol>().avatar;  // the hall's own player head, refreshed after an upload
+            a.name = "PlayerHead";
+            a.isReplace = true;
+        }, typeof(PlayerInfocontrol));
     }
 
     // The shop (FP_ShopManger): its tabs named as buttlisteners tells them apart, the chips tab's balances, the prepaid card's
@@ -191,7 +200,13 @@ public static partial class GameHost
         FP_ShopManger s = p.GetComponent<FP_ShopManger>();
         string[] tabs = { "buyStoneButton", "buychipButton ", "buyVIPButton", "buyprizeButton ", "myitemsButton " };
         for (int i = 0; i < tabs.Length; i++) { s.listeners[i].name = tabs[i]; Child(s.listeners[i].transform, "bg", typeof(UISprite)); }
-        Add<ExchangeChipPanel>(s.showpanel[1]);
+        // each tab's page (showpanel) holds its own content; only the first page is on at the start. The chips tab's script sits
+        // on the shop, awake before its page first shows (the tab refreshes it then), its balances on the page.
+        s.grid.transform.parent = s.showpanel[0].transform;
+        s.vipInfoContral.parent = s.showpanel[2].transform;
+        for (int i = 1; i < s.showpanel.Length; i++) s.showpanel[i].SetActive(false);
+        ExchangeChipPanel x = Add<ExchangeChipPanel>(p);
+        x.stonesLabel.transform.parent = x.chipsLabel.transform.parent = s.showpanel[1].transform;
         Child(s.showpanel[3].transform, "Label", typeof(UILabel));
         Child(Add<MyPropItemPanel>(s.showpanel[4]).nullTips.transform, "Label", typeof(UILabel));
         Button(s.prepaidCardBtn, p, "PrepaidCardBtn");
@@ -200,6 +215,9 @@ public static partial class GameHost
         card.label = s.cardPD_value;
         s.cardPD_value.transform.parent = card.transform;
     }
+
+    // A stacked panel's back button (as the room lists' and QuestionPrefab's): a tap returns from the top panel.
+    static void Back(GameObject p) { Child(p.transform, "backbutt", typeof(BoxCollider), typeof(FPanelCloseDriver)); }
 
     // The friend list: FriendAndMemberPanel sits on its grid, where it parents its rows and looks them up; TopRankFriend beside it.
     static void Friends(GameObject p)

@@ -111,7 +111,7 @@ public class HallPanelTests
         Assert.Contains(L("updateSignature_success"), Alerts());
     }
 
-    [Fact] // Job 20 rule: the top bar follows the player's chips and offers the shop below 500; the avatar placeholder gives way to the picture.
+    [Fact] // Job 20 rule: the top bar follows the player's chips and offers the shop below 500; the avatar placeholder gives way to the picture (and stays, to be refreshed).
     public void HallPanel_TopBarChipsAndAvatar()
     {
         Hall(TestEnv.Server);
@@ -121,7 +121,7 @@ public class HallPanelTests
         Assert.Empty(Alerts());
         HallInfo.instance.player.golds = 300;
         Assert.Equal(L("nomoneyNotice"), Alerts().Single());
-        Assert.True(TestEnv.RunUntil(() => bar.avatar == null));
+        Assert.True(TestEnv.RunUntil(() => bar.GetComponentInChildren<UITexture>() != null && !bar.avatar.GetComponent<UIWidget>().enabled));
         Assert.Equal(32, bar.GetComponentInChildren<UITexture>().mainTexture.width);
     }
 
@@ -139,6 +139,18 @@ public class HallPanelTests
         Click(rows.GetChild(0).GetComponent<SettingBackBar>().controlButton.gameObject);
         Assert.Equal(UserData.LoginType.NONE, UserData.loginType);
         Assert.True(TestEnv.RunUntil(() => HallSceneManager.onlyone == null && LoginStartAnimate.outgame));
+        LoginStartAnimate.outgame = false;
+    }
+
+    [Fact] // Job 25: the settings panel's quit leaves the hall for the login screen once; the hall does not come back by itself.
+    public void HallPanel_SettingsQuitEndsOnLogin()
+    {
+        Hall(TestEnv.Server);
+        Click("HallsSettingDr");
+        Click("quit");
+        Assert.True(TestEnv.RunUntil(() => HallSceneManager.onlyone == null));
+        Assert.False(TestEnv.RunUntil(() => HallSceneManager.onlyone != null, 3));
+        Assert.DoesNotContain(EngineHost.Log, l => l.Contains("Exception"));
         LoginStartAnimate.outgame = false;
     }
 

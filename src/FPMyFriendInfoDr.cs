@@ -18,7 +18,7 @@ public class FPMyFriendInfoDr : MonoBehaviour
         nameLabel.text = WWW.UnEscapeURL(friend.name);
         goldLabel.text = NumberUtil.formatAddDou(friend.golds);
         levelLabel.text = "Lv." + friend.level;
-        loginLabel.text = friend.logindate;
+        loginLabel.text = FPDateUtils.getTime1(friend.logindate);
         vipSprite.enabled = friend.vip != "0" && friend.vip != string.Empty;
         vipSprite.spriteName = "vip_" + friend.vip;
     }

@@ -215,13 +215,13 @@ public class PlayerBaseInfo : MonoBehaviour {
 		if(PlayerInfocontrol.onlyOne){
 			PlayerInfocontrol.onlyOne.HeadPhoto = texture;
 		}
-		if(HallRoomListManager.manager.selfInfo){
+		if(HallRoomListManager.manager && HallRoomListManager.manager.selfInfo){
 			HallRoomListManager.manager.selfInfo.HeadPhoto = texture; 
 		}
-		if(HallRoomSngListManager.manager.selfInfo){
+		if(HallRoomSngListManager.manager && HallRoomSngListManager.manager.selfInfo){
 			HallRoomSngListManager.manager.selfInfo.HeadPhoto = texture; 
 		}
-		if(FP_ShopManger.Instance.selfInfo){
+		if(FP_ShopManger.Instance && FP_ShopManger.Instance.selfInfo){
 			FP_ShopManger.Instance.selfInfo.HeadPhoto = texture;
 		}
 	}

@@ -51,7 +51,7 @@ public class VipBonusLine : MonoBehaviour {
                 // server.
                 long c = long.Parse(ht["bonus"].ToString());
                 GardeVio.HallInfo.instance.player.golds += c;
-                FPAlert.show(null, null, FPAlert.AlertStyle.Message, string.Format(Localization.instance.Get("getVipBonus"), c.ToString()), true, true, string.Empty, string.Empty);
+                FPAlert.show(null, null, FPAlert.AlertStyle.Message, string.Format(Localization.instance.Get("getVipBonus"), vipInfo.name, c.ToString()), true, true, string.Empty, string.Empty);
             } else {
                 // A success with no bonus means a gift was granted, so the gift list is refreshed.
                 GiftPanelController.getGiftList();

@@ -58,6 +58,17 @@ public class HallPanelTests
         Assert.Equal(string.Empty, l.labelValue.text);
     }
 
+    [Fact] // Job 17: a member's claim on a reward row shows the row's name and its bonus.
+    public void HallPanel_VipRowClaimAlert()
+    {
+        Hall(TestEnv.Server);
+        VipBonusLine l = Load("vip/vipBonus").GetComponent<VipBonusLine>();
+        EngineHost.Frame();
+        l.toInitVipBonus(new VipRecInfo { name = "Daily", state = 1, amount = "1000", ac = "vip" });
+        l.SendMessage("getDataBack", "{\"ret\":0,\"bonus\":1000}");
+        Assert.Contains(string.Format(L("getVipBonus"), "Daily", "1000"), Alerts());
+    }
+
     [Fact] // Job 19: a lucky-star message at the table spreads the stars and takes one from the user's count.
     public void HallPanel_LuckyStarUsed()
     {
@@ -123,6 +134,20 @@ public class HallPanelTests
         Assert.Equal(L("nomoneyNotice"), Alerts().Single());
         Assert.True(TestEnv.RunUntil(() => bar.GetComponentInChildren<UITexture>() != null && !bar.avatar.GetComponent<UIWidget>().enabled));
         Assert.Equal(32, bar.GetComponentInChildren<UITexture>().mainTexture.width);
+    }
+
+    [Fact] // Job 20: an avatar uploaded from the profile card, before any room list, sit-and-go list or shop is opened, reaches the top bar.
+    public void HallPanel_ProfileCardUploadRefreshesTopBar()
+    {
+        Hall(TestEnv.Server);
+        HallRoomListManager.manager = null;
+        HallRoomSngListManager.manager = null;
+        FP_ShopManger.Instance = null;
+        Click("playerHead");
+        Find("PlayerBaseInfo(Clone)").SendMessage("whenUploadPicFinish", "{\"status\":\"0\"}");
+        Assert.True(TestEnv.RunUntil(() => PlayerInfocontrol.onlyOne.HeadPhoto != null));
+        EngineHost.Frames(5);
+        Assert.DoesNotContain(EngineHost.Log, l => l.Contains("Exception"));
     }
 
     [Fact] // Job 21: the settings list shows the player's id, the auto-login switch is saved, and logout leaves the hall.

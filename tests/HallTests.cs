@@ -237,7 +237,7 @@ public class HallTests
         THSocketHandler.onlyone.disconnect();
     }
 
-    // Job 15: the friend list shows the server's friends and the first one's details; a player of the ranks is added and listed.
+    // Job 15: the friend list shows the server's friends and the first one's details (the last login as a date); a player of the ranks is added and listed.
     [Fact]
     public void HallFriendsListAndAdd()
     {
@@ -245,6 +245,7 @@ public class HallTests
         Click("friends");
         Assert.Equal("Friend", Find("friend10002").GetComponent<FPanelFriendItemValue>().nameLabel.text);
         Assert.Equal("Friend", Find("FriendInfo").GetComponent<FPMyFriendInfoDr>().nameLabel.text);
+        Assert.Matches(@"^\d{4}-\d\d-\d\d \d\d:\d\d:\d\d$", Find("FriendInfo").GetComponent<FPMyFriendInfoDr>().loginLabel.text);  // the last login as a date
         Click("Rank");
         Assert.True(TestEnv.RunUntil(() => UnityEngine.Object.FindObjectsOfType<LadderItemManager>().Length >= 6));
         Click("AddfriendBtn");

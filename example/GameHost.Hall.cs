@@ -51,7 +51,7 @@ public static partial class GameHost
         Prefab("Hall/BuyChipPanel", p => { Shop(p); Back(p); }, typeof(FP_ShopManger));
         Prefab("Hall/buysmschipPrefab", typeof(FPBuySMSItemDr));
         foreach (string b in new[] { "Hall/buybaiduchipPrefab", "Hall/BuyAndroidStonePrefab" }) Prefab(b, p => Button(p, p, "OnClickItem"), typeof(FPBuyBaiduItemDr));
-        Prefab("Hall/VIPitemInfo", typeof(FPPBuyVipItemDr));
+        Prefab("Hall/VIPitemInfo", p => Button(p, p, "OnClickItem"), typeof(FPPBuyVipItemDr));
         Prefab("Hall/myItem", p =>
         {
             MyPropItemInfo i = p.GetComponent<MyPropItemInfo>();

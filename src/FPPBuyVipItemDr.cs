@@ -33,4 +33,20 @@ public class FPPBuyVipItemDr : MonoBehaviour
             msgLabel.text = msg;
         }
     }
+
+    // A tap buys the card through the store, as the shop's chip items do (FPBuyBaiduItemDr).
+    public void OnClickItem()
+    {
+        PayItem item = new PayItem { name = _buyVipitem.pid, price = _buyVipitem.price };
+        PlatformTools.instance.IssuePlatformPay(new PlatformTools.PayInfo(Configs.curPlatformType, GardeVio.HallInfo.instance.player, item), null, OnPayFinished, null);
+    }
+
+    // Status "0" means paid: the balance is reloaded.
+    void OnPayFinished(PlatformType platform, string data)
+    {
+        bool paid = "0".Equals(JsonExt.hashtableFromJson(data)["status"].ToString());
+        if (paid)
+            Global.reloadUserInfo();
+        FPAlert.showLabel(FP_ShopManger.Instance.gameObject, string.Empty, FPAlert.AlertStyle.Message, Localization.Localize(paid ? "pay_success" : "pay_failed"));
+    }
 }

@@ -130,7 +130,7 @@ public class HallTests
         THSocketHandler.onlyone.disconnect();
     }
 
-    // Job 10: the shop lists the store's goods and the server's VIP packs; buying ends unpaid, the golds stay.
+    // Job 10: the shop lists the store's goods and the server's VIP packs; buying (a chip pack, the VIP card) ends unpaid, the golds stay.
     [Fact]
     public void HallShopListsGoodsAndBuyingIsUnpaid()
     {
@@ -145,6 +145,8 @@ public class HallTests
         Assert.Equal(golds, HallInfo.instance.player.golds);
         Click("buyVIPButton");
         Assert.Equal("10000 chips", Find("VIPitemInfo(Clone)").GetComponent<FPPBuyVipItemDr>().msgLabel.text);
+        Click("VIPitemInfo(Clone)");
+        Assert.Equal(2, Alerts().Count(a => a == Localization.Localize("pay_failed")));
     }
 
     static string Text(string name) { return Find(name).GetComponent<UILabel>().text; }

@@ -46,7 +46,15 @@ public static partial class GameHost
             Child(i.chipPriceContral, "num", typeof(UILabel));
             Child(i.sngContral, "num", typeof(UILabel));
         }, typeof(RoomSngItem));
-        Prefab("SngIntoCheck", p => { Caption(Button(Child(p.transform, "ok"), p, "intoRoom"), "sure"); Caption(Button(Child(p.transform, "close"), p, "closeWindow"), "cancel"); }, typeof(SngIntoCheck));
+        Prefab("SngIntoCheck", p =>
+        {
+            SngIntoCheck s = p.GetComponent<SngIntoCheck>();
+            Caption(Button(Child(p.transform, "ok"), p, "intoRoom"), "sure");
+            Caption(Button(Child(p.transform, "close"), p, "closeWindow"), "cancel");
+            s.apply.transform.parent = Child(p.transform, "applyInfo").transform;  // the chip fee, shown when no ticket is held
+            Child(s.sngPiaoInfo, "sngSprite", typeof(UISprite));
+            Child(s.sngPiaoInfo, "Label", typeof(UILabel));
+        }, typeof(SngIntoCheck));
         // the shop
         Prefab("Hall/BuyChipPanel", Shop, typeof(FP_ShopManger));
         Prefab("Hall/buysmschipPrefab", typeof(FPBuySMSItemDr));

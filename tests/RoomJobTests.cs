@@ -145,14 +145,14 @@ public class RoomJobTests
     public void RoomJobSngSignUp()
     {
         SngIntoCheck dialog = SngDialog();
-        Assert.Equal("Sit&Go 6", dialog.title.text);
+        Assert.Equal("Sit&Go 9", dialog.title.text);
         Assert.Equal(L("apply") + " 1000[-]", dialog.apply.text);
         Assert.Equal(L("serveSng") + " 100[-]", dialog.serve.text);
-        Assert.Equal("6000 " + L("bonus"), HallTests.Find("RoomSngItem_0/bonus").GetComponent<UILabel>().text);
+        Assert.Equal("9000 " + L("bonus"), HallTests.Find("RoomSngItem_1/bonus").GetComponent<UILabel>().text);
         HallTests.Click("SngIntoCheck(Clone)/ok");
-        Assert.True(TestEnv.RunUntil(() => TestEnv.Server.Received.Contains("01CONN" + UserData.pkey + "|1|6|10|999|0")));
+        Assert.True(TestEnv.RunUntil(() => TestEnv.Server.Received.Contains("01CONN" + UserData.pkey + "|2|9|10|999|0")));
         Assert.True(RoomData.EnterSngRoomList);
-        Assert.Same(HallInfo.instance.roomSnglist[0], HallInfo.instance.currentRoomInfo);
+        Assert.Same(HallInfo.instance.roomSnglist[1], HallInfo.instance.currentRoomInfo);
         THSocketHandler.onlyone.disconnect();
     }
 
@@ -175,7 +175,7 @@ public class RoomJobTests
         HallTests.Hall(TestEnv.Server);
         RoomData.EnterSngRoomList = false;
         HallTests.Click("tournament");
-        HallTests.Click("RoomSngItem_0/enterlistener");
+        HallTests.Click("RoomSngItem_1/enterlistener");  // no ticket held for it: the chip fee
         return HallTests.Find("SngIntoCheck(Clone)").GetComponent<SngIntoCheck>();
     }
 

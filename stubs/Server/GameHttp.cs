@@ -27,6 +27,12 @@ namespace Server
             public string username, nickname, title, ps;
         }
 
+        class Card
+        {
+            public string upid, name, deadline, purpose;
+            public int pid, amount;
+        }
+
         class Quest
         {
             public int tid, num, state, bgold, bgift;
@@ -46,8 +52,9 @@ namespace Server
         // sngid, seats, small blind, players seated of each room; sngid 10 and below are sit-and-go.
         static readonly int[][] rooms = { new[] { 12, 9, 5, 3 }, new[] { 12, 6, 10, 6 }, new[] { 12, 9, 50, 0 }, new[] { 13, 9, 100, 0 }, new[] { 13, 6, 500, 4 }, new[] { 14, 9, 1000, 9 }, new[] { 1, 6, 10, 0 }, new[] { 2, 9, 10, 0 } };
         // The player's cards (My items): a VIP card and a sit-and-go ticket, in the fields MyPropItemPanel reads.
+        // A ticket's pid ends in the sngid of its room (6001: Sit&Go 6), as LoginSceneManager.RefashRoomSnglist reads it.
         readonly List<object> vipCards = new List<object> { new { upid = "81", pid = 5001, name = "VIP card", amount = 1, deadline = "30", purpose = new[] { "Daily VIP bonus", "VIP badge" } } };
-        readonly List<object> sngCards = new List<object> { new { upid = "82", pid = 6001, name = "Sit&Go 6 ticket", amount = 1, deadline = "7 days", purpose = "Free entry to a Sit&Go 6" } };
+        readonly List<Card> sngCards = new List<Card> { new Card { upid = "82", pid = 6001, name = "Sit&Go 6 ticket", amount = 1, deadline = "7 days", purpose = "Free entry to a Sit&Go 6" } };
         // The VIP reward a member may claim.
         readonly object vipReward = new { name = "Daily VIP bonus", icon = "vipdaily", state = 1, amount = "1000", ac = "vip" };
         static readonly Dictionary<int, string> roomNames = new Dictionary<int, string> { { 12, "Primary" }, { 13, "Intermediate" }, { 14, "Advanced" }, { 1, "Sit&Go 6" }, { 2, "Sit&Go 9" } };
@@ -272,7 +279,7 @@ namespace Server
                 { "RoomServices", new[] { new { host = "127.0.0.1", port = TablePort } } },
                 { "ChatServices", new[] { new { host = "127.0.0.1", port = TablePort.ToString() } } },
                 { "TableName", roomNames.Select(n => new { sngid = n.Key.ToString(), en_US = n.Value, zh_CN = n.Value, zh_TW = n.Value }) },
-                { "Channels", rooms.Select(r => new { sngid = r[0].ToString(), maxpos = r[1].ToString(), sb = r[2].ToString(), outs = "15", nshow = "1", maxb = 100, midb = 50, minb = 10, sngChips = r[0] <= 10 ? 1000 : 0, sngcard = 0 }) },
+                { "Channels", rooms.Select(r => new { sngid = r[0].ToString(), maxpos = r[1].ToString(), sb = r[2].ToString(), outs = "15", nshow = "1", maxb = 100, midb = 50, minb = 10, sngChips = r[0] <= 10 ? 1000 : 0, sngcard = Tickets(r[0]).Sum(c => c.amount) }) },
                 { "pkey", pkey }, { "shortpkey", pkey.Substring(0, 8) }, { "offline", "false" }, { "is_ver", "1" },
                 { "mobileActiity", new[] { new { id = 1, name = "World Cup", url = HttpUrl + "/activity/cup.png", introduce = "Guess the matches", prize = "10000 chips" } } }, { "allChipAmountArr", new[] { 100, 1000, 10000 } }, { "pond", "1000000" },
                 { "sysboard", "Welcome to the tables!" }, { "initdata", InitData() }, { "platformfriends", "0" }, { "gamefriends", friends.Count.ToString() },
@@ -285,6 +292,9 @@ namespace Server
                 sb.Append("<option key=\"").Append(kv.Key).Append("\">").Append(kv.Value as string ?? Json(kv.Value)).Append("</option>");
             return sb.Append("</options></config>").ToString();
         }
+
+        // The tickets the player holds for a room.
+        IEnumerable<Card> Tickets(int sngid) { return sngCards.Where(c => c.amount > 0 && c.pid % 10 == sngid); }
 
         object FourHour() { return new { time = fourhourTime, idx = new { bonus = 1000, timelen = 600 } }; }
 

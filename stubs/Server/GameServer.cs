@@ -1,6 +1,7 @@
 // stand-in for the game's server: an HTTP listener and the room/task socket service on 127.0.0.1, over one in-memory user.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -199,8 +200,12 @@ namespace Server
                 return;
             }
             int tid, sngid;
-            // a sit-and-go (sngid up to 10) takes its entry of 1000 and fee of 100: without them the sign-up is refused
-            if (int.TryParse(p[1], out sngid) && sngid <= 10 && user.golds < 1100)
+            // a sit-and-go (sngid up to 10) takes a ticket the player holds for it (used up by a sign-up, tid 999),
+            // else its entry of 1000 and fee of 100: without them the sign-up is refused
+            bool sng = int.TryParse(p[1], out sngid) && sngid <= 10;
+            Card ticket = sng && p[4] == "999" ? Tickets(sngid).FirstOrDefault() : null;
+            if (ticket != null) { if (--ticket.amount == 0) sngCards.Remove(ticket); }
+            else if (sng && user.golds < 1100)
             {
                 Write(c, Msg(134230529, new { result = 3 }));
                 return;

@@ -58,6 +58,10 @@ namespace Server
         // The VIP reward a member may claim.
         readonly object vipReward = new { name = "Daily VIP bonus", icon = "vipdaily", state = 1, amount = "1000", ac = "vip" };
         static readonly Dictionary<int, string> roomNames = new Dictionary<int, string> { { 12, "Primary" }, { 13, "Intermediate" }, { 14, "Advanced" }, { 1, "Sit&Go 6" }, { 2, "Sit&Go 9" } };
+        // The one prepaid card: its number adds its chips once.
+        const string PayCard = "88886666";
+        const long PayCardChips = 5000;
+        bool payCardUsed;
         string sessionKey, pkey;
         int logins, lastTable, lastMail;
         long fourhourTime;
@@ -207,7 +211,12 @@ namespace Server
                     if (ac == "get") return new { ret = 1, msg = "No card" };
                     if (ac == "vipList") return new[] { new { pid = "5001", golds = 100000, isuse = 0, ishas = user.vip > 0 ? 1 : 0, props = new[] { new { pid = "6001", num = 1 } } } };
                     return new object[0];
-                case "/main/paycard.php": return new { ret = 1, msg = "Invalid card number" };
+                case "/main/paycard.php":
+                    if (Arg(a, "pwd") != PayCard) return new { ret = 1, msg = "Invalid card number" };
+                    if (payCardUsed) return new { ret = 2, msg = "This card has already been used" };
+                    payCardUsed = true;
+                    user.golds += PayCardChips;
+                    return new { ret = 0, msg = "The card added " + PayCardChips + " chips: you have " + user.golds + " chips." };
                 case "/main/share.php": return new { title = "Texas Hold'em", content = "Come and play with me", description = "Poker", image = HttpUrl + "/texas/images/share.png", url = HttpUrl + "/mobile/download.php", siteUrl = HttpUrl };
                 case "/mobile/gamehelp.php": return new[] { new { key = "rules", cateName = "Rules", content = "The best five-card hand wins the pot." },
                     new { key = "help_question", cateName = "Questions", content = "Chips left in a closed game are returned to you." } };

@@ -7,6 +7,7 @@ using System.Linq;
 using System.Net;
 using System.Security.Cryptography;
 using System.Text;
+using System.Text.Json;
 using System.Threading.Tasks;
 
 namespace Server
@@ -18,6 +19,7 @@ namespace Server
             public long uid, golds, bank;
             public string username, nickname, gender = "m", sign = string.Empty, email, password, token;
             public int stones, vip, level = 1, is_teacher, isbanker = 1;
+            public readonly List<Mail> box = new List<Mail>();  // the mails sent to this user
         }
 
         class Mail
@@ -43,7 +45,7 @@ namespace Server
         readonly User friend = new User { uid = 10002, username = "friend10002", nickname = "Friend", golds = 50000, gender = "f", vip = 1 };
         readonly User rival = new User { uid = 10003, username = "player10003", nickname = "Rival", golds = 30000 };  // in the ranks, not yet a friend
         readonly List<User> friends = new List<User>();
-        readonly List<Mail> mails = new List<Mail>();
+        List<Mail> mails { get { return user.box; } }
         readonly List<Quest> quests = new List<Quest>
         {
             new Quest { tid = 1001, total = "5", bgold = 1000, title = "Play 5 hands", desc = "Play 5 hands at any table" },
@@ -71,6 +73,8 @@ namespace Server
         {
             friends.Add(friend);
             mails.Add(new Mail { pid = ++lastMail, fromid = friend.uid, username = friend.username, nickname = friend.nickname, title = "Welcome", ps = "Have a good game!", golds = 500, sendtime = Now });
+            // from a player who has left: uid 10009 is no user here, so a reply to it finds no box
+            mails.Add(new Mail { pid = ++lastMail, fromid = 10009, username = "player10009", nickname = "Drifter", title = "Farewell", ps = "I am leaving the tables. Good luck!", sendtime = Now - 86400 });
         }
 
         static long Now { get { return DateTimeOffset.UtcNow.ToUnixTimeSeconds(); } }
@@ -406,11 +410,26 @@ namespace Server
             }
             if (ac == "sendout")
             {
-                // The reply form sends [toid,"title","text",golds] in params.
-                long golds = Num(a, "golds");
-                if (golds < 0 || golds > user.golds) return new { status = 1 };
+                // The reply form sends [toid,"title","text",golds] in params, the write form toid, title, ps and golds.
+                long toid = Num(a, "toid"), golds = Num(a, "golds");
+                string title = Arg(a, "title"), ps = Arg(a, "ps");
+                try
+                {
+                    if (Arg(a, "params") != null)
+                    {
+                        JsonElement p = JsonDocument.Parse(Arg(a, "params")).RootElement;
+                        toid = p[0].GetInt64();
+                        title = p[1].GetString();
+                        ps = p[2].GetString();
+                        golds = p[3].GetInt64();
+                    }
+                }
+                catch (Exception) { return new { status = 1 }; }
+                // delivered to the recipient's box with its golds, to be collected there; no box, no mail
+                User to = new[] { user, friend, rival }.FirstOrDefault(u => u.uid == toid);
+                if (to == null || golds < 0 || golds > user.golds) return new { status = 1 };
                 user.golds -= golds;
-                friend.golds += golds;
+                to.box.Add(new Mail { pid = ++lastMail, fromid = user.uid, username = user.username, nickname = user.nickname, title = title, ps = ps ?? string.Empty, golds = golds, sendtime = Now });
                 return new { status = 0 };
             }
             return new

@@ -7,6 +7,7 @@ using System.Linq;
 using System.Net;
 using System.Security.Cryptography;
 using System.Text;
+using System.Text.Json;
 using System.Threading.Tasks;
 
 namespace Server
@@ -18,6 +19,7 @@ namespace Server
             public long uid, golds, bank;
             public string username, nickname, gender = "m", sign = string.Empty, email, password, token;
             public int stones, vip, level = 1, is_teacher, isbanker = 1;
+            public readonly List<Mail> box = new List<Mail>();  // the mails sent to this user
         }
 
         class Mail
@@ -25,6 +27,12 @@ namespace Server
             public int pid, state;
             public long fromid, golds, sendtime;
             public string username, nickname, title, ps;
+        }
+
+        class Card
+        {
+            public string upid, name, deadline, purpose;
+            public int pid, amount;
         }
 
         class Quest
@@ -37,7 +45,7 @@ namespace Server
         readonly User friend = new User { uid = 10002, username = "friend10002", nickname = "Friend", golds = 50000, gender = "f", vip = 1 };
         readonly User rival = new User { uid = 10003, username = "player10003", nickname = "Rival", golds = 30000 };  // in the ranks, not yet a friend
         readonly List<User> friends = new List<User>();
-        readonly List<Mail> mails = new List<Mail>();
+        List<Mail> mails { get { return user.box; } }
         readonly List<Quest> quests = new List<Quest>
         {
             new Quest { tid = 1001, total = "5", bgold = 1000, title = "Play 5 hands", desc = "Play 5 hands at any table" },
@@ -46,11 +54,16 @@ namespace Server
         // sngid, seats, small blind, players seated of each room; sngid 10 and below are sit-and-go.
         static readonly int[][] rooms = { new[] { 12, 9, 5, 3 }, new[] { 12, 6, 10, 6 }, new[] { 12, 9, 50, 0 }, new[] { 13, 9, 100, 0 }, new[] { 13, 6, 500, 4 }, new[] { 14, 9, 1000, 9 }, new[] { 1, 6, 10, 0 }, new[] { 2, 9, 10, 0 } };
         // The player's cards (My items): a VIP card and a sit-and-go ticket, in the fields MyPropItemPanel reads.
+        // A ticket's pid ends in the sngid of its room (6001: Sit&Go 6), as LoginSceneManager.RefashRoomSnglist reads it.
         readonly List<object> vipCards = new List<object> { new { upid = "81", pid = 5001, name = "VIP card", amount = 1, deadline = "30", purpose = new[] { "Daily VIP bonus", "VIP badge" } } };
-        readonly List<object> sngCards = new List<object> { new { upid = "82", pid = 6001, name = "Sit&Go 6 ticket", amount = 1, deadline = "7 days", purpose = "Free entry to a Sit&Go 6" } };
+        readonly List<Card> sngCards = new List<Card> { new Card { upid = "82", pid = 6001, name = "Sit&Go 6 ticket", amount = 1, deadline = "7 days", purpose = "Free entry to a Sit&Go 6" } };
         // The VIP reward a member may claim.
         readonly object vipReward = new { name = "Daily VIP bonus", icon = "vipdaily", state = 1, amount = "1000", ac = "vip" };
         static readonly Dictionary<int, string> roomNames = new Dictionary<int, string> { { 12, "Primary" }, { 13, "Intermediate" }, { 14, "Advanced" }, { 1, "Sit&Go 6" }, { 2, "Sit&Go 9" } };
+        // The one prepaid card: its number adds its chips once.
+        const string PayCard = "88886666";
+        const long PayCardChips = 5000;
+        bool payCardUsed;
         string sessionKey, pkey;
         int logins, lastTable, lastMail;
         long fourhourTime;
@@ -60,6 +73,8 @@ namespace Server
         {
             friends.Add(friend);
             mails.Add(new Mail { pid = ++lastMail, fromid = friend.uid, username = friend.username, nickname = friend.nickname, title = "Welcome", ps = "Have a good game!", golds = 500, sendtime = Now });
+            // from a player who has left: uid 10009 is no user here, so a reply to it finds no box
+            mails.Add(new Mail { pid = ++lastMail, fromid = 10009, username = "player10009", nickname = "Drifter", title = "Farewell", ps = "I am leaving the tables. Good luck!", sendtime = Now - 86400 });
         }
 
         static long Now { get { return DateTimeOffset.UtcNow.ToUnixTimeSeconds(); } }
@@ -200,7 +215,12 @@ namespace Server
                     if (ac == "get") return new { ret = 1, msg = "No card" };
                     if (ac == "vipList") return new[] { new { pid = "5001", golds = 100000, isuse = 0, ishas = user.vip > 0 ? 1 : 0, props = new[] { new { pid = "6001", num = 1 } } } };
                     return new object[0];
-                case "/main/paycard.php": return new { ret = 1, msg = "Invalid card number" };
+                case "/main/paycard.php":
+                    if (Arg(a, "pwd") != PayCard) return new { ret = 1, msg = "Invalid card number" };
+                    if (payCardUsed) return new { ret = 2, msg = "This card has already been used" };
+                    payCardUsed = true;
+                    user.golds += PayCardChips;
+                    return new { ret = 0, msg = "The card added " + PayCardChips + " chips: you have " + user.golds + " chips." };
                 case "/main/share.php": return new { title = "Texas Hold'em", content = "Come and play with me", description = "Poker", image = HttpUrl + "/texas/images/share.png", url = HttpUrl + "/mobile/download.php", siteUrl = HttpUrl };
                 case "/mobile/gamehelp.php": return new[] { new { key = "rules", cateName = "Rules", content = "The best five-card hand wins the pot." },
                     new { key = "help_question", cateName = "Questions", content = "Chips left in a closed game are returned to you." } };
@@ -272,7 +292,7 @@ namespace Server
                 { "RoomServices", new[] { new { host = "127.0.0.1", port = TablePort } } },
                 { "ChatServices", new[] { new { host = "127.0.0.1", port = TablePort.ToString() } } },
                 { "TableName", roomNames.Select(n => new { sngid = n.Key.ToString(), en_US = n.Value, zh_CN = n.Value, zh_TW = n.Value }) },
-                { "Channels", rooms.Select(r => new { sngid = r[0].ToString(), maxpos = r[1].ToString(), sb = r[2].ToString(), outs = "15", nshow = "1", maxb = 100, midb = 50, minb = 10, sngChips = r[0] <= 10 ? 1000 : 0, sngcard = 0 }) },
+                { "Channels", rooms.Select(r => new { sngid = r[0].ToString(), maxpos = r[1].ToString(), sb = r[2].ToString(), outs = "15", nshow = "1", maxb = 100, midb = 50, minb = 10, sngChips = r[0] <= 10 ? 1000 : 0, sngcard = Tickets(r[0]).Sum(c => c.amount) }) },
                 { "pkey", pkey }, { "shortpkey", pkey.Substring(0, 8) }, { "offline", "false" }, { "is_ver", "1" },
                 { "mobileActiity", new[] { new { id = 1, name = "World Cup", url = HttpUrl + "/activity/cup.png", introduce = "Guess the matches", prize = "10000 chips" } } }, { "allChipAmountArr", new[] { 100, 1000, 10000 } }, { "pond", "1000000" },
                 { "sysboard", "Welcome to the tables!" }, { "initdata", InitData() }, { "platformfriends", "0" }, { "gamefriends", friends.Count.ToString() },
@@ -285,6 +305,9 @@ namespace Server
                 sb.Append("<option key=\"").Append(kv.Key).Append("\">").Append(kv.Value as string ?? Json(kv.Value)).Append("</option>");
             return sb.Append("</options></config>").ToString();
         }
+
+        // The tickets the player holds for a room.
+        IEnumerable<Card> Tickets(int sngid) { return sngCards.Where(c => c.amount > 0 && c.pid % 10 == sngid); }
 
         object FourHour() { return new { time = fourhourTime, idx = new { bonus = 1000, timelen = 600 } }; }
 
@@ -387,11 +410,26 @@ namespace Server
             }
             if (ac == "sendout")
             {
-                // The reply form sends [toid,"title","text",golds] in params.
-                long golds = Num(a, "golds");
-                if (golds < 0 || golds > user.golds) return new { status = 1 };
+                // The reply form sends [toid,"title","text",golds] in params, the write form toid, title, ps and golds.
+                long toid = Num(a, "toid"), golds = Num(a, "golds");
+                string title = Arg(a, "title"), ps = Arg(a, "ps");
+                try
+                {
+                    if (Arg(a, "params") != null)
+                    {
+                        JsonElement p = JsonDocument.Parse(Arg(a, "params")).RootElement;
+                        toid = p[0].GetInt64();
+                        title = p[1].GetString();
+                        ps = p[2].GetString();
+                        golds = p[3].GetInt64();
+                    }
+                }
+                catch (Exception) { return new { status = 1 }; }
+                // delivered to the recipient's box with its golds, to be collected there; no box, no mail
+                User to = new[] { user, friend, rival }.FirstOrDefault(u => u.uid == toid);
+                if (to == null || golds < 0 || golds > user.golds) return new { status = 1 };
                 user.golds -= golds;
-                friend.golds += golds;
+                to.box.Add(new Mail { pid = ++lastMail, fromid = user.uid, username = user.username, nickname = user.nickname, title = title, ps = ps ?? string.Empty, golds = golds, sendtime = Now });
                 return new { status = 0 };
             }
             return new

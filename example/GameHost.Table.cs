@@ -26,7 +26,14 @@ public static partial class GameHost
         });
         EngineHost.RegisterPrefab("BaccaratMessageBox", p => Add<GameMessageBox>(Obj("Button", p.transform)));
         EngineHost.RegisterPrefab("Prefabs/tablePrefabs/zuoweiprefab", p => { Child(p.transform, "lab1", typeof(UILabel)); Child(p.transform, "lab2", typeof(UILabel)); });
-        EngineHost.RegisterPrefab("Game/GameChatPanel", p => { GameChatControl c = Add<GameChatControl>(p); c.input.syslabel = c.input.gameObject.AddComponent<UISysFontLabel>(); });
+        EngineHost.RegisterPrefab("Game/GameChatPanel", p =>
+        {
+            GameChatControl c = Add<GameChatControl>(p);
+            c.input.syslabel = c.input.gameObject.AddComponent<UISysFontLabel>();
+            // a class button for each emoticon class the code knows (GameChatControl.types: 0, 7, 8)
+            for (int i = 3; i < c.btnEmoClasses.Length; i++) UnityEngine.Object.DestroyImmediate(c.btnEmoClasses[i]);
+            Array.Resize(ref c.btnEmoClasses, 3);
+        });
         EngineHost.RegisterPrefab("personTablePrefab", p =>
         {
             UserTableInfo u = Add<UserTableInfo>(p);

@@ -291,7 +291,7 @@ namespace Server
         Dictionary<string, object> Gifts()
         {
             object[] gifts = { new { pid = "1001", name = "Rose", price = 100, catename = "Flowers" }, new { pid = "1002", name = "Beer", price = 200, catename = "Drinks" } };
-            object[] smiles = { new { pid = "2001", name = "Smileys", price = 1000, purpose = "smile", deadline = 0 } };
+            object[] smiles = { new { pid = "1001", name = "Smileys", price = 5000, purpose = "smile", deadline = 0 }, new { pid = "1002", name = "Animals", price = 30000, purpose = "smile", deadline = 0 } };  // the client's packs (GameChatControl: types 7, 8)
             object[] give = { new { pid = "3001", name = "Egg", price = 10, purpose = "give", deadline = 0 } };
             object[] boxes = { new { pid = "4001", name = "Lucky box", price = 500, catename = "Boxes" } };
             return new Dictionary<string, object> { { "props", new object[] { gifts, smiles, give, new object[0], boxes } }, { "gift", new object[0] }, { "box", new object[0] }, { "smile", new object[0] } };

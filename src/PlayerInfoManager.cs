@@ -310,7 +310,7 @@ public class PlayerInfoManager: MonoBehaviour {
 		CountdownSprite.enabled = false;
 		winShowSprite.alpha = 0;
         UIEventListener.Get(giftBtn).onClick = OnGiftClick;
-        giftBtn.SetActive(false);
+        giftBtn.SetActive(gift_pid != null);
 	}
 
     void OnGiftClick(GameObject go) {        

@@ -300,6 +300,15 @@ public class TableJobTests
         Assert.Equal(Bob, S.All<GiftPanelController>().Single().username);
     }
 
+    // Job 31: a player seated with a gift keeps the gift button the binding turned on.
+    [Fact]
+    public void SeatedWithGiftShowsGiftButton()
+    {
+        S.Enter(false, S.P(Bob, 2, 3000, 0).Replace("'gift':'0'", "'gift':'1001'"));
+        EngineHost.Frames(3);
+        Assert.True(RoomPlayersManager.SeatList[2].giftBtn.activeSelf);
+    }
+
     // Job 32: the review lists last hand's players, top winner first; one whose result has no cards shows two backs.
     [Fact]
     public void LastRoundReview()

@@ -99,7 +99,8 @@ public static partial class GameHost
         Prefab("GameBeFriendMessageBox", typeof(GameBeFriendMessageBox));
         // tasks, gifts, VIP
         Prefab("Task/TaskPrefab", p => Button(p.GetComponent<FPTaskDr>().itemPrefab, null, "receiverBtnME"), typeof(FPTaskDr));
-        Prefab("Game/GiftPanel", p => { p.AddComponent<UIDraggablePanel>(); p.GetComponent<GiftPanelController>().BabolatTankPRE = null; }, typeof(GiftPanelController));  // the code loads the tank while null
+        Prefab("Game/GiftPanel", p => { p.AddComponent<UIDraggablePanel>(); p.GetComponent<GiftPanelController>().BabolatTankPRE = null;
+            Button(Child(p.transform, "CloseButton"), p, "CloseButton"); Button(Child(p.transform, "shopButton"), p, "shopClick"); }, typeof(GiftPanelController));  // the code loads the tank while null
         Prefab("Game/GiftCateBtn", typeof(GiftCateBtn));
         Prefab("Game/GiftItem", typeof(GiftItem));
         Prefab("BabolatTank/BabolatTankPRE", typeof(BabolatTank));

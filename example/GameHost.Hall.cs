@@ -98,7 +98,7 @@ public static partial class GameHost
         Prefab("friendinfoPrefab", typeof(FPMyFriendInfoDr));
         Prefab("GameBeFriendMessageBox", typeof(GameBeFriendMessageBox));
         // tasks, gifts, VIP
-        Prefab("Task/TaskPrefab", p => Button(p.GetComponent<FPTaskDr>().itemPrefab, null, "receiverBtnME"), typeof(FPTaskDr));
+        Prefab("Task/TaskPrefab", p => { Button(p.GetComponent<FPTaskDr>().itemPrefab, null, "receiverBtnME"); Button(Child(p.transform, "CloseButton"), p, "CloseButton"); }, typeof(FPTaskDr));
         Prefab("Game/GiftPanel", p => { p.AddComponent<UIDraggablePanel>(); p.GetComponent<GiftPanelController>().BabolatTankPRE = null;
             Button(Child(p.transform, "CloseButton"), p, "CloseButton"); Button(Child(p.transform, "shopButton"), p, "shopClick"); }, typeof(GiftPanelController));  // the code loads the tank while null
         Prefab("Game/GiftCateBtn", typeof(GiftCateBtn));

@@ -25,6 +25,11 @@ public class FPTaskDr : MonoBehaviour
         backBtn();
     }
 
+    private void CloseButton()
+    {
+        Destroy(gameObject);
+    }
+
     /// <summary>
     /// Rebuilds the rows from HallInfo.taskList, claimable ones first.
     /// </summary>

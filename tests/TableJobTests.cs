@@ -309,6 +309,18 @@ public class TableJobTests
         Assert.True(RoomPlayersManager.SeatList[2].giftBtn.activeSelf);
     }
 
+    // Job 16: the task list opened at the table closes by its close button.
+    [Fact]
+    public void TableTaskListCloses()
+    {
+        S.Scene();
+        UICamera.Click(GameObject.Find("TaskBtn"));
+        EngineHost.Frame();
+        UICamera.Click(S.All<FPTaskDr>().Single().transform.Find("CloseButton").gameObject);
+        EngineHost.Frame();
+        Assert.Empty(S.All<FPTaskDr>());
+    }
+
     // Job 32: the review lists last hand's players, top winner first; one whose result has no cards shows two backs.
     [Fact]
     public void LastRoundReview()

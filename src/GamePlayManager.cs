@@ -425,10 +425,8 @@ public class GamePlayManager : MonoBehaviour {
             GameSceneManager.onlyone.gameState = (int)GameState.GS_SHOW;
             PrizepoolManager.instance.totalPools = 0;
             couldClear = true;
-            // Arrays are reference types, so this shares the board record array rather than
-            // copying it. Later writes to publicPokerRecord and the Array.Clear in OnDestroy act
-            // on the same array.
-            LastPokersRecord = PublicPokers.publicPokerRecord;
+            // A copy: clearShowPokers empties publicPokerRecord for the next hand.
+            LastPokersRecord = (string[])PublicPokers.publicPokerRecord.Clone();
             // The last-round records and the per-seat card strings are only cleared here when
             // there is something in them.
             if (LastRoundPlayers.Count > 0)

@@ -25,6 +25,7 @@ public class PublicPokers : MonoBehaviour
     public void clearShowPokers(bool quick = false)
     {
         publicPokers.Clear();
+        System.Array.Clear(publicPokerRecord, 0, 5);
         myPokers.Clear();
         myPokerShow(false);
         pokerType.SetActive(false);

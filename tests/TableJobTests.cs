@@ -339,6 +339,30 @@ public class TableJobTests
         Assert.Equal("gt_2T", rows[1].handPoker2.spriteName);
     }
 
+    // Job 32: the review shows the board of the hand it reviews: a showdown's river, none for the next hand won before the flop.
+    [Fact]
+    public void LastRoundBoard()
+    {
+        Seated(7);
+        LastRoundManager.IsInit = true;
+        LastRoundManager l = S.All<LastRoundManager>()[0];
+        string pot = "'pot':[{'pid':0,'list':[{'pos':3,'win':'300'},{'pos':2,'win':'-300'}]}]}";
+        S.Send(134230119, "{'bb':{'allin':0,'bet':200,'pos':3},'smallbet':100,'boss':2,'bpos':3,'pc':[{'chips':'1800','pos':3},{'chips':'3200','pos':2}],'sb':{'bet':100,'pos':2},'spos':2}");
+        S.Send(134230099, "{'cs':'21,23','pos':3}");
+        S.Wait(() => RoomPlayersManager.onlyone.bankerLogo != null);
+        S.Send(134230120, "{'pot':['600']}");
+        S.Send(134230018, "{'allin':0,'cs':'11,3T,2J,28,2Q,','gstate':7}");
+        S.Send(134230106, "{'cs':[]," + pot);
+        S.Wait(() => GamePlayManager.LastRoundPlayers.Count == 2);
+        S.Wait(() => PublicPokers.publicPokerRecord[4] == null);
+        l.SendMessage("showRoundPanel");
+        Assert.Equal("gt_2Q", l.lastPublicPoker[4].spriteName);
+        S.Send(134230106, "{'cs':[]," + pot);
+        S.Wait(() => LastRoundManager.IsInit);
+        l.SendMessage("showRoundPanel");
+        Assert.Equal("poker_bg", l.lastPublicPoker[4].spriteName);
+    }
+
     // Job 34: stand up, then leave for the hall.
     [Fact]
     public void StandUpAndLeave()

@@ -78,14 +78,12 @@ public class LastRoundManager : MonoBehaviour
             {
                 // The rows are built five frames later by FrameDelayCall, not during this call.
                 FrameDelayCall.Add(showItems, 5, this);
+                IsInit = false;
             }
             else
             {
                 Debuger.oLLog("NO body on Last Round");
             }
-            // This is cleared even when no players were recorded, so an empty round is not rebuilt
-            // on reopen.
-            IsInit = false;
         }
     }
     void showItems()

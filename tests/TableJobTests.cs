@@ -363,6 +363,20 @@ public class TableJobTests
         Assert.Equal("poker_bg", l.lastPublicPoker[4].spriteName);
     }
 
+    // Job 32: the review opened before the first hand ends lists that hand's players after it.
+    [Fact]
+    public void LastRoundOpenedEarly()
+    {
+        Seated(7);
+        LastRoundManager.IsInit = true;
+        LastRoundManager l = S.All<LastRoundManager>()[0];
+        l.SendMessage("showRoundPanel");
+        S.Send(134230106, "{'cs':[],'pot':[{'pid':0,'list':[{'pos':3,'win':'300'},{'pos':2,'win':'-300'}]}]}");
+        S.Wait(() => GamePlayManager.LastRoundPlayers.Count == 2);
+        l.SendMessage("showRoundPanel");
+        S.Wait(() => l.Grid.GetComponentsInChildren<LastRoundPlayerItem>().Length == 2);
+    }
+
     // Job 34: stand up, then leave for the hall.
     [Fact]
     public void StandUpAndLeave()

@@ -33,6 +33,7 @@ public static partial class GameHost
             // a class button for each emoticon class the code knows (GameChatControl.types: 0, 7, 8)
             for (int i = 3; i < c.btnEmoClasses.Length; i++) UnityEngine.Object.DestroyImmediate(c.btnEmoClasses[i]);
             Array.Resize(ref c.btnEmoClasses, 3);
+            c.btnBuyTitle.transform.parent = c.btnBuy.transform;  // the buy button's caption
         });
         EngineHost.RegisterPrefab("personTablePrefab", p =>
         {

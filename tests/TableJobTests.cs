@@ -300,6 +300,27 @@ public class TableJobTests
         Assert.Equal(Bob, S.All<GiftPanelController>().Single().username);
     }
 
+    // Job 31: a player seated with a gift keeps the gift button the binding turned on.
+    [Fact]
+    public void SeatedWithGiftShowsGiftButton()
+    {
+        S.Enter(false, S.P(Bob, 2, 3000, 0).Replace("'gift':'0'", "'gift':'1001'"));
+        EngineHost.Frames(3);
+        Assert.True(RoomPlayersManager.SeatList[2].giftBtn.activeSelf);
+    }
+
+    // Job 16: the task list opened at the table closes by its close button.
+    [Fact]
+    public void TableTaskListCloses()
+    {
+        S.Scene();
+        UICamera.Click(GameObject.Find("TaskBtn"));
+        EngineHost.Frame();
+        UICamera.Click(S.All<FPTaskDr>().Single().transform.Find("CloseButton").gameObject);
+        EngineHost.Frame();
+        Assert.Empty(S.All<FPTaskDr>());
+    }
+
     // Job 32: the review lists last hand's players, top winner first; one whose result has no cards shows two backs.
     [Fact]
     public void LastRoundReview()
@@ -316,6 +337,44 @@ public class TableJobTests
         Assert.Equal("Pot:300", rows[0].WinMoney.text);
         Assert.Equal("poker_bg", rows[0].handPoker1.spriteName);
         Assert.Equal("gt_2T", rows[1].handPoker2.spriteName);
+    }
+
+    // Job 32: the review shows the board of the hand it reviews: a showdown's river, none for the next hand won before the flop.
+    [Fact]
+    public void LastRoundBoard()
+    {
+        Seated(7);
+        LastRoundManager.IsInit = true;
+        LastRoundManager l = S.All<LastRoundManager>()[0];
+        string pot = "'pot':[{'pid':0,'list':[{'pos':3,'win':'300'},{'pos':2,'win':'-300'}]}]}";
+        S.Send(134230119, "{'bb':{'allin':0,'bet':200,'pos':3},'smallbet':100,'boss':2,'bpos':3,'pc':[{'chips':'1800','pos':3},{'chips':'3200','pos':2}],'sb':{'bet':100,'pos':2},'spos':2}");
+        S.Send(134230099, "{'cs':'21,23','pos':3}");
+        S.Wait(() => RoomPlayersManager.onlyone.bankerLogo != null);
+        S.Send(134230120, "{'pot':['600']}");
+        S.Send(134230018, "{'allin':0,'cs':'11,3T,2J,28,2Q,','gstate':7}");
+        S.Send(134230106, "{'cs':[]," + pot);
+        S.Wait(() => GamePlayManager.LastRoundPlayers.Count == 2);
+        S.Wait(() => PublicPokers.publicPokerRecord[4] == null);
+        l.SendMessage("showRoundPanel");
+        Assert.Equal("gt_2Q", l.lastPublicPoker[4].spriteName);
+        S.Send(134230106, "{'cs':[]," + pot);
+        S.Wait(() => LastRoundManager.IsInit);
+        l.SendMessage("showRoundPanel");
+        Assert.Equal("poker_bg", l.lastPublicPoker[4].spriteName);
+    }
+
+    // Job 32: the review opened before the first hand ends lists that hand's players after it.
+    [Fact]
+    public void LastRoundOpenedEarly()
+    {
+        Seated(7);
+        LastRoundManager.IsInit = true;
+        LastRoundManager l = S.All<LastRoundManager>()[0];
+        l.SendMessage("showRoundPanel");
+        S.Send(134230106, "{'cs':[],'pot':[{'pid':0,'list':[{'pos':3,'win':'300'},{'pos':2,'win':'-300'}]}]}");
+        S.Wait(() => GamePlayManager.LastRoundPlayers.Count == 2);
+        l.SendMessage("showRoundPanel");
+        S.Wait(() => l.Grid.GetComponentsInChildren<LastRoundPlayerItem>().Length == 2);
     }
 
     // Job 34: stand up, then leave for the hall.

@@ -168,7 +168,13 @@ public static partial class GameHost
         // activities and the rest
         Prefab("Hall/ActiveShowPanel", typeof(ActiveShowPanel));
         EngineHost.RegisterPrefab("Hall/activeButton", p => { Child(p.transform, "bg", typeof(UISprite)); Add<AciveButtInfo>(p).gameObject.AddComponent<UIEventListener>(); });  // first child: the selected sprite
-        Prefab("Game/WorldCup_Activity", p => Child(p.transform, "show_worldCup", typeof(UISprite)), typeof(WorldCupAct));
+        Prefab("Game/WorldCup_Activity", p =>
+        {
+            // a tap on the badge loads its page, then shows it on the detail panel (hidden till then)
+            GameObject b = Child(p.transform, "show_worldCup", typeof(UISprite), typeof(BoxCollider));
+            foreach (string f in new[] { "LoadWebContent", "ShowOrHideWCDetails" }) { UIButtonMessage m = b.AddComponent<UIButtonMessage>(); m.target = p; m.functionName = f; }
+            p.GetComponent<WorldCupAct>().detailPanel.SetActive(false);
+        }, typeof(WorldCupAct));
         Prefab("Advertisementprefab", typeof(advertiseControl));
         Prefab("ScoreGift/scoreGiftErupt", typeof(UIPanel));
         Prefab("SVHUD", p => Child(p.transform, "Label", typeof(UILabel)));

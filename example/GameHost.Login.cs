@@ -10,7 +10,7 @@ public static partial class GameHost
         Prefab("Login/UGUIloading", typeof(LoadingControl));
         Prefab("GameMessageShowBoard", typeof(GameMessageShowBoard));
         Prefab("Black", typeof(UIPanel));
-        Prefab("GrayBack", typeof(UISprite));
+        Prefab("GrayBack", null, typeof(UISprite), typeof(GrayHelper));
         Prefab("PopupBox", typeof(PopupBox));
         Prefab("Game/GameNotificationBoard", typeof(GameNotificationBoard));
         EngineHost.RegisterPrefab("FP_Alert", p =>

@@ -12,7 +12,7 @@ using Server;
 public static class Program
 {
     const string Help = "commands: click <object name or path> | send <object> <method> [arg] | type <text> | slide <object> <value> | choose <popup> <item> | show | key <name> | frames <n> | table <frame> | task <frame> | drop | received"
-        + " | server version <v> | server notice <title>|<body> | server lock [message] | quit";
+        + " | server version <v> | server notice <title>|<body> | server lock [message] | server worldcup on|off | server advert | quit";
     static int seen;  // frames the client sent that `received` printed
 
     public static int Main(string[] args)
@@ -77,6 +77,8 @@ public static class Program
             server.NoticeBody = t.Length > 1 ? t[1].Trim() : "";
         }
         else if (cmd == "server" && rest.StartsWith("lock")) server.LockMessage = rest.Length > 4 ? rest.Substring(4).Trim() : null;
+        else if (cmd == "server" && rest.StartsWith("worldcup ")) server.WorldCup = rest.EndsWith(" on");
+        else if (cmd == "server" && rest == "advert") server.AdvertPending = true;
         else if (cmd == "type" && UICamera.selectedObject != null) { UICamera.selectedObject.SendMessage("OnInput", rest, SendMessageOptions.DontRequireReceiver); Console.WriteLine("typed into " + UICamera.selectedObject.name); }
         else if (cmd == "click" || cmd == "send" || cmd == "slide" || cmd == "choose")
         {
@@ -135,7 +137,8 @@ public static class Program
     }
 
     // The headless screen: each active label's text, popup list and slider, and each active object a tap reaches (a receiver
-    // of OnClick/OnPress/OnSelect whose collider is not disabled), by path; "#n" tells apart objects of one path.
+    // of OnClick/OnPress/OnSelect whose collider is not disabled), by path; "#n" tells apart objects of one path. A shown web
+    // view prints its page.
     static void Show()
     {
         List<KeyValuePair<GameObject, string>> all = Active();
@@ -155,6 +158,8 @@ public static class Program
             if (pl != null) Console.WriteLine("popup " + path + ": " + pl.selection + " (items: " + string.Join(" | ", pl.items) + ")");
             UISlider sl = t.GetComponent<UISlider>();
             if (sl != null) Console.WriteLine("slider " + path + ": " + sl.sliderValue.ToString(CultureInfo.InvariantCulture));
+            WebViewObject wv = t.GetComponent<WebViewObject>();
+            if (wv != null && wv.visibility) Console.WriteLine("web view " + path + ": " + wv.url);
             Collider c = t.GetComponent<Collider>();
             if ((c == null || c.enabled) && t.GetComponents<MonoBehaviour>().Any(m => m.enabled && m.GetType().GetMethods(any).Any(x => x.Name == "OnClick" || x.Name == "OnPress" || x.Name == "OnSelect")))
                 Console.WriteLine("tap " + path);

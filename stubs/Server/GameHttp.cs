@@ -205,6 +205,9 @@ namespace Server
                 case "/mobile/gamehelp.php": return new[] { new { key = "rules", cateName = "Rules", content = "The best five-card hand wins the pot." },
                     new { key = "help_question", cateName = "Questions", content = "Chips left in a closed game are returned to you." } };
                 case "/mobile/promote/index.php":
+                    if (!AdvertPending) goto case "/mobile/api.php";
+                    AdvertPending = false;
+                    return new { act = "showAD", type = "set", @params = new { url = HttpUrl + "/mobile/promote/advert.php", w = 600, h = 400 } };
                 case "/mobile/api.php": return new { act = "numset", type = "set", @params = "1" };  // one activity on offer: /activity/cup
                 case "/mobile/rateapp.php": return new { sign = "Enjoying the game? Rate it!" };
                 case "/mobile/rest.php":
@@ -220,6 +223,7 @@ namespace Server
                 case "/mobile/payresult.php": return "0";
                 case "/mobile/ladderhelp.php":
                 case "/mobile/html5/index.php":
+                case "/mobile/promote/advert.php":
                 case "/activity/cup": return "<html><body>" + path + "</body></html>";
             }
             return null;
@@ -277,7 +281,7 @@ namespace Server
                 { "mobileActiity", new[] { new { id = 1, name = "World Cup", url = HttpUrl + "/activity/cup.png", introduce = "Guess the matches", prize = "10000 chips" } } }, { "allChipAmountArr", new[] { 100, 1000, 10000 } }, { "pond", "1000000" },
                 { "sysboard", "Welcome to the tables!" }, { "initdata", InitData() }, { "platformfriends", "0" }, { "gamefriends", friends.Count.ToString() },
                 { "LadderFirstInitRounds", "10" }, { "mobile_ladderCount", "20" }, { "autoCountRoomArea", "10000|100000" },
-                { "rateurl", HttpUrl + "/mobile/rate.php" }, { "worldCup", "0" }
+                { "rateurl", HttpUrl + "/mobile/rate.php" }, { "worldCup", WorldCup ? "1" : "0" }
             };
             StringBuilder sb = new StringBuilder("<?xml version=\"1.0\" encoding=\"utf-8\"?><config><options>");
             // System.Text.Json writes <, > and & as \u escapes, so the JSON needs no XML escaping.

@@ -18,6 +18,10 @@ namespace Server
         public string LatestVersion;
         // The notice the version reply carries (empty: none), and the error a login is refused with while set (a locked account).
         public string NoticeTitle = string.Empty, NoticeBody = string.Empty, LockMessage;
+        // The World Cup activity in the settings (off: the tests and the other runs expect no badge), and an advert the
+        // app centre's promote check offers once while set.
+        public bool WorldCup;
+        public bool AdvertPending;
 
         public string HttpUrl { get; private set; }
         public int HttpPort { get; private set; }

@@ -24,4 +24,7 @@ public class WebViewObject : MonoBehaviour
     }
 
     public void SetVisibility(bool v) { visibility = v; }
+
+    // The page's call to window.Unity.call(msg), as the plugin passes it on.
+    public void CallFromJS(string message) { if (callback != null) callback(message); }
 }

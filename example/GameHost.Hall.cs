@@ -228,6 +228,7 @@ public static partial class GameHost
         Button(u.changeSexBtn.gameObject, p, "changeSex");
         Button(Child(p.transform, "signature"), p, "ChangeSignature");
         Button(Child(p.transform, "tasks"), p, "showAchievement");
+        Button(Child(p.transform, "help"), p, "ShowHelp");
         foreach (string n in new[] { "BaseInfoBt", "MyBankBt", "MyTools" })
         {
             UICheckbox c = Child(tabs.transform, n).AddComponent<UICheckbox>();

@@ -203,7 +203,8 @@ namespace Server
                 case "/main/paycard.php": return new { ret = 1, msg = "Invalid card number" };
                 case "/main/share.php": return new { title = "Texas Hold'em", content = "Come and play with me", description = "Poker", image = HttpUrl + "/texas/images/share.png", url = HttpUrl + "/mobile/download.php", siteUrl = HttpUrl };
                 case "/mobile/gamehelp.php": return new[] { new { key = "rules", cateName = "Rules", content = "The best five-card hand wins the pot." },
-                    new { key = "help_question", cateName = "Questions", content = "Chips left in a closed game are returned to you." } };
+                    new { key = "help_question", cateName = "Questions", content = "Chips left in a closed game are returned to you." },
+                    new { key = "help_user", cateName = "Player types", content = "Each mark beside a player tells how he plays." } };
                 case "/mobile/promote/index.php":
                     if (!AdvertPending) goto case "/mobile/api.php";
                     AdvertPending = false;

@@ -165,7 +165,7 @@ public static partial class GameHost
         Prefab("Setting/SetCheckbox", null, typeof(UICheckbox), typeof(UIAnchor));
         Prefab("Setting/VolumeSlider", null, typeof(UISlider), typeof(UIAnchor));
         Prefab("HelpPrefab", p => Child(p.transform, "Close", typeof(HelpHide)).GetComponent<HelpHide>().panel = p, typeof(HelpFrist), typeof(HelpMove));
-        Prefab("QuestionPrefab", p => Child(p.transform, "backbutt", typeof(BoxCollider), typeof(FPanelCloseDriver)), typeof(SettingQuestionHelp));
+        Prefab("QuestionPrefab", Back, typeof(SettingQuestionHelp));
         Prefab("HallHelpInfo", p => p.GetComponent<HallHelpInfoClick>().helppanel = null, typeof(HallHelpInfoClick));  // the hall info overlay: its own HallHelpInfoClick closes it
         Prefab("VersionPefab", typeof(UIPanel));
         Prefab("Game/HelpPanel", p =>
@@ -231,7 +231,7 @@ public static partial class GameHost
         s.cardPD_value.transform.parent = card.transform;
     }
 
-    // A stacked panel's back button (as the room lists' and QuestionPrefab's): a tap returns from the top panel.
+    // A stacked panel's back button (as the room lists'): a tap returns from the top panel.
     static void Back(GameObject p) { Child(p.transform, "backbutt", typeof(BoxCollider), typeof(FPanelCloseDriver)); }
 
     // The friend list: FriendAndMemberPanel sits on its grid, where it parents its rows and looks them up; TopRankFriend beside it.

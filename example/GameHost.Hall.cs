@@ -216,8 +216,9 @@ public static partial class GameHost
         string[] tabs = { "buyStoneButton", "buychipButton ", "buyVIPButton", "buyprizeButton ", "myitemsButton " };
         for (int i = 0; i < tabs.Length; i++) { s.listeners[i].name = tabs[i]; Child(s.listeners[i].transform, "bg", typeof(UISprite)); }
         // each tab's page (showpanel) holds its own content; only the first page is on at the start. The chips tab's script sits
-        // on the shop, awake before its page first shows (the tab refreshes it then), its balances on the page.
-        s.grid.transform.parent = s.showpanel[0].transform;
+        // on the shop, awake before its page first shows (the tab refreshes it then), its balances on the page. The products page
+        // holds the chips and card buttons, their mark, the grid and the card's page; the chips button brings the grid back.
+        foreach (GameObject g in new[] { s.buyChipBtn, s.prepaidCardBtn, s.Mark, s.grid, s.prepaidObj }) g.transform.parent = s.showpanel[0].transform;
         s.vipInfoContral.parent = s.showpanel[2].transform;
         for (int i = 1; i < s.showpanel.Length; i++) s.showpanel[i].SetActive(false);
         ExchangeChipPanel x = Add<ExchangeChipPanel>(p);
@@ -225,6 +226,7 @@ public static partial class GameHost
         Child(s.showpanel[3].transform, "Label", typeof(UILabel));
         Child(Add<MyPropItemPanel>(s.showpanel[4]).nullTips.transform, "Label", typeof(UILabel));
         Button(s.prepaidCardBtn, p, "PrepaidCardBtn");
+        Button(s.buyChipBtn, p, "onBtnClick");
         Button(Child(s.prepaidObj.transform, "ToSureCardNB"), p, "ToSureCardNB");
         UIInput card = Child(s.prepaidObj.transform, "cardInput", typeof(UIInput)).GetComponent<UIInput>();
         card.label = s.cardPD_value;

@@ -250,10 +250,9 @@ public class EmailReadScript : MonoBehaviour,BGIRequestResult {
 			headsprite.imageUrl = Configs.HttpServerAvatarUrl+_fpemail.username +"&type=large";
 		}
 		
-		// State 0 shows the current local time, turning "d/m/y time" into "y-m-d time". A date
-		// text without '/' or a space makes the indexing throw.
+		// State 0 shows the current local time, turning "d/m/y time" into "y-m-d time".
 		if(int.Parse(_fpemail.state)==0){
-			string date = System.DateTime.Now.ToLocalTime().ToString();
+			string date = System.DateTime.Now.ToLocalTime().ToString("dd/MM/yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
 			string[] sArray = date.Split(' ');
 			string[] arr = sArray[0].Split ('/');
 			string sdate = arr[2] + "-" + arr[1] + "-" + arr[0] + " " + sArray[1];

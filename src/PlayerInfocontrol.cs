@@ -119,6 +119,7 @@ public class PlayerInfocontrol : MonoBehaviour,BGIRequestResult {
 			mail.transform.localPosition = pos[0];
 			friends.transform.localPosition = pos[1];
 		}
+		EmailChecker();
 	}
     private void playerClick(GameObject go){
         // Opened under the grandparent at z -100, starting nearly flat in Y and tweening to full

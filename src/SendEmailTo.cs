@@ -167,7 +167,7 @@ public class SendEmailTo : MonoBehaviour, BGIRequestResult{
 		string sendEmailUrl = Configs.HttpServerUrl + "/main/mail.php?rand="
 			+FPDateUtils.getTimeStamp (System.DateTime.Now)
 				+ "&params=["+_fpEmail.fromid+",\"re:"+_fpEmail.title+"\",\""
-				+content+"\","+0 + "] &ac=sendout&sessionKey=" + UserData.sessionKey;
+				+content+"\","+golds + "] &ac=sendout&sessionKey=" + UserData.sessionKey;
 
         BGHttpRequest.newRequest(this, BGHttpRequest.RequestType.TEXT, sendEmailUrl, sendEmailTag);
 		}else if(FPEmail.writeemailbtn==1){

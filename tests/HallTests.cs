@@ -83,23 +83,30 @@ public class HallTests
         Assert.True(TestEnv.RunUntil(() => ReadEmailList.EmailItems.size == n - 1 && !ReadEmailList.EmailItems.ToArray().Contains(last)));
     }
 
-    // Job 14: a friend's mail is read and replied to; an empty reply is refused first.
+    // Job 14: the top bar counts a new server's two unread mails; the friend's is read (its date year-month-day) and replied to
+    // with chips that leave the player; an empty reply is refused first.
     [Fact]
     public void HallMailReplyToFriend()
     {
-        Hall();
+        Hall(NewServer());
+        Assert.True(TestEnv.RunUntil(() => PlayerInfocontrol.onlyOne.mailNum.text == "2"));
+        long golds = HallInfo.instance.player.golds;
         Click("mail");
         Assert.True(TestEnv.RunUntil(() => ReadEmailList.EmailItems.ToArray().Any(m => m != null)));
         Click(Mail("Welcome").gameObject);
         Assert.True(TestEnv.RunUntil(() => EmailReadScript.onlyone != null && EmailReadScript.onlyone.emailcontent.GetComponent<UISysFontLabel>().Text == "Have a good game!"));
+        Assert.StartsWith(DateTime.Now.ToString("yyyy-MM-dd "), EmailReadScript.onlyone.emailDate.GetComponent<UILabel>().text);
         Click("replaybtnObj");
         Click("sendbtn");
         Assert.Contains(Localization.Localize("no_content_null"), Alerts());
         UnityEngine.Object.FindObjectOfType<FPAlert>().Close(null);
         EngineHost.Frame();
         Type("inputContents", "See you at the table");
+        Type("inputGolds", "300");
         Click("sendbtn");
         Assert.True(TestEnv.RunUntil(() => Alerts().Contains(Localization.Localize("huifusuccess"))));
+        Global.reloadUserInfo();
+        Assert.True(TestEnv.RunUntil(() => HallInfo.instance.player.golds == golds - 300));
     }
 
     // Rule: without golds for any room's default buy-in quick join takes the cheapest room, and refuses (shop offer) below its minimum.

@@ -272,7 +272,7 @@ public static partial class GameHost
         FPMyToolsRe tools = Add<FPMyToolsRe>(tabs.transform.Find("MyTools").gameObject);
         FPMyToolItemDr row = Add<FPMyToolItemDr>(tools.FPanelToolsItemPrefab);
         row.Card_Icon.AddComponent<UIFilledSprite>();
-        Child(row.transform, "ButtonBuy");
+        Button(Child(row.transform, "ButtonBuy"), row.gameObject, "buyButtonOnClick");
     }
 
     static void HallScene()

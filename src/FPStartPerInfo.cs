@@ -35,6 +35,11 @@ public class FPStartPerInfo : MonoBehaviour,BGIRequestResult {
 		
 
 		if (requestTag == FPMyToolsREQTag) {//请求道具表
+			FPanelData.MyWorkCardList = new System.Collections.ArrayList();
+			foreach (System.Collections.Hashtable p in (System.Collections.ArrayList)JsonExt.hashtableFromJson(responeStr)["props"]) {
+				FPanelData.MyWorkCardList.Add(new FPWorkCardItem { pid = System.Convert.ToString(p["pid"]), upid = System.Convert.ToString(p["upid"]), name = System.Convert.ToString(p["name"]),
+					purpose = System.Convert.ToString(p["purpose"]), icon = System.Convert.ToString(p["icon"]), timelen = System.Convert.ToString(p["timelen"]), today = System.Convert.ToString(p["today"]) });
+			}
 		}
 	}
 	void BGIRequestResult.requestFail(int requestTag){

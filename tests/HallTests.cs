@@ -193,7 +193,7 @@ public class HallTests
         Assert.Single(UnityEngine.Object.FindObjectsOfType<FPStartPerInfo>());
     }
 
-    // Job 12: my props lists the server's cards, a sit-and-go card's use offers its sign-up; using a prop the server doesn't hold fails and keeps its button.
+    // Job 12: my props lists the server's cards, a sit-and-go card's use offers its sign-up; the personal panel's My tools lists the server's card, its use adds its chips once, a second is refused.
     [Fact]
     public void HallMyPropsListAndUse()
     {
@@ -205,14 +205,18 @@ public class HallTests
         Assert.Equal(new[] { "VIP card", "Sit&Go 6 ticket" }, cards.Select(c => c.titlelabel.text));
         Click(cards[1].buttevent.gameObject);
         Assert.Equal("Sit&Go 6", Find("SngIntoCheck(Clone)").GetComponent<SngIntoCheck>().title.text);
-        FPanelData.MyWorkCardList = new System.Collections.ArrayList { new FPWorkCardItem { pid = "3001", upid = "77", name = "Card", icon = "11", timelen = "3", today = "0" } };
-        Click("PersonMyTools");
+        FPanelData.MyWorkCardList = null;
+        Click("PersonBaseInfo");
+        Assert.True(TestEnv.RunUntil(() => FPanelData.MyWorkCardList != null));
+        Click("MyTools");
         FPMyToolItemDr row = null;
         Assert.True(TestEnv.RunUntil(() => (row = UnityEngine.Object.FindObjectOfType<FPMyToolItemDr>()) != null && row.gameObject.activeInHierarchy));
-        Assert.Equal("Card", row.Card_name.GetComponent<UILabel>().text);
+        Assert.Equal("Salary card", row.Card_name.GetComponent<UILabel>().text);
+        long golds = HallInfo.instance.player.golds;
+        Click(row.transform.FindChild("ButtonBuy").gameObject);
+        Assert.True(TestEnv.RunUntil(() => HallInfo.instance.player.golds == golds + 2000 && !row.transform.FindChild("ButtonBuy").gameObject.activeSelf));
         row.buyButtonOnClick();
         Assert.True(TestEnv.RunUntil(() => Alerts().Contains(Localization.Localize("failure"))));
-        Assert.True(row.transform.FindChild("ButtonBuy").gameObject.activeSelf);
     }
 
     // Job 13: the gift panel groups the server's gifts by category; buying one for a player sends it on the table link, not without the golds.

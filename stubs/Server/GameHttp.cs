@@ -57,6 +57,9 @@ namespace Server
         // A ticket's pid ends in the sngid of its room (6001: Sit&Go 6), as LoginSceneManager.RefashRoomSnglist reads it.
         readonly List<object> vipCards = new List<object> { new { upid = "81", pid = 5001, name = "VIP card", amount = 1, deadline = "30", purpose = new[] { "Daily VIP bonus", "VIP badge" } } };
         readonly List<Card> sngCards = new List<Card> { new Card { upid = "82", pid = 6001, name = "Sit&Go 6 ticket", amount = 1, deadline = "7 days", purpose = "Free entry to a Sit&Go 6" } };
+        // The player's work card (My tools): its use adds its bonus chips (amount) once a day.
+        readonly Card workCard = new Card { upid = "91", pid = 3001, name = "Salary card", deadline = "30", purpose = "2000 chips a day", amount = 2000 };
+        DateTime workCardUsed;
         // The VIP reward a member may claim.
         readonly object vipReward = new { name = "Daily VIP bonus", icon = "vipdaily", state = 1, amount = "1000", ac = "vip" };
         static readonly Dictionary<int, string> roomNames = new Dictionary<int, string> { { 12, "Primary" }, { 13, "Intermediate" }, { 14, "Advanced" }, { 1, "Sit&Go 6" }, { 2, "Sit&Go 9" } };
@@ -234,7 +237,7 @@ namespace Server
                 case "/mobile/rest.php":
                     if (ac == "rename") user.sign = Arg(a, "sign") ?? string.Empty;
                     return new { status = 1, user.sign };
-                case "/mobile/shop.php": return Shop(ac);
+                case "/mobile/shop.php": return Shop(ac, a);
                 case "/mobile/download/sharebonus.php":
                     long bonus = shareBonusGiven ? 0 : 1000;
                     shareBonusGiven = true;
@@ -462,7 +465,7 @@ namespace Server
         }
 
         // Purchases are never paid here; buying with stones needs stones the user does not have.
-        object Shop(string ac)
+        object Shop(string ac, Dictionary<string, string> a)
         {
             if (ac == "list")
             {
@@ -474,8 +477,16 @@ namespace Server
                 };
             }
             if (ac == "buysalary") return new { state = user.stones >= 10 ? "1" : "2", needstones = 10 };
-            if (ac == "useprops") return new { state = "0" };
-            return new { props = new object[0] };
+            bool today = workCardUsed == DateTime.Today;
+            if (ac == "useprops")
+            {
+                if (today || Arg(a, "upid") != workCard.upid) return new { state = "0" };
+                workCardUsed = DateTime.Today;
+                user.golds += workCard.amount;
+                return new { state = "1", workCard.upid, workCard.pid, bonuscharms = 0, bonuschips = workCard.amount };
+            }
+            Card c = workCard;
+            return new { props = new[] { new { c.pid, c.upid, c.name, c.purpose, icon = "11", timelen = c.deadline, today = today ? "1" : "0" } } };
         }
 
         // A 32x32 grey PNG for every avatar and image path.

@@ -54,6 +54,7 @@ public static partial class GameHost
         {
             GameObject m = Obj("LoginSceneManager", null);
             Add<LoginSceneManager>(m);
+            Add<SoundsManager>(m);  // on the object that lasts across scenes (LoginSceneManager's DontDestroyOnLoad)
             Add<ShareSDKManager>(m);
             Add<THSocketHandler>(Obj("Socket", null));
             Add<TaskSocketHandler>(Obj("taskSocket", null));
@@ -71,7 +72,6 @@ public static partial class GameHost
             Localization loc = Localization.instance;
             loc.languages = new[] { "en_US", "zh_CN", "zh_HK" }.Select(n => (TextAsset)Resources.Load("Localization/" + n, typeof(TextAsset))).ToArray();
             loc.langNames = new[] { "English", "简体中文", "繁體中文" };
-            Add<SoundsManager>(a.gameObject);
         });
     }
 }

@@ -24,6 +24,8 @@ public class QuitControl : MonoBehaviour {
 	void OnClick()
 	{
 		SetBotton.IsShow = false;
+		// The settings panel that holds the quit hangs under the login scene's Panel: it closes here.
+		Destroy(NGUITools.FindInParents<SetBotton>(gameObject).gameObject);
 		//退出游戏
 		Quit ();
 	}

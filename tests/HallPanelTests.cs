@@ -167,13 +167,14 @@ public class HallPanelTests
         LoginStartAnimate.outgame = false;
     }
 
-    [Fact] // Job 25: the settings panel's quit leaves the hall for the login screen once; the hall does not come back by itself.
+    [Fact] // Job 25: the settings panel's quit leaves the hall for the login screen once, closing its panel; the hall does not come back by itself.
     public void HallPanel_SettingsQuitEndsOnLogin()
     {
         Hall(TestEnv.Server);
         Click("HallsSettingDr");
         Click("quit");
         Assert.True(TestEnv.RunUntil(() => HallSceneManager.onlyone == null));
+        Assert.Null(GameObject.Find("FPanel-setting(Clone)"));
         Assert.False(TestEnv.RunUntil(() => HallSceneManager.onlyone != null, 3));
         Assert.DoesNotContain(EngineHost.Log, l => l.Contains("Exception"));
         LoginStartAnimate.outgame = false;

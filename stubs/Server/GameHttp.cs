@@ -224,7 +224,8 @@ namespace Server
                 case "/main/share.php": return new { title = "Texas Hold'em", content = "Come and play with me", description = "Poker", image = HttpUrl + "/texas/images/share.png", url = HttpUrl + "/mobile/download.php", siteUrl = HttpUrl };
                 case "/mobile/gamehelp.php": return new[] { new { key = "rules", cateName = "Rules", content = "The best five-card hand wins the pot." },
                     new { key = "help_question", cateName = "Questions", content = "Chips left in a closed game are returned to you." },
-                    new { key = "help_user", cateName = "Player types", content = "Each mark beside a player tells how he plays." } };
+                    new { key = "help_user", cateName = "Player types", content = "Each mark beside a player tells how he plays." },
+                    new { key = "help_data", cateName = "Player data", content = "VPIP: hands you put chips in before the flop. PFR: hands you raised before the flop. AF: bets and raises per call." } };
                 case "/mobile/promote/index.php":
                     if (!AdvertPending) goto case "/mobile/api.php";
                     AdvertPending = false;

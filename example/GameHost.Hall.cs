@@ -133,7 +133,20 @@ public static partial class GameHost
             Add<UISprite>(Obj("Background", b.transform));
             Add<UILabel>(Obj("label", b.transform));
         });
-        Prefab("vipInfoContral", typeof(HallVIPInfo));
+        // a VIP card (HallVIPInfo): its claim button's look and caption (buttState)
+        Prefab("vipInfoContral", p => { Transform r = p.GetComponent<HallVIPInfo>().receiveButt.transform; Add<BoxCollider>(r.gameObject); Child(r, "Background", typeof(UISprite)); Child(r, "Label", typeof(UILabel)); }, typeof(HallVIPInfo));
+        // the bonus panel (FPFreeBtDr's tap): its tabs named as listener tells them apart, over its pages (activeUI): the login
+        // bonus, the task list as the task panel shows it (its rows' prefab laid out there), the VIP gifts' cards
+        Prefab("Hall/HallTaskContralPanel", p =>
+        {
+            HallTaskContralPanel b = p.GetComponent<HallTaskContralPanel>();
+            b.loginBonus.name = "Label_1"; b.taskButt.name = "Label_2"; b.vipgift.name = "Label_3";
+            Add<UIEventListener>(b.loading).gameObject.SetActive(false);
+            Caption(b.activeUI[0], "FEED_DAY_SIGN_content");
+            Resources.Load("Task/TaskPrefab");
+            Add<FPTaskDr>(b.activeUI[1]);
+            Add<HallVipInfoPanel>(b.activeUI[2]);
+        }, typeof(HallTaskContralPanel));
         // ranks and profile
         Prefab("WealthRank/WealthRank", p =>
         {
@@ -301,6 +314,7 @@ public static partial class GameHost
             info.helppanel = (GameObject)Resources.Load("HallHelpInfo");
             Add<advertiseControl>(Obj("advertise", h.transform));
             Add<CyradorHallNewAccountBtn>(Obj("NewAccount", h.transform));
+            Add<FPFreeBtDr>(Obj("FPFreeBtDr", h.transform)).gameObject.AddComponent<BoxCollider>();  // free chips, its dot: VIP rewards waiting
             Add<FpanelInitRank>(Obj("Rank", h.transform));
             foreach (Type t in new[] { typeof(HallsFriendDr), typeof(HallsRechargeDr), typeof(HallsSettingDr), typeof(HallsSupportsDr) })
                 Add(Obj(t.Name, h.transform), t);

@@ -154,6 +154,8 @@ public static class Program
             UISysFontLabel f = t.GetComponent<UISysFontLabel>();
             if (l != null && l.enabled && l.text != "") Console.WriteLine("label " + path + ": " + l.text.Replace("\n", "\\n"));
             if (f != null && f.enabled && f.Text != "") Console.WriteLine("label " + path + ": " + f.Text.Replace("\n", "\\n"));
+            UISprite dot = t.name == "hotPoint" ? t.GetComponent<UISprite>() : null;  // a button's dot (FPFreeBtDr, the bonus panel)
+            if (dot != null) Console.WriteLine("dot " + path + ": " + (dot.enabled ? "on" : "off"));
             UIPopupList pl = t.GetComponent<UIPopupList>();
             if (pl != null) Console.WriteLine("popup " + path + ": " + pl.selection + " (items: " + string.Join(" | ", pl.items) + ")");
             UISlider sl = t.GetComponent<UISlider>();

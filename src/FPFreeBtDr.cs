@@ -26,6 +26,12 @@ public class FPFreeBtDr : MonoBehaviour
         SetVipPidNum = HallInfo.instance.player.vipPidNum;
     }
 
+    // A tap opens the bonus panel (HallTaskContralPanel), which clears this dot while open.
+    void OnClick()
+    {
+        FPanelHelper.loadSource2("Hall/HallTaskContralPanel", FPanelHelper.mAnchor.parent);
+    }
+
     void OnDestroy()
     {
         freeBt_Dr = null;

@@ -68,7 +68,8 @@ public class HallTaskContralPanel : MonoBehaviour
         // it from vipPidNum.
         if (FPFreeBtDr.freeBt_Dr)
             FPFreeBtDr.freeBt_Dr.SetVipPidNum = 0;
-
+        // While open, the hall's back key (LoginSceneManager) closes this panel only, not the hall.
+        LoginSceneManager.onlyone.showBonus = true;
     }
 
     void OnDestroy()
@@ -78,7 +79,8 @@ public class HallTaskContralPanel : MonoBehaviour
         taskButt.onClick -= listener;
         closeButt.onClick -= Close;
         loading.GetComponent<UIEventListener>().onClick -= HideLoading;
-
+        if (LoginSceneManager.onlyone)
+            LoginSceneManager.onlyone.showBonus = false;
     }
 
     /// <summary>

@@ -4,6 +4,7 @@ using System.Linq;
 using GardeVio;
 using UnityEngine;
 using Xunit;
+using Server;
 using GardeVio.Account;
 using GardeVio.Social;
 using static HallTests;
@@ -67,6 +68,51 @@ public class HallPanelTests
         l.toInitVipBonus(new VipRecInfo { name = "Daily", state = 1, amount = "1000", ac = "vip" });
         l.SendMessage("getDataBack", "{\"ret\":0,\"bonus\":1000}");
         Assert.Contains(string.Format(L("getVipBonus"), "Daily", "1000"), Alerts());
+    }
+
+    [Fact] // Job 16, 17: the free-chips button opens the bonus panel; its tabs show their pages (a non-member's VIP card shows
+    // its tip, no claim); the back key closes the panel and leaves the player in the hall.
+    public void HallPanel_BonusPanelTabsAndBackKey()
+    {
+        Hall(TestEnv.Server);
+        Click("FPFreeBtDr");
+        EngineHost.Frame();  // the panel's tabs listen from its Start
+        Click("Label_2");
+        Find("HallTaskContralPanel(Clone)/activeUI1/grid/1001");
+        Click("Label_3");
+        HallVIPInfo card = Get<HallVIPInfo>("vipInfoContral(Clone)");
+        Assert.True(card.tiplabel.gameObject.activeSelf && !card.receiveButt.gameObject.activeSelf);
+        Assert.Null(GameObject.Find("activeUI1"));
+        Input.Press(KeyCode.Escape);
+        EngineHost.Frames(3);
+        Assert.Null(GameObject.Find("HallTaskContralPanel(Clone)"));
+        Assert.True(Global.isInHall() && HallSceneManager.onlyone != null);
+    }
+
+    [Fact] // Job 17: a member's VIP gift (a member by the test's own call) is claimed once on its card: chips, ticket, dots off.
+    public void HallPanel_MemberClaimsVipGift()
+    {
+        GameServer s = new GameServer();
+        s.Start();
+        s.TestMakeMember();
+        try
+        {
+            Hall(s);
+            Assert.True(TestEnv.RunUntil(() => HallInfo.instance.player.vipPidNum == 1));
+            long golds = HallInfo.instance.player.golds;
+            Click("FPFreeBtDr");
+            EngineHost.Frame();
+            Click("Label_3");
+            HallVIPInfo card = Get<HallVIPInfo>("vipInfoContral(Clone)");
+            EngineHost.Frame();  // the card's button listens from its Start
+            Click(card.receiveButt.gameObject);
+            Assert.True(TestEnv.RunUntil(() => HallInfo.instance.player.golds == golds + 100000));
+            Assert.Contains(string.Format(L("get_chips_ok"), 100000) + "\n" + L("vip_sng_1") + " x1\n", Alerts());
+            Assert.False(card.receiveButt.GetComponent<BoxCollider>().enabled);
+            Click("closeButt");
+            Assert.False(FPFreeBtDr.freeBt_Dr.hotPoint.enabled);
+        }
+        finally { s.Stop(); }
     }
 
     [Fact] // Job 19: a lucky-star message at the table spreads the stars and takes one from the user's count.

@@ -59,6 +59,12 @@ namespace Server
         readonly List<Card> sngCards = new List<Card> { new Card { upid = "82", pid = 6001, name = "Sit&Go 6 ticket", amount = 1, deadline = "7 days", purpose = "Free entry to a Sit&Go 6" } };
         // The VIP reward a member may claim.
         readonly object vipReward = new { name = "Daily VIP bonus", icon = "vipdaily", state = 1, amount = "1000", ac = "vip" };
+        // The VIP card's gift (salary.php: vipList, get): a member's chips and ticket, claimed once. No member at the start.
+        const long VipGift = 100000;
+        readonly object vipGiftProps = new[] { new { pid = "6001", num = 1 } };
+        bool vipGiftTaken;
+        // Set only by a test's own call (as the store's paid state): the player holds a VIP membership.
+        public void TestMakeMember() { user.vip = 1; }
         static readonly Dictionary<int, string> roomNames = new Dictionary<int, string> { { 12, "Primary" }, { 13, "Intermediate" }, { 14, "Advanced" }, { 1, "Sit&Go 6" }, { 2, "Sit&Go 9" } };
         // The one prepaid card: its number adds its chips once.
         const string PayCard = "88886666";
@@ -212,9 +218,15 @@ namespace Server
                     return new { list = new[] { vipReward }, lv = user.vip.ToString(), pt = "0", sumPt = "100" };
                 case "/main/salary.php":
                     if (ac == "list") return new { vipcard = vipCards, sngcard = sngCards };
-                    if (ac == "get") return new { ret = 1, msg = "No card" };
-                    if (ac == "vipList") return new[] { new { pid = "5001", golds = 100000, isuse = 0, ishas = user.vip > 0 ? 1 : 0, props = new[] { new { pid = "6001", num = 1 } } } };
-                    return new object[0];
+                    if (ac == "vipList") return new[] { new { pid = "5001", golds = VipGift, isuse = user.vip > 0 && !vipGiftTaken ? 1 : 0, ishas = user.vip > 0 ? 1 : 0, props = vipGiftProps } };
+                    if (ac != "get") return new object[0];
+                    if (user.vip == 0 || vipGiftTaken) return new { ret = 1, msg = user.vip == 0 ? "Only for VIP members" : "Already collected" };
+                    vipGiftTaken = true;
+                    user.golds += VipGift;
+                    Card gift = sngCards.Find(c => c.pid == 6001);
+                    if (gift == null) sngCards.Add(gift = new Card { upid = "82", pid = 6001, name = "Sit&Go 6 ticket", deadline = "7 days", purpose = "Free entry to a Sit&Go 6" });
+                    gift.amount++;
+                    return new { ret = 0, config = new { bonus = VipGift, props = vipGiftProps } };
                 case "/main/paycard.php":
                     if (Arg(a, "pwd") != PayCard) return new { ret = 1, msg = "Invalid card number" };
                     if (payCardUsed) return new { ret = 2, msg = "This card has already been used" };

@@ -100,6 +100,7 @@ namespace UnityEngine
         static int pressedFrame = -1;
         // Stand-in only: the next frame is one in which key went down and up (a phone's back key is Escape).
         public static void Press(KeyCode key) { pressed = key; pressedFrame = Time.frameCount + 1; }
+        internal static void Release() { pressedFrame = -1; }
     }
 
     public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32, Menu = 319 }

@@ -115,6 +115,7 @@ namespace UnityEngine
             behaviours.Clear(); routines.Clear(); invokes.Clear(); destroyQueue.Clear(); loads.Clear(); Resources.loaded.Clear();
             Time.time = Time.deltaTime = Time.unscaledDeltaTime = Time.realtimeSinceStartup = Time.levelStart = 0f;
             Time.frameCount = 0;
+            Input.Release();  // a key pressed for a frame not run is not pressed in the next run
             Time.timeScale = 1f;
             Application.loadedLevelName = "";
             Application.loadedLevel = -1;

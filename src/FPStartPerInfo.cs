@@ -40,6 +40,7 @@ public class FPStartPerInfo : MonoBehaviour,BGIRequestResult {
 				FPanelData.MyWorkCardList.Add(new FPWorkCardItem { pid = System.Convert.ToString(p["pid"]), upid = System.Convert.ToString(p["upid"]), name = System.Convert.ToString(p["name"]),
 					purpose = System.Convert.ToString(p["purpose"]), icon = System.Convert.ToString(p["icon"]), timelen = System.Convert.ToString(p["timelen"]), today = System.Convert.ToString(p["today"]) });
 			}
+			checkTabs.transform.FindChild("MyTools").SendMessage("OnActivate", SendMessageOptions.DontRequireReceiver);
 		}
 	}
 	void BGIRequestResult.requestFail(int requestTag){

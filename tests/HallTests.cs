@@ -200,7 +200,7 @@ public class HallTests
         Assert.Single(UnityEngine.Object.FindObjectsOfType<FPStartPerInfo>());
     }
 
-    // Job 12: my props lists the server's cards, a sit-and-go card's use offers its sign-up; the personal panel's My tools lists the server's card, its use adds its chips once, a second is refused.
+    // Job 12: my props lists the server's cards, a sit-and-go card's use offers its sign-up; My tools, opened by the hall's tools button, lists the server's card once its reply comes, its use adds its chips once, a second is refused.
     [Fact]
     public void HallMyPropsListAndUse()
     {
@@ -213,9 +213,7 @@ public class HallTests
         Click(cards[1].buttevent.gameObject);
         Assert.Equal("Sit&Go 6", Find("SngIntoCheck(Clone)").GetComponent<SngIntoCheck>().title.text);
         FPanelData.MyWorkCardList = null;
-        Click("PersonBaseInfo");
-        Assert.True(TestEnv.RunUntil(() => FPanelData.MyWorkCardList != null));
-        Click("MyTools");
+        Click("PersonMyTools");
         FPMyToolItemDr row = null;
         Assert.True(TestEnv.RunUntil(() => (row = UnityEngine.Object.FindObjectOfType<FPMyToolItemDr>()) != null && row.gameObject.activeInHierarchy));
         Assert.Equal("Salary card", row.Card_name.GetComponent<UILabel>().text);

@@ -56,7 +56,8 @@ namespace Server
         // The player's cards (My items): a VIP card and a sit-and-go ticket, in the fields MyPropItemPanel reads.
         // A ticket's pid ends in the sngid of its room (6001: Sit&Go 6), as LoginSceneManager.RefashRoomSnglist reads it.
         readonly List<object> vipCards = new List<object> { new { upid = "81", pid = 5001, name = "VIP card", amount = 1, deadline = "30", purpose = new[] { "Daily VIP bonus", "VIP badge" } } };
-        readonly List<Card> sngCards = new List<Card> { new Card { upid = "82", pid = 6001, name = "Sit&Go 6 ticket", amount = 1, deadline = "7 days", purpose = "Free entry to a Sit&Go 6" } };
+        static Card SngTicket(int amount) { return new Card { upid = "82", pid = 6001, name = "Sit&Go 6 ticket", amount = amount, deadline = "7 days", purpose = "Free entry to a Sit&Go 6" }; }
+        readonly List<Card> sngCards = new List<Card> { SngTicket(1) };
         // The player's work card (My tools): its use adds its bonus chips (amount) once a day.
         readonly Card workCard = new Card { upid = "91", pid = 3001, name = "Salary card", deadline = "30", purpose = "2000 chips a day", amount = 2000 };
         DateTime workCardUsed;
@@ -227,7 +228,7 @@ namespace Server
                     vipGiftTaken = true;
                     user.golds += VipGift;
                     Card gift = sngCards.Find(c => c.pid == 6001);
-                    if (gift == null) sngCards.Add(gift = new Card { upid = "82", pid = 6001, name = "Sit&Go 6 ticket", deadline = "7 days", purpose = "Free entry to a Sit&Go 6" });
+                    if (gift == null) sngCards.Add(gift = SngTicket(0));
                     gift.amount++;
                     return new { ret = 0, config = new { bonus = VipGift, props = vipGiftProps } };
                 case "/main/paycard.php":

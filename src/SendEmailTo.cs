@@ -135,7 +135,7 @@ public class SendEmailTo : MonoBehaviour, BGIRequestResult{
 		if (uid != null) {
 			string sendEmailUrl =Configs.HttpServerUrl + "/main/mail.php?sessionKey="
 				+UserData.sessionKey+"&ac=sendout&toid="+ _fpemail.fromid
-					+"&title="+UnityEngine.WWW.EscapeURL(title)+"&golds="+golds+"&ps="+content;
+					+"&title="+UnityEngine.WWW.EscapeURL(title)+"&golds="+golds+"&ps="+UnityEngine.WWW.EscapeURL(content);
 			BGHttpRequest.newRequest(this, BGHttpRequest.RequestType.TEXT, sendEmailUrl, 6);
 		}
 	}
@@ -159,21 +159,21 @@ public class SendEmailTo : MonoBehaviour, BGIRequestResult{
 		if(FPEmail.writeemailbtn==2){
 		//写邮件
 		inputContent2();
-		if(content.Length==0 ||inputcontentlabel.GetComponent<UISysFontLabel>().Text.Equals(Localization.Localize("inputcontent"))){
+		if(content.Length==0 ||!FPComTools.IsNumber(golds) ||inputcontentlabel.GetComponent<UISysFontLabel>().Text.Equals(Localization.Localize("inputcontent"))){
 			return; 
 		}
 
 		//使用post方式发送邮件时出现中文等乱码
 		string sendEmailUrl = Configs.HttpServerUrl + "/main/mail.php?rand="
 			+FPDateUtils.getTimeStamp (System.DateTime.Now)
-				+ "&params=["+_fpEmail.fromid+",\"re:"+_fpEmail.title+"\",\""
-				+content+"\","+golds + "] &ac=sendout&sessionKey=" + UserData.sessionKey;
+				+ "&params=["+_fpEmail.fromid+","+UnityEngine.WWW.EscapeURL(JsonExt.toJson("re:"+_fpEmail.title))+","
+				+UnityEngine.WWW.EscapeURL(JsonExt.toJson(content))+","+golds + "] &ac=sendout&sessionKey=" + UserData.sessionKey;
 
         BGHttpRequest.newRequest(this, BGHttpRequest.RequestType.TEXT, sendEmailUrl, sendEmailTag);
 		}else if(FPEmail.writeemailbtn==1){
 			//写邮件s
 			inputContent ();
-			if(content.Length==0 ||inputcontentlabel.GetComponent<UISysFontLabel>().Text.Equals(Localization.Localize("inputcontent"))){
+			if(content.Length==0 ||!FPComTools.IsNumber(golds) ||inputcontentlabel.GetComponent<UISysFontLabel>().Text.Equals(Localization.Localize("inputcontent"))){
 				return;
 			}else if(title.Length==0 ||inputTitle.GetComponent<UILabel>().text.Equals(Localization.Localize("mailtitle"))){
 				return;
@@ -182,7 +182,7 @@ public class SendEmailTo : MonoBehaviour, BGIRequestResult{
 			}else {
 				string sendEmailUrl =Configs.HttpServerUrl + "/main/mail.php?sessionKey="
 					+UserData.sessionKey+"&ac=sendout&toid= "+ FPEmail.touid
-					+"&title="+UnityEngine.WWW.EscapeURL(title)+"&golds="+golds+"&ps="+content;
+					+"&title="+UnityEngine.WWW.EscapeURL(title)+"&golds="+golds+"&ps="+UnityEngine.WWW.EscapeURL(content);
                 BGHttpRequest.newRequest(this, BGHttpRequest.RequestType.TEXT, sendEmailUrl, sendEmailTag2);
 			}
 		}
@@ -227,12 +227,15 @@ public class SendEmailTo : MonoBehaviour, BGIRequestResult{
 	public void sendButton ()
 	{
 		inputContent ();
+		if(content.Length==0 ||title.Length==0 ||!FPComTools.IsNumber(golds) ||inputcontentlabel.GetComponent<UISysFontLabel>().Text.Equals(Localization.Localize("inputcontent")) ||inputTitle.GetComponent<UILabel>().text.Equals(Localization.Localize("mailtitle"))){
+			return;
+		}
 		uid = idLabel.GetComponent<UILabel>().text;
 
 		//Web UI相应的方法
 		string sendEmailUrl2 =Configs.HttpServerUrl + "/main/mail.php?sessionKey="
 			+UserData.sessionKey+"&ac=sendout&toid="+ uid
-				+"&title="+UnityEngine.WWW.EscapeURL(title)+"&golds="+golds+"&ps="+content;
+				+"&title="+UnityEngine.WWW.EscapeURL(title)+"&golds="+golds+"&ps="+UnityEngine.WWW.EscapeURL(content);
         BGHttpRequest.newRequest(this, BGHttpRequest.RequestType.TEXT, sendEmailUrl2, sendEmailTag);
 
 

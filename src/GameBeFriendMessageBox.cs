@@ -139,14 +139,14 @@ public class GameBeFriendMessageBox : MonoBehaviour,BGIRequestResult {
 	}
 	
 	/// <summary>
-	/// If a box is already open it is reused, so a second call overwrites that box's fields. The
-	/// prefab is loaded once and cached.
+	/// A box already open is closed, so each request gets its own box and lookup. The prefab is
+	/// loaded once and cached.
 	/// </summary>
 	private static GameBeFriendMessageBox createGameBeFriendMessageBox()
 	{
 		if(insance!=null)
 		{
-			return insance;
+			insance.OnPress(true);
 		}
 		if(gameBeFriendMessageBox==null)
 		{

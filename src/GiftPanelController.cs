@@ -304,7 +304,7 @@ public class GiftPanelController : MonoBehaviour
 					GardeVio.HallInfo.instance.mygift.Add (data1);
 					GardeVio.HallInfo.instance.giftlist.Add(data1);
 					GardeVio.HallInfo.instance.myGiftlistSort [data1.upid] = data1;
-					if (onlyone != null) {
+					if (onlyone != null && onlyone.giftCateSort.ContainsKey (mygift)) {
 						onlyone.giftCateSort [mygift].items.Add (data1);
 					}
 				}

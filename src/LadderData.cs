@@ -252,6 +252,10 @@ public class LadderData : MonoBehaviour,BGIRequestResult
 		{
 			initSeasonlist();
 		}
+		else if (!showWeek)
+		{
+			refreshList();
+		}
 	}
 
 	private void handleWeekInfo(string info)
@@ -400,6 +404,7 @@ public class LadderData : MonoBehaviour,BGIRequestResult
 				SeasonList.Add(go);
 			}
 		}
+		for (int i = 0; i < SeasonList.size; i++) SeasonList[i].SetActive(i < currentCount);
 		SeasonTable.GetComponent<UITable>().repositionNow = true;
 	}
 
@@ -445,6 +450,7 @@ public class LadderData : MonoBehaviour,BGIRequestResult
 				SeasonList.Add(go);
 			}
 		}
+		for (int i = 0; i < SeasonList.size; i++) SeasonList[i].SetActive(i < currentCount);
 		SeasonTable.GetComponent<UITable>().repositionNow = true;
 		SeasonTable.transform.parent.GetComponent<UIDraggablePanel> ().ResetPosition ();
 	}

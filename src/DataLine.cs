@@ -68,11 +68,11 @@ public class DataLine:MonoBehaviour{
                 label.text = l;
                 break;
             case "af":
-                // Example: 0.5 gives red, 1 gives white, 2.5 gives green, 7 gives white, 12 gives
-                // red.
-                if (float.Parse(l) < 0.8f && float.Parse(l) > 0 ||  float.Parse(l) > 10) { label.color = Color.red; }
-                else if (float.Parse(l) >= 0.8f && float.Parse(l) <1.4f ||  float.Parse(l) > 4 && float.Parse(l) <= 10) { label.color = Color.white; }
-                else if (float.Parse(l) >= 1.4f && float.Parse(l) <= 4) { label.color = Color.green; }
+                // The ratio ×100 (UserTableInfo). Example: 50 gives red, 100 gives white, 250 gives
+                // green, 700 gives white, 1200 gives red.
+                if (float.Parse(l) < 80 && float.Parse(l) > 0 ||  float.Parse(l) > 1000) { label.color = Color.red; }
+                else if (float.Parse(l) >= 80 && float.Parse(l) <140 ||  float.Parse(l) > 400 && float.Parse(l) <= 1000) { label.color = Color.white; }
+                else if (float.Parse(l) >= 140 && float.Parse(l) <= 400) { label.color = Color.green; }
                 else if (float.Parse(l) == 0) { label.color = Color.white; }
                 label.text = l;
                 break;
@@ -89,7 +89,7 @@ public class DataLine:MonoBehaviour{
                 else if (float.Parse(strlist[1]) >= 10 && float.Parse(strlist[1]) < 30 || float.Parse(strlist[1]) > 50 && float.Parse(strlist[1]) <= 70) { s2 = "[FFFFFF]" + strlist[1] + "[-]"; }
                 else if (float.Parse(strlist[1]) >= 30 && float.Parse(strlist[1]) <= 50) { s2 = "[32CD32]" + strlist[1] + "[-]"; }
                 else if (float.Parse(strlist[1]) == 0) { s2 = "[FFFFFF]" + strlist[1] + "[-]"; }
-                label.text = s1 + "|" + s2;
+                l = s1 + "|" + s2;
                 break;
             case "stl":
                 string stl = l;
@@ -102,7 +102,7 @@ public class DataLine:MonoBehaviour{
                 else if (float.Parse(strstl[1]) >= 10 && float.Parse(strstl[1]) < 30 || float.Parse(strstl[1]) > 50 && float.Parse(strstl[1]) <= 70) { s2 = "[FFFFFF]" + strstl[1] + "[-]"; }
                 else if (float.Parse(strstl[1]) >= 30 && float.Parse(strstl[1]) <= 50) { s2 = "[32CD32]" + strstl[1] + "[-]"; }
                 else if (float.Parse(strstl[1]) == 0) { s2 = "[FFFFFF]" + strstl[1] + "[-]"; }
-                label.text = s1 + "|" + s2;
+                l = s1 + "|" + s2;
                 break;
             case "cb":
                 string cb = l;
@@ -115,7 +115,7 @@ public class DataLine:MonoBehaviour{
                 else if (float.Parse(strcb[1]) >= 10 && float.Parse(strcb[1]) < 15 || float.Parse(strcb[1]) > 25 && float.Parse(strcb[1]) <= 70) { s2 = "[FFFFFF]" + strcb[1] + "[-]"; }
                 else if (float.Parse(strcb[1]) >= 15 && float.Parse(strcb[1]) <= 25) { s2 = "[32CD32]" + strcb[1] + "[-]"; }
                 else if (float.Parse(strcb[1]) == 0) { s2 = "[FFFFFF]" + strcb[1] + "[-]"; }
-                label.text = s1 + "|" + s2;
+                l = s1 + "|" + s2;
                 break;
             case "wtsd":
                 if (float.Parse(l) < 10 && float.Parse(l) > 0 || float.Parse(l) > 60) { label.color = Color.red; }

@@ -712,33 +712,33 @@ public class UserTableInfo : MonoBehaviour
 
         int today_user = 0;
         // The rules are checked in order and the first match wins, so rule 1 takes precedence over
-        // 2 and 7. The af value here is the ×100 integer computed above, not a ratio. If nothing
-        // matches, the type is 0.
-        if (float.Parse(today_vpip.ToString()) > 60 && float.Parse(today_af.ToString()) <= 1.4 && float.Parse(today_wtsd.ToString()) > 40)
+        // 2 and 7. The af value here is the ×100 integer computed above, not a ratio, so the ratio
+        // limits 1.4 and 2 read 140 and 200. If nothing matches, the type is 0.
+        if (float.Parse(today_vpip.ToString()) > 60 && float.Parse(today_af.ToString()) <= 140 && float.Parse(today_wtsd.ToString()) > 40)
         {
             today_user = 1;
         }
-        else if (float.Parse(today_vpip.ToString()) > 60 && float.Parse(today_pfr.ToString()) > 35 && float.Parse(today_af.ToString()) > 2)
+        else if (float.Parse(today_vpip.ToString()) > 60 && float.Parse(today_pfr.ToString()) > 35 && float.Parse(today_af.ToString()) > 200)
         {
             today_user = 2;
         }
-        else if (float.Parse(today_vpip.ToString()) <= 40 && float.Parse(today_pfr.ToString()) > 25 && float.Parse(today_af.ToString()) > 2)
+        else if (float.Parse(today_vpip.ToString()) <= 40 && float.Parse(today_pfr.ToString()) > 25 && float.Parse(today_af.ToString()) > 200)
         {
             today_user = 3;
         }
-        else if (float.Parse(today_vpip.ToString()) <= 40 && float.Parse(today_pfr.ToString()) <= 25 && float.Parse(today_af.ToString()) <= 2)
+        else if (float.Parse(today_vpip.ToString()) <= 40 && float.Parse(today_pfr.ToString()) <= 25 && float.Parse(today_af.ToString()) <= 200)
         {
             today_user = 4;
         }
-        else if (float.Parse(today_vpip.ToString()) <= 40 && float.Parse(today_pfr.ToString()) > 25 && float.Parse(today_af.ToString()) <= 2)
+        else if (float.Parse(today_vpip.ToString()) <= 40 && float.Parse(today_pfr.ToString()) > 25 && float.Parse(today_af.ToString()) <= 200)
         {
             today_user = 5;
         }
-        else if (float.Parse(today_vpip.ToString()) > 40 && float.Parse(today_pfr.ToString()) <= 25 && float.Parse(today_af.ToString()) > 2)
+        else if (float.Parse(today_vpip.ToString()) > 40 && float.Parse(today_pfr.ToString()) <= 25 && float.Parse(today_af.ToString()) > 200)
         {
             today_user = 6;
         }
-        else if (float.Parse(today_vpip.ToString()) > 60 && float.Parse(today_pfr.ToString()) <= 25 && float.Parse(today_af.ToString()) <= 2)
+        else if (float.Parse(today_vpip.ToString()) > 60 && float.Parse(today_pfr.ToString()) <= 25 && float.Parse(today_af.ToString()) <= 200)
         {
             today_user = 7;
         }
@@ -750,31 +750,31 @@ public class UserTableInfo : MonoBehaviour
         // This uses the same ordered rules as the daily classification, applied to the overall
         // figures.
         int history_user = 0;
-        if (float.Parse(history_vpip.ToString()) > 60 && float.Parse(history_af.ToString()) <= 1.4 && float.Parse(history_wtsd.ToString()) > 40)
+        if (float.Parse(history_vpip.ToString()) > 60 && float.Parse(history_af.ToString()) <= 140 && float.Parse(history_wtsd.ToString()) > 40)
         {
             history_user = 1;
         }
-        else if (float.Parse(history_vpip.ToString()) > 60 && float.Parse(history_pfr.ToString()) > 35 && float.Parse(history_af.ToString()) > 2)
+        else if (float.Parse(history_vpip.ToString()) > 60 && float.Parse(history_pfr.ToString()) > 35 && float.Parse(history_af.ToString()) > 200)
         {
             history_user = 2;
         }
-        else if (float.Parse(history_vpip.ToString()) <= 40 && float.Parse(history_pfr.ToString()) > 25 && float.Parse(history_af.ToString()) > 2)
+        else if (float.Parse(history_vpip.ToString()) <= 40 && float.Parse(history_pfr.ToString()) > 25 && float.Parse(history_af.ToString()) > 200)
         {
             history_user = 3;
         }
-        else if (float.Parse(history_vpip.ToString()) <= 40 && float.Parse(history_pfr.ToString()) <= 25 && float.Parse(history_af.ToString()) <= 2)
+        else if (float.Parse(history_vpip.ToString()) <= 40 && float.Parse(history_pfr.ToString()) <= 25 && float.Parse(history_af.ToString()) <= 200)
         {
             history_user = 4;
         }
-        else if (float.Parse(history_vpip.ToString()) <= 40 && float.Parse(history_pfr.ToString()) > 25 && float.Parse(history_af.ToString()) <= 2)
+        else if (float.Parse(history_vpip.ToString()) <= 40 && float.Parse(history_pfr.ToString()) > 25 && float.Parse(history_af.ToString()) <= 200)
         {
             history_user = 5;
         }
-        else if (float.Parse(history_vpip.ToString()) > 40 && float.Parse(history_pfr.ToString()) <= 25 && float.Parse(history_af.ToString()) > 2)
+        else if (float.Parse(history_vpip.ToString()) > 40 && float.Parse(history_pfr.ToString()) <= 25 && float.Parse(history_af.ToString()) > 200)
         {
             history_user = 6;
         }
-        else if (float.Parse(history_vpip.ToString()) > 60 && float.Parse(history_pfr.ToString()) <= 25 && float.Parse(history_af.ToString()) <= 2)
+        else if (float.Parse(history_vpip.ToString()) > 60 && float.Parse(history_pfr.ToString()) <= 25 && float.Parse(history_af.ToString()) <= 200)
         {
             history_user = 7;
         }
@@ -980,6 +980,7 @@ public class UserTableInfo : MonoBehaviour
         if (instance_prefab != null)
         {
             Destroy(instance_prefab);
+            instance_prefab = null;
         }
         // The new panel's Awake sets onlyone to itself, so tableUsername lands on the new panel
         // before its Start reads it.
@@ -1006,7 +1007,7 @@ public class UserTableInfo : MonoBehaviour
 
         // Cached data is reused for other players only. The own profile is always fetched again,
         // and requireUpdate forces a fetch for anyone.
-        if (!requireUpdate && users.ContainsKey(username) && !username.Equals(GardeVio.HallInfo.instance.player.username))
+        if (!requireUpdate && users.ContainsKey(username) && users[username].data != null && !username.Equals(GardeVio.HallInfo.instance.player.username))
         {
             if (callback != null)
             {

@@ -9,7 +9,7 @@ public class FpFriendSelectEffect : MonoBehaviour {
 	public GameObject memberSort;
 	public FriendAndMemberPanel m_FriendAndMemberPanel;
 	
-	readonly Vector3 friendstart = new Vector3(385,210,0);
+	readonly Vector3 friendstart = new Vector3(151,210,0);
 	readonly Vector3 topstart = new Vector3(385,210,0);
 	public static FpFriendSelectEffect onlyOne;
 	/// <summary>

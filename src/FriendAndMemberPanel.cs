@@ -64,6 +64,7 @@ public class FriendAndMemberPanel : MonoBehaviour {
 			if(gameObj.size == HallInfo.instance.friendlist.size){
 				setItemProp();
 			}else{
+				for (int i = 0; i < gameObj.size; i++) Destroy(gameObj[i]);
 				gameObj.Clear();
 				toInitFriendItem();
 				setItemProp();
@@ -87,6 +88,7 @@ public class FriendAndMemberPanel : MonoBehaviour {
 				// gameObj[0] from being read.
 				if(HallInfo.instance.friendlist.size == 0)
 				{
+					for (int i = 0; i < gameObj.size; i++) Destroy(gameObj[i]);
 					gameObj.Clear();
 					addFriendprefab();
 					return;
@@ -96,6 +98,7 @@ public class FriendAndMemberPanel : MonoBehaviour {
 					if(gameObj.size == HallInfo.instance.friendlist.size){
 						setItemProp();
 					}else{
+						for (int i = 0; i < gameObj.size; i++) Destroy(gameObj[i]);
 						gameObj.Clear();
 						toInitFriendItem();
 						setItemProp();

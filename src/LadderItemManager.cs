@@ -124,7 +124,7 @@ public class LadderItemManager : MonoBehaviour, BGIRequestResult {
 		// Any state other than -1 counts as success. The friend is added locally only when a
 		// "user" object is returned.
 		if (state != -1) {
-			FPAlert.showLabel(gameObject, "success", FPAlert.AlertStyle.Message, Localization.instance.Get("beFriendResult0"));
+			FPAlert.showLabel(gameObject, "addfriendSuccess", FPAlert.AlertStyle.Message, Localization.instance.Get("beFriendResult0"));
 			if(result.ContainsKey("user")){
 				Hashtable user = result["user"]as Hashtable;
 				FPMyFriend friend = new FPMyFriend();

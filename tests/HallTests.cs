@@ -109,6 +109,22 @@ public class HallTests
         Assert.True(TestEnv.RunUntil(() => HallInfo.instance.player.golds == golds - 300));
     }
 
+    // Rule (job 14): a reply whose text holds reserved characters (& " + #) is sent whole: the server takes it.
+    [Fact]
+    public void HallMailReplyWithReservedCharacters()
+    {
+        Hall();
+        Click("mail");
+        Assert.True(TestEnv.RunUntil(() => ReadEmailList.EmailItems.ToArray().Any(m => m != null)));
+        Click(Mail("Welcome").gameObject);
+        Assert.True(TestEnv.RunUntil(() => EmailReadScript.onlyone != null && EmailReadScript.onlyone.emailcontent.GetComponent<UISysFontLabel>().Text != ""));
+        Click("replaybtnObj");
+        EngineHost.Frame();  // the form takes its mail in Start
+        Type("inputContents", "Fish & \"chips\" + #1");
+        Click("sendbtn");
+        Assert.True(TestEnv.RunUntil(() => Alerts().Contains(Localization.Localize("huifusuccess"))));
+    }
+
     // Rule: without golds for any room's default buy-in quick join takes the cheapest room, and refuses (shop offer) below its minimum.
     [Theory]
     [InlineData(150, "|12|9|5|999|0")]
@@ -248,6 +264,22 @@ public class HallTests
         THSocketHandler.onlyone.disconnect();
     }
 
+    // Rule (job 13): a gift given to the player while the gift panel is open for another player joins the player's gifts
+    // with its deadline and closes the panel.
+    [Fact]
+    public void HallGiftToPlayerWhilePanelForAnother()
+    {
+        Hall();
+        Click("quickJoin");
+        Assert.True(TestEnv.RunUntil(() => GameSceneManager.onlyone != null && Srv.Received.Any(f => f.StartsWith("01CONN" + UserData.pkey))));
+        GiftPanelController.loadGIft("friend10002");
+        Assert.True(TestEnv.RunUntil(() => GiftPanelController.onlyone != null && GiftPanelController.onlyone.itemGrid.GetComponentInChildren<GiftItem>() != null));
+        Srv.SendToTable("000012292{\"result\":\"0\",\"pid\":\"1001\",\"fid\":\"10002\",\"tun\":\"" + HallInfo.instance.player.username + "\",\"upid\":\"9501\",\"deadline\":7.0}");
+        Assert.True(TestEnv.RunUntil(() => GameObject.Find("GiftPanel(Clone)") == null));
+        Assert.Equal(7, HallInfo.instance.myGiftlistSort["9501"].deadline);
+        THSocketHandler.onlyone.disconnect();
+    }
+
     // Job 15: the friend list shows the server's friends and the first one's details (the last login as a date); a player of the ranks is added and listed.
     [Fact]
     public void HallFriendsListAndAdd()
@@ -261,6 +293,17 @@ public class HallTests
         Assert.True(TestEnv.RunUntil(() => UnityEngine.Object.FindObjectsOfType<LadderItemManager>().Length >= 6));
         Click("AddfriendBtn");
         Assert.True(TestEnv.RunUntil(() => Alerts().Contains(Localization.instance.Get("beFriendResult0")) && GameObject.Find("player10003") != null));
+    }
+
+    // Rule (job 15): a second friend request while the request box is open shows the second player.
+    [Fact]
+    public void HallFriendRequestBoxShowsLatestRequest()
+    {
+        Hall();
+        GameBeFriendMessageBox.newGameBeFriendMessageBox("friend10002", 0);
+        Assert.True(TestEnv.RunUntil(() => GameBeFriendMessageBox.insance.nameLabel.GetComponent<UISysFontLabel>().Text == "Friend"));
+        GameBeFriendMessageBox.newGameBeFriendMessageBox("player10003", 0);
+        Assert.True(TestEnv.RunUntil(() => GameBeFriendMessageBox.insance.nameLabel.GetComponent<UISysFontLabel>().Text == "Rival"));
     }
 
     // Job 16: the hall's task link brings the list (claimable first) with its progress; a finished task pays its golds once and leaves the list, an unfinished one is refused and stays.

@@ -218,4 +218,19 @@ public class RoomJobTests
         Assert.Equal(rows.Select(i => i.NickName.Text), HallInfo.instance.rankList.ToArray().Select(p => p.nickname));
         Assert.Equal(new[] { "1", "2", "3" }, r.rankTable.GetComponentsInChildren<LadderItemManager>().Select(i => i.SortNum.text));
     }
+
+    // Job 18: a week list shorter than the season's (two players) shows only its own rows; the season tab all of its own again.
+    [Fact]
+    public void RoomJobShorterWeekList()
+    {
+        HallTests.Hall(TestEnv.Server);
+        HallTests.Click("Rank");
+        LadderData l = HallTests.Find("WealthRank").GetComponent<LadderData>();
+        Assert.True(TestEnv.RunUntil(() => l.SeasonTable.transform.childCount == 3 && LadderData.weekLadderRands.size == 3));
+        LadderData.weekLadderRands.RemoveAt(2);
+        HallTests.Click(l.Weekcheckbox.gameObject);
+        Assert.Equal(new[] { "1", "2" }, l.SeasonTable.GetComponentsInChildren<LadderItemManager>().Select(i => i.SortNum.text));
+        HallTests.Click(l.Seasoncheckbox.gameObject);
+        Assert.True(TestEnv.RunUntil(() => l.SeasonTable.GetComponentsInChildren<LadderItemManager>().Length == 3));
+    }
 }

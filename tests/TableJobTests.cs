@@ -300,6 +300,36 @@ public class TableJobTests
         Assert.Equal(Bob, S.All<GiftPanelController>().Single().username);
     }
 
+    // Job 31: a seat tapped while a profile is open opens that seat's profile in its place; its data lines colour each half
+    // of a two-figure line (none played: white).
+    [Fact]
+    public void SecondProfileReplacesFirst()
+    {
+        Seated(0);
+        UserTableInfo.onlyone = null;
+        UICamera.Click(RoomPlayersManager.SeatList[3].gameObject);
+        S.Wait(() => UserTableInfo.onlyone != null && S.All<DataLine>().Length > 0);
+        UICamera.Click(RoomPlayersManager.SeatList[2].gameObject);
+        S.Wait(() => S.All<UserTableInfo>().Length == 1 && UserTableInfo.onlyone.nick.Text == "Friend");
+        S.Wait(() => S.All<DataLine>().Any(d => d.title.text.StartsWith(Localization.Localize("threebet")) && d.label.text == "[FFFFFF]0[-]|[FFFFFF]0[-]"));
+    }
+
+    // Job 31 rule: a profile whose request failed (the server gone) opens again with no exception.
+    [Fact]
+    public void ProfileOpensAgainAfterFailedRequest()
+    {
+        Server.GameServer s = new Server.GameServer();
+        s.Start();
+        HallTests.Hall(s);
+        s.Stop();
+        Player p = new Player { username = "player10003" };
+        UserTableInfo.setTableUsername(p);
+        TestEnv.RunUntil(() => false, 1);  // the request fails
+        UserTableInfo.setTableUsername(p);
+        EngineHost.Frames(5);
+        Assert.DoesNotContain(EngineHost.Log, l => l.Contains("Exception") && l.Contains("UserTableInfo"));
+    }
+
     // Job 31: a player seated with a gift keeps the gift button the binding turned on.
     [Fact]
     public void SeatedWithGiftShowsGiftButton()

@@ -109,9 +109,10 @@ public class HallTests
         Assert.True(TestEnv.RunUntil(() => HallInfo.instance.player.golds == golds - 300));
     }
 
-    // Rule (job 14): a reply whose text holds reserved characters (& " + #) is sent whole: the server takes it.
+    // Rule (job 14): a reply whose gold amount is no whole number ("1 ") is refused and not sent; its text with reserved
+    // characters (& " + #) is then sent whole: the server takes it.
     [Fact]
-    public void HallMailReplyWithReservedCharacters()
+    public void HallMailReplyRefusedGoldsAndReservedCharacters()
     {
         Hall();
         Click("mail");
@@ -121,6 +122,13 @@ public class HallTests
         Click("replaybtnObj");
         EngineHost.Frame();  // the form takes its mail in Start
         Type("inputContents", "Fish & \"chips\" + #1");
+        Type("inputGolds", "1 ");
+        Click("sendbtn");
+        Assert.False(TestEnv.RunUntil(() => Alerts().Contains(Localization.Localize("huifusuccess")), 1));
+        Assert.Contains(Localization.Localize("input_integer"), Alerts());
+        UnityEngine.Object.FindObjectOfType<FPAlert>().Close(null);
+        EngineHost.Frame();
+        Type("inputGolds", "\b");  // "1"
         Click("sendbtn");
         Assert.True(TestEnv.RunUntil(() => Alerts().Contains(Localization.Localize("huifusuccess"))));
     }

@@ -310,7 +310,7 @@ public class TableJobTests
         UICamera.Click(RoomPlayersManager.SeatList[3].gameObject);
         S.Wait(() => UserTableInfo.onlyone != null && S.All<DataLine>().Length > 0);
         UICamera.Click(RoomPlayersManager.SeatList[2].gameObject);
-        S.Wait(() => S.All<UserTableInfo>().Length == 1 && UserTableInfo.onlyone.nick.Text == "Friend");
+        S.Wait(() => S.All<UserTableInfo>().Length == 1 && UserTableInfo.onlyone.tableUsername == Bob);
         S.Wait(() => S.All<DataLine>().Any(d => d.title.text.StartsWith(Localization.Localize("threebet")) && d.label.text == "[FFFFFF]0[-]|[FFFFFF]0[-]"));
     }
 

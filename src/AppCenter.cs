@@ -216,14 +216,14 @@ public class AppCenter : MonoBehaviour
                     break;
                 case "start":
                     string killfu = "localStorage.uid=" + GardeVio.HallInfo.instance.player.uid.ToString() + ";App.Utils.getNativeProxy()._dataInit({" +
-                                "appid:'" + Configs.bundleid +
-                                "',uid:" + GardeVio.HallInfo.instance.player.uid +
-                                ",ver:'" + Configs.version +
-                                "',device:{name:'" + BGTools.GetDeviceName() +
-                                "',platform:'" + BGTools.GetDeviceModel() +
-                                "',version:'" + SystemInfo.operatingSystem +
-                                "',sk:'" + UserData.sessionKey +
-								"',uuid:'" + BGTools.GetDeviceID() + "'}});";
+                                "appid:" + Json.jsonEncode(Configs.bundleid) +
+                                ",uid:" + GardeVio.HallInfo.instance.player.uid +
+                                ",ver:" + Json.jsonEncode(Configs.version) +
+                                ",device:{name:" + Json.jsonEncode(BGTools.GetDeviceName()) +
+                                ",platform:" + Json.jsonEncode(BGTools.GetDeviceModel()) +
+                                ",version:" + Json.jsonEncode(SystemInfo.operatingSystem) +
+                                ",sk:" + Json.jsonEncode(UserData.sessionKey) +
+								",uuid:" + Json.jsonEncode(BGTools.GetDeviceID()) + "}});";
                     webViewObject.EvaluateJS(killfu);
                     data = DataUtil.Hash("ret", 1, "data", string.Empty);
                     callWebApi(index, Json.jsonEncode(data));

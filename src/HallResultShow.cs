@@ -81,13 +81,13 @@ public class HallResultShow : MonoBehaviour
         {
             ResultChip.color = Color.yellow;
             ResultChip.text = NumberUtil.formatLongNumber(js.ToString(),2);
-            ResultPic.spriteName = "HallScene_Lost";
+            ResultPic.spriteName = "HallScene_Win";
         }
         else
         {
             ResultChip.color = Color.gray;
             ResultChip.text = NumberUtil.formatLongNumber(js.ToString(), 2);
-            ResultPic.spriteName = "HallScene_Win";
+            ResultPic.spriteName = "HallScene_Lost";
         }
     }
 

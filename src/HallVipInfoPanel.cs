@@ -28,12 +28,12 @@ public class HallVipInfoPanel : MonoBehaviour
 
     void callback(object data)
     {
+        if (HallTaskContralPanel.intance)
+            HallTaskContralPanel.intance.loading.SetActive(false);
         if (data == null)
             return;
         string str = data.ToString();
         Debuger.oLLog("vipgiftData-----" + str);
-        if (HallTaskContralPanel.intance)
-            HallTaskContralPanel.intance.loading.SetActive(false);
         if (string.IsNullOrEmpty(str))
             return;
         ArrayList ull = JsonExt.arrayListFromJson(str);

@@ -42,16 +42,14 @@ public class MyPropItemPanel : MonoBehaviour {
         Debuger.oLLogError("myPropUrl=" + Url.Substring(0, Url.LastIndexOf("&sk=")));
         BGHttpRequest.simpleRequest(new HttpRequestCallBack((data) =>
         {
+            if (FP_ShopManger.Instance.loadingParent.gameObject != null)
+                FP_ShopManger.Instance.loadingParent.gameObject.SetActive(false);
             if (data == null)
                 return;
             string str = data.ToString();
             if (string.IsNullOrEmpty(str))
                 return;
 
-            // Placed after the empty checks, so the loading overlay stays up when the reply is
-            // null or empty.
-            if (FP_ShopManger.Instance.loadingParent.gameObject != null)
-                FP_ShopManger.Instance.loadingParent.gameObject.SetActive(false);
             Hashtable hm = JsonExt.hashtableFromJson(str);
             AnayMyPropData(hm);
         }), BGHttpRequest.RequestType.TEXT, Url, false, false);

@@ -308,4 +308,23 @@ public class HallTests
         Assert.Contains(EngineHost.Log, l => l.Contains("AuthResultHandler__@:Fail"));
         Assert.Contains(EngineHost.Log, l => l.Contains("client Login failed."));
     }
+
+    // Issue 38's cases.
+    // Rule (job 12): my props' failed list request hides the shop's loading.
+    [Fact]
+    public void HallMyPropsFailureHidesLoading()
+    {
+        GameServer s = NewServer();
+        try
+        {
+            Hall(s);
+            Click("shop");
+            GameObject loading = FP_ShopManger.Instance.loadingParent.gameObject;
+            Assert.True(TestEnv.RunUntil(() => !loading.activeSelf));
+            s.Stop();
+            Click("myitemsButton ");
+            Assert.True(TestEnv.RunUntil(() => MyPropItemPanel.intance != null && !loading.activeSelf));
+        }
+        finally { s.Stop(); }
+    }
 }

@@ -22,7 +22,7 @@ public class PlayerInfocontrol : MonoBehaviour,BGIRequestResult {
 	public UISprite vipSprite;
 	public GameObject hengtiaoSprite; //vip 光特效显示和隐藏
 	public GameObject loaddsprite;//等级提示图片
-    private bool  isShowJifen ;//是否显示积分 
+    private bool  isShowJifen = true;//是否显示积分 
     public FPBitmap avatar;
     public GameObject playerHead;
 	// 商店按钮
@@ -184,7 +184,6 @@ public class PlayerInfocontrol : MonoBehaviour,BGIRequestResult {
 	// 积分修改了会触发
 	public long setscore{
 		set{
-            isShowJifen = true;
             if(!isShowJifen){
                 playerLevelLabel.text = Localization.Localize("tianti1")+":"+Localization.Localize("tiantijifen0");
                 loaddsprite.GetComponent<UISprite>().spriteName = "Ladder_LV_Small_0";

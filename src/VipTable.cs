@@ -42,7 +42,7 @@ public class VipTable : MonoBehaviour
             cellWidth = width / colnum;
             totalHeight = thHeight + cellHeight * rownum;
             tableBg.transform.localScale = new Vector3(tableBg.transform.localScale.x, totalHeight, 1f);
-            keys = new string[colnum];
+            keys = new string[rownum + 2];
             int _count = 0;
             
             if (data != null)
@@ -50,15 +50,17 @@ public class VipTable : MonoBehaviour
                 bool first = true;
                 float first_letfx = -353.5f;
                 float first_letT = 156.7f;
-                foreach (DictionaryEntry entry in data)
+                ArrayList tiers = new ArrayList(data.Keys);
+                tiers.Sort();
+                foreach (object tier in tiers)
                 {
-                    ArrayList tempArr = (ArrayList)entry.Value;
-                    keys[_count] = entry.Key.ToString();
+                    ArrayList tempArr = (ArrayList)data[tier];
+                    keys[_count] = tier.ToString();
                     // thHeight is reused as a running offset. It resets to 207 for each column and
                     // grows by 180 per row, and each cell sits at -thHeight/2. Row 0 lands at y
                     // -103 and row 1 at y -193, since the division is integer.
                     thHeight = 207;
-                    // The first tier enumerated also fills column 0 with row names and icons and
+                    // The first tier by name (vip1) also fills column 0 with row names and icons and
                     // column 1 with dashes, before its own values go in column 2. Column x is
                     // -353.5 + _count*156.7, so column 2 is at -40.1.
                     if(first)

@@ -296,7 +296,7 @@ public class HallPanelTests
         WebViewObject w = AppCenter.webViewObject;
         Assert.Equal(Configs.HttpServerUrl + "/mobile/html5/index.php?sk=" + UserData.sessionKey, w.url);
         w.callback("setData_3|{\"act\":\"start\",\"type\":\"set\",\"params\":{}}");
-        Assert.Contains(w.evaluated, js => js.Contains("uid:10001,") && js.Contains("sk:'" + UserData.sessionKey + "'"));
+        Assert.Contains(w.evaluated, js => js.Contains("uid:10001,") && js.Contains("sk:\"" + UserData.sessionKey + "\""));
         Assert.StartsWith("App.Utils.getNativeProxy()._dataCb(3,", w.evaluated.Last());
         w.callback("setData_4|{\"act\":\"close\",\"type\":\"set\"}");
         Assert.True(w == null);
@@ -398,5 +398,45 @@ public class HallPanelTests
         EngineHost.Frames(24);
         Assert.True(first == null);
         Assert.Same(second.gameObject, FPanelHelper.currentFPanel.ToArray().Single());
+    }
+
+    // Issue 38's cases.
+    [Fact] // Job 17: the VIP table takes every tier of the server's reply, its columns in tier order, vip1 to vip4.
+    public void HallPanel_VipTableTiersInOrder()
+    {
+        Hall(TestEnv.Server);
+        Click("PersonBaseInfo");
+        Click("joinvip");
+        VipPanelControl v = Get<VipPanelControl>("VipInfoPanel");
+        string[] bonus = { "1000", "2000", "5000", "10000" };
+        UILabel[] cells = null;
+        Assert.True(TestEnv.RunUntil(() => (cells = v.table.GetComponentsInChildren<UILabel>(true).Where(l => bonus.Contains(l.text)).ToArray()).Length == 4));
+        Assert.Equal(bonus, cells.OrderBy(l => l.transform.localPosition.x).Select(l => l.text));
+    }
+
+    [Fact] // Job 16: the VIP gifts tab's failed request hides the panel's loading.
+    public void HallPanel_VipGiftsFailureHidesLoading()
+    {
+        GameServer s = new GameServer();
+        s.Start();
+        try
+        {
+            Hall(s);
+            Click("FPFreeBtDr");
+            EngineHost.Frame();
+            s.Stop();
+            Click("Label_3");
+            EngineHost.Frame();  // the tab's page asks from its Start
+            Assert.True(TestEnv.RunUntil(() => !HallTaskContralPanel.intance.loading.activeSelf));
+        }
+        finally { s.Stop(); }
+    }
+
+    [Fact] // Job 20 rule: a player short of the ladder's rounds keeps the unranked level on a score update.
+    public void HallPanel_TopBarUnrankedOnScoreUpdate()
+    {
+        Hall(TestEnv.Server);
+        HallInfo.instance.player.score = 1200;
+        Assert.Equal(L("tianti1") + ":" + L("tiantijifen0"), PlayerInfocontrol.onlyOne.playerLevelLabel.text);
     }
 }

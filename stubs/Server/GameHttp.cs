@@ -63,6 +63,8 @@ namespace Server
         DateTime workCardUsed;
         // The VIP reward a member may claim.
         readonly object vipReward = new { name = "Daily VIP bonus", icon = "vipdaily", state = 1, amount = "1000", ac = "vip" };
+        // A VIP tier's privilege rows (vip_privilege.php: config): each tier's daily bonus.
+        static object VipTier(string bonus) { return new[] { new { name = "Daily bonus", privilege = bonus } }; }
         // The VIP card's gift (salary.php: vipList, get): a member's chips and ticket, claimed once. No member at the start.
         const long VipGift = 100000;
         readonly object vipGiftProps = new[] { new { pid = "6001", num = 1 } };
@@ -218,7 +220,7 @@ namespace Server
                     user.golds += 1000;
                     return new { ret = 0, rel = 0, bid = Num(a, "bid"), bonus = 1000 };
                 case "/main/vip_privilege.php":
-                    if (ac == "config") return new Dictionary<string, object> { { "vip1", new[] { new { name = "Daily bonus", privilege = "1000" } } }, { "bonus", new[] { 0, 0, 0 } } };
+                    if (ac == "config") return new Dictionary<string, object> { { "vip1", VipTier("1000") }, { "vip2", VipTier("2000") }, { "vip3", VipTier("5000") }, { "vip4", VipTier("10000") }, { "bonus", new[] { 0, 0, 0 } } };
                     return new { list = new[] { vipReward }, lv = user.vip.ToString(), pt = "0", sumPt = "100" };
                 case "/main/salary.php":
                     if (ac == "list") return new { vipcard = vipCards, sngcard = sngCards };

@@ -312,17 +312,18 @@ public class FP_ShopManger : MonoBehaviour
             + UserData.sessionKey;
         
         Debuger.oLLog("stone and Vip----------->" + url);
-				// The text response only fills the cache. It never calls callback.
+				// The text response fills the cache, and calls callback when the product list came first.
+				bool listed = false;
 				BGHttpRequest.simpleRequest(new HttpRequestCallBack(delegate (object data) {
             if (data == null)
                 return;
             FPanelData.shopPayListString = data.ToString();
-
+            if (listed) callback(FPanelData.shopPayListString);
 					}), BGHttpRequest.RequestType.TEXT, url, false, false);
 		
 		// This runs alongside the text request. callback fires when the product list arrives and
 		// passes whatever the cache holds at that moment. That is null if the text response has
-		// not come back yet, and getDataBack then ignores it.
+		// not come back yet, and getDataBack then ignores it until the text response calls again.
 		PlatformTools.instance.GetProductList(Configs.curPlatformType, null, new PFGetProductListCallback(
             delegate(PlatformType type, System.Collections.ArrayList data)
             {
@@ -331,7 +332,7 @@ public class FP_ShopManger : MonoBehaviour
 
 					// shopItemList sets how many gem items toInitChipItem builds.
 					FPanelData.shopItemList = data;
-					
+					listed = true;
                     callback(FPanelData.shopPayListString);
                 }
                 else

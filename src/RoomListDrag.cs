@@ -60,13 +60,14 @@ public class RoomListDrag : MonoBehaviour
 		
 		float the56 = vtsX % baseclips.z;
 		
-		// A move past the last snap goes forward when the remainder exceeds half a cell. A move
-		// back steps one page lower the same way, never below 0.
+		// A move past the last snap goes to the page after the one passed when the remainder
+		// exceeds half a cell, else to the nearest page. A move back steps one page lower the
+		// same way, never below 0.
 		if(Mathf.Abs(vts.x)>Mathf.Abs(lastVt3.x))
 		{
 			if( the56 > 0.5f*oOXs )
 			{
-				i = the1234+1;
+				i = Mathf.Floor(vtsX / baseclips.z)+1;
 			}else
 			{
 				i = the1234;

@@ -8,11 +8,11 @@ public class TopBarAvatar : MonoBehaviour, BGIRequestResult
 
 	}
 	/// <summary>
-	/// A failure starts another request through freshDownloadHeadImage, which differs only in its
-	/// last two flags.
+	/// A failure of the first request starts one more through freshDownloadHeadImage, which differs
+	/// in its tag and its last two flags; that one's failure is left alone.
 	/// </summary>
 	void BGIRequestResult.requestFail(int requestTag){
-		freshDownloadHeadImage ();
+		if (requestTag == 1) freshDownloadHeadImage ();
 	}
 	void BGIRequestResult.requestSuccessedTexture(Texture texure,int requestTag){
 		// The texture widget is made once and reused. It is placed as a sibling at the sprite's
@@ -55,7 +55,7 @@ public class TopBarAvatar : MonoBehaviour, BGIRequestResult
 	public void freshDownloadHeadImage (){
 		string url = null;
 		url = Configs.HttpServerAvatarUrl + GardeVio.HallInfo.instance.player.username + "&type=large";
-		BGHttpRequest.newRequest(this,BGHttpRequest.RequestType.IMAGE,url,1,20,true,true);
+		BGHttpRequest.newRequest(this,BGHttpRequest.RequestType.IMAGE,url,2,20,true,true);
 	}
 
 

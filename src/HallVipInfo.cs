@@ -213,17 +213,18 @@ public class HallVIPInfo : MonoBehaviour
                 for (int i = 1; i < num; i++)
                 {
                     // The clone copies the template after it has been positioned and filled in for
-                    // the first ticket.
+                    // this ticket; the template gets the first ticket back after the loop.
+                    string pidStr = value.sngPidlist[i];
+                    int num2 = value.sngNumlist[i];
+                    currentSNGIcon(pidStr, num2);
                     GameObject Item = (GameObject)Instantiate(sngObj);
                     Item.transform.parent = transform;
                     Item.transform.localScale = Vector3.one;
                     Item.transform.localPosition = new Vector3(0, yy, 0);
 
-                    string pidStr = value.sngPidlist[i];
-                    int num2 = value.sngNumlist[i];
-                    currentSNGIcon(pidStr, num2);
                     yy -= 33;
                 }
+                currentSNGIcon(pid, numItem);
             }
 
         }

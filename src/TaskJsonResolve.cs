@@ -88,7 +88,7 @@ public class TaskJsonResolve{
 		int rel = int.Parse(msgData["rel"].ToString());
 		int tid = int.Parse(msgData["tid"].ToString());
 		int state = int.Parse(msgData["state"].ToString());
-		long bgold = int.Parse(msgData["bgold"].ToString());
+		long bgold = long.Parse(msgData["bgold"].ToString());
 		
 		/* 获得积分
 		 */ 

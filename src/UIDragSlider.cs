@@ -52,9 +52,9 @@ public class UIDragSlider : MonoBehaviour
                 enabled = false;
                 return false;
             }
-            // cellWidth comes from the grid's cellHeight. totalWidth uses childCount as it was on
-            // first lookup, because Recenter refreshes childCount only afterwards.
-            cellWidth = mGrid.cellHeight;
+            // totalWidth uses childCount as it was on first lookup, because Recenter refreshes
+            // childCount only afterwards.
+            cellWidth = mGrid.cellWidth;
             totalWidth = cellWidth * childCount;
         }
         Debuger.oLLog("cellWidth------->" + cellWidth);

@@ -172,6 +172,15 @@ public class FPBuyItemDr : MonoBehaviour, BGIRequestResult
 		{
 			// Cost lines for gems and chips are added only when that cost is not "0".
 			FPAlert.show(base.gameObject, "buyGoods", FPAlert.AlertStyle.Message, _workCardItem.name + ((!(_workCardItem.pstones != "0")) ? string.Empty : ("\n" + Localization.Localize("spend") + "\ud83d\udc8e:" + _workCardItem.pstones)) + ((!(_workCardItem.pchips != "0")) ? string.Empty : ("\n" + Localization.Localize("spend") + Localization.Localize("chip") + _workCardItem.pchips)) + "\n" + _workCardItem.purpose);
+			// For work cards, guests get the warning whatever the platform keyword says.
+			if (UserData.loginType == UserData.LoginType.GUEST)
+			{
+				FPAlert.show(base.gameObject, "GuestBuyConfirm", FPAlert.AlertStyle.Message, Localization.Localize("noticetitle") + "\n" + Localization.Localize("paylocalwarn"));
+			}
+			else
+			{
+				GuestBuyConfirm();
+			}
 		}
 	}
 
@@ -242,8 +251,7 @@ public class FPBuyItemDr : MonoBehaviour, BGIRequestResult
 		{
 			_workCardItem.productid = _workCardItem.paykey;
 		}
-		FPPayItem item = (buyType == BuyType.stone) ? _fpPayItem : _workCardItem;
-		Debuger.log("^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^" + item.name + item.money + item.productid + GardeVio.HallInfo.instance.player.uid + callbackURL);
+		Debuger.log("^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^^" + _fpPayItem.name + _fpPayItem.money + _fpPayItem.productid + GardeVio.HallInfo.instance.player.uid + callbackURL);
 		if (buyType == BuyType.stone)
 		{
 			ExternalInterface.callExtern(7, onPayFinish, Json.jsonEncode(DataUtil.Hash("ProductName", _fpPayItem.name, "Price", _fpPayItem.money, "ProductID", _fpPayItem.productid, "uid", GardeVio.HallInfo.instance.player.uid, "url", callbackURL, "lang", num)));

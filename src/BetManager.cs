@@ -183,7 +183,7 @@ public class BetManager : MonoBehaviour,IOperationPanel{
 			{
 				Pot++;
 			}
-			string str = (coinarray[i] * Pot).ToString();
+			string str = (coinarray[i] * (double)Pot).ToString(System.Globalization.CultureInfo.InvariantCulture);
 			// The fraction is dropped by cutting the text at the dot, so 50.5 becomes 50.
 			if(str.Contains("."))
 			{
@@ -303,8 +303,8 @@ public class BetManager : MonoBehaviour,IOperationPanel{
 			return;
 		}
 		long num = checkNum();
-		// While dragging, the total rounds down to a big-blind multiple. Big blind 20 turns 130
-		// into 120.
+		// While dragging, the total rounds down to a big-blind multiple, not below MinRaise. Big
+		// blind 20 turns 130 into 120.
 		num = CovertBigBlid2(num);
 		currentBetTotal = num;
 		betLabel.text = "" + NumberUtil.formatLongNumber(""+currentBetTotal,0);
@@ -314,8 +314,8 @@ public class BetManager : MonoBehaviour,IOperationPanel{
 	public void scrollBarFinished()
 	{	
 		currentBetTotal = checkNum();
-		// On release, the total rounds to the nearest big blind with halves going up, then is
-		// capped at Maxadd. Big blind 20 turns 130 into 140.
+		// On release, the total rounds to the nearest big blind with halves going up, is kept at
+		// MinRaise or above, then capped at Maxadd. Big blind 20 turns 130 into 140.
 		currentBetTotal = CovertBigBlid(currentBetTotal);
 		betLabel.text = "" + NumberUtil.formatLongNumber(""+currentBetTotal,0);
 		changeNum = 0;
@@ -335,6 +335,7 @@ public class BetManager : MonoBehaviour,IOperationPanel{
 		}
 		
 		long currentChip2 = n * bigBlid;
+		currentChip2 = currentChip2 < MinRaise?MinRaise:currentChip2;
 		currentChip2 = currentChip2 > Maxadd?Maxadd:currentChip2;
 		return currentChip2;
 
@@ -347,7 +348,7 @@ public class BetManager : MonoBehaviour,IOperationPanel{
 		long bigBlid = RoomData.currentSb*2;
 		long n = currentChip /bigBlid;
 		n = n * bigBlid;
-		return n;
+		return n < MinRaise?MinRaise:n;
 	}
 	
 	long checkNum()
@@ -417,10 +418,10 @@ public class BetManager : MonoBehaviour,IOperationPanel{
 		{
 			currentBetTotal -= changeChips;
 			changeNum -=changeChips;
-			if(currentBetTotal<0)
+			if(currentBetTotal<MinRaise)
 			{
-				currentBetTotal = 0;
-				changeNum +=changeChips;
+				changeNum +=MinRaise-currentBetTotal;
+				currentBetTotal = MinRaise;
 			}
 		}
 		// The total never drops below MinRaise, whichever way the step went.

@@ -76,8 +76,8 @@ public class BuyChipManager : MonoBehaviour ,IOperationPanel {
 	
 	long checkBarValue()
 	{
-		// Buy = minbuy + floor(scroll*(maxbuy-minbuy)). Min 200, max 2000 at 0.5 gives 1100.
-		long num = minbuy  + (long) Math.Floor(BuyChipBar.GetComponent<UIScrollBar>().scrollValue * (maxbuy - minbuy));
+		// Buy = minbuy + round(scroll*(maxbuy-minbuy)). Min 200, max 2000 at 0.5 gives 1100.
+		long num = minbuy  + (long) Math.Round(BuyChipBar.GetComponent<UIScrollBar>().scrollValue * (maxbuy - minbuy));
 		return num;
 	}
 	

@@ -566,10 +566,6 @@ public class GamePlayManager : MonoBehaviour {
                             {
                                 m.WinMoney += ResultChip;
                             }
-                            else
-                            {
-                                m.WinMoney = 0;
-                            }
                         }
                     }
                     Pots.Add(tmpList);
@@ -719,7 +715,7 @@ public class GamePlayManager : MonoBehaviour {
                     }   
                 }, 3, this, false, false);
         }
-        GameObject.Destroy(RoomPlayersManager.onlyone.bankerLogo.gameObject);
+        GameObject.Destroy(RoomPlayersManager.onlyone.bankerLogo);
         Pots.Clear();
         int count = 0;
         foreach (Player item in RoomPlayersManager.roomPlayers.Values)
@@ -746,9 +742,8 @@ public class GamePlayManager : MonoBehaviour {
         // Decremented before anything else, so the next winShow tick moves on to the next lower
         // pot even if this pot has no winner.
         sidepotcount--;
-        // List<int>.Remove removes the first element equal to the value, not the element at that
-        // position.
-        PotID.Remove(index);
+        // Removes this pot's id from PotID; List<int>.Remove takes a value, not a position.
+        PotID.Remove(potid);
         List<PosResult> winpos = new List<PosResult>();
         List<PosResult> lostpos = new List<PosResult>();
         int i;

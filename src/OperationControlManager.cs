@@ -74,6 +74,7 @@ public class OperationControlManager : MonoBehaviour
         {
             return;
         }
+        lastStatus = OperationStatus.OS_NONE;
         closeOSshow();
     }
 

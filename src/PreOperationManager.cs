@@ -147,11 +147,11 @@ public class PreOperationManager : MonoBehaviour, IOperationPanel
     public void toCheckCatch()
     {
         // A ticked call pre-action is withdrawn when the amount to call rose. The boxes clear and
-        // 0 is sent.
+        // 0 is stored and sent, as when unticked.
         if (haveOperation && operationType == (int) PokerOperation.CATCH && isChangeCatch)
         {
             cearSelect();
-            SendCmd(0);
+            toOperationCOM(false, 0);
         }
     }
 

@@ -67,7 +67,7 @@ public class TeacherData : MonoBehaviour {
 			teach6.Head=134230119;
 			teach6.Msg="{\"bb\":{\"allin\":0,\"bet\":10,\"pos\":2},\"smallbet\":5,\"boss\":3,\"bpos\":2,\"pc\":[{\"chips\":\"995\",\"pos\":1,\"status\":4,\"tax\":0}," +
                         "{\"chips\":\"990\",\"pos\":2,\"status\":4,\"tax\":0}," +
-                        ",{\"chips\":\"1000\",\"pos\":3,\"status\":4,\"tax\":0}],\"sb\":{\"bet\":5,\"pos\":1},\"spos\":1}";
+                        "{\"chips\":\"1000\",\"pos\":3,\"status\":4,\"tax\":0}],\"sb\":{\"bet\":5,\"pos\":1},\"spos\":1}";
 			
 			teach7.Head=action;
 			teach7.Msg="{\"call\":\"10\",\"chips\":\"1000\",\"gstate\":4,\"last\":0,\"pos\":3,\"raise\":\"20\",\"time\":20}";

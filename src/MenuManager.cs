@@ -128,7 +128,7 @@ public class MenuManager : MonoBehaviour
             && RoomData.isSng(GardeVio.HallInfo.instance.currentRoomInfo.sngid))
         {
             string str = Localization.Localize("outRoom_sng");
-            FPAlert.showLabel(this.gameObject, "sureQuit", "cancelQuit", FPAlert.AlertStyle.Message, str);
+            openPopupBox = FPAlert.showLabel(this.gameObject, "sureQuit", "cancelQuit", FPAlert.AlertStyle.Message, str).gameObject;
         }
         else
         {
@@ -138,7 +138,7 @@ public class MenuManager : MonoBehaviour
                 )
             {
                 var str = Localization.Localize("outRoom");
-                FPAlert.showLabel(this.gameObject, "sureQuit", "cancelQuit", FPAlert.AlertStyle.Message, str);
+                openPopupBox = FPAlert.showLabel(this.gameObject, "sureQuit", "cancelQuit", FPAlert.AlertStyle.Message, str).gameObject;
             }
             else
             {

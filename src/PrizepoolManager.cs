@@ -152,7 +152,6 @@ public class PrizepoolManager : MonoBehaviour
 			
 			sidePot.transform.localPosition = position;
 			PotPos[i] = position;
-            sidePot.transform.localScale = new Vector3(1, 1, 1);
 			sidePot.GetComponent<BetChip>().value = pools[i];
 		}
         THSocketHandler.pause = false;

@@ -203,6 +203,7 @@ public class RoomPlayersManager : MonoBehaviour
             }
         }
         inPlayChip.Clear();
+        MaxPotmore = 0;
         foreach (Hashtable hs in arry)
         {
             Player player;

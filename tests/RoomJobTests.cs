@@ -85,6 +85,17 @@ public class RoomJobTests
         Assert.True(TestEnv.RunUntil(() => RoomPlayersManager.roomPlayers[1].roomchip == chips1 && RoomPlayersManager.roomPlayers[3].roomchip == chips3, 10));
     }
 
+    // Job 28 rule: with fewer pots reported than shown, each reported pot is still paid to its own winner.
+    [Fact]
+    public void RoomJobPotsReportedApart()
+    {
+        Deal();
+        Feed("134230120 {'pot':['100','40','30']}");
+        Assert.True(TestEnv.RunUntil(() => PrizepoolManager.sidePots.Count == 3, 5));
+        Feed("134230106 {'cs':[],'pot':[{'list':[{'pos':1,'win':'100'}],'pid':0},{'list':[{'pos':3,'win':'30'}],'pid':2}]}");
+        Assert.True(TestEnv.RunUntil(() => RoomPlayersManager.roomPlayers[1].roomchip == 1095 && RoomPlayersManager.roomPlayers[3].roomchip == 1030, 10));
+    }
+
     // Job 28: blinds, deal, actions, board, pot, showdown: the winner's hand type is shown and the pot paid to him.
     [Fact]
     public void RoomJobHand()

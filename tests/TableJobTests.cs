@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Globalization;
 using System.Linq;
 using System.Net.Http;
 using System.Reflection;
@@ -189,17 +190,52 @@ public class TableJobTests
         Assert.Equal("05PREO3", S.Sent("05PREO"));
     }
 
-    // Job 29: the raise panel's step buttons move the raise by a big blind; OK sends it above the call.
+    // Job 29: the raise panel's step buttons move the raise by a big blind, not below the minimum; OK sends it above the call.
     [Fact]
     public void RaiseByStepButtons()
     {
         Seated(7);
         Act(TurnYouManager.instance.AddChipBtn, 100);
         Transform steps = BetManager.instance.barObj.transform.Find("steps");
-        foreach (string b in new[] { "AddBtn", "AddBtn", "ReduceBtn" }) UICamera.Click(steps.Find(b).gameObject);
+        foreach (string b in new[] { "ReduceBtn", "AddBtn", "AddBtn", "ReduceBtn" }) UICamera.Click(steps.Find(b).gameObject);
         Assert.Equal("210", BetManager.instance.betLabel.text);
         S.Tap(BetManager.instance.OKBtn);
         Assert.Equal("05RAIS110", S.Sent("05RAIS"));
+    }
+
+    // Job 29: a drag at the slider's start, and its release, keep a minimum raise that is no big-blind multiple.
+    [Fact]
+    public void RaiseDragKeepsMinimum()
+    {
+        Seated(7);
+        S.Send(134230100, "{'gstate':4,'pos':3,'time':20,'last':0,'chips':'2000','call':'100','raise':'203'}");
+        S.Is(O.OS_TURNYOU);
+        UICamera.Click(TurnYouManager.instance.AddChipBtn);
+        UIScrollBar bar = BetManager.instance.scrollBarObj.GetComponent<UIScrollBar>();
+        bar.scrollValue = 0.001f;
+        Assert.Equal("203", BetManager.instance.betLabel.text);
+        bar.scrollValue = 0;
+        UICamera.Click(bar.gameObject);
+        S.Tap(BetManager.instance.OKBtn);
+        Assert.Equal("05RAIS103", S.Sent("05RAIS"));
+    }
+
+    // Job 29: after the flop with nothing to call, an odd pot on a device whose locale writes a decimal comma still brings the turn's panel.
+    [Fact]
+    public void TurnUnderCommaLocale()
+    {
+        Seated(7);
+        CultureInfo was = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            S.Send(134230120, "{'pot':['101']}");
+            S.Send(134230018, "{'allin':0,'cs':'11,3T,2J,','gstate':5}");
+            S.Wait(() => PublicPokers.instance.publicPokers.size == 3);
+            Turn(3, 0);
+            S.Is(O.OS_TURNYOU);
+        }
+        finally { CultureInfo.CurrentCulture = was; }
     }
 
     // Rule: alone in the hand a raise is capped at 0: nothing sent, failure shown.
@@ -233,6 +269,7 @@ public class TableJobTests
     [Theory]
     [InlineData(20000, "500", "1000", "109")]
     [InlineData(400, "250", "400", "103")]
+    [InlineData(667, "500", "667", "106")]
     public void BuyInBounds(long golds, string dflt, string top, string oneStep)
     {
         S.Scene();
@@ -321,13 +358,13 @@ public class TableJobTests
         Assert.Empty(S.All<FPTaskDr>());
     }
 
-    // Job 32: the review lists last hand's players, top winner first; one whose result has no cards shows two backs.
+    // Job 32: the review lists last hand's players, top winner first (wins summed over the pots); one whose result has no cards shows two backs.
     [Fact]
     public void LastRoundReview()
     {
         Seated(7);
         LastRoundManager.IsInit = true;
-        S.Send(134230106, "{'cs':[{'pos':2,'mcs':'29,2T','fcs':'','mt':1}],'pot':[{'pid':0,'list':[{'pos':3,'win':'300'},{'pos':2,'win':'0'}]}]}");
+        S.Send(134230106, "{'cs':[{'pos':2,'mcs':'29,2T','fcs':'','mt':1}],'pot':[{'pid':0,'list':[{'pos':3,'win':'300'},{'pos':2,'win':'0'}]},{'pid':1,'list':[{'pos':3,'win':'0'}]}]}");
         S.Wait(() => GamePlayManager.LastRoundPlayers.Count == 2);
         LastRoundManager l = S.All<LastRoundManager>()[0];
         l.SendMessage("showRoundPanel");
@@ -375,6 +412,17 @@ public class TableJobTests
         S.Wait(() => GamePlayManager.LastRoundPlayers.Count == 2);
         l.SendMessage("showRoundPanel");
         S.Wait(() => l.Grid.GetComponentsInChildren<LastRoundPlayerItem>().Length == 2);
+    }
+
+    // Job 32: a hand that ends before this table placed its banker (joined mid-hand) is cleared without a fault.
+    [Fact]
+    public void ResultClearedWithoutBanker()
+    {
+        Seated(7);
+        S.Send(134230120, "{'pot':['600']}");
+        S.Send(134230106, "{'cs':[],'pot':[{'pid':0,'list':[{'pos':3,'win':'600'},{'pos':2,'win':'-300'}]}]}");
+        S.Wait(() => S.Gsm.gameState == (int)GameState.GS_CLEAR);
+        Assert.DoesNotContain(EngineHost.Log, l => l.Contains("Exception"));
     }
 
     // Job 34: stand up, then leave for the hall.

@@ -60,6 +60,7 @@ public class GameLightManager : MonoBehaviour
 	{
 		if (dirIndex == 0)
 		{
+			nowIndex = 0;
 			for (int i = 1; i < lights.Length; i ++)
 			{
 				if (lights[i] != null)
@@ -74,9 +75,10 @@ public class GameLightManager : MonoBehaviour
 			{
 				GameObject go = lights[dirIndex].gameObject;
 				
-				// The slot is disabled only when the fade ends. During those 0.3 seconds it still
+				// The widget is disabled only when its fade ends. During those 0.3 seconds it still
 				// counts as lit and FindALight will not reuse it.
-				TweenAlpha.Begin(go,0.3f,0f).onFinished = (UITweener tw)=>{lights[dirIndex].enabled = false;};
+				UIWidget w = lights[dirIndex];
+				TweenAlpha.Begin(go,0.3f,0f).onFinished = (UITweener tw)=>{w.enabled = false;};
 				
 			}
 		}
@@ -95,6 +97,9 @@ public class GameLightManager : MonoBehaviour
 			nowIndex = dirIndex;
 			
 			light.enabled = true;
+			// The light leaves the slot of the seat it lit before.
+			int oldIndex = System.Array.IndexOf(lights, light);
+			if (oldIndex > 0) lights[oldIndex] = null;
 			lights[dirIndex] = light;
 			Vector3 posSeat = GamePositionManager.getSeatPos(GamePositionManager.getServerPos(dirIndex,false),false);
 			

@@ -459,4 +459,30 @@ public class TableJobTests
         TaskJsonResolve.getTaskJsonResolve().receiverBigHorn("{\"type\":0,\"lang\":\"en_US\",\"info\":\"Big news\"}");
         Assert.Equal("[FFFF72]Big news[-]", GameNotificationBoard.gameNotificationBoard.GetComponent<GameNotificationBoard>().textLabel.GetComponent<UILabel>().text);
     }
+
+    // Issue 37 (i37b): the seat light follows the turns; me at 3 (slot 5), Bob at 2 (slot 4).
+    static int[] Lit() { return Enumerable.Range(1, 9).Where(GameLightManager.gameLight.judgePosLight).ToArray(); }
+
+    static void Turns(params int[] pos)
+    {
+        OperationControlManager.ShowOperationPanel(O.OS_NONE);
+        foreach (int p in pos) Turn(p, 0);
+        S.Is(pos[pos.Length - 1] == 3 ? O.OS_TURNYOU : O.OS_PREOPERATE);
+        EngineHost.Frames(15);
+    }
+
+    // Only the asked seat is lit; turned off and on again within the fade it stays lit; after the flop's all-off it is lit again.
+    [Fact]
+    public void SeatLightFollowsTurns()
+    {
+        Seated(7);
+        Turns(3);
+        Assert.Equal(new[] { 5 }, Lit());
+        Turns(2, 3);
+        Assert.Equal(new[] { 5 }, Lit());
+        S.Send(134230018, "{'allin':0,'cs':'11,3T,2J,','gstate':5}");
+        S.Wait(() => Lit().Length == 0);
+        Turns(3);
+        Assert.Equal(new[] { 5 }, Lit());
+    }
 }

@@ -260,9 +260,9 @@ public static class GamePositionManager {
         if (RoomNum == 9)
         {
             // Inverse of getLocalPos for nine seats. Example: with LocalMePos 2, local slot 1
-            // gives 1 - 3 = -2, plus 9 is server seat 7, and getLocalPos(7) gives 1 again. Only
-            // results of 0 or less are wrapped.
-            pos1 = pos + (LocalMePos - 5);
+            // gives (1 - 3 + 9) % 9 = server seat 7, and getLocalPos(7) gives 1 again. A result
+            // of 0 becomes 9, so the range is 1..9.
+            pos1 = (pos + (LocalMePos - 5) + 9) % 9;
             if (pos1 <= 0)
             {
                 pos1 = pos1 + 9;
@@ -270,7 +270,7 @@ public static class GamePositionManager {
         }
         else if (RoomNum == 5)
         {
-            pos1 = pos + (LocalMePos - 3);
+            pos1 = (pos + (LocalMePos - 3) + 5) % 5;
             if (pos1 <= 0)
             {
                 pos1 = pos1 + 5;
@@ -279,7 +279,7 @@ public static class GamePositionManager {
         }
         else if (RoomNum == 6)
         {
-            pos1 = pos + (LocalMePos - 4);
+            pos1 = (pos + (LocalMePos - 4) + 6) % 6;
             if (pos1 <= 0)
             {
                 pos1 = pos1 + 6;

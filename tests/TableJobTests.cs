@@ -485,4 +485,16 @@ public class TableJobTests
         Turns(3);
         Assert.Equal(new[] { 5 }, Lit());
     }
+
+    // Issue 37 (i37b): stood up from seat 7, the tap on the slot right of it asks for seat 1 (slots turn with seat 7 at 5).
+    [Fact]
+    public void SitAgainAfterStandingUpHighSeat()
+    {
+        S.Enter(false, S.P("@", 7, 2000, 0));
+        S.Tap(MenuManager.Instance.StandBtn);
+        S.Send(12375, "{'result':0,'pos':7,'golds':19000,'un':'@'}");
+        S.Wait(() => Me.pos == 0);
+        S.Tap(S.All<SeatBtn>().First(b => b.pos == 8).gameObject);
+        Assert.Equal("05SITD1", S.Sent("05SITD"));
+    }
 }

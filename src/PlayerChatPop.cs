@@ -4,6 +4,7 @@ public class PlayerChatPop : MonoBehaviour
 {
 	public UISysFontLabel label;
 	public UISprite bg;
+	private FrameDelayCall.CallTimeObj hideCall;
 	
 	/// <summary>
 	/// Cuts the text to 6 first. If that fills under 70% of the max width, it recuts to 12, so
@@ -31,8 +32,9 @@ public class PlayerChatPop : MonoBehaviour
 			bg.gameObject.SetActive(true);
 			TweenAlpha.Begin(label.gameObject, 0.1f, 1f);
 			TweenAlpha.Begin(bg.gameObject, 0.1f, 1f);
-			// Hides the bubble 8 seconds later. Each new text schedules its own hide.
-			FrameDelayCall.AddTime(()=>{
+			// Hides the bubble 8 seconds later. Each new text replaces the hide still pending.
+			FrameDelayCall.removeTime(hideCall);
+			hideCall = FrameDelayCall.AddTime(()=>{
 				TweenAlpha.Begin(label.gameObject, 0.1f, 0f);
 				TweenAlpha.Begin(bg.gameObject, 0.1f, 0f);
 				bg.gameObject.SetActive(false);

@@ -497,4 +497,19 @@ public class TableJobTests
         S.Tap(S.All<SeatBtn>().First(b => b.pos == 8).gameObject);
         Assert.Equal("05SITD1", S.Sent("05SITD"));
     }
+
+    // Issue 37 (i37b): a second chat line 5 s after the first stays up past the first's 8 s.
+    [Fact]
+    public void ChatBubbleKeepsNewerLine()
+    {
+        Seated(0);
+        PlayerChatPop pop = RoomPlayersManager.SeatList[2].chatpop;
+        S.Send(12294, "{'un':'" + Bob + "','nn':'Bob','msg':'hi'}");
+        S.Wait(() => pop.label.Text == "hi");
+        EngineHost.Frames(150);
+        S.Send(12294, "{'un':'" + Bob + "','nn':'Bob','msg':'yo'}");
+        S.Wait(() => pop.label.Text == "yo");
+        EngineHost.Frames(120);
+        Assert.True(pop.bg.gameObject.activeSelf);
+    }
 }

@@ -525,7 +525,7 @@ public class PokerManager : MonoBehaviour {
 		cards.Sort(CardValueComparer);
 		int size=cards.size;
 		BetterList<Pokercard> FH=new BetterList<Pokercard>();
-		for(;i< size-2;i++){
+		for(;i< size-2&&FH.size==0;i++){
 			// The highest three of a kind is paired with the first pair of a different rank.
 			if(cards[i].Num==cards[i+2].Num){
 				for(int k=0;k<size-1;k++){

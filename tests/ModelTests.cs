@@ -99,6 +99,16 @@ public class ModelTests
         Assert.Equal(L("CardType" + label), PokerManager.ShowPokerType(PokerManager.classifyPokers(l)));
     }
 
+    // Full house from two three-of-a-kinds apart (K K K 9 5 5 5): the five cards of the higher three and a pair of the lower.
+    [Fact]
+    public void ModelFullHouseOfTwoThrees()
+    {
+        TestEnv.Fresh();
+        BetterList<Pokercard> l = new BetterList<Pokercard>();
+        foreach (string c in "1K,2K,3K,49,15,25,35".Split(',')) l.Add(PokerManager.convertPoker(c));
+        Assert.Equal(new[] { 13, 13, 13, 5, 5 }, PokerManager.classifyPokers(l).Rcardlist.ToArray().Select(p => p.Num));
+    }
+
     // Player states: raise and later states are in the hand, each has its seat label; collecting the pot shows names except on fold/away.
     [Fact]
     public void ModelPlayerStates()

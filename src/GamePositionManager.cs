@@ -88,7 +88,7 @@ public static class GamePositionManager {
 
     public static UIWidget.Pivot[] nineChipPosPivot = new UIWidget.Pivot[9] { UIWidget.Pivot.Center, UIWidget.Pivot.Left, UIWidget.Pivot.Left, UIWidget.Pivot.Center, UIWidget.Pivot.Left, UIWidget.Pivot.Left, UIWidget.Pivot.Left, UIWidget.Pivot.Left, UIWidget.Pivot.Center };
     public static UIWidget.Pivot[] fiveChipPosPivot = new UIWidget.Pivot[5] { UIWidget.Pivot.Center, UIWidget.Pivot.Left, UIWidget.Pivot.Left, UIWidget.Pivot.Left, UIWidget.Pivot.Center };
-    public static UIWidget.Pivot[] sixChipPosPivot = new UIWidget.Pivot[6] { UIWidget.Pivot.Center, UIWidget.Pivot.Left, UIWidget.Pivot.Left, UIWidget.Pivot.Left, UIWidget.Pivot.Left, UIWidget.Pivot.Center };
+    public static UIWidget.Pivot[] sixChipPosPivot = new UIWidget.Pivot[6] { UIWidget.Pivot.Center, UIWidget.Pivot.Left, UIWidget.Pivot.Center, UIWidget.Pivot.Left, UIWidget.Pivot.Left, UIWidget.Pivot.Center };
 
     private static Vector3 dipai1 = new Vector3(125f, 190f, 0f);
     private static Vector3 dipai2 = new Vector3(330f, 105f, 0f);

@@ -133,6 +133,10 @@ public class ICONLight : MonoBehaviour {
 		CancelInvoke("toFlash");
 		CancelInvoke("toTopFlashLight");
 		CancelInvoke("toLeftFlashLight_start");
+		CancelInvoke("toLeftFlashLight_end");
+		CancelInvoke("toBottomFlashLight");
+		CancelInvoke("toTopFlashLight_end");
+		CancelInvoke("toBottomFlashLight_end");
 		cyradorICON.gameObject.SetActive(false);
 		topFlashObj.SetActive(false);
 		bottomFlashObj.SetActive(false);

@@ -52,6 +52,9 @@ public class PlayerInfoManager: MonoBehaviour {
                 }
                 setPlayerState = PlayerState.PA_TAOTAI;
             }
+            else {
+                num_sprite.gameObject.SetActive(false);
+            }
             // Any exception from showGift is logged and swallowed, so the binding below is still
             // set up.
             try {
@@ -473,7 +476,7 @@ public class PlayerInfoManager: MonoBehaviour {
                     SoundsManager.TIME_NOTICE();
             }
 
-            if (abc == 0)
+            if (abc <= 0)
             {
                 isStartCount = false;
             }

@@ -191,7 +191,7 @@ public class SoundsManager : MonoBehaviour
 		}
 		else
 		{
-			RAISE();
+			ALL_IN();
 		}
 	}
 

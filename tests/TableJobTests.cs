@@ -460,7 +460,7 @@ public class TableJobTests
         Assert.Equal("[FFFF72]Big news[-]", GameNotificationBoard.gameNotificationBoard.GetComponent<GameNotificationBoard>().textLabel.GetComponent<UILabel>().text);
     }
 
-    // Issue 37 (i37b): the seat light follows the turns; me at 3 (slot 5), Bob at 2 (slot 4).
+    // The seat lights lit (slots); me at 3 (slot 5), Bob at 2 (slot 4).
     static int[] Lit() { return Enumerable.Range(1, 9).Where(GameLightManager.gameLight.judgePosLight).ToArray(); }
 
     static void Turns(params int[] pos)
@@ -471,7 +471,7 @@ public class TableJobTests
         EngineHost.Frames(15);
     }
 
-    // Only the asked seat is lit; turned off and on again within the fade it stays lit; after the flop's all-off it is lit again.
+    // Job 29: only the asked seat is lit; turned off and on again within the fade it stays lit; after the flop's all-off it is lit again.
     [Fact]
     public void SeatLightFollowsTurns()
     {
@@ -486,7 +486,7 @@ public class TableJobTests
         Assert.Equal(new[] { 5 }, Lit());
     }
 
-    // Issue 37 (i37b): stood up from seat 7, the tap on the slot right of it asks for seat 1 (slots turn with seat 7 at 5).
+    // Job 27: stood up from seat 7, the tap on the slot right of it asks for seat 1 (slots turn with seat 7 at 5).
     [Fact]
     public void SitAgainAfterStandingUpHighSeat()
     {
@@ -498,7 +498,7 @@ public class TableJobTests
         Assert.Equal("05SITD1", S.Sent("05SITD"));
     }
 
-    // Issue 37 (i37b): a second chat line 5 s after the first stays up past the first's 8 s.
+    // Job 30: a second chat line 5 s after the first stays up past the first's 8 s.
     [Fact]
     public void ChatBubbleKeepsNewerLine()
     {

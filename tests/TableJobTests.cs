@@ -537,4 +537,57 @@ public class TableJobTests
         TaskJsonResolve.getTaskJsonResolve().receiverBigHorn("{\"type\":0,\"lang\":\"en_US\",\"info\":\"Big news\"}");
         Assert.Equal("[FFFF72]Big news[-]", GameNotificationBoard.gameNotificationBoard.GetComponent<GameNotificationBoard>().textLabel.GetComponent<UILabel>().text);
     }
+
+    // The seat lights lit (slots); me at 3 (slot 5), Bob at 2 (slot 4).
+    static int[] Lit() { return Enumerable.Range(1, 9).Where(GameLightManager.gameLight.judgePosLight).ToArray(); }
+
+    static void Turns(params int[] pos)
+    {
+        OperationControlManager.ShowOperationPanel(O.OS_NONE);
+        foreach (int p in pos) Turn(p, 0);
+        S.Is(pos[pos.Length - 1] == 3 ? O.OS_TURNYOU : O.OS_PREOPERATE);
+        EngineHost.Frames(15);
+    }
+
+    // Job 29: only the asked seat is lit; turned off and on again within the fade it stays lit; after the flop's all-off it is lit again.
+    [Fact]
+    public void SeatLightFollowsTurns()
+    {
+        Seated(7);
+        Turns(3);
+        Assert.Equal(new[] { 5 }, Lit());
+        Turns(2, 3);
+        Assert.Equal(new[] { 5 }, Lit());
+        S.Send(134230018, "{'allin':0,'cs':'11,3T,2J,','gstate':5}");
+        S.Wait(() => Lit().Length == 0);
+        Turns(3);
+        Assert.Equal(new[] { 5 }, Lit());
+    }
+
+    // Job 27: stood up from seat 7, the tap on the slot right of it asks for seat 1 (slots turn with seat 7 at 5).
+    [Fact]
+    public void SitAgainAfterStandingUpHighSeat()
+    {
+        S.Enter(false, S.P("@", 7, 2000, 0));
+        S.Tap(MenuManager.Instance.StandBtn);
+        S.Send(12375, "{'result':0,'pos':7,'golds':19000,'un':'@'}");
+        S.Wait(() => Me.pos == 0);
+        S.Tap(S.All<SeatBtn>().First(b => b.pos == 8).gameObject);
+        Assert.Equal("05SITD1", S.Sent("05SITD"));
+    }
+
+    // Job 30: a second chat line 5 s after the first stays up past the first's 8 s.
+    [Fact]
+    public void ChatBubbleKeepsNewerLine()
+    {
+        Seated(0);
+        PlayerChatPop pop = RoomPlayersManager.SeatList[2].chatpop;
+        S.Send(12294, "{'un':'" + Bob + "','nn':'Bob','msg':'hi'}");
+        S.Wait(() => pop.label.Text == "hi");
+        EngineHost.Frames(150);
+        S.Send(12294, "{'un':'" + Bob + "','nn':'Bob','msg':'yo'}");
+        S.Wait(() => pop.label.Text == "yo");
+        EngineHost.Frames(120);
+        Assert.True(pop.bg.gameObject.activeSelf);
+    }
 }

@@ -168,11 +168,11 @@ public class FPanelHelper : MonoBehaviour
     {
         if (gameObject != null)
         {
+            currentFPanel.Remove(gameObject);
             if (waitForMove != null)
             {
                 waitForMove.GetComponent<FPanelHelper>().MoveOut();
             }
-            currentFPanel.Remove(gameObject);
             // Panels created on demand are destroyed. Preloaded ones are parked at x -3000 for
             // reuse.
             if (isCreateByLoad)

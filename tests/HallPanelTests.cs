@@ -386,7 +386,7 @@ public class HallPanelTests
         Assert.Equal(0f, a.localPosition.x, 1);
     }
 
-    [Fact] // Job 25 rule: a panel opened as SubNew first sends the top panel back, then takes its place.
+    [Fact] // Job 25 rule: a panel opened as SubNew first sends the top panel back, then takes its place (one screen over).
     public void HallPanel_SubNewReplacesTopPanel()
     {
         Hall(TestEnv.Server);
@@ -398,5 +398,6 @@ public class HallPanelTests
         EngineHost.Frames(24);
         Assert.True(first == null);
         Assert.Same(second.gameObject, FPanelHelper.currentFPanel.ToArray().Single());
+        Assert.Equal(new[] { FPanelHelper.scrW(), -FPanelHelper.scrW() }, new[] { second.transform.localPosition.x, FPanelHelper.mAnchor.localPosition.x });
     }
 }

@@ -29,9 +29,9 @@ public static class GameMessageBoxBuilder {
 	/// instead of destroying it outright.
 	/// </summary>
 	public static void show(GameObject panel,string msgText,GameMessageBox.ShowDone callBack){
-		if(currentIsShow && currentMessageBox != null && currentMessageBox.GetComponent<GameMessageBox>()!= null )
+		if(currentIsShow && currentMessageBox != null && currentMessageBox.GetComponentInChildren<GameMessageBox>()!= null )
 		{
-			currentMessageBox.GetComponent<GameMessageBox>().OnClick();
+			currentMessageBox.GetComponentInChildren<GameMessageBox>().OnClick();
 		}
 		currentIsShow = true;
 		GameObject box =  FPanelHelper.toInitPrefab(gameMessageBoxPerfab,panel.transform);

@@ -85,6 +85,23 @@ public class UtilTests
         }
     }
 
+    [Fact] // Message boxes: a second box with a callback closes the first through its button, which runs the first's callback.
+    public void UtilMessageBoxClosesThePreviousOne()
+    {
+        TestEnv.Fresh();
+        GameHost.RegisterScenes();
+        Application.LoadLevel("empty");
+        EngineHost.Frame();
+        GameObject panel = GameObject.Find("Panel");
+        List<string> done = new List<string>();
+        GameMessageBoxBuilder.show(panel, "one", () => done.Add("one"));
+        GameMessageBoxBuilder.show(panel, "two", () => done.Add("two"));
+        EngineHost.Frame();
+        Assert.Equal(new[] { "one" }, done);
+        Assert.Equal("two", UnityEngine.Object.FindObjectOfType<GameMessageBox>().msgLabel.text);
+        Assert.Single(UnityEngine.Object.FindObjectsOfType<GameMessageBox>());
+    }
+
     [Fact] // FrameDelayCall: Add fires on its frame, AddTime after its time, none while paused, none once the owner is destroyed.
     public void UtilDelayedCalls()
     {

@@ -208,7 +208,7 @@ public class LoadingControl : MonoBehaviour
 											    && FPanelHelper.mAnchor.parent.gameObject.GetComponent<AudioListener>() != null)
 												FPanelHelper.mAnchor.parent.gameObject.GetComponent<AudioListener>().enabled = false;
 											
-											FPanelHelper.mAnchor.name = "oldAnchor";
+											if (FPanelHelper.mAnchor) FPanelHelper.mAnchor.name = "oldAnchor";
 											UIRoot.list.Remove(FPanelHelper.mRoot);
 											FPanelHelper.mAnchor = null;
 											FPanelHelper.mRoot = null;

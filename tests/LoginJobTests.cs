@@ -54,4 +54,13 @@ public class LoginJobTests
         GameHost.Boot(TestEnv.Server);
         Assert.True(TestEnv.RunUntil(() => HallSceneManager.onlyone != null, 20));
     }
+
+    [Fact] // Loading: a scene load begun where no panel anchor is up (no scene yet) still activates its scene.
+    public void Loading_WithNoAnchorActivatesTheScene()
+    {
+        TestEnv.Fresh();
+        GameHost.RegisterScenes();
+        Global.goToGame();
+        Assert.True(TestEnv.RunUntil(() => GameSceneManager.onlyone != null));
+    }
 }

@@ -188,7 +188,7 @@ public class LoadingControl : MonoBehaviour
 				
 								if (conditions1 != null)
 								{
-									conditions1();
+									allConditionSucc = conditions1();
 									Debuger.oLLog("------>"+allConditionSucc);
 								}
 				

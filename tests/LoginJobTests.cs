@@ -63,4 +63,15 @@ public class LoginJobTests
         Global.goToGame();
         Assert.True(TestEnv.RunUntil(() => GameSceneManager.onlyone != null));
     }
+
+    [Fact] // Loading: a condition that fails while the table loads sends the player back to the hall, told that the server closed.
+    public void Loading_FailedConditionGoesBackToTheHall()
+    {
+        TestEnv.Fresh();
+        GameHost.RegisterScenes();
+        Global.goToGame();
+        LoadingControl.onlyone.conditions1 += () => false;
+        Assert.True(TestEnv.RunUntil(() => Global.serverNetClose && LoginStartAnimate.passLoginAni));
+        Global.serverNetClose = false;
+    }
 }

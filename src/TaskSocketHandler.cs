@@ -383,6 +383,7 @@ public class TaskSocketHandler : MonoBehaviour, BGISocket
         // Nine characters or fewer cannot hold a head plus a body.
         if (str.Length <= 9)
         {
+            popMsgData();
             return;
         }
         int msgHead = 0;
@@ -394,6 +395,7 @@ public class TaskSocketHandler : MonoBehaviour, BGISocket
         {
             Debuger.log("read head error");
             Debuger.log(e.ToString());
+            popMsgData();
             return;
         }
 

@@ -58,6 +58,21 @@ public class NetTests : BGIRequestResult
         Assert.Equal(new[] { "12294:hi", "12295:yo" }, got);
     }
 
+    // TaskSocketHandler: a frame too short for a head, or whose head is no number, is dropped; the next one is handled.
+    [Theory]
+    [InlineData("hi")]
+    [InlineData("head12294yo")]
+    public void TaskLinkDropsBadFrame(string bad)
+    {
+        TestEnv.Fresh();
+        List<string> got = new List<string>();
+        TaskSocketHandler h = S.Obj("taskSocket").AddComponent<TaskSocketHandler>();
+        h.OnReceive += (head, body) => got.Add(head + ":" + body);
+        foreach (string s in new[] { bad, "000012294hi" }) ((BGISocket)h).receiveData(BitConverter.GetBytes(s.Length).Concat(Encoding.UTF8.GetBytes(s)).ToArray());
+        EngineHost.Frames(4);
+        Assert.Equal(new[] { "12294:hi" }, got);
+    }
+
     // A request the server never answers reaches requestFail once its time is up.
     [Fact]
     public void RequestTimesOut()

@@ -11,15 +11,15 @@ public class TaskGameDataSocketHandler : MonoBehaviour
     void Start()
     {
         receiveMessage = false;
-        // Runs every 5 s. It drops the link only while no message has arrived since Start, because
-        // receiveMessage is never reset to false after the first message.
-        FrameDelayCall.AddTime(CheckConnect, 5f, this, true, true);
         GameObject gameSceneManager = GameObject.Find("GameSceneManager");
        
         if (TaskSocketHandler.onlyone == null)
         {
             return;
         }
+        // Runs once, 5 s after Start. It drops the link only while no message has arrived since
+        // Start, because receiveMessage is never reset to false after the first message.
+        FrameDelayCall.AddTime(CheckConnect, 5f, this, true, true);
 
         socketHandler = TaskSocketHandler.onlyone;
         // Removing before adding keeps a single subscription if this handler is already attached

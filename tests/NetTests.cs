@@ -73,6 +73,17 @@ public class NetTests : BGIRequestResult
         Assert.Equal(new[] { "12294:hi" }, got);
     }
 
+    // The table scene started with no task link: its link check 5 s later throws nothing.
+    [Fact]
+    public void TableSceneWithNoTaskLink()
+    {
+        S.Login();
+        TaskSocketHandler.onlyone = null;
+        S.Build();
+        EngineHost.Frames(60, 0.1f);
+        Assert.DoesNotContain(EngineHost.Log, l => l.Contains("NullReferenceException"));
+    }
+
     // A request the server never answers reaches requestFail once its time is up.
     [Fact]
     public void RequestTimesOut()

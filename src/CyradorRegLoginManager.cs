@@ -164,7 +164,7 @@ public class CyradorRegLoginManager : MonoBehaviour
 		// The fields are passed through EncryptVars with the REST key before they go into the
 		// query string.
 		BGHttpRequest.simpleRequest (OnRegBack, BGHttpRequest.RequestType.TEXT, Configs.CyradorUrl + "/api/user/register?" + StringTools.EncryptVars (DataUtil.Hash ("email", emailstr, "password", passstr, "nickname", nicknamestr), CyradorRestKey));
-		// The button stays disabled until a parsed reply arrives, which prevents duplicate
+		// The button stays disabled until the reply or the failure arrives, which prevents duplicate
 		// registrations.
 		ButtonReg.isEnabled = false; 
 		
@@ -172,6 +172,7 @@ public class CyradorRegLoginManager : MonoBehaviour
 	
 	void OnRegBack (object data)
 	{
+		ButtonReg.isEnabled = true; 
 		if (data == null) {
 			showAlert(Localization.instance.Get ("regfailbyserver"), null);
 			return; 
@@ -214,8 +215,7 @@ public class CyradorRegLoginManager : MonoBehaviour
 		} else if (dataj ["status"].ToString () == "3") {
 			showAlert(Localization.instance.Get ("regstatus3"), null);
 		}
-		// Status 0 or any unlisted value shows nothing and only re-enables the button.
-		ButtonReg.isEnabled = true; 
+		// Status 0 or any unlisted value shows nothing.
 	}
 
 
@@ -260,6 +260,7 @@ public class CyradorRegLoginManager : MonoBehaviour
 	/// </summary>
 	void OnLoginBack (object data)
 	{
+		ButtonLogin.isEnabled = true; 
 		if (data == null) {
 			showAlert(Localization.instance.Get ("loginfailbyserver"), null);
 			return; 
@@ -294,7 +295,6 @@ public class CyradorRegLoginManager : MonoBehaviour
 		} else if (dataj ["status"].ToString () == "0") {
 			showAlert(Localization.instance.Get ("loginfail"), null);
 		}
-		ButtonLogin.isEnabled = true; 
 	}
 	
 	void OnLostClick ()

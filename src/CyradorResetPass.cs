@@ -65,6 +65,8 @@ public class CyradorResetPass : MonoBehaviour
 
 		void emailResetBack (object data)
 		{
+				progress.SetActive (false);
+				ok.isEnabled = true;
 				if (data == null) {
                     showAlert(Localization.instance.Get("loginfailbyserver"), null);
 						return; 
@@ -86,7 +88,6 @@ public class CyradorResetPass : MonoBehaviour
                     // own entry, such as "resetemailFail2".
                     showAlert(Localization.instance.Get("resetemailFail" + dataj["status"].ToString()), null);
 				}
-                ok.isEnabled = true;
                 // The panel closes after any reply that parses, whatever its status.
                 Destroy(this.gameObject);
 		}

@@ -110,6 +110,26 @@ public class LoginAccountTests
         Assert.True(button.isEnabled);
     }
 
+    [Theory] // Job 4 rule: with the account server out of reach, register, log in and the password reset show the failure and can be sent again.
+    [InlineData(0, "regfailbyserver")]
+    [InlineData(1, "loginfailbyserver")]
+    [InlineData(2, "loginfailbyserver")]
+    public void LoginAccountServerOutOfReach(int form, string alertKey)
+    {
+        Boot();
+        CyradorRegLoginManager m = Form(CyradorRegLoginManager.formType.Register);
+        Configs.CyradorUrl = "http://127.0.0.1:1/index.php";
+        if (form > 0) UICamera.Click(m.ButtonGoLogin.gameObject);
+        CyradorRegLoginManager.emailAccount = NewEmail();
+        if (form == 2) UICamera.Click(m.lostPassword);
+        EngineHost.Frame();
+        CyradorResetPass reset = UnityEngine.Object.FindObjectOfType<CyradorResetPass>();
+        UIButton button = form == 0 ? m.ButtonReg : form == 1 ? m.ButtonLogin : reset.ok;
+        if (form < 2) Submit(m, button, NewEmail(), "Ann", "pw"); else UICamera.Click(button.gameObject);
+        Assert.True(TestEnv.RunUntil(() => UtilScene.Alert() == Localization.Localize(alertKey)));
+        Assert.True(button.isEnabled && (reset == null || !reset.progress.activeSelf));
+    }
+
     [Fact] // Job 5: choosing a language in the login scene's popup makes it the game's language and the labels localize again.
     public void LoginAccountChooseLanguage()
     {

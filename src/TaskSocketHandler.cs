@@ -446,17 +446,13 @@ public class TaskSocketHandler : MonoBehaviour, BGISocket
         bufferData.Clear();
         msgData.Clear();
         // After 10 reconnects since the counter was last reset, the counter restarts and reAwake
-        // runs. Otherwise login is retried after 0.2 s.
+        // runs. Either way login is retried after 0.2 s.
         if (retrytimes >= MAX_RETRY_TIMES)
         {
             retrytimes = 0;
             reAwake();
         }
-        else
-        {
-            FrameDelayCall.AddTime(()=> { autoSendPkey();  },0.2f,this, false, false);
-
-        }
+        FrameDelayCall.AddTime(()=> { autoSendPkey();  },0.2f,this, false, false);
 
     }
 

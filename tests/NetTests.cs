@@ -84,6 +84,21 @@ public class NetTests : BGIRequestResult
         Assert.DoesNotContain(EngineHost.Log, l => l.Contains("NullReferenceException"));
     }
 
+    // The task link dropped ten times logs in again each time.
+    [Fact]
+    public void TaskLinkBackAfterTenDrops()
+    {
+        S.Login();
+        TaskSocketHandler h = S.Obj("taskSocket").AddComponent<TaskSocketHandler>();
+        h.sendEnterRoom();
+        for (int i = 0; i <= 10; i++)
+        {
+            S.Mark();
+            if (i > 0) h.testBreak();
+            Assert.NotNull(S.Sent("01TONN"));
+        }
+    }
+
     // A request the server never answers reaches requestFail once its time is up.
     [Fact]
     public void RequestTimesOut()

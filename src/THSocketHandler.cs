@@ -12,7 +12,7 @@ public class THSocketHandler : MonoBehaviour, BGISocket
 {
     /// <summary>
     /// retrytimes is counted up before the check, so the first two reconnect calls retry and the
-    /// third quits the game; it is reset only in Awake, reAwake and on that quit.
+    /// third quits the game; it is reset in Awake, reAwake, on that quit and by each frame received.
     /// </summary>
     public const int MAX_RETRY_TIMES = 3;
     /// <summary>
@@ -371,6 +371,7 @@ public class THSocketHandler : MonoBehaviour, BGISocket
     bool autoLogin;
     void handleData(byte[] data)
     {
+        retrytimes = 0;
         string str = System.Text.Encoding.UTF8.GetString(data, 0, data.Length);
         if (str != null && str.Length >= 5 && str.Substring(0, 5).Equals("_pong"))
         {

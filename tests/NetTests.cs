@@ -99,6 +99,21 @@ public class NetTests : BGIRequestResult
         }
     }
 
+    // Table link drops, each after the link came back, are not counted together: the third enters the room again too.
+    [Fact]
+    public void TableLinkBackAfterThreeDrops()
+    {
+        S.Enter(false);
+        for (int i = 0; i < 3; i++)
+        {
+            GameSceneManager old = GameSceneManager.onlyone;
+            S.Mark();
+            TestEnv.Server.DropTableClients();
+            Assert.NotNull(S.Sent("01CONN"));
+            S.Wait(() => GameSceneManager.onlyone != null && GameSceneManager.onlyone != old && RoomPlayersManager.onlyone.hideloading);
+        }
+    }
+
     // A request the server never answers reaches requestFail once its time is up.
     [Fact]
     public void RequestTimesOut()

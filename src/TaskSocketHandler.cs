@@ -153,7 +153,7 @@ public class TaskSocketHandler : MonoBehaviour, BGISocket
             for (int i = 0; i < tsockets.Length; i++)
             {
                 TaskSocketHandler tsh = tsockets[i];
-                if (tsh.pkeyStr == null || String.Empty.Equals(tsh.pkeyStr))
+                if (tsh != onlyone && (tsh.pkeyStr == null || String.Empty.Equals(tsh.pkeyStr)))
                 {
                     Destroy(tsh.gameObject);
                     break;

@@ -38,6 +38,18 @@ public class LoginJobTests
         Assert.True(Global.isInHall());
     }
 
+    [Fact] // Job 2 rule: the login scene loaded again before any login keeps its one task link.
+    public void Job2_LoginSceneAgainKeepsTheTaskLink()
+    {
+        TestEnv.Fresh();
+        GameHost.Boot(TestEnv.Server);
+        TaskSocketHandler first = TaskSocketHandler.onlyone;
+        Application.LoadLevel("LoginScene");
+        EngineHost.Frames(2);
+        Assert.True(first != null && first == TaskSocketHandler.onlyone);
+        Assert.Single(Object.FindObjectsOfType<TaskSocketHandler>());
+    }
+
     [Fact]
     public void Job2_AutoLoginRepeatsTheSavedGuestLoginOnlyWhenItIsOn()
     {

@@ -79,18 +79,18 @@ public class LoginStartAnimate : MonoBehaviour
 					Debuger.oLLog("RoomData.EnterTableByList" + RoomData.EnterTableByList + "," + RoomData.EnterSngRoomList + "," + RoomData.EnterHall);
 					if (RoomData.EnterTableByList)
 					{
+						RoomData.EnterTableByList = false;
 						FrameDelayCall.Add(delegate()
 						{
-							RoomData.EnterTableByList = false;
 							HallButtons.OpenRoomList(null);
 						}, 3, this);
 					}
 					else
 					if (RoomData.EnterSngRoomList)
 					{
+						RoomData.EnterSngRoomList = false;
 						FrameDelayCall.Add(delegate()
 						{
-							RoomData.EnterSngRoomList = false;
 							HallButtons.GoTourament(null);
 						}, 3, this);
 					}
@@ -102,9 +102,9 @@ public class LoginStartAnimate : MonoBehaviour
 					HallStartAnimate.onlyone.HallFlyIn();
 				}
 				updateCount += 2;
-				// The bar's second half: each frame adds 0.04, so updateCount 2 gives 0.54. The
-				// first half comes from hallasync.progress / 2.
-				LoadingControl.setProgress((float)(updateCount) / 50f + 0.5f);
+				// The bar's second half: each frame adds 0.02, so updateCount 2 gives 0.52 and 50 gives
+				// 1. The first half comes from hallasync.progress / 2.
+				LoadingControl.setProgress((float)(updateCount) / 100f + 0.5f);
 
 				if (updateCount >= 50)
 				{

@@ -153,7 +153,7 @@ public class TaskSocketHandler : MonoBehaviour, BGISocket
             for (int i = 0; i < tsockets.Length; i++)
             {
                 TaskSocketHandler tsh = tsockets[i];
-                if (tsh.pkeyStr == null || String.Empty.Equals(tsh.pkeyStr))
+                if (tsh != onlyone && (tsh.pkeyStr == null || String.Empty.Equals(tsh.pkeyStr)))
                 {
                     Destroy(tsh.gameObject);
                     break;
@@ -383,6 +383,7 @@ public class TaskSocketHandler : MonoBehaviour, BGISocket
         // Nine characters or fewer cannot hold a head plus a body.
         if (str.Length <= 9)
         {
+            popMsgData();
             return;
         }
         int msgHead = 0;
@@ -394,6 +395,7 @@ public class TaskSocketHandler : MonoBehaviour, BGISocket
         {
             Debuger.log("read head error");
             Debuger.log(e.ToString());
+            popMsgData();
             return;
         }
 
@@ -444,17 +446,13 @@ public class TaskSocketHandler : MonoBehaviour, BGISocket
         bufferData.Clear();
         msgData.Clear();
         // After 10 reconnects since the counter was last reset, the counter restarts and reAwake
-        // runs. Otherwise login is retried after 0.2 s.
+        // runs. Either way login is retried after 0.2 s.
         if (retrytimes >= MAX_RETRY_TIMES)
         {
             retrytimes = 0;
             reAwake();
         }
-        else
-        {
-            FrameDelayCall.AddTime(()=> { autoSendPkey();  },0.2f,this, false, false);
-
-        }
+        FrameDelayCall.AddTime(()=> { autoSendPkey();  },0.2f,this, false, false);
 
     }
 

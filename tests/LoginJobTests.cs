@@ -38,6 +38,18 @@ public class LoginJobTests
         Assert.True(Global.isInHall());
     }
 
+    [Fact] // Job 2 rule: the login scene loaded again before any login keeps its one task link.
+    public void Job2_LoginSceneAgainKeepsTheTaskLink()
+    {
+        TestEnv.Fresh();
+        GameHost.Boot(TestEnv.Server);
+        TaskSocketHandler first = TaskSocketHandler.onlyone;
+        Application.LoadLevel("LoginScene");
+        EngineHost.Frames(2);
+        Assert.True(first != null && first == TaskSocketHandler.onlyone);
+        Assert.Single(Object.FindObjectsOfType<TaskSocketHandler>());
+    }
+
     [Fact]
     public void Job2_AutoLoginRepeatsTheSavedGuestLoginOnlyWhenItIsOn()
     {
@@ -53,5 +65,25 @@ public class LoginJobTests
         UserData.autoLogin = 1;
         GameHost.Boot(TestEnv.Server);
         Assert.True(TestEnv.RunUntil(() => HallSceneManager.onlyone != null, 20));
+    }
+
+    [Fact] // Loading: a scene load begun where no panel anchor is up (no scene yet) still activates its scene.
+    public void Loading_WithNoAnchorActivatesTheScene()
+    {
+        TestEnv.Fresh();
+        GameHost.RegisterScenes();
+        Global.goToGame();
+        Assert.True(TestEnv.RunUntil(() => GameSceneManager.onlyone != null));
+    }
+
+    [Fact] // Loading: a condition that fails while the table loads sends the player back to the hall, told that the server closed.
+    public void Loading_FailedConditionGoesBackToTheHall()
+    {
+        TestEnv.Fresh();
+        GameHost.RegisterScenes();
+        Global.goToGame();
+        LoadingControl.onlyone.conditions1 += () => false;
+        Assert.True(TestEnv.RunUntil(() => Global.serverNetClose && LoginStartAnimate.passLoginAni));
+        Global.serverNetClose = false;
     }
 }

@@ -58,6 +58,62 @@ public class NetTests : BGIRequestResult
         Assert.Equal(new[] { "12294:hi", "12295:yo" }, got);
     }
 
+    // TaskSocketHandler: a frame too short for a head, or whose head is no number, is dropped; the next one is handled.
+    [Theory]
+    [InlineData("hi")]
+    [InlineData("head12294yo")]
+    public void TaskLinkDropsBadFrame(string bad)
+    {
+        TestEnv.Fresh();
+        List<string> got = new List<string>();
+        TaskSocketHandler h = S.Obj("taskSocket").AddComponent<TaskSocketHandler>();
+        h.OnReceive += (head, body) => got.Add(head + ":" + body);
+        foreach (string s in new[] { bad, "000012294hi" }) ((BGISocket)h).receiveData(BitConverter.GetBytes(s.Length).Concat(Encoding.UTF8.GetBytes(s)).ToArray());
+        EngineHost.Frames(4);
+        Assert.Equal(new[] { "12294:hi" }, got);
+    }
+
+    // The table scene started with no task link: its link check 5 s later throws nothing.
+    [Fact]
+    public void TableSceneWithNoTaskLink()
+    {
+        S.Login();
+        TaskSocketHandler.onlyone = null;
+        S.Build();
+        EngineHost.Frames(60, 0.1f);
+        Assert.DoesNotContain(EngineHost.Log, l => l.Contains("NullReferenceException"));
+    }
+
+    // The task link dropped ten times logs in again each time.
+    [Fact]
+    public void TaskLinkBackAfterTenDrops()
+    {
+        S.Login();
+        TaskSocketHandler h = S.Obj("taskSocket").AddComponent<TaskSocketHandler>();
+        h.sendEnterRoom();
+        for (int i = 0; i <= 10; i++)
+        {
+            S.Mark();
+            if (i > 0) h.testBreak();
+            Assert.NotNull(S.Sent("01TONN"));
+        }
+    }
+
+    // Table link drops, each after the link came back, are not counted together: the third enters the room again too.
+    [Fact]
+    public void TableLinkBackAfterThreeDrops()
+    {
+        S.Enter(false);
+        for (int i = 0; i < 3; i++)
+        {
+            GameSceneManager old = GameSceneManager.onlyone;
+            S.Mark();
+            TestEnv.Server.DropTableClients();
+            Assert.NotNull(S.Sent("01CONN"));
+            S.Wait(() => GameSceneManager.onlyone != null && GameSceneManager.onlyone != old && RoomPlayersManager.onlyone.hideloading);
+        }
+    }
+
     // A request the server never answers reaches requestFail once its time is up.
     [Fact]
     public void RequestTimesOut()

@@ -103,7 +103,7 @@ public class CyradorRegLoginManager : MonoBehaviour
 	/// <summary>
 	/// Holds the panel so that GoLoginReg reuses one instance instead of stacking new ones.
 	/// </summary>
-	static FPanelHelper friend;
+	static FPanelHelper panel;
 	// Use this for initialization
 	void Start ()
 	{
@@ -344,11 +344,11 @@ public class CyradorRegLoginManager : MonoBehaviour
 	/// <summary>
 	/// The panel is created on first use. After that, only its layout type changes.
 	/// </summary>
-	public static void GoLoginReg (formType tp)
+	public static void GoLoginReg (formType type)
 	{
-		if (friend == null)
-				friend = FPanelHelper.createNewPanel("RegLoginPrefab", FPanelHelper.MoveType.SubNew);
-		friend.GetComponent <CyradorRegLoginManager>().DisplayType = tp;
-        friend.transform.localScale = new Vector3(1f, 1f, 1f);
+		if (panel == null)
+				panel = FPanelHelper.createNewPanel("RegLoginPrefab", FPanelHelper.MoveType.SubNew);
+		panel.GetComponent <CyradorRegLoginManager>().DisplayType = type;
+        panel.transform.localScale = new Vector3(1f, 1f, 1f);
 	}
 }

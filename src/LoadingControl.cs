@@ -121,8 +121,8 @@ public class LoadingControl : MonoBehaviour
 
 		void RandomTip ()
 		{
-				string[] kk = Localization.Localize ("login_tips").Split ('|');
-				tip.text = kk [UnityEngine.Random.Range (0, kk.Length)];
+				string[] tips = Localization.Localize ("login_tips").Split ('|');
+				tip.text = tips [UnityEngine.Random.Range (0, tips.Length)];
 		
 		}
 
@@ -320,10 +320,10 @@ public class LoadingControl : MonoBehaviour
 
 						// The instantiated prefab's Awake sets onlyone, which the line after the
 						// else block relies on.
-						GameObject tmp = UnityEngine.Object.Instantiate (Resources.Load ("Login/UGUIloading")) as GameObject;
-						tmp.transform.localScale = Vector3.one;
-						tmp.transform.localPosition = new Vector3 (0, 0, -200);
-						tmp.SetActive (true);
+						GameObject loading = UnityEngine.Object.Instantiate (Resources.Load ("Login/UGUIloading")) as GameObject;
+						loading.transform.localScale = Vector3.one;
+						loading.transform.localPosition = new Vector3 (0, 0, -200);
+						loading.SetActive (true);
 				}
 		
 				// When false, the bar stays still until Load or the caller turns counting on.

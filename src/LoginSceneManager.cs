@@ -103,11 +103,11 @@ public class LoginSceneManager : MonoBehaviour, BGIRequestResult {
 			#pragma warning restore 618
 			// A zero bonus means no chips were granted. Otherwise gold is raised locally and the
 			// settings reloaded.
-			long num = long.Parse(hash ["bonus"].ToString());
-			if(num!=0){
-				UserData.gold += num;
+			long bonus = long.Parse(hash ["bonus"].ToString());
+			if(bonus!=0){
+				UserData.gold += bonus;
 				getServerXML();
-				FPAlert.show(gameObject, null, FPAlert.AlertStyle.Message,  string.Format(Localization.instance.Get("shareGetchip"),num.ToString()));
+				FPAlert.show(gameObject, null, FPAlert.AlertStyle.Message,  string.Format(Localization.instance.Get("shareGetchip"),bonus.ToString()));
 			}else{
 
 				FPAlert.show(gameObject, null, FPAlert.AlertStyle.Message, Localization.instance.Get("sharechipfail"));
@@ -161,17 +161,17 @@ public class LoginSceneManager : MonoBehaviour, BGIRequestResult {
 	}
 		
 	/// <summary>
-	/// Angle in degrees of vt3_2 around the fixed point (52, 21). atan2(a, b) works on absolute
+	/// Angle in degrees of point around the pivot (52, 21). atan2(a, b) works on absolute
 	/// distances, so it lies in 0..90. It then gets +90 when the point is left of (52, 21), else
 	/// +180. Example: (42, 21) gives a=10, b=0, so 90 + 90 = 180.
 	/// </summary>
-	public float toGetRotation(Vector3 vt3_2) {
+	public float toGetRotation(Vector3 point) {
 		
-		Vector3 vt3_1 = new Vector3(52, 21, 0);
+		Vector3 pivot = new Vector3(52, 21, 0);
 		
 		//根据勾股定理，直角三角形的两个直角边和一个斜边
-		float a = Mathf.Abs(vt3_1.x - vt3_2.x);
-		float b = Mathf.Abs(vt3_1.y - vt3_2.y);
+		float a = Mathf.Abs(pivot.x - point.x);
+		float b = Mathf.Abs(pivot.y - point.y);
 		float c = Mathf.Sqrt(Mathf.Pow(a, 2) + Mathf.Pow(b, 2));
 		
 		float asinValue = Mathf.Atan2(a, c);
@@ -185,7 +185,7 @@ public class LoginSceneManager : MonoBehaviour, BGIRequestResult {
 		bsinValue = 180 * bsinValue / 3.1415927f;
 		dsinValue = 180 * dsinValue / 3.1415927f;
 
-			if(vt3_1.x > vt3_2.x)
+			if(pivot.x > point.x)
 				csinValue += 90;
 			else
 				csinValue += 180;

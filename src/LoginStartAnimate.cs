@@ -161,14 +161,14 @@ public class LoginStartAnimate : MonoBehaviour
 	
 	private void StartAni(){
 		TweenAlpha.Begin(startLogoSign.gameObject, 1f, 0).method = UITweener.Method.EaseOut;
-		TweenAlpha tafd = TweenAlpha.Begin(logos.gameObject, 1f, 1);
-		tafd.delay = 0.7f;
-		tafd.method = UITweener.Method.EaseOut;
-		tafd.onFinished = FinishTween;
+		TweenAlpha logoFade = TweenAlpha.Begin(logos.gameObject, 1f, 1);
+		logoFade.delay = 0.7f;
+		logoFade.method = UITweener.Method.EaseOut;
+		logoFade.onFinished = FinishTween;
 		if(showLogin){
-		TweenAlpha talg = TweenAlpha.Begin(langSelect.gameObject, 1f, 1);
-		talg.delay = 1;
-		talg.method = UITweener.Method.EaseOut;
+		TweenAlpha langFade = TweenAlpha.Begin(langSelect.gameObject, 1f, 1);
+		langFade.delay = 1;
+		langFade.method = UITweener.Method.EaseOut;
 		}
 	}
 

@@ -9,18 +9,18 @@ public class NewBehaviourScript : MonoBehaviour {
 	void Start () {
 		for(int i =0;i <10;i++){
 		
-			GameObject tt = NGUITools.AddChild(gameObject,perfave);
-			tt.transform.parent = gameObject.transform;
-			tt.transform.localScale = new Vector3(1,1,1);
+			GameObject child = NGUITools.AddChild(gameObject,perfave);
+			child.transform.parent = gameObject.transform;
+			child.transform.localScale = new Vector3(1,1,1);
 			// The panel copied from the prefab is removed so each child is drawn by the parent's
 			// panel.
-			Destroy(tt.GetComponent<UIPanel>());
-			UIDragCamera ed = tt.GetComponent<UIDragCamera>();
-			ed.draggableCamera = seeCam.GetComponent<UIDraggableCamera>();
+			Destroy(child.GetComponent<UIPanel>());
+			UIDragCamera dragCamera = child.GetComponent<UIDragCamera>();
+			dragCamera.draggableCamera = seeCam.GetComponent<UIDraggableCamera>();
 			// Reposition runs once for every added child, so the table is laid out again ten
 			// times.
-			UITable ta = gameObject.GetComponent<UITable>();
-			ta.Reposition();
+			UITable table = gameObject.GetComponent<UITable>();
+			table.Reposition();
 		}
 		seeCam.GetComponent<UIDraggableCamera>().Press(true);
 		seeCam.GetComponent<UIDraggableCamera>().Press(false);

@@ -86,15 +86,15 @@ public class WebLoginManager
 	/// </summary>
 	private void toDelayShowLock ()
 	{
-		if(!instr2.Equals(string.Empty))
+		if(!lockReply.Equals(string.Empty))
 		{
-			LockAccountManager.toShowLockTip(instr2, false);
+			LockAccountManager.toShowLockTip(lockReply, false);
 		}
 	}
 	static public string[] inviteNum = new string[2];
 	public bool aa;
 
-	private string instr2 = string.Empty;
+	private string lockReply = string.Empty;
 	public void handleServerXML(string inStr)
 	{
 		Debug.Log ("handleServerXMerXML=" + inStr);
@@ -107,12 +107,12 @@ public class WebLoginManager
 		// config parsing.
 		if(inStr.Contains("error") && inStr.Contains("action"))
 		{
-			instr2 = inStr;
+			lockReply = inStr;
 			FrameDelayCall.Add (toDelayShowLock , 50,null,false,false);
 			return ;
 		}
 
-		Hashtable t = new Hashtable ();
+		Hashtable configs = new Hashtable ();
 		SecurityParser parser = new SecurityParser ();
 		parser.LoadXml (inStr);
 		SecurityElement options = parser.ToXml ().SearchForChildByTag ("options");
@@ -181,27 +181,27 @@ public class WebLoginManager
 			}
 			// For a duplicated key the table keeps the first text, while the RoomData handlers
 			// have already seen every copy.
-			if(!t.ContainsKey(key))
+			if(!configs.ContainsKey(key))
 			{
-				t.Add(key,se.Text);
+				configs.Add(key,se.Text);
 			}
 		}
 		// Uses this reply's Channels text, or the one left from an earlier reply when the key was
 		// absent.
 		RoomData.analyzeRoomInfo (RoomData.roominfoStr);
 		// Configs are published before initdata is parsed, so code run from there can read them.
-		UserData.configs = t;
+		UserData.configs = configs;
 		Debuger.oLLog(UserData.configs["platformfriends"]);
 		Debuger.oLLog(UserData.configs["gamefriends"]);
 		//遍历XML组装字符串并保存大厅配置信息
 		
-		GardeVio.HallInfo.instance.sysboard = (string)t["sysboard"];
-		if (t.ContainsKey("initdata"))
+		GardeVio.HallInfo.instance.sysboard = (string)configs["sysboard"];
+		if (configs.ContainsKey("initdata"))
 		{
-			Hashtable initObj = JsonExt.hashtableFromJson(t["initdata"] as string);
-			Hashtable inhashtable = initObj["rooms"] as Hashtable;
+			Hashtable initObj = JsonExt.hashtableFromJson(configs["initdata"] as string);
+			Hashtable rooms = initObj["rooms"] as Hashtable;
 
-			RoomData.analyzeOnlineInfo (inhashtable);
+			RoomData.analyzeOnlineInfo (rooms);
 			Debuger.oLLog (">>>><<<<>>>><<<<>>>><<<<>>>><<<<>>>><<<<");
 			if(initObj.ContainsKey("fourhour"))
 			{
@@ -218,11 +218,11 @@ public class WebLoginManager
 			if(initObj.ContainsKey("props"))
 			{
 				// Receives the whole initdata JSON, not only its props member.
-				RoomData.analyzeGiftInfo (t["initdata"].ToString());
+				RoomData.analyzeGiftInfo (configs["initdata"].ToString());
 			}
 		}
 
-		ActivityManager.CheckForActivity (t);
+		ActivityManager.CheckForActivity (configs);
 		
 		Debuger.oLLog ("##################" + GardeVio.HallInfo.instance.player.salayNum);
 		

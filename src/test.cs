@@ -20,8 +20,8 @@ public class test : MonoBehaviour
 	
 	void toTestRotation ()
 	{
-		Vector3 vt3=new Vector3(300,0,0);
-		iTween.MoveTo(this.gameObject,iTween.Hash("time",3.0f,"position", vt3,"easetype", iTween.EaseType.easeInOutQuart));
+		Vector3 target=new Vector3(300,0,0);
+		iTween.MoveTo(this.gameObject,iTween.Hash("time",3.0f,"position", target,"easetype", iTween.EaseType.easeInOutQuart));
 		Debuger.oLLog("_____START_________#:"+DateTime.Now.Minute+":"+DateTime.Now.Second+"  "+DateTime.Now.Millisecond);
 		// Logs every second with no CancelInvoke here. index is static, so all instances share it.
 		InvokeRepeating("toTest",0.0f,1.0f);

@@ -180,10 +180,10 @@ public class LoginSceneManager : MonoBehaviour, BGIRequestResult {
 		
 		float dsinValue = Mathf.Atan2(c, a);
 		
-		csinValue = 180 * csinValue / 3.1415927f;
-		asinValue = 180 * asinValue / 3.1415927f;
-		bsinValue = 180 * bsinValue / 3.1415927f;
-		dsinValue = 180 * dsinValue / 3.1415927f;
+		csinValue = 180 * csinValue / Mathf.PI;
+		asinValue = 180 * asinValue / Mathf.PI;
+		bsinValue = 180 * bsinValue / Mathf.PI;
+		dsinValue = 180 * dsinValue / Mathf.PI;
 
 			if(pivot.x > point.x)
 				csinValue += 90;

@@ -233,8 +233,8 @@ public class LoginStartAnimate : MonoBehaviour
 			return;
 		}
 		
-		Debuger.oLLog("版本----->"+checkVerRes.ToString());
-		Hashtable checkVerHash = JsonExt.hashtableFromJson(checkVerRes.ToString());
+		Debuger.oLLog("版本----->"+checkVerRes);
+		Hashtable checkVerHash = JsonExt.hashtableFromJson(checkVerRes);
 		
 		if (checkVerHash == null) {
 			if(isLogin){

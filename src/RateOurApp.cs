@@ -26,7 +26,7 @@ public class RateOurApp : MonoBehaviour
 	{
 		//解析数据信息
 		if(data == null){ OnCancel(null);return;}
-		Hashtable info = JsonExt.hashtableFromJson(data.ToString()) as Hashtable;
+		Hashtable info = JsonExt.hashtableFromJson(data.ToString());
 		if(info != null && info.Contains("sign")){
 			result = true;
 			sign.text = info["sign"].ToString();

@@ -326,7 +326,6 @@ public static class UserData
 		{
 			// Score 0 gives level 1, so level 0 only comes from negative scores. Scores at or
 			// above the cap return 0.
-			int idx = 0;
 			for(int i =0;i < levels.Length;i++)
 			{
 				if(score < levels[i])
@@ -334,12 +333,11 @@ public static class UserData
 					return i;
 				}
 			}
-			return idx;
+			return 0;
 		}
 		
 		public static long GetLevelByScore(long score)
 		{
-			 long idx = 0;
 			for(int i =0;i < levels.Length;i++)
 			{
 				if(score < levels[i])
@@ -347,7 +345,7 @@ public static class UserData
 					return i;
 				}
 			}
-			return idx;
+			return 0;
 		}
 	}
 	/// <summary>

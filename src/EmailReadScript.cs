@@ -51,11 +51,11 @@ public class EmailReadScript : MonoBehaviour,BGIRequestResult {
 	{
 		if (requestTag==FPEmailContentDownload) 
 		{
-			Hashtable hashtable1=JsonExt.hashtableFromJson(responeStr);
-			Hashtable hashtable2;
+			Hashtable reply=JsonExt.hashtableFromJson(responeStr);
+			Hashtable read;
 			// The response must hold a "read" object with a "ps" field.
-			hashtable2=hashtable1["read"] as Hashtable;
-			string EmailContent=hashtable2["ps"].ToString();
+			read=reply["read"] as Hashtable;
+			string EmailContent=read["ps"].ToString();
 			Debuger.oLLog("=================="+requestTag);
 			Debuger.oLLog(responeStr);
 			emailcontent.GetComponent<UISysFontLabel>().Text=EmailContent;
@@ -177,9 +177,9 @@ public class EmailReadScript : MonoBehaviour,BGIRequestResult {
 		// to "0".
 		int status = int.Parse(hash["status"].ToString());
 		string golds = hash["golds"].ToString();
-		string stos = "0";
+		string stones = "0";
 		if(hash.ContainsKey("stones"))
-			stos = hash["stones"].ToString();
+			stones = hash["stones"].ToString();
 		string usergolds = hash["usergolds"].ToString();
 		
 		// The attachment marker is hidden before status is checked.
@@ -198,20 +198,20 @@ public class EmailReadScript : MonoBehaviour,BGIRequestResult {
 			// Gold is replaced by the server total from usergolds, while stones are added as a
 			// delta.
 			HallInfo.instance.player.golds =Convert.ToInt64(usergolds);
-			HallInfo.instance.player.stones += Convert.ToInt32(stos);
+			HallInfo.instance.player.stones += Convert.ToInt32(stones);
 			showGold.GetComponent<UILabel>().text = "0";
 			showStones.text = "0";
-			string str1 = string.Empty;
+			string message = string.Empty;
 			// The message lists whichever rewards are positive, e.g. stones "5" and golds "0"
 			// gives only the stones text. Both zero leaves an empty message.
-			if(Convert.ToInt32(stos) > 0 && Convert.ToInt64(golds) > 0){
-				str1 = Localization.Localize("getglod")+" " +stos +" "+ Localization.instance.Get("stones")+","+NumberUtil.formatLongNumber(golds)+" "+ Localization.Localize("money");
-			}else if(Convert.ToInt32(stos) > 0){
-				str1 = Localization.Localize("getglod")+" " +stos +" "+ Localization.instance.Get("stones");
+			if(Convert.ToInt32(stones) > 0 && Convert.ToInt64(golds) > 0){
+				message = Localization.Localize("getglod")+" " +stones +" "+ Localization.instance.Get("stones")+","+NumberUtil.formatLongNumber(golds)+" "+ Localization.Localize("money");
+			}else if(Convert.ToInt32(stones) > 0){
+				message = Localization.Localize("getglod")+" " +stones +" "+ Localization.instance.Get("stones");
 			}else if(Convert.ToInt64(golds) > 0){
-				str1 = Localization.Localize("getglod")+" " +NumberUtil.formatLongNumber(golds)+" "+ Localization.Localize("money");
+				message = Localization.Localize("getglod")+" " +NumberUtil.formatLongNumber(golds)+" "+ Localization.Localize("money");
 			}
-			FPAlert.show(this.gameObject,"success",FPAlert.AlertStyle.Message,str1,true);
+			FPAlert.show(this.gameObject,"success",FPAlert.AlertStyle.Message,message,true);
 			// Requires a live object named "Email" that has a ReadEmailList.
 			GameObject.Find("Email").GetComponent<ReadEmailList>().refreshOwn();
 		}else if(status == 2){
@@ -253,9 +253,9 @@ public class EmailReadScript : MonoBehaviour,BGIRequestResult {
 		// State 0 shows the current local time, turning "d/m/y time" into "y-m-d time".
 		if(int.Parse(_fpemail.state)==0){
 			string date = System.DateTime.Now.ToLocalTime().ToString("dd/MM/yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
-			string[] sArray = date.Split(' ');
-			string[] arr = sArray[0].Split ('/');
-			string sdate = arr[2] + "-" + arr[1] + "-" + arr[0] + " " + sArray[1];
+			string[] dateAndTime = date.Split(' ');
+			string[] dayMonthYear = dateAndTime[0].Split ('/');
+			string sdate = dayMonthYear[2] + "-" + dayMonthYear[1] + "-" + dayMonthYear[0] + " " + dateAndTime[1];
 			emailDate.GetComponent<UILabel>().text = sdate;
 		}
 		else

@@ -38,9 +38,9 @@ public class FPcontrolPanel : MonoBehaviour ,BGIRequestResult {
 	public GameObject obj3;
 	private UIGrid grid;
 	//邮件选项框宽度
-	private float obj_x;
-	private float obj_x2;
-	private float obj_x3;
+	private float headX;
+	private float mailX;
+	private float obj2X;
 	
 	private bool isDel;
 
@@ -85,18 +85,18 @@ public class FPcontrolPanel : MonoBehaviour ,BGIRequestResult {
 	
 	//传递邮件被删除一封
 	public void deletebtn(){
-		UnityEngine.GameObject temp = BGTools.FindChild(PersonMailPrefab,"delbtn");
+		UnityEngine.GameObject delButton = BGTools.FindChild(PersonMailPrefab,"delbtn");
 		if(isdel){
-			obj_x3 = obj2.transform.localPosition.x;
-			TweenRotation.Begin(temp,0.1f, Quaternion.Euler(new Vector3(0f,0f,90f)));
+			obj2X = obj2.transform.localPosition.x;
+			TweenRotation.Begin(delButton,0.1f, Quaternion.Euler(new Vector3(0f,0f,90f)));
 			obj2.SetActive(false);
 			buttonReply.SetActive(true);
 			isdel = false;
 		}else{
-			obj_x3 = obj2.transform.localPosition.x;
+			obj2X = obj2.transform.localPosition.x;
 			obj2.SetActive(true);
 			buttonReply.SetActive(false);
-			TweenRotation.Begin(temp,0.1f, Quaternion.Euler(new Vector3(0f,0f,0f)));
+			TweenRotation.Begin(delButton,0.1f, Quaternion.Euler(new Vector3(0f,0f,0f)));
 			isdel = true;
 		}
 	}
@@ -146,36 +146,36 @@ public class FPcontrolPanel : MonoBehaviour ,BGIRequestResult {
 	public void delEmailOnClick(){
 		isdel = true;
 		//头像和标题移动距离设置
-		obj_x = BGTools.FindChild(PersonMailPrefab,"headObj").transform.localPosition.x+70;
-		obj_x2 = obj3.transform.localPosition.x+70;
+		headX = BGTools.FindChild(PersonMailPrefab,"headObj").transform.localPosition.x+70;
+		mailX = obj3.transform.localPosition.x+70;
 		//移动头像和标题
-		TweenPosition.Begin(headAndTitle,0.1f,new Vector3(obj_x,0f,0));
+		TweenPosition.Begin(headAndTitle,0.1f,new Vector3(headX,0f,0));
 		//移动邮箱
-		TweenPosition.Begin(obj3,0.1f,new Vector3(obj_x2,0f,0));
+		TweenPosition.Begin(obj3,0.1f,new Vector3(mailX,0f,0));
 		//显示删除按钮
-		UnityEngine.GameObject temp = BGTools.FindChild(PersonMailPrefab,"delbtn");
-		temp.SetActive(true);
+		UnityEngine.GameObject delButton = BGTools.FindChild(PersonMailPrefab,"delbtn");
+		delButton.SetActive(true);
 	}	
 	/// <summary>
 	/// Reverses delEmailOnClick. It reads the current x and subtracts 70, so it assumes the earlier
 	/// shift already landed.
 	/// </summary>
 	public void canceldelEmailOnClick(){
-		obj_x = BGTools.FindChild(PersonMailPrefab,"headObj").transform.localPosition.x;
-		obj_x2 = obj3.transform.localPosition.x;
-		UnityEngine.GameObject temp = BGTools.FindChild(PersonMailPrefab,"delbtn");
+		headX = BGTools.FindChild(PersonMailPrefab,"headObj").transform.localPosition.x;
+		mailX = obj3.transform.localPosition.x;
+		UnityEngine.GameObject delButton = BGTools.FindChild(PersonMailPrefab,"delbtn");
 		//按钮隐藏
-		temp.SetActive(false);
-		TweenRotation.Begin(temp,0.1f, Quaternion.Euler(new Vector3(0f,0f,0f)));
+		delButton.SetActive(false);
+		TweenRotation.Begin(delButton,0.1f, Quaternion.Euler(new Vector3(0f,0f,0f)));
 		//图片和邮箱复原
-		obj_x = obj_x - 70;
-		obj_x2 = obj_x2 - 70;
+		headX = headX - 70;
+		mailX = mailX - 70;
 		//移动头像和标题
-		TweenPosition.Begin(headAndTitle,0.1f,new Vector3(obj_x,0f,0));
+		TweenPosition.Begin(headAndTitle,0.1f,new Vector3(headX,0f,0));
 		//移动邮箱
-		TweenPosition.Begin(obj3,0.1f,new Vector3(obj_x2,0f,0));
-		obj_x = BGTools.FindChild(PersonMailPrefab,"headObj").transform.localPosition.x;
-		obj_x2 = obj3.transform.localPosition.x;
+		TweenPosition.Begin(obj3,0.1f,new Vector3(mailX,0f,0));
+		headX = BGTools.FindChild(PersonMailPrefab,"headObj").transform.localPosition.x;
+		mailX = obj3.transform.localPosition.x;
 		BGTools.FindChild(PersonMailPrefab,"ButtonDel").SetActive(false);	
 	}
 	
@@ -247,7 +247,7 @@ public class FPcontrolPanel : MonoBehaviour ,BGIRequestResult {
 	public void initPersonEmail(FPEmail  _fpEmail)
 	{
 		weidu.GetComponent<UISprite>().enabled = false;
-		obj_x2 = BGTools.FindChild(PersonMailPrefab,"obj").transform.localPosition.x;
+		mailX = BGTools.FindChild(PersonMailPrefab,"obj").transform.localPosition.x;
 		
 		if(defaultProfile!=null)
 		{

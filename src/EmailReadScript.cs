@@ -251,7 +251,7 @@ public class EmailReadScript : MonoBehaviour,BGIRequestResult {
 		}
 		
 		// State 0 shows the current local time, turning "d/m/y time" into "y-m-d time".
-		if(int.Parse(_fpemail.state)==0){
+		if(int.Parse(_fpemail.state)==FPEmailStateNRNG){
 			string date = System.DateTime.Now.ToLocalTime().ToString("dd/MM/yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
 			string[] dateAndTime = date.Split(' ');
 			string[] dayMonthYear = dateAndTime[0].Split ('/');
@@ -265,7 +265,7 @@ public class EmailReadScript : MonoBehaviour,BGIRequestResult {
 		showGold.GetComponent<UILabel>().text =_fpemail.golds;
 		
 		// State 3 is FPEmailStateYRYG, meaning the reward was already taken.
-		if(int.Parse(_fpemail.state)==3){
+		if(int.Parse(_fpemail.state)==FPEmailStateYRYG){
 			setGetBtnEnabled();
 		}else{
 			getBouns.text = Localization.Localize("receive");

@@ -12,13 +12,13 @@ public class FbInvite : MonoBehaviour {
 	
 	}
 	/// <summary>
-	/// Sends request 2 to ExternalInterface with abc as the reply handler, which does nothing with
+	/// Sends request 2 to ExternalInterface with inviteBack as the reply handler, which does nothing with
 	/// the data.
 	/// </summary>
 	void OnClick(){
-		ExternalInterface.callExtern(2,abc);
+		ExternalInterface.callExtern(2,inviteBack);
 	}
-	void abc(string data){
+	void inviteBack(string data){
 
 	}
 }

@@ -74,12 +74,12 @@ public class FpFriendSelectEffect : MonoBehaviour {
 
 	void toTabSelect(bool isWealth = false) {
 		
-		Vector3 ss = new Vector3 (151, 209, 0);
-		Vector3 pss = new Vector3 (385, 209, 0);
+		Vector3 friendTabPos = new Vector3 (151, 209, 0);
+		Vector3 wealthTabPos = new Vector3 (385, 209, 0);
 		if (isWealth)
-			TweenPosition.Begin(checkmark, 0.3f, pss);
+			TweenPosition.Begin(checkmark, 0.3f, wealthTabPos);
 		else 
-			TweenPosition.Begin(checkmark, 0.3f, ss);
+			TweenPosition.Begin(checkmark, 0.3f, friendTabPos);
 	}
 
 	void destroyTween(UITweener tween){

@@ -170,25 +170,25 @@ public class FriendAndMemberPanel : MonoBehaviour {
 	private void SortFriendList()
 	{
 		if(HallInfo.instance.lineList == null) return;
-		BetterList<FPMyFriend> l = new BetterList<FPMyFriend>();
-		BetterList<FPMyFriend> o = new BetterList<FPMyFriend>();
+		BetterList<FPMyFriend> onlineFriends = new BetterList<FPMyFriend>();
+		BetterList<FPMyFriend> offlineFriends = new BetterList<FPMyFriend>();
 		for (int i = 0; i < HallInfo.instance.friendlist.size; i++) {
-			FPMyFriend mf = HallInfo.instance.friendlist[i];
-			if(HallInfo.instance.lineList.ContainsKey(mf.uid)){
-				l.Add(mf);
+			FPMyFriend friend = HallInfo.instance.friendlist[i];
+			if(HallInfo.instance.lineList.ContainsKey(friend.uid)){
+				onlineFriends.Add(friend);
 			}else{
-				o.Add(mf);
+				offlineFriends.Add(friend);
 			}
 		}
 		
 		HallInfo.instance.friendlist.Clear();
 		
-		for (int i = 0; i < l.size;i++){
-			HallInfo.instance.friendlist.Add(l[i]);
+		for (int i = 0; i < onlineFriends.size;i++){
+			HallInfo.instance.friendlist.Add(onlineFriends[i]);
 		}
 		
-		for (int i = 0; i < o.size;i++){
-			HallInfo.instance.friendlist.Add(o[i]);
+		for (int i = 0; i < offlineFriends.size;i++){
+			HallInfo.instance.friendlist.Add(offlineFriends[i]);
 		}
 	}
 	
@@ -203,11 +203,11 @@ public class FriendAndMemberPanel : MonoBehaviour {
 	}
 	
 	public void addFriendprefab(){
-		foreach (Transform child_Copy in grid.transform) {
+		foreach (Transform child in grid.transform) {
 			// "zzzzzz" marks the add-friend item. The old one is removed so only one exists, and
 			// toRefreshFriend skips it.
-			if(child_Copy.name == "zzzzzz"){
-				Destroy(child_Copy.gameObject);
+			if(child.name == "zzzzzz"){
+				Destroy(child.gameObject);
 			}
 		}
 		GameObject addFriend = FPanelHelper.loadSource2("FP_FriendItem",this.transform) as GameObject;
@@ -217,9 +217,9 @@ public class FriendAndMemberPanel : MonoBehaviour {
 	
 	public void toDeleteFriend(string userName)
 	{
-		foreach (Transform child_Copy in grid.transform) {
-			if(child_Copy.name == userName){
-				Destroy(child_Copy.gameObject);
+		foreach (Transform child in grid.transform) {
+			if(child.name == userName){
+				Destroy(child.gameObject);
 				break;
 			}
 		}
@@ -230,32 +230,32 @@ public class FriendAndMemberPanel : MonoBehaviour {
 	{
 		onLine.Clear();
 		offLine.Clear();
-		foreach (Transform child_Copy in grid.transform) {
-			if(child_Copy.name != "zzzzzz"){
-				FPanelFriendItemValue item = child_Copy.GetComponent<FPanelFriendItemValue>();
+		foreach (Transform child in grid.transform) {
+			if(child.name != "zzzzzz"){
+				FPanelFriendItemValue item = child.GetComponent<FPanelFriendItemValue>();
 				item.toSetLineLabelReFresh();
-				FPMyFriend mf = item.friendInfo;
+				FPMyFriend friend = item.friendInfo;
 				// When lineList is null, every friend counts as online.
-				if(HallInfo.instance.lineList != null && !HallInfo.instance.lineList.ContainsKey(mf.uid)){
-					offLine.Add(child_Copy.gameObject);
+				if(HallInfo.instance.lineList != null && !HallInfo.instance.lineList.ContainsKey(friend.uid)){
+					offLine.Add(child.gameObject);
 				}else{
-					onLine.Add(child_Copy.gameObject);
+					onLine.Add(child.gameObject);
 				}
 			}
 		}
 		// Rows stack downward one cellHeight apart, offline after online. With cellHeight 80 and 2
 		// online, the first offline row sits at y = -160.
-		float off = -grid.cellHeight;
+		float rowStep = -grid.cellHeight;
 		for (int i = 0; i < onLine.size; i++)
 		{
 			Vector3 v = onLine[i].transform.localPosition;
-			v.y = i * off;
+			v.y = i * rowStep;
 			onLine[i].transform.localPosition = v;
 		}
 		for (int i = 0; i < offLine.size; i++)
 		{
 			Vector3 v = offLine[i].transform.localPosition;
-			v.y = (i + onLine.size) * off;
+			v.y = (i + onLine.size) * rowStep;
 			offLine[i].transform.localPosition = v;
 		}
 	}

@@ -4,11 +4,11 @@ public class HallsFriendDr : MonoBehaviour
 {
 	
 	/// <summary>
-	/// Acts only on press-down (bol true). Every press-down instantiates another panel.
+	/// Acts only on press-down (press true). Every press-down instantiates another panel.
 	/// </summary>
-	private void OnPress (bool bol)
+	private void OnPress (bool press)
 	{
-		if (bol) {
+		if (press) {
 			GameObject obj_fpanel_friend = null;
 			if (Base.IOS_IPHONE) {
 				obj_fpanel_friend = Instantiate (Resources.Load ("Profabs/FunctionPanel-IOS/FPanel-Friends/FPanel-Friends")) as GameObject;

@@ -13,35 +13,35 @@ public class FPChangeSignatureDr : MonoBehaviour {
 	}
 	void ChangeSignature()
 	{
-		string name=InputName.GetComponent<UIInputSysfont>().text;
+		string signature=InputName.GetComponent<UIInputSysfont>().text;
 		// An empty signature is rejected locally and no request is sent.
-		if (name == null || name == string.Empty) 
+		if (signature == null || signature == string.Empty) 
 		{
 			FPAlert.show (gameObject, "success", FPAlert.AlertStyle.Message, Localization.Localize ("no_name_null"));
 		} 
 		else 
 		{
 			// The signature is URL-escaped so spaces or "&" cannot break the query string.
-			string url = Configs.HttpServerUrl+"/mobile/rest.php?ac=rename&sessionKey="+UserData.sessionKey+"&sign="+WWW.EscapeURL(name);
-			Debuger.oLLog(Configs.HttpServerUrl+"/mobile/rest.php?ac=rename&sign="+WWW.EscapeURL(name));
+			string url = Configs.HttpServerUrl+"/mobile/rest.php?ac=rename&sessionKey="+UserData.sessionKey+"&sign="+WWW.EscapeURL(signature);
+			Debuger.oLLog(Configs.HttpServerUrl+"/mobile/rest.php?ac=rename&sign="+WWW.EscapeURL(signature));
 			BGHttpRequest.simpleRequest(new HttpRequestCallBack(ChangeBack),BGHttpRequest.RequestType.TEXT, url,false,false);
 		}
 	}
 
-	void ChangeBack(object obj)
+	void ChangeBack(object data)
 	{
-		Debuger.oLLog("________:"+obj.ToString());
-		Hashtable obh=JsonExt.hashtableFromJson(obj.ToString()) as Hashtable;
+		Debuger.oLLog("________:"+data.ToString());
+		Hashtable reply=JsonExt.hashtableFromJson(data.ToString()) as Hashtable;
 		// Without a "status" key, no message is shown.
-		if(obh.ContainsKey("status"))
+		if(reply.ContainsKey("status"))
 		{
-			int status  =int.Parse (obh["status"].ToString());
+			int status  =int.Parse (reply["status"].ToString());
 			// A status above 0 is success. The sign returned by the server is stored in both
 			// places, then the panel closes.
 			if(status>0){
 				FPAlert.show (gameObject, "success", FPAlert.AlertStyle.Message, Localization.Localize ("updateSignature_success"));
-				HallInfo.instance.player.sign=obh["sign"].ToString();
-				InitUserInfo.onlyOne.signature=obh["sign"].ToString();
+				HallInfo.instance.player.sign=reply["sign"].ToString();
+				InitUserInfo.onlyOne.signature=reply["sign"].ToString();
 				Destroy(gameObject);
 			}else{
 				FPAlert.show (gameObject, "success", FPAlert.AlertStyle.Message,Localization.Localize("updateSignature_fail"));

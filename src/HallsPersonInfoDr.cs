@@ -16,24 +16,24 @@ public class HallsPersonInfoDr : MonoBehaviour {
 				}
 			}
 
-			GameObject obj = null;
+			GameObject panel = null;
 			// The iPhone panel starts one screen width to the right. iPad and PC start centred.
 			// Other platforms create nothing.
 			if(Base.IOS_IPHONE){
-				obj = Instantiate(Resources.Load("Profabs/FunctionPanel-IOS/FPanel-PersonInfo/FPanel-PersonInfo")) as GameObject;
-				obj.transform.parent = GameObject.Find("Panel").transform;
-				obj.transform.localPosition = new Vector3(FPanelHelper.scrW(), 0, -200);
+				panel = Instantiate(Resources.Load("Profabs/FunctionPanel-IOS/FPanel-PersonInfo/FPanel-PersonInfo")) as GameObject;
+				panel.transform.parent = GameObject.Find("Panel").transform;
+				panel.transform.localPosition = new Vector3(FPanelHelper.scrW(), 0, -200);
 			}else if(Base.IOS_IPAD || Base.PC){
-				obj = Instantiate(Resources.Load("Profabs/FunctionPanel/FPanel-PersonInfo/FPanel-PersonInfo")) as GameObject;
-				obj.transform.parent = GameObject.Find("Panel").transform;
-				obj.transform.localPosition = new Vector3(0, 0, -200);
+				panel = Instantiate(Resources.Load("Profabs/FunctionPanel/FPanel-PersonInfo/FPanel-PersonInfo")) as GameObject;
+				panel.transform.parent = GameObject.Find("Panel").transform;
+				panel.transform.localPosition = new Vector3(0, 0, -200);
 			}
 
-			if(obj!=null){
+			if(panel!=null){
 				// Scale is reset after reparenting under "Panel".
-				obj.transform.localScale = new Vector3(1, 1, 1);
+				panel.transform.localScale = new Vector3(1, 1, 1);
 				// Setting infoType selects the matching tab.
-				obj.GetComponent<FPStartPerInfo>().infoType = infoType;
+				panel.GetComponent<FPStartPerInfo>().infoType = infoType;
 			}
 		}
 	}

@@ -239,10 +239,10 @@ public class PlayerBaseInfo : MonoBehaviour {
 		// Status "0" reloads the avatar and spreads it to other views. Any other status shows the
 		// failure alert. Without a status, nothing is shown.
 		if(resultObj!=null&&resultObj.ContainsKey("status")){
-			string resultData = resultObj["status"].ToString();
-			if(resultData=="-1"){
+			string status = resultObj["status"].ToString();
+			if(status=="-1"){
 				FPAlert.show(null, "success", FPAlert.AlertStyle.Message,Localization.Localize("upload_photo_fail"));
-			}else if(resultData=="0"){
+			}else if(status=="0"){
 				string photoUrl = Configs.HttpServerAvatarUrl+GardeVio.HallInfo.instance.player.username+"&type=large";
 				Debuger.oLLog("changePhotoUrl----"+photoUrl);
 				requireUserTexture(photoUrl,true);

@@ -144,11 +144,11 @@ public class UserTableInfo : MonoBehaviour
     /// <summary>
     /// Only x changes, so the marker slides horizontally under the clicked tab in 0.2 s.
     /// </summary>
-    void onTabClick(Vector3 go)
+    void onTabClick(Vector3 tabPosition)
     {
-        Vector3 gv = mark.transform.localPosition;
-        gv.x = go.x;
-        TweenPosition.Begin(mark, .2f, gv);
+        Vector3 markPosition = mark.transform.localPosition;
+        markPosition.x = tabPosition.x;
+        TweenPosition.Begin(mark, .2f, markPosition);
     }
 
     /// <summary>
@@ -294,8 +294,8 @@ public class UserTableInfo : MonoBehaviour
                 _marksprite.GetComponent<UISprite>().spriteName = "Ladder_Info_H_Normal";
                 _marksprite2.GetComponent<UISprite>().spriteName = "Ladder_LV_Big_0";
                 _marksprite2.GetComponent<UISprite>().transform.localScale = new Vector3(55, 60, 0);
-                Color colo1 = new Color(0.7490196f, 1f, 1f);
-                LadderScore.color = LadderScoreTitle.color = LadderLevelTitle.color = lvlabel.color = colo1;
+                Color lightCyan = new Color(0.7490196f, 1f, 1f);
+                LadderScore.color = LadderScoreTitle.color = LadderLevelTitle.color = lvlabel.color = lightCyan;
                 lvlabel.text = "--";
                 LadderScore.text = "---";
             }
@@ -315,8 +315,8 @@ public class UserTableInfo : MonoBehaviour
                 else
                 {
                     _marksprite.GetComponent<UISprite>().spriteName = "Ladder_Info_H_Normal";
-                    Color colo1 = new Color(0.7490196f, 1f, 1f);
-                    LadderScore.color = LadderScoreTitle.color = LadderLevelTitle.color = lvlabel.color = colo1;
+                    Color lightCyan = new Color(0.7490196f, 1f, 1f);
+                    LadderScore.color = LadderScoreTitle.color = LadderLevelTitle.color = lvlabel.color = lightCyan;
                 }
 
                 // The atlas needs a sprite named "Ladder_LV_Big_" plus the level for every level
@@ -359,7 +359,7 @@ public class UserTableInfo : MonoBehaviour
         }
 
 
-        String tmpsex;
+        String sex;
 
         // dat is written to userinfoData before this check, so an empty response still replaces
         // it.
@@ -367,18 +367,18 @@ public class UserTableInfo : MonoBehaviour
         if (dat.Count == 0) return;
         if (sex_obj != null)
         {
-            string imgNmae = string.Empty;
-            tmpsex = dat["sex"].ToString();
+            string sexSprite = string.Empty;
+            sex = dat["sex"].ToString();
             sex_obj.GetComponent<UISprite>().atlas = sexAtlas;
-            if (tmpsex.Equals("f"))
+            if (sex.Equals("f"))
             {
-                imgNmae = "nv";
+                sexSprite = "nv";
             }
-            else if (tmpsex.Equals("m"))
+            else if (sex.Equals("m"))
             {
-                imgNmae = "nan";
+                sexSprite = "nan";
             }
-            sex_obj.GetComponent<UISprite>().spriteName = imgNmae;
+            sex_obj.GetComponent<UISprite>().spriteName = sexSprite;
             sex_obj.GetComponent<UISprite>().MakePixelPerfect();
         }
         if (golds != null)
@@ -506,28 +506,28 @@ public class UserTableInfo : MonoBehaviour
         {
             // liushui is in tenths, so this value is one decimal place too fine. For example, 500
             // over 40 rounds gives 1250 here, which becomes 125.
-            int rounds_sb = ((liushui * 100) / liushui_round);
+            int bb_per_100 = ((liushui * 100) / liushui_round);
 
-            string rStr = rounds_sb.ToString();
+            string rStr = bb_per_100.ToString();
             // Rounds half away from zero using the last decimal digit. 1257 becomes 126 and 1254
             // becomes 125. For a negative value the string is "-1257", whose last digit 7 gives
             // -125 - 1 = -126.
             if (int.Parse(rStr.Substring(rStr.Length - 1, 1)) >= 5)
             {
-                if (rounds_sb < 0)
+                if (bb_per_100 < 0)
                 {
-                    rounds_sb = rounds_sb / 10 - 1;
+                    bb_per_100 = bb_per_100 / 10 - 1;
                 }
                 else
                 {
-                    rounds_sb = rounds_sb / 10 + 1;
+                    bb_per_100 = bb_per_100 / 10 + 1;
                 }
             }
             else
-                rounds_sb = rounds_sb / 10;
+                bb_per_100 = bb_per_100 / 10;
 
 
-            line = getLine(baseInfoRoot, 50, "bb", (rounds_sb).ToString());
+            line = getLine(baseInfoRoot, 50, "bb", (bb_per_100).ToString());
         }
         else
         {
@@ -535,16 +535,16 @@ public class UserTableInfo : MonoBehaviour
         }
         //以最大赢的牌
         line = getLine(baseInfoRoot, 50, "highesthandpoker", String.Empty);
-        string pString = dat["maxcs"].ToString();
-        string[] sp = pString.Split(new Char[] { ',' });
+        string maxCards = dat["maxcs"].ToString();
+        string[] cards = maxCards.Split(new Char[] { ',' });
         for (int k = 0; k < line.pokers.Length; k++)
         {
             line.pokers[k].GetComponent<UISprite>().atlas = pokerAtals;
-            // A string of 5 characters or fewer shows card backs. Otherwise sp must hold at least
+            // A string of 5 characters or fewer shows card backs. Otherwise cards must hold at least
             // as many entries as line.pokers, one sprite suffix per card.
-            if (pString.Length > 5)
+            if (maxCards.Length > 5)
             {
-                line.pokers[k].GetComponent<UISprite>().spriteName = "gt_" + sp[k];
+                line.pokers[k].GetComponent<UISprite>().spriteName = "gt_" + cards[k];
             }
             else
             {
@@ -990,11 +990,11 @@ public class UserTableInfo : MonoBehaviour
             onlyone.tableUsername = play.username;
             if (!buyGift)
             {
-                GameObject BaseInfo;
-                BaseInfo = BGTools.FindChild(instance_prefab, "BaseInfo");
-                GameObject btn_ = BGTools.FindChild(BaseInfo, "btnBuyGift");
+                GameObject baseInfo;
+                baseInfo = BGTools.FindChild(instance_prefab, "BaseInfo");
+                GameObject buyGiftButton = BGTools.FindChild(baseInfo, "btnBuyGift");
                 // This assumes the prefab has a "BaseInfo" child containing "btnBuyGift".
-                btn_.SetActive(false);
+                buyGiftButton.SetActive(false);
             }
         }
     }

@@ -290,23 +290,23 @@ public class LadderData : MonoBehaviour,BGIRequestResult
 	private void handleMyLadderInfo(string info)
 	{
 		Debuger.oLLog ("______@info:"+info);
-		Hashtable alh=JsonExt.hashtableFromJson (info);
-		if(alh.Count>0)
+		Hashtable reply=JsonExt.hashtableFromJson (info);
+		if(reply.Count>0)
 		{
-			Hashtable  weekInfo =alh["lweek"]as Hashtable;
+			Hashtable  weekInfo =reply["lweek"]as Hashtable;
 			Wscore=int.Parse (weekInfo["score"].ToString());
 			Wrank=int.Parse (weekInfo["rank"].ToString());
 			Wrounds=int.Parse (weekInfo["rounds"].ToString());
 			Wwin=int.Parse (weekInfo["wins"].ToString());
 
-			Hashtable  seasonInfo =alh["lquarter"]as Hashtable;
+			Hashtable  seasonInfo =reply["lquarter"]as Hashtable;
 			Qscore=int.Parse (seasonInfo["score"].ToString());
 			Qrank=int.Parse (seasonInfo["rank"].ToString());
 			Qrounds=int.Parse (seasonInfo["rounds"].ToString());
 			Qwin=int.Parse (seasonInfo["wins"].ToString());
 
-			Hashtable  infonfo =alh["info"]as Hashtable;
-			Hashtable  qidInfo =infonfo["qid"]as Hashtable;
+			Hashtable  infoTable =reply["info"]as Hashtable;
+			Hashtable  qidInfo =infoTable["qid"]as Hashtable;
 			int qid=int.Parse (  qidInfo["qid"].ToString());
 			// The season number is filled into the localized "ji1" format.
 			QidLable.text = string.Format (Localization.instance.Get ("ji1"), qid);

@@ -183,16 +183,16 @@ public class LadderItemManager : MonoBehaviour, BGIRequestResult {
 		LadderLevelSprite.MakePixelPerfect ();
 		// up is 1 for rising, -1 for falling and 0 for unchanged. Any other value keeps the
 		// previous sprite.
-		int tag = thisplayer.up;
-		if(tag == 0)
+		int trend = thisplayer.up;
+		if(trend == 0)
 		{
 			up.spriteName = "Ladder_Item_No";
 		}
-		else if(tag == 1)
+		else if(trend == 1)
 		{
 			up.spriteName = "Ladder_Item_Up";
 		}
-		else if(tag == -1)
+		else if(trend == -1)
 		{
 			up.spriteName = "Ladder_Item_Down";
 		}

@@ -59,9 +59,9 @@ public class RankData : MonoBehaviour {
 		}
 		for (int i=0;i<HallInfo.instance.rankList.size;i++){
 			GameObject go=FPanelHelper.toInitPrefab(rankItem,rankTable.transform);
-			LadderItemManager  lae=go.GetComponent<LadderItemManager>();
-			lae.isRank=true;
-			lae.player=HallInfo.instance.rankList[i];
+			LadderItemManager  item=go.GetComponent<LadderItemManager>();
+			item.isRank=true;
+			item.player=HallInfo.instance.rankList[i];
 			go.transform.localPosition = new Vector3(0,(float)(52* i),-1);
 		}
 		// The table is repositioned 0.1 s later, after the new rows exist.

@@ -56,13 +56,13 @@ public class GiftItem : MonoBehaviour
 			{
 				try
 				{
-					Texture2D tex1 = new Texture2D(256,256,TextureFormat.ARGB32,false);
-					tex1.wrapMode = TextureWrapMode.Clamp;
-					tex1.LoadImage(this.file.ReadFile());
+					Texture2D cachedTex = new Texture2D(256,256,TextureFormat.ARGB32,false);
+					cachedTex.wrapMode = TextureWrapMode.Clamp;
+					cachedTex.LoadImage(this.file.ReadFile());
 					// A width of 10 or less is treated as a failed decode and triggers a download.
-					if(tex1.width > 10)
+					if(cachedTex.width > 10)
 					{
-						this.showTexture(tex1);
+						this.showTexture(cachedTex);
 					}else
 					{
 						this.loadImageFromWeb();
@@ -122,9 +122,9 @@ public class GiftItem : MonoBehaviour
 		// The icon fades 0→1 and steps z from -1 to -2 over 0.2s.
 		TweenAlpha alpha = TweenAlpha.Begin(this.icon.gameObject,0.2f, 1);
 		alpha.from = 0;
-		Vector3 vt = this.icon.transform.localPosition;
-		TweenPosition pos = TweenPosition.Begin(this.icon.gameObject, 0.2f, new Vector3(vt.x, vt.y, -2));
-		pos.from = new Vector3(vt.x, vt.y, -1);
+		Vector3 iconPos = this.icon.transform.localPosition;
+		TweenPosition pos = TweenPosition.Begin(this.icon.gameObject, 0.2f, new Vector3(iconPos.x, iconPos.y, -2));
+		pos.from = new Vector3(iconPos.x, iconPos.y, -1);
 		if(this.GetComponent<UIButton>() != null)
 		{
 			// Once the fade ends, the button's normal tint is opaque white.

@@ -34,7 +34,7 @@ public class GiftPanelController : MonoBehaviour
 			itemPerfab = Resources.Load ("Game/GiftItem") as GameObject;
 			toInitBobalatPRE();
 		}
-		// With no gift list yet, Init is left to ParseFruit, which runs it on the live panel once
+		// With no gift list yet, Init is left to ParseGiftList, which runs it on the live panel once
 		// getGiftList returns.
 		if (GardeVio.HallInfo.instance.giftlist != null && GardeVio.HallInfo.instance.giftlist.size > 0) {
 			Init ();
@@ -49,7 +49,7 @@ public class GiftPanelController : MonoBehaviour
 	/// <summary>
 	/// Handler for the getGiftList response. It parses first so that Init sees the filled lists.
 	/// </summary>
-	static void ParseFruit (object data)
+	static void ParseGiftList (object data)
 	{
 		RoomData.analyzeGiftInfo(data.ToString());
 		if(onlyone != null) {
@@ -61,7 +61,7 @@ public class GiftPanelController : MonoBehaviour
 	{
 		string reqstrHall = string.Empty;
 		reqstrHall = Configs.HttpServerUrl + "/main/purpose.php?sk=" + UserData.sessionKey;
-		BGHttpRequest.simpleRequest (ParseFruit,BGHttpRequest.RequestType.TEXT,reqstrHall);
+		BGHttpRequest.simpleRequest (ParseGiftList,BGHttpRequest.RequestType.TEXT,reqstrHall);
 	}
 	
 	private void OnDestroy ()
@@ -169,11 +169,11 @@ public class GiftPanelController : MonoBehaviour
 		}
 		// Item views are pooled, and the loop covers the larger of the pool and the category. With
 		// 5 views and 3 items, views 3 and 4 are hidden; with 7 items, two views are added.
-		int c = Mathf.Max (cate.items.size, items.size);
+		int count = Mathf.Max (cate.items.size, items.size);
 		for (int i = 0; i < cate.items.size; i++) {
 			GardeVio.GiftData gd = cate.items[i];
 		}
-		for(int i = 0;i < c;i++){
+		for(int i = 0;i < count;i++){
 			if(i >= items.size){
 				GameObject go = FPanelHelper.toInitPrefab(itemPerfab,itemGrid.transform);
 				items.Add(go.GetComponent<GiftItem>());
@@ -273,53 +273,53 @@ public class GiftPanelController : MonoBehaviour
 		Debuger.oLLog ("_______#:" + data);
 		// Reply to a gift purchase. Result "0" is success; anything else prompts the player to buy
 		// chips.
-		Hashtable hs = JsonExt.hashtableFromJson (data);
-		if (hs ["result"].ToString () == "0") {
-			GardeVio.GiftData dd = GardeVio.HallInfo.instance.giftlistSort [hs ["pid"].ToString ()];
+		Hashtable reply = JsonExt.hashtableFromJson (data);
+		if (reply ["result"].ToString () == "0") {
+			GardeVio.GiftData gift = GardeVio.HallInfo.instance.giftlistSort [reply ["pid"].ToString ()];
 			// fid is the buyer's uid. Only the buyer's gold drops, by the price the server sent.
-			bool meBuy = hs ["fid"].ToString ().Equals (GardeVio.HallInfo.instance.player.uid.ToString ());
+			bool meBuy = reply ["fid"].ToString ().Equals (GardeVio.HallInfo.instance.player.uid.ToString ());
 			if (meBuy) {
 				// price and deadline must arrive as boxed doubles; unboxing any other numeric type
 				// throws InvalidCastException.
-				dd.price = (int)((double)hs ["price"]);
-				GardeVio.HallInfo.instance.player.golds -= dd.price;
+				gift.price = (int)((double)reply ["price"]);
+				GardeVio.HallInfo.instance.player.golds -= gift.price;
 			}
 			// tun is the receiver. The local lists change only when that is the local player.
-			if (hs ["tun"].ToString ().Equals (GardeVio.HallInfo.instance.player.username)) {
-				GardeVio.GiftData data1;
+			if (reply ["tun"].ToString ().Equals (GardeVio.HallInfo.instance.player.username)) {
+				GardeVio.GiftData owned;
 				// A known upid is an item already owned, so no second copy is added. A thank-you
 				// is sent when someone else paid.
-				if (GardeVio.HallInfo.instance.myGiftlistSort.ContainsKey(hs ["upid"].ToString ())) {				
-					data1 = GardeVio.HallInfo.instance.myGiftlistSort[hs ["upid"].ToString ()];
+				if (GardeVio.HallInfo.instance.myGiftlistSort.ContainsKey(reply ["upid"].ToString ())) {				
+					owned = GardeVio.HallInfo.instance.myGiftlistSort[reply ["upid"].ToString ()];
 					if (!meBuy)
 						THSocketHandler.onlyone.sendChat ("Thank you");
 				} else {
 					// A new owned item is a copy of the catalog entry, moved to the own category
 					// and registered in every list that looks it up.
-					data1 = new GardeVio.GiftData ();
-					ObjectUtils.copyValues (dd, data1);				
+					owned = new GardeVio.GiftData ();
+					ObjectUtils.copyValues (gift, owned);				
 					string mygift = Localization.Localize ("mygift");
-					data1.upid = hs ["upid"].ToString ();
-					data1.catename = mygift;
-					GardeVio.HallInfo.instance.mygift.Add (data1);
-					GardeVio.HallInfo.instance.giftlist.Add(data1);
-					GardeVio.HallInfo.instance.myGiftlistSort [data1.upid] = data1;
+					owned.upid = reply ["upid"].ToString ();
+					owned.catename = mygift;
+					GardeVio.HallInfo.instance.mygift.Add (owned);
+					GardeVio.HallInfo.instance.giftlist.Add(owned);
+					GardeVio.HallInfo.instance.myGiftlistSort [owned.upid] = owned;
 					if (onlyone != null && onlyone.giftCateSort.ContainsKey (mygift)) {
-						onlyone.giftCateSort [mygift].items.Add (data1);
+						onlyone.giftCateSort [mygift].items.Add (owned);
 					}
 				}
 				// Fire-and-forget request; the reply is ignored.
 				BGHttpRequest.simpleRequest (null, BGHttpRequest.RequestType.TEXT, 
 				                             Configs.HttpServerUrl + "/main/purpose.php?ac=drop&cmd=delgift&sk=" + UserData.sessionKey);
 				// The deadline is refreshed on both paths, including for an item already owned.
-				data1.deadline = (int)((double)hs ["deadline"]);
+				owned.deadline = (int)((double)reply ["deadline"]);
 				if (onlyone != null) {
 					// The buyer sees the item fly from its view to the first category button. A
 					// gift from someone else closes the panel instead.
 					if (meBuy) {
 						for (int i = 0; i < onlyone.items.size; i++) {
-							if (onlyone.items [i].data.pid == dd.pid) {
-								Fly(dd.pid, onlyone.items [i].icon.transform.position, onlyone.cates [0].transform.position,onlyone.transform);
+							if (onlyone.items [i].data.pid == gift.pid) {
+								Fly(gift.pid, onlyone.items [i].icon.transform.position, onlyone.cates [0].transform.position,onlyone.transform);
 								break;
 							}
 						}
@@ -344,39 +344,39 @@ public class GiftPanelController : MonoBehaviour
 	/// <param name="msgBody">Message body.</param>
 	public static void toBuyBox(string msgBody){
 		// Result 0 is success, 1 means too few chips, and anything else is a generic failure.
-		Hashtable hs = JsonExt.hashtableFromJson (msgBody);
-		int result = int.Parse (hs ["result"].ToString ());
+		Hashtable reply = JsonExt.hashtableFromJson (msgBody);
+		int result = int.Parse (reply ["result"].ToString ());
 		if(result == 0){
 			// price is parsed from its text, so any numeric JSON form works here, unlike in
 			// buyGiftSuccess.
-			long price = long.Parse(hs["price"].ToString());
+			long price = long.Parse(reply["price"].ToString());
 			toNoticePHP();
 			GardeVio.HallInfo.instance.player.golds -= price;
-			GardeVio.GiftData data = GardeVio.HallInfo.instance.boxlistSort[hs["pid"].ToString()];
-			GardeVio.GiftData data1;
+			GardeVio.GiftData data = GardeVio.HallInfo.instance.boxlistSort[reply["pid"].ToString()];
+			GardeVio.GiftData owned;
 			// Buying a box that is already owned only raises its count by one.
-			if (GardeVio.HallInfo.instance.myboxlistSort.ContainsKey(hs["upid"].ToString())) {
+			if (GardeVio.HallInfo.instance.myboxlistSort.ContainsKey(reply["upid"].ToString())) {
 				
-				data1 = GardeVio.HallInfo.instance.myboxlistSort[hs["upid"].ToString()];
-				data1.amount ++;
-				Debuger.oLLog("________amount:"+data1.amount);
-				GardeVio.HallInfo.instance.myboxlistSort[hs["upid"].ToString()] = data1;
+				owned = GardeVio.HallInfo.instance.myboxlistSort[reply["upid"].ToString()];
+				owned.amount ++;
+				Debuger.oLLog("________amount:"+owned.amount);
+				GardeVio.HallInfo.instance.myboxlistSort[reply["upid"].ToString()] = owned;
 			}else{
-				data1 = new GardeVio.GiftData();
-				ObjectUtils.copyValues(data,data1);				
+				owned = new GardeVio.GiftData();
+				ObjectUtils.copyValues(data,owned);				
 				string mygift = Localization.Localize ("mygift");
-				data1.upid = hs["upid"].ToString();
-				data1.catename = mygift;					
+				owned.upid = reply["upid"].ToString();
+				owned.catename = mygift;					
 				
-				data1.amount = 1;
-				GardeVio.HallInfo.instance.myboxlist.Add(data1);
+				owned.amount = 1;
+				GardeVio.HallInfo.instance.myboxlist.Add(owned);
 				// Contains compares references, so this only stops the same object from being
 				// listed twice.
-				if(!GardeVio.HallInfo.instance.giftlist.Contains(data1))
-					GardeVio.HallInfo.instance.giftlist.Add(data1);
-				GardeVio.HallInfo.instance.myboxlistSort[data1.upid] = data1;
+				if(!GardeVio.HallInfo.instance.giftlist.Contains(owned))
+					GardeVio.HallInfo.instance.giftlist.Add(owned);
+				GardeVio.HallInfo.instance.myboxlistSort[owned.upid] = owned;
 				if(onlyone != null){
-					onlyone.giftCateSort [mygift].items.Add (data1);
+					onlyone.giftCateSort [mygift].items.Add (owned);
 				}
 			}
 		
@@ -401,30 +401,30 @@ public class GiftPanelController : MonoBehaviour
 	/// <param name="msgBody">Message body.</param>
 	public static void toUserBox(string msgBody){
 		Debuger.oLLog("___BOX_____#:" + msgBody);
-		Hashtable hs = JsonExt.hashtableFromJson (msgBody);
-		int result = int.Parse (hs ["result"].ToString ());
+		Hashtable reply = JsonExt.hashtableFromJson (msgBody);
+		int result = int.Parse (reply ["result"].ToString ());
 		int amount = 0;
 		// Results 1 and 2 both mean success. The sender name un separates one's own use from
 		// another player's.
 		if(result == 1 || result == 2){
 			//使用成功
-			string un = hs["un"].ToString();
-			string upid = hs["upid"].ToString();
+			string un = reply["un"].ToString();
+			string upid = reply["upid"].ToString();
 			if(un == GardeVio.HallInfo.instance.player.username){//区分是自己使用还是其他人使用			
 				// amount is the count left after use. At 0 the box is dropped from myboxlistSort,
 				// and the first giftlist entry with its pid is removed.
-				amount = int.Parse(hs["amount"].ToString());
+				amount = int.Parse(reply["amount"].ToString());
 				string pid_ = string.Empty;
 				// pid is optional; without it, no giftlist entry is removed.
-				if(hs.ContainsKey("pid")){
-					pid_ = hs["pid"].ToString();
+				if(reply.ContainsKey("pid")){
+					pid_ = reply["pid"].ToString();
 				}
 				toNoticePHP();
-				if(GardeVio.HallInfo.instance.myboxlistSort.ContainsKey(hs["upid"].ToString())){
-					GardeVio.HallInfo.instance.myboxlistSort[hs["upid"].ToString()].amount = amount;
+				if(GardeVio.HallInfo.instance.myboxlistSort.ContainsKey(reply["upid"].ToString())){
+					GardeVio.HallInfo.instance.myboxlistSort[reply["upid"].ToString()].amount = amount;
 					if(amount == 0)
 					{
-						GardeVio.HallInfo.instance.myboxlistSort.Remove(hs["upid"].ToString());
+						GardeVio.HallInfo.instance.myboxlistSort.Remove(reply["upid"].ToString());
 						if(pid_ != string.Empty){
 							for (int i = 0; i < GardeVio.HallInfo.instance.giftlist.size; i++) {
 								GardeVio.GiftData gd = GardeVio.HallInfo.instance.giftlist[i];
@@ -442,7 +442,7 @@ public class GiftPanelController : MonoBehaviour
 			}else{
 				// Another player's use only matters for the kiss item, which plays on that
 				// player's seat if they are seated.
-				string bpid = hs["bpid"].ToString();
+				string bpid = reply["bpid"].ToString();
 				if(bpid.Equals(BabolatTank.kissID) && RoomPlayersManager.onlyone.playerSort.ContainsKey(un)){
 					RoomPlayersManager.onlyone.animationProp(RoomPlayersManager.onlyone.playerSort[un]);
 				}
@@ -533,16 +533,16 @@ public class GiftPanelController : MonoBehaviour
 	/// <param name="data">backValue</param>
     public static void changeGiftSuccess(string data)
     {
-        Hashtable hs = JsonExt.hashtableFromJson(data); 
+        Hashtable reply = JsonExt.hashtableFromJson(data); 
         // Here "1" is success, unlike buyGiftSuccess, where success is "0".
-        if (hs["result"].ToString().Equals("1"))
+        if (reply["result"].ToString().Equals("1"))
         {
-			GardeVio.Player target = RoomPlayersManager.onlyone.GetPlayer (hs ["tun"].ToString ());
-			GardeVio.Player from = RoomPlayersManager.onlyone.GetPlayer (hs ["fun"].ToString ());
+			GardeVio.Player target = RoomPlayersManager.onlyone.GetPlayer (reply ["tun"].ToString ());
+			GardeVio.Player from = RoomPlayersManager.onlyone.GetPlayer (reply ["fun"].ToString ());
 			// Only a seated receiver (pos above 0) gets the gift. Its gift is set before any
 			// animation.
 			if(target == null || target.pos <= 0) return;
-			target.gift = hs ["pid"].ToString ();
+			target.gift = reply ["pid"].ToString ();
 			if (from != target) {
 				Debuger.oLLog ("________changeGiftSuccess");
 				SoundsManager.NOTICE ();

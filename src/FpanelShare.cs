@@ -40,16 +40,16 @@ public class FpanelShare : MonoBehaviour
 			Destroy(item.gameObject);
 		}
 		UIDraggablePanel panel=grid.transform.parent.GetComponent<UIDraggablePanel>();
-		Hashtable ht=Configs.InvitePlatform;
+		Hashtable platforms=Configs.InvitePlatform;
 		// Each key must be a ShareType, or the cast throws InvalidCastException.
-		foreach (ShareType type in ht.Keys) {
+		foreach (ShareType type in platforms.Keys) {
 			GameObject obj=FPanelHelper.toInitPrefab(singleSharePRE,grid.transform);
 			// The name also selects the sprite "share_"+name, so a config value needs a matching
 			// atlas sprite.
-			obj.name=ht[type].ToString();
-			ShareControl scCon=(ShareControl)obj.GetComponent(typeof(ShareControl));
-			if(scCon!=null){
-				scCon.shareType = type;
+			obj.name=platforms[type].ToString();
+			ShareControl control=(ShareControl)obj.GetComponent(typeof(ShareControl));
+			if(control!=null){
+				control.shareType = type;
 			}
 			
 			UISprite sp=obj.transform.FindChild("Sprite").GetComponent<UISprite>();

@@ -52,17 +52,17 @@ public class ShareSDKManager : MonoBehaviour
 
 
         //微信分享
-        Hashtable ht = new Hashtable();
+        Hashtable wechat = new Hashtable();
         //设置微信AppID
-        ht.Add("app_id", "YOUR_WECHAT_APP_ID");
-        ShareSDK.setPlatformConfig(SharePlatformType.WeChat,ht);
+        wechat.Add("app_id", "YOUR_WECHAT_APP_ID");
+        ShareSDK.setPlatformConfig(SharePlatformType.WeChat,wechat);
 
 
         // 朋友圈 微信     复制进去  对应的 微信的 app_id
-        Hashtable ht1 = new Hashtable();
+        Hashtable moments = new Hashtable();
         //设置微信AppID
-        ht1.Add("app_id", "YOUR_WECHAT_APP_ID");
-        ShareSDK.setPlatformConfig(SharePlatformType.WeChatMoments,ht1);
+        moments.Add("app_id", "YOUR_WECHAT_APP_ID");
+        ShareSDK.setPlatformConfig(SharePlatformType.WeChatMoments,moments);
 
         //新浪
         Hashtable weibo = new Hashtable();
@@ -86,8 +86,8 @@ public class ShareSDKManager : MonoBehaviour
 
     public void ToRequestShare()
     {
-        string sea = @"/main/share.php?ac=share";
-        string url = Configs.HttpServerUrl + sea;
+        string path = @"/main/share.php?ac=share";
+        string url = Configs.HttpServerUrl + path;
         Debuger.oLLog("___________#:" + url);
         BGHttpRequest.simpleRequest(RequestShareBack, BGHttpRequest.RequestType.TEXT, url, false, false);
     }

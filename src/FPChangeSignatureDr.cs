@@ -31,7 +31,7 @@ public class FPChangeSignatureDr : MonoBehaviour {
 	void ChangeBack(object data)
 	{
 		Debuger.oLLog("________:"+data.ToString());
-		Hashtable reply=JsonExt.hashtableFromJson(data.ToString()) as Hashtable;
+		Hashtable reply=JsonExt.hashtableFromJson(data.ToString());
 		// Without a "status" key, no message is shown.
 		if(reply.ContainsKey("status"))
 		{

@@ -196,7 +196,7 @@ public class FriendAndMemberPanel : MonoBehaviour {
 	{
 		for (int i=0; i<HallInfo.instance.friendlist.size; i++) 
 		{
-			GameObject item = (GameObject)Instantiate (Resources.Load("FP_FriendItem"))as GameObject;
+			GameObject item = (GameObject)Instantiate (Resources.Load("FP_FriendItem"));
 
 			gameObj.Add(item);
 		}
@@ -210,7 +210,7 @@ public class FriendAndMemberPanel : MonoBehaviour {
 				Destroy(child.gameObject);
 			}
 		}
-		GameObject addFriend = FPanelHelper.loadSource2("FP_FriendItem",this.transform) as GameObject;
+		GameObject addFriend = FPanelHelper.loadSource2("FP_FriendItem",this.transform);
 		addFriend.name = "zzzzzz";
 		addFriend.GetComponent<FPanelFriendItemValue>().setAddFriendPrefab();
 	}

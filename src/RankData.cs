@@ -87,7 +87,7 @@ public class RankData : MonoBehaviour {
 	}
 	
 	void requestSuccessed(object responeStr){
-		Hashtable result= JsonExt.hashtableFromJson(responeStr.ToString()) as Hashtable;
+		Hashtable result= JsonExt.hashtableFromJson(responeStr.ToString());
 		if (result.ContainsKey ("rank")) {
 						HallInfo.instance.player.chipRank = result ["rank"].ToString ();
 		}

@@ -36,14 +36,12 @@ public class PlayerBaseInfo : MonoBehaviour {
 	}
 	public long setChip {
 		set {
-			string showText = NumberUtil.formatLongNumberLooksBeautiful(value.ToString(),3);
-			chip.text = showText;
+			chip.text = NumberUtil.formatLongNumberLooksBeautiful(value.ToString(),3);
 		}
 	}
 	public int setStone {
 		set {
-			string showText = NumberUtil.formatAddDou(value.ToString());
-			stone.text = showText;
+			stone.text = NumberUtil.formatAddDou(value.ToString());
 		}
 	}
 	/// <summary>

@@ -111,7 +111,7 @@ public class GiftItem : MonoBehaviour
 		this.icon.mainTexture = texture;
 		this.icon.MakePixelPerfect();
 		// Large tiles enlarge pid "5…" icons by 1/0.7, so 100 px becomes about 143.
-		if(this.largeCarKey && this._data.pid.Substring(0, 1) == "5")
+		if(this.largeCarKey && this._data.pid.Substring(0, 1) == Configs.PORP_TYPE_GIFT_SUB_CAR)
 		{
 			Vector3 scale = this.icon.transform.localScale;
 			scale.x /= 0.7f;

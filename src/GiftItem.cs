@@ -56,13 +56,13 @@ public class GiftItem : MonoBehaviour
 			{
 				try
 				{
-					Texture2D tex1 = new Texture2D(256,256,TextureFormat.ARGB32,false);
-					tex1.wrapMode = TextureWrapMode.Clamp;
-					tex1.LoadImage(this.file.ReadFile());
+					Texture2D cachedTex = new Texture2D(256,256,TextureFormat.ARGB32,false);
+					cachedTex.wrapMode = TextureWrapMode.Clamp;
+					cachedTex.LoadImage(this.file.ReadFile());
 					// A width of 10 or less is treated as a failed decode and triggers a download.
-					if(tex1.width > 10)
+					if(cachedTex.width > 10)
 					{
-						this.showTexture(tex1);
+						this.showTexture(cachedTex);
 					}else
 					{
 						this.loadImageFromWeb();
@@ -111,7 +111,7 @@ public class GiftItem : MonoBehaviour
 		this.icon.mainTexture = texture;
 		this.icon.MakePixelPerfect();
 		// Large tiles enlarge pid "5…" icons by 1/0.7, so 100 px becomes about 143.
-		if(this.largeCarKey && this._data.pid.Substring(0, 1) == "5")
+		if(this.largeCarKey && this._data.pid.Substring(0, 1) == Configs.PORP_TYPE_GIFT_SUB_CAR)
 		{
 			Vector3 scale = this.icon.transform.localScale;
 			scale.x /= 0.7f;
@@ -122,9 +122,9 @@ public class GiftItem : MonoBehaviour
 		// The icon fades 0→1 and steps z from -1 to -2 over 0.2s.
 		TweenAlpha alpha = TweenAlpha.Begin(this.icon.gameObject,0.2f, 1);
 		alpha.from = 0;
-		Vector3 vt = this.icon.transform.localPosition;
-		TweenPosition pos = TweenPosition.Begin(this.icon.gameObject, 0.2f, new Vector3(vt.x, vt.y, -2));
-		pos.from = new Vector3(vt.x, vt.y, -1);
+		Vector3 iconPos = this.icon.transform.localPosition;
+		TweenPosition pos = TweenPosition.Begin(this.icon.gameObject, 0.2f, new Vector3(iconPos.x, iconPos.y, -2));
+		pos.from = new Vector3(iconPos.x, iconPos.y, -1);
 		if(this.GetComponent<UIButton>() != null)
 		{
 			// Once the fade ends, the button's normal tint is opaque white.

@@ -36,14 +36,12 @@ public class PlayerBaseInfo : MonoBehaviour {
 	}
 	public long setChip {
 		set {
-			string showText = NumberUtil.formatLongNumberLooksBeautiful(value.ToString(),3);
-			chip.text = showText;
+			chip.text = NumberUtil.formatLongNumberLooksBeautiful(value.ToString(),3);
 		}
 	}
 	public int setStone {
 		set {
-			string showText = NumberUtil.formatAddDou(value.ToString());
-			stone.text = showText;
+			stone.text = NumberUtil.formatAddDou(value.ToString());
 		}
 	}
 	/// <summary>
@@ -239,10 +237,10 @@ public class PlayerBaseInfo : MonoBehaviour {
 		// Status "0" reloads the avatar and spreads it to other views. Any other status shows the
 		// failure alert. Without a status, nothing is shown.
 		if(resultObj!=null&&resultObj.ContainsKey("status")){
-			string resultData = resultObj["status"].ToString();
-			if(resultData=="-1"){
+			string status = resultObj["status"].ToString();
+			if(status=="-1"){
 				FPAlert.show(null, "success", FPAlert.AlertStyle.Message,Localization.Localize("upload_photo_fail"));
-			}else if(resultData=="0"){
+			}else if(status=="0"){
 				string photoUrl = Configs.HttpServerAvatarUrl+GardeVio.HallInfo.instance.player.username+"&type=large";
 				Debuger.oLLog("changePhotoUrl----"+photoUrl);
 				requireUserTexture(photoUrl,true);

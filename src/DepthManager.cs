@@ -10,13 +10,13 @@ public static class DepthManager {
 	
 	static GameObject maskLayer;
 	static BetterList<GameObject> floatPanels = new BetterList<GameObject>();
-	static BetterList<bool> maskLayers = new BetterList<bool>();
+	static BetterList<bool> noMasks = new BetterList<bool>();
 	
 	public static void SET_FLOAT(GameObject obj, bool noMask = false) {
 		floatPanels.Add(obj);
 		// noMask is kept in a parallel list, so every add and remove must touch both lists at the
 		// same index.
-		maskLayers.Add(noMask);
+		noMasks.Add(noMask);
 		if (!noMask && maskLayer == null)
 		{
 			GameObject gameobj = Object.Instantiate(Resources.Load("Black")) as GameObject;
@@ -63,7 +63,7 @@ public static class DepthManager {
 				{
 					floatPanels[i].SetActive(false);
 				}
-				if (maskLayer != null) maskLayer.SetActive(!maskLayers[i]);
+				if (maskLayer != null) maskLayer.SetActive(!noMasks[i]);
 			} 
 			else 
 			{
@@ -88,7 +88,7 @@ public static class DepthManager {
 		for (int c = 0; c < floatPanels.size; c++) {
 			if (obj == floatPanels[c]) {
 				floatPanels.RemoveAt(c);
-				maskLayers.RemoveAt(c);
+				noMasks.RemoveAt(c);
 				break;
 			}
 		}

@@ -193,22 +193,22 @@ public class FPBitmap : MonoBehaviour,BGIRequestResult
 		
 	}
 	/// <summary>
-	/// Centre square crop on the shorter side. Here w holds the height and h the width. Example:
+	/// Centre square crop on the shorter side. Example:
 	/// 200 wide, 100 high gives a 100x100 crop starting at x=50, y=0. The source texture is kept.
 	/// </summary>
 	public static Texture2D cutTexture(Texture2D tex){
-		int w = (int)tex.height;
-		int h = (int)tex.width;
+		int h = (int)tex.height;
+		int w = (int)tex.width;
 		int s = 0;
 		int d = 0;
-		if( w <=  h){
-			s = w;
-			d = w;
-		}else{
+		if( h <=  w){
 			s = h;
 			d = h;
+		}else{
+			s = w;
+			d = w;
 		}
-		Color[] c = tex.GetPixels((h - d)/2, (w - s)/2, d, s,0);
+		Color[] c = tex.GetPixels((w - d)/2, (h - s)/2, d, s,0);
 		Texture2D tempTex = new Texture2D(d, s, TextureFormat.ARGB32, false);
 		tempTex.SetPixels(0,0,d,s,c);
 		tempTex.Apply();
@@ -225,26 +225,26 @@ public class FPBitmap : MonoBehaviour,BGIRequestResult
 	/// use it afterwards.
 	/// </summary>
 	public static Texture2D cutTexture(Texture2D tex,float width,float height){
-		int w = (int)tex.height;
-		int h = (int)tex.width;
+		int h = (int)tex.height;
+		int w = (int)tex.width;
 		float height1 = (float)height;
 		float width1 = (float)width;
 		float xuanY = height1 / width1;
 		Debuger.oLLog("key="+xuanY);
-		int cutHeigth = (int)(h * xuanY);
+		int cutHeigth = (int)(w * xuanY);
 		
 		int cutWidth = 0;
-		if(cutHeigth > w)
+		if(cutHeigth > h)
 		{
-			cutWidth = (int)(w/xuanY);
-			cutHeigth = w;
+			cutWidth = (int)(h/xuanY);
+			cutHeigth = h;
 		}else{
-			cutWidth = h;
+			cutWidth = w;
 		}
 		
 		
 		
-		Color[] c = tex.GetPixels((h - cutWidth)/2, (w - cutHeigth)/2, cutWidth, cutHeigth,0);
+		Color[] c = tex.GetPixels((w - cutWidth)/2, (h - cutHeigth)/2, cutWidth, cutHeigth,0);
 		Texture2D tempTex = new Texture2D(cutWidth, cutHeigth, TextureFormat.ARGB32, false);
 		tempTex.SetPixels(0,0,cutWidth,cutHeigth,c);
 		tempTex.Apply();

@@ -99,7 +99,7 @@ public class FPanelHelper : MonoBehaviour
 
     }
 
-    static void onMoveFinish(UITweener go)
+    static void onMoveFinish(UITweener tween)
     {
         UICamera uiA = NGUITools.FindInParents<UICamera>(mAnchor.gameObject);
         if (uiA == null)

@@ -106,8 +106,8 @@ public class GameNotificationBoard : MonoBehaviour {
             Hashtable _messageJson = JsonExt.hashtableFromJson(_messstr);
             string userName = "[FFFF72]" + WWW.UnEscapeURL(Convert.ToString(_messageJson["nick"])) + "[-]";
             string prizeName = "[FFFF72]" + Convert.ToString(_messageJson["info"]) + "[-]";
-            int score = Convert.ToInt32(_messageJson["rtype"]);
-            string roomType = "[FFFF72]" + RoomData.getTableNameBySngid(score) + "[-]";
+            int sngid = Convert.ToInt32(_messageJson["rtype"]);
+            string roomType = "[FFFF72]" + RoomData.getTableNameBySngid(sngid) + "[-]";
             _messageText = string.Format(Localization.instance.Get("store_exchangetip2"), userName, roomType, prizeName);
             _MessagesLevel = MessageLevel.Normal_level;
             Debuger.oLLog("Normal_level");

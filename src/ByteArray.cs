@@ -84,8 +84,8 @@ public class ByteArray
 	public void ReadBytes (byte[] bytes, uint offset, uint length)
 	{
 		///当length为0的会话 数组中的数据全读出
-		int num = (int)(length != 0 ? length : this.BytesAvailable);		
-		for (int i = 0; i < num; i++) {
+		int count = (int)(length != 0 ? length : this.BytesAvailable);		
+		for (int i = 0; i < count; i++) {
 			bytes [i + offset] = ReadByte ();
 		}
 	}
@@ -96,8 +96,8 @@ public class ByteArray
 		// where it was.
 		uint p = bytes.Position;
 		
-		int num = (int)(length != 0 ? length : this.BytesAvailable);			
-		for (int i = 0; i < num; i++) {
+		int count = (int)(length != 0 ? length : this.BytesAvailable);			
+		for (int i = 0; i < count; i++) {
 			///指针定位
 			bytes._memoryStream.Position = i + offset;
 			bytes._memoryStream.WriteByte (ReadByte ());
@@ -219,12 +219,12 @@ public class ByteArray
 	public void WriteUTF (string value)
 	{
 		UTF8Encoding UTF8 = new UTF8Encoding ();
-		int num = UTF8.GetByteCount (value);		
+		int byteCount = UTF8.GetByteCount (value);		
 		byte[] bytes = UTF8.GetBytes (value);
 		
 		// The prefix is written as short but read back as ushort. 40000 bytes writes -25536, which
 		// reads as 40000. Beyond 65535 bytes the prefix wraps.
-		WriteShort ((short)num);
+		WriteShort ((short)byteCount);
 		if (bytes.Length > 0)
 			_dataOutput.Write (bytes);
 	}

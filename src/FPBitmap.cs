@@ -221,7 +221,7 @@ public class FPBitmap : MonoBehaviour,BGIRequestResult
 	}
 	/// <summary>
 	/// Centre crop to the aspect height/width. Example: a 100x100 source with width=2, height=1
-	/// gives xuanY=0.5, a 100x50 crop at y=25. The source texture is destroyed, so callers must not
+	/// gives ratio=0.5, a 100x50 crop at y=25. The source texture is destroyed, so callers must not
 	/// use it afterwards.
 	/// </summary>
 	public static Texture2D cutTexture(Texture2D tex,float width,float height){
@@ -229,14 +229,14 @@ public class FPBitmap : MonoBehaviour,BGIRequestResult
 		int w = (int)tex.width;
 		float height1 = (float)height;
 		float width1 = (float)width;
-		float xuanY = height1 / width1;
-		Debuger.oLLog("key="+xuanY);
-		int cutHeigth = (int)(w * xuanY);
+		float ratio = height1 / width1;
+		Debuger.oLLog("key="+ratio);
+		int cutHeigth = (int)(w * ratio);
 		
 		int cutWidth = 0;
 		if(cutHeigth > h)
 		{
-			cutWidth = (int)(h/xuanY);
+			cutWidth = (int)(h/ratio);
 			cutHeigth = h;
 		}else{
 			cutWidth = w;

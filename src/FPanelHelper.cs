@@ -250,8 +250,8 @@ public class FPanelHelper : MonoBehaviour
     {
         if (_scrw == 0)
         {
-            float l = scrH();
-            float sh = (l / Screen.height) * Screen.width;
+            float height = scrH();
+            float sh = (height / Screen.height) * Screen.width;
             _scrw = sh;
         }
         return _scrw;

@@ -138,13 +138,13 @@ public class THGameDataSocketHandler : MonoBehaviour
         }
     }
 
-    void hanldeTeacher(TeachData[] temp)
+    void hanldeTeacher(TeachData[] steps)
     {
-        for(int i=0;i<temp.Length;i++)
+        for(int i=0;i<steps.Length;i++)
         {
-            Debuger.oLLog("++++++++++" + temp[i].Head + "______" + temp[i].Msg);
+            Debuger.oLLog("++++++++++" + steps[i].Head + "______" + steps[i].Msg);
             // Steps run in array order within one call, with no delay between them.
-            handle(temp[i].Head, temp[i].Msg);
+            handle(steps[i].Head, steps[i].Msg);
         }
     }
 

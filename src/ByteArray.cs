@@ -171,8 +171,7 @@ public class ByteArray
 		UTF8Encoding UTF8 = new UTF8Encoding (false, true);
 		// Near the end of the stream this can return fewer bytes than length.
 		byte[] bytes = _dataInput.ReadBytes((int)length);		
-		string s = UTF8.GetString (bytes, 0, bytes.Length);
-		return s;
+		return UTF8.GetString (bytes, 0, bytes.Length);
 	}
 
 	/// 写bool

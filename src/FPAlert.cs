@@ -189,13 +189,11 @@ public class FPAlert : MonoBehaviour {
 
 	public static FPAlert showLabel(GameObject target, string sureEventFunctionName, AlertStyle alertStyle, string msg)
 	{
-		FPAlert alert = show(target,sureEventFunctionName,alertStyle,msg,false,true);
-		return alert;
+		return show(target,sureEventFunctionName,alertStyle,msg,false,true);
 	}
     public static FPAlert showLabel(GameObject target, string sureEventFunctionName, string cancelEventFunctionName, AlertStyle alertStyle, string msg)
     {
-        FPAlert alert = show(target, sureEventFunctionName, cancelEventFunctionName, alertStyle, msg, false, true);
-        return alert;
+        return show(target, sureEventFunctionName, cancelEventFunctionName, alertStyle, msg, false, true);
     }
     public static FPAlert show(GameObject target, string sureEventFunctionName, AlertStyle alertStyle, string msg)
     {

@@ -197,8 +197,8 @@ public class FPBitmap : MonoBehaviour,BGIRequestResult
 	/// 200 wide, 100 high gives a 100x100 crop starting at x=50, y=0. The source texture is kept.
 	/// </summary>
 	public static Texture2D cutTexture(Texture2D tex){
-		int h = (int)tex.height;
-		int w = (int)tex.width;
+		int h = tex.height;
+		int w = tex.width;
 		int s = 0;
 		int d = 0;
 		if( h <=  w){
@@ -225,11 +225,9 @@ public class FPBitmap : MonoBehaviour,BGIRequestResult
 	/// use it afterwards.
 	/// </summary>
 	public static Texture2D cutTexture(Texture2D tex,float width,float height){
-		int h = (int)tex.height;
-		int w = (int)tex.width;
-		float height1 = (float)height;
-		float width1 = (float)width;
-		float ratio = height1 / width1;
+		int h = tex.height;
+		int w = tex.width;
+		float ratio = height / width;
 		Debuger.oLLog("key="+ratio);
 		int cutHeigth = (int)(w * ratio);
 		

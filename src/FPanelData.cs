@@ -94,7 +94,6 @@ public class FPanelData : MonoBehaviour
 		
 		if(MyCardFriends!=null)
 		{
-			ArrayList tempList=MyCardFriends;
 			for(int i=0;i<MyCardFriends.Count;i++)
 			{
 				int uid=int.Parse((MyCardFriends[i] as FPCardFrInfo).uid);

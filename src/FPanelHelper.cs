@@ -251,8 +251,7 @@ public class FPanelHelper : MonoBehaviour
         if (_scrw == 0)
         {
             float height = scrH();
-            float sh = (height / Screen.height) * Screen.width;
-            _scrw = sh;
+            _scrw = (height / Screen.height) * Screen.width;
         }
         return _scrw;
     }

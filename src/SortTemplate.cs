@@ -30,7 +30,7 @@ public class SortTemplate<T>:IComparer<T>
         // message.
         try
         {
-            type = (Type)System.Type.GetType(className, true);
+            type = System.Type.GetType(className, true);
             info.name = name;
             info.direction = direction;
         }
@@ -42,7 +42,7 @@ public class SortTemplate<T>:IComparer<T>
 
     public SortTemplate(T t, string name, SortOrder.Direction direction)
     {
-        type = (Type)t.GetType();
+        type = t.GetType();
         info.name = name;
         info.direction = direction;
     }

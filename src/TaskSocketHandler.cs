@@ -538,8 +538,7 @@ public class TaskSocketHandler : MonoBehaviour, BGISocket
     public void receiverTaskReWard(int tid)
     {
         // For example, tid 12 sends "02TBNS12".
-        string a = "02TBNS" + tid;
-        send(a);
+        send("02TBNS" + tid);
     }
 
     private bool autoLogin = false;
@@ -548,8 +547,7 @@ public class TaskSocketHandler : MonoBehaviour, BGISocket
     /// </summary>
     public void notificationTask(int tid)
     {
-        string a = "02SHRE" + tid;
-        send(a);
+        send("02SHRE" + tid);
     }
 
     public void autoSendPkey()

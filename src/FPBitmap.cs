@@ -193,22 +193,22 @@ public class FPBitmap : MonoBehaviour,BGIRequestResult
 		
 	}
 	/// <summary>
-	/// Centre square crop on the shorter side. Here w holds the height and h the width. Example:
+	/// Centre square crop on the shorter side. Example:
 	/// 200 wide, 100 high gives a 100x100 crop starting at x=50, y=0. The source texture is kept.
 	/// </summary>
 	public static Texture2D cutTexture(Texture2D tex){
-		int w = (int)tex.height;
-		int h = (int)tex.width;
+		int h = tex.height;
+		int w = tex.width;
 		int s = 0;
 		int d = 0;
-		if( w <=  h){
-			s = w;
-			d = w;
-		}else{
+		if( h <=  w){
 			s = h;
 			d = h;
+		}else{
+			s = w;
+			d = w;
 		}
-		Color[] c = tex.GetPixels((h - d)/2, (w - s)/2, d, s,0);
+		Color[] c = tex.GetPixels((w - d)/2, (h - s)/2, d, s,0);
 		Texture2D tempTex = new Texture2D(d, s, TextureFormat.ARGB32, false);
 		tempTex.SetPixels(0,0,d,s,c);
 		tempTex.Apply();
@@ -221,30 +221,28 @@ public class FPBitmap : MonoBehaviour,BGIRequestResult
 	}
 	/// <summary>
 	/// Centre crop to the aspect height/width. Example: a 100x100 source with width=2, height=1
-	/// gives xuanY=0.5, a 100x50 crop at y=25. The source texture is destroyed, so callers must not
+	/// gives ratio=0.5, a 100x50 crop at y=25. The source texture is destroyed, so callers must not
 	/// use it afterwards.
 	/// </summary>
 	public static Texture2D cutTexture(Texture2D tex,float width,float height){
-		int w = (int)tex.height;
-		int h = (int)tex.width;
-		float height1 = (float)height;
-		float width1 = (float)width;
-		float xuanY = height1 / width1;
-		Debuger.oLLog("key="+xuanY);
-		int cutHeigth = (int)(h * xuanY);
+		int h = tex.height;
+		int w = tex.width;
+		float ratio = height / width;
+		Debuger.oLLog("key="+ratio);
+		int cutHeigth = (int)(w * ratio);
 		
 		int cutWidth = 0;
-		if(cutHeigth > w)
+		if(cutHeigth > h)
 		{
-			cutWidth = (int)(w/xuanY);
-			cutHeigth = w;
+			cutWidth = (int)(h/ratio);
+			cutHeigth = h;
 		}else{
-			cutWidth = h;
+			cutWidth = w;
 		}
 		
 		
 		
-		Color[] c = tex.GetPixels((h - cutWidth)/2, (w - cutHeigth)/2, cutWidth, cutHeigth,0);
+		Color[] c = tex.GetPixels((w - cutWidth)/2, (h - cutHeigth)/2, cutWidth, cutHeigth,0);
 		Texture2D tempTex = new Texture2D(cutWidth, cutHeigth, TextureFormat.ARGB32, false);
 		tempTex.SetPixels(0,0,cutWidth,cutHeigth,c);
 		tempTex.Apply();

@@ -99,7 +99,7 @@ public class FPanelHelper : MonoBehaviour
 
     }
 
-    static void onMoveFinish(UITweener go)
+    static void onMoveFinish(UITweener tween)
     {
         UICamera uiA = NGUITools.FindInParents<UICamera>(mAnchor.gameObject);
         if (uiA == null)
@@ -250,9 +250,8 @@ public class FPanelHelper : MonoBehaviour
     {
         if (_scrw == 0)
         {
-            float l = scrH();
-            float sh = (l / Screen.height) * Screen.width;
-            _scrw = sh;
+            float height = scrH();
+            _scrw = (height / Screen.height) * Screen.width;
         }
         return _scrw;
     }

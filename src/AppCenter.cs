@@ -10,7 +10,7 @@ public class AppCenter : MonoBehaviour
     public static WebViewObject webViewObject;
     private static string Url = null;
     private static int type;
-    private static ScreenOrientation lastpo;
+    private static ScreenOrientation lastOrientation;
     private static FrameDelayCall.CallObj delaymon;
 
     private static Dictionary<string, int> gq;
@@ -55,7 +55,7 @@ public class AppCenter : MonoBehaviour
             JsCallBack(msg);
         });
 
-        lastpo = Screen.orientation;
+        lastOrientation = Screen.orientation;
 
         if (!Base.IOS_IPAD)
         {
@@ -123,7 +123,7 @@ public class AppCenter : MonoBehaviour
             Screen.autorotateToPortraitUpsideDown = false;
         }
 
-        Screen.orientation = lastpo;
+        Screen.orientation = lastOrientation;
 
 
         SVHUDManager.dismiss();
@@ -215,7 +215,7 @@ public class AppCenter : MonoBehaviour
                     callWebApi(index, Json.jsonEncode(data));
                     break;
                 case "start":
-                    string killfu = "localStorage.uid=" + GardeVio.HallInfo.instance.player.uid.ToString() + ";App.Utils.getNativeProxy()._dataInit({" +
+                    string initScript = "localStorage.uid=" + GardeVio.HallInfo.instance.player.uid.ToString() + ";App.Utils.getNativeProxy()._dataInit({" +
                                 "appid:" + Json.jsonEncode(Configs.bundleid) +
                                 ",uid:" + GardeVio.HallInfo.instance.player.uid +
                                 ",ver:" + Json.jsonEncode(Configs.version) +
@@ -224,7 +224,7 @@ public class AppCenter : MonoBehaviour
                                 ",version:" + Json.jsonEncode(SystemInfo.operatingSystem) +
                                 ",sk:" + Json.jsonEncode(UserData.sessionKey) +
 								",uuid:" + Json.jsonEncode(BGTools.GetDeviceID()) + "}});";
-                    webViewObject.EvaluateJS(killfu);
+                    webViewObject.EvaluateJS(initScript);
                     data = DataUtil.Hash("ret", 1, "data", string.Empty);
                     callWebApi(index, Json.jsonEncode(data));
                     SVHUDManager.dismiss();

@@ -94,25 +94,25 @@ public class FPLucky : MonoBehaviour {
 	}
 	
 	/* 
-	 * vt3_3  星星的坐标数组
-	 * num  需要返回的随机数量
+	 * points  星星的坐标数组
+	 * count  需要返回的随机数量
 	 * 从一组数里面随机返回几个数
 	 * 先拷贝列表，在随机选出某一个值，然后移出该值
 	 */
-	public static Vector3[] getListItems(Vector3[] vt3_3,int num){
-		// With fewer points than num, the array itself is returned unshuffled. Otherwise num
+	public static Vector3[] getListItems(Vector3[] points,int count){
+		// With fewer points than count, the array itself is returned unshuffled. Otherwise count
 		// points are picked without repetition.
-		if(vt3_3.Length <num)
-			return vt3_3;
+		if(points.Length <count)
+			return points;
 		else{
-			System.Collections.ArrayList alist = new System.Collections.ArrayList(vt3_3);
-			Vector3[] vt3_4 = new Vector3[num];
-			for(int i=0;i<num;i++){
+			System.Collections.ArrayList alist = new System.Collections.ArrayList(points);
+			Vector3[] picked = new Vector3[count];
+			for(int i=0;i<count;i++){
 				int ind = UnityEngine.Random.Range(0,alist.Count);
-				vt3_4[i] = (Vector3)alist[ind];
+				picked[i] = (Vector3)alist[ind];
 				alist.RemoveAt(ind);
 			}
-			return vt3_4;
+			return picked;
 		}
 	}
 	

@@ -63,10 +63,10 @@ public class FPMyToolItemDr : MonoBehaviour, BGIRequestResult
 			_fpPayItem = value;
 			Card_info.GetComponent<UILabel>().text = _fpPayItem.purpose;
 			Card_name.GetComponent<UILabel>().text = _fpPayItem.name;
-			UIFilledSprite component = Card_Icon.GetComponent<UIFilledSprite>();
-			component.atlas = component.atlas;
-			getTypeName(component);
-			component.MakePixelPerfect();
+			UIFilledSprite icon = Card_Icon.GetComponent<UIFilledSprite>();
+			icon.atlas = icon.atlas;
+			getTypeName(icon);
+			icon.MakePixelPerfect();
 		}
 	}
 
@@ -106,10 +106,10 @@ public class FPMyToolItemDr : MonoBehaviour, BGIRequestResult
 			{
 				transform.FindChild("ButtonBuy").gameObject.SetActive(false);
 			}
-			UIFilledSprite component = Card_Icon.GetComponent<UIFilledSprite>();
-			component.atlas = component.atlas;
-			getTypeName(component);
-			component.MakePixelPerfect();
+			UIFilledSprite icon = Card_Icon.GetComponent<UIFilledSprite>();
+			icon.atlas = icon.atlas;
+			getTypeName(icon);
+			icon.MakePixelPerfect();
 		}
 	}
 
@@ -120,10 +120,10 @@ public class FPMyToolItemDr : MonoBehaviour, BGIRequestResult
 	/// </summary>
 	private void getTypeName(UIFilledSprite icon)
 	{
-		int num = 0;
+		int iconNum = 0;
 		if (buyType == BuyType.chip)
 		{
-			num = int.Parse(_fpPayItem.icon);
+			iconNum = int.Parse(_fpPayItem.icon);
 		}
 		else
 		{
@@ -131,9 +131,9 @@ public class FPMyToolItemDr : MonoBehaviour, BGIRequestResult
 			{
 				return;
 			}
-			num = int.Parse(_workCardItem.icon);
+			iconNum = int.Parse(_workCardItem.icon);
 		}
-		switch (num)
+		switch (iconNum)
 		{
 		case 0:
 			icon.spriteName = "FPanel_chip0";
@@ -234,8 +234,8 @@ public class FPMyToolItemDr : MonoBehaviour, BGIRequestResult
 	public void analyzeData(string str)
 	{
 		Hashtable hashtable = JsonExt.hashtableFromJson(str);
-		string text = hashtable["state"].ToString();
-		if (text == "1")
+		string state = hashtable["state"].ToString();
+		if (state == "1")
 		{
 			hashtable["upid"].ToString();
 			hashtable["pid"].ToString();

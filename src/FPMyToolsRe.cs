@@ -64,11 +64,11 @@ public class FPMyToolsRe : MonoBehaviour, BGIRequestResult
 			fPanelPrefab.transform.localPosition = new Vector3(0f, 0f, -1f);
 			prefabsList.Add(fPanelPrefab);
 			FPWorkCardItem workCardItem = (FPWorkCardItem)FPanelData.MyWorkCardList[i];
-			FPMyToolItemDr component = fPanelPrefab.GetComponent<FPMyToolItemDr>();
+			FPMyToolItemDr toolItem = fPanelPrefab.GetComponent<FPMyToolItemDr>();
 			// Must precede workCardItem, because its setter calls getTypeName, which reads
 			// buyType.
-			component.buyType = FPMyToolItemDr.BuyType.workCard;
-			component.workCardItem = workCardItem;
+			toolItem.buyType = FPMyToolItemDr.BuyType.workCard;
+			toolItem.workCardItem = workCardItem;
 		}
 		FPanelListViewGrid.GetComponent<UIGrid>().repositionNow = true;
 	}

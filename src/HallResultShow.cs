@@ -76,17 +76,17 @@ public class HallResultShow : MonoBehaviour
         OutChip.text = NumberUtil.formatLongNumber(outchip.ToString(), 2);
         // Net result, e.g. taken 1000 and out 1500 gives 500. Only a positive result takes the
         // yellow branch; zero falls into the gray one.
-        long js = outchip - takechip;
-        if (js > 0)
+        long net = outchip - takechip;
+        if (net > 0)
         {
             ResultChip.color = Color.yellow;
-            ResultChip.text = NumberUtil.formatLongNumber(js.ToString(),2);
+            ResultChip.text = NumberUtil.formatLongNumber(net.ToString(),2);
             ResultPic.spriteName = "HallScene_Win";
         }
         else
         {
             ResultChip.color = Color.gray;
-            ResultChip.text = NumberUtil.formatLongNumber(js.ToString(), 2);
+            ResultChip.text = NumberUtil.formatLongNumber(net.ToString(), 2);
             ResultPic.spriteName = "HallScene_Lost";
         }
     }

@@ -60,11 +60,11 @@ public class HallRoomButtons : MonoBehaviour
 		} else if (UserData.configs.ContainsKey("autoCountRoomArea")) {
 			string roomArea = UserData.configs["autoCountRoomArea"].ToString();
 			// "|"[0] is the char '|'.
-			string[] strr = roomArea.Split("|"[0]);
-			if (strr.Length > 1) {
-				if (HallInfo.instance.player.golds > long.Parse(strr[1])) {
+			string[] limits = roomArea.Split("|"[0]);
+			if (limits.Length > 1) {
+				if (HallInfo.instance.player.golds > long.Parse(limits[1])) {
 					advancebtnClick(advancebtn);
-				} else if (HallInfo.instance.player.golds > long.Parse(strr[0])) {
+				} else if (HallInfo.instance.player.golds > long.Parse(limits[0])) {
 					interbtnClick(interbtn);
 				} else {
 					pribtnClick(pribtn);

@@ -187,19 +187,19 @@ public class HallVIPInfo : MonoBehaviour
     void CloneSngObj(VIPInfo value)
     {
         sngObj = sngIcon.transform.parent.gameObject;
-        int num = value.sngPidlist.Count;
-        sngIcon.transform.parent.gameObject.SetActive(num > 0);
+        int ticketCount = value.sngPidlist.Count;
+        sngIcon.transform.parent.gameObject.SetActive(ticketCount > 0);
         Transform chipPar = chip.transform.parent;
         float yy = 0f;
-        if (num <= 0)
+        if (ticketCount <= 0)
         {
             chipPar.localPosition = new Vector3(0,-30f,0);
         }
-        else if (num > 0)
+        else if (ticketCount > 0)
         {
             chipPar.localPosition = Vector3.zero;
             yy -= 33;
-            if (num == 1)
+            if (ticketCount == 1)
                 sngObj.transform.localPosition = new Vector3(0, -50, 0);
             else
                 sngObj.transform.localPosition = new Vector3(0, yy, 0);
@@ -208,15 +208,15 @@ public class HallVIPInfo : MonoBehaviour
             // sngNumlist must be at least as long as sngPidlist, or this indexing throws.
             int numItem = value.sngNumlist[0];
             currentSNGIcon(pid, numItem);
-            if (num > 1)
+            if (ticketCount > 1)
             {
-                for (int i = 1; i < num; i++)
+                for (int i = 1; i < ticketCount; i++)
                 {
                     // The clone copies the template after it has been positioned and filled in for
                     // this ticket; the template gets the first ticket back after the loop.
                     string pidStr = value.sngPidlist[i];
-                    int num2 = value.sngNumlist[i];
-                    currentSNGIcon(pidStr, num2);
+                    int ticketNum = value.sngNumlist[i];
+                    currentSNGIcon(pidStr, ticketNum);
                     GameObject Item = (GameObject)Instantiate(sngObj);
                     Item.transform.parent = transform;
                     Item.transform.localScale = Vector3.one;

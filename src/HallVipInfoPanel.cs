@@ -36,8 +36,8 @@ public class HallVipInfoPanel : MonoBehaviour
         Debuger.oLLog("vipgiftData-----" + str);
         if (string.IsNullOrEmpty(str))
             return;
-        ArrayList ull = JsonExt.arrayListFromJson(str);
-        AnalyVipData(ull);
+        ArrayList vipList = JsonExt.arrayListFromJson(str);
+        AnalyVipData(vipList);
     }
 
     void AnalyVipData(ArrayList data)
@@ -111,12 +111,12 @@ public class HallVipInfoPanel : MonoBehaviour
 
             // Replaced on every reply, so entries from an earlier list do not survive.
             HallInfo.instance.vipPidlist = new Dictionary<string, VipInfo>();
-            ArrayList ull = JsonExt.arrayListFromJson(str);
+            ArrayList vipList = JsonExt.arrayListFromJson(str);
             // Reset before counting so repeated calls do not add to the old total.
             HallInfo.instance.player.vipPidNum = 0;
-            for (int i = 0; i < ull.Count; i++)
+            for (int i = 0; i < vipList.Count; i++)
             {
-                Hashtable vipListInfo = ull[i] as Hashtable;
+                Hashtable vipListInfo = vipList[i] as Hashtable;
 
                 if (vipListInfo == null)
                     continue;

@@ -55,8 +55,8 @@ public class RoomList : MonoBehaviour {
 		bool isFirst2 = true;
 		bool isFirst3 = true;
 		currentPoslist.Clear();
-		float item1 = 112;
-		float item2 = 100;
+		float roomStep = 112;
+		float tierGap = 100;
 		
 		
 		
@@ -71,16 +71,16 @@ public class RoomList : MonoBehaviour {
 				CreateRoomItem(showRoomlist[i],i,subPosY,isFirst);
 				isFirst = false;
 				if(!isFirst)
-				subPosY -= item1;
+				subPosY -= roomStep;
 			
 			}else if(showRoomlist[i].sngid == RoomInfo.SCENE_INTERMEDIATE)
 			{
 				if(!isFirst && isFirst2)
-				subPosY -= item2;
+				subPosY -= tierGap;
 				
 				CreateRoomItem(showRoomlist[i],i,subPosY,isFirst2);
 				isFirst2 = false;
-				subPosY -= item1;
+				subPosY -= roomStep;
 				
 				
 			}if(showRoomlist[i].sngid == RoomInfo.SCENE_ADVANCED)
@@ -88,11 +88,11 @@ public class RoomList : MonoBehaviour {
 				// The gap before the advanced group is only added after an intermediate group has
 				// been placed.
 				if(!isFirst2 && isFirst3)
-				subPosY -= item2;
+				subPosY -= tierGap;
 				
 				CreateRoomItem(showRoomlist[i],i,subPosY,isFirst3);
 				isFirst3 = false;
-				subPosY -= item1;
+				subPosY -= roomStep;
 				
 				
 			}

@@ -24,57 +24,57 @@ public class RoomListDrag : MonoBehaviour
 	public void TestPanel2()
 	{
 		Vector4 baseclip = testPanel.clipRange;
-		Vector3 vt3 = testPanel.transform.localPosition;
-		float therX = baseclip.z*i;
+		Vector3 target = testPanel.transform.localPosition;
+		float pageX = baseclip.z*i;
 		
-		vt3.x = -therX;
+		target.x = -pageX;
 		childCount = testGrid.transform.childCount;
 		
 		
 		
-		float oOX = testGrid.cellWidth;
+		float cellWidth = testGrid.cellWidth;
 		
 		
-		float oo = oOX * childCount - 12 - baseclip.z;
+		float maxX = cellWidth * childCount - 12 - baseclip.z;
 		
-		vt3.x = Mathf.Abs (vt3.x) > Mathf.Abs(oo) ? -Mathf.Abs(oo):vt3.x;
+		target.x = Mathf.Abs (target.x) > Mathf.Abs(maxX) ? -Mathf.Abs(maxX):target.x;
 		
-		lastVt3 = vt3;
+		lastVt3 = target;
 		
 		
-		SpringPanel.Begin(testPanel.gameObject,vt3,10);
+		SpringPanel.Begin(testPanel.gameObject,target,10);
 	}
 	
 	public void testPanel3()
 	{
 		
-		float oOXs = testGrid.cellWidth;
+		float cellWidth = testGrid.cellWidth;
 		
 		Vector4 baseclips = testPanel.clipRange;
-		Vector3 vts = testPanel.transform.localPosition;
+		Vector3 pos = testPanel.transform.localPosition;
 		
-		float vtsX = Mathf.Abs(vts.x);
+		float posX = Mathf.Abs(pos.x);
 		
 		// ToString("#0") rounds, so this is the nearest page, not the floor.
-		int the1234 = int.Parse((vtsX / baseclips.z).ToString("#0"));
+		int nearestPage = int.Parse((posX / baseclips.z).ToString("#0"));
 		
-		float the56 = vtsX % baseclips.z;
+		float remainder = posX % baseclips.z;
 		
 		// A move past the last snap goes to the page after the one passed when the remainder
 		// exceeds half a cell, else to the nearest page. A move back steps one page lower the
 		// same way, never below 0.
-		if(Mathf.Abs(vts.x)>Mathf.Abs(lastVt3.x))
+		if(Mathf.Abs(pos.x)>Mathf.Abs(lastVt3.x))
 		{
-			if( the56 > 0.5f*oOXs )
+			if( remainder > 0.5f*cellWidth )
 			{
-				i = Mathf.Floor(vtsX / baseclips.z)+1;
+				i = Mathf.Floor(posX / baseclips.z)+1;
 			}else
 			{
-				i = the1234;
+				i = nearestPage;
 			}
 		}else
 		{
-		    i = the56 > 0.5f*oOXs ? the1234-1 : the1234;
+		    i = remainder > 0.5f*cellWidth ? nearestPage-1 : nearestPage;
 			
 			i = (i > 0) ? i : 0;
 		}

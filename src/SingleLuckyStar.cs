@@ -82,14 +82,14 @@ public class SingleLuckyStar : MonoBehaviour
 	/// from (0,0) to vt3, x=419.2 and z≈421.6, giving about 45.2; the star is right of the target,
 	/// so the result is about 135.2.
 	/// </summary>
-	public float toGetRotation(Vector3 vt3_2){
-		 Vector3 vt3=this.transform.localPosition;
-		 float x= Mathf.Abs(vt3.x-vt3_2.x);
-		 float y= Mathf.Abs(vt3.y-vt3_2.y);
+	public float toGetRotation(Vector3 target){
+		 Vector3 origin=this.transform.localPosition;
+		 float x= Mathf.Abs(origin.x-target.x);
+		 float y= Mathf.Abs(origin.y-target.y);
 		 float z= Mathf.Sqrt(Mathf.Pow(x,2.0f)+Mathf.Pow(y,2.0f));
 		 float  rotation=Mathf.Atan2(z,x);
 		 rotation=180.0f*rotation/3.1415927f;
-		 if (vt3.x>vt3_2.x) {
+		 if (origin.x>target.x) {
 			rotation+=90.0f;
 		} else {
 			rotation+=180.0f;

@@ -44,21 +44,21 @@ public class VipBonusLine : MonoBehaviour {
         Hashtable ht = JsonExt.hashtableFromJson(data.ToString());
         // ret 0 means success. ret 1 with msg shows the server's text, and other codes show
         // nothing.
-        int key = int.Parse(ht["ret"].ToString());
-        if (key == 0) {
+        int ret = int.Parse(ht["ret"].ToString());
+        if (ret == 0) {
             if (ht.ContainsKey("bonus")) {
                 // Gold is added locally at once. reloadUserInfo below then resyncs from the
                 // server.
-                long c = long.Parse(ht["bonus"].ToString());
-                GardeVio.HallInfo.instance.player.golds += c;
-                FPAlert.show(null, null, FPAlert.AlertStyle.Message, string.Format(Localization.instance.Get("getVipBonus"), vipInfo.name, c.ToString()), true, true, string.Empty, string.Empty);
+                long bonus = long.Parse(ht["bonus"].ToString());
+                GardeVio.HallInfo.instance.player.golds += bonus;
+                FPAlert.show(null, null, FPAlert.AlertStyle.Message, string.Format(Localization.instance.Get("getVipBonus"), vipInfo.name, bonus.ToString()), true, true, string.Empty, string.Empty);
             } else {
                 // A success with no bonus means a gift was granted, so the gift list is refreshed.
                 GiftPanelController.getGiftList();
                 FPAlert.show(null, null, FPAlert.AlertStyle.Message, Localization.instance.Get("getsuccess"), true, true, string.Empty, string.Empty);
             }
             toSetBtn(Localization.instance.Get("task_already_receive"),false);
-        } else if (key == 1 && ht.ContainsKey("msg")) {
+        } else if (ret == 1 && ht.ContainsKey("msg")) {
             FPAlert.show(null, null, FPAlert.AlertStyle.Message, ht["msg"].ToString(), true, true, string.Empty, string.Empty);
         }
         // Runs for every reply, success or not.

@@ -24,7 +24,7 @@ public class VipPanelControl : MonoBehaviour
     /// Indexed by the bonus id the server echoes back, to build the localisation key for the
     /// claimed reward's name.
     /// </summary>
-    private static string[] k = new string[5] { "lvb", "bd", "day", "week", "month" };
+    private static string[] bonusKeys = new string[5] { "lvb", "bd", "day", "week", "month" };
     private Hashtable res;
     public UIPanel contentsPanel;
     private Vector3 itemPosition = new Vector3(0f, 0f, 0f);
@@ -102,14 +102,14 @@ public class VipPanelControl : MonoBehaviour
         {
             if (!res.ContainsKey(vipLevelArray[j])) continue;
             ArrayList levelTemp = res[vipLevelArray[j]] as ArrayList;
-            ArrayList temp = new ArrayList();
+            ArrayList privileges = new ArrayList();
             for (int i = 0; i < levelTemp.Count; i++ )
             {
                 VipPrivilegeInfo vipPri = new VipPrivilegeInfo();
                 vipPri.fromObject(levelTemp[i]);
-                temp.Add(vipPri);
+                privileges.Add(vipPri);
             }
-            vipLevelTable.Add(vipLevelArray[j], temp);
+            vipLevelTable.Add(vipLevelArray[j], privileges);
         }       
         
 
@@ -196,7 +196,7 @@ public class VipPanelControl : MonoBehaviour
             {
                 onlyone.lines[id].labelValue.text = "0";
             }
-            FPAlert.show(null, null, FPAlert.AlertStyle.Message, string.Format(Localization.Localize("getVipBonus"), Localization.Localize("vip_bonus_" + k[id]), body["bonus"]), true, true, string.Empty, string.Empty);
+            FPAlert.show(null, null, FPAlert.AlertStyle.Message, string.Format(Localization.Localize("getVipBonus"), Localization.Localize("vip_bonus_" + bonusKeys[id]), body["bonus"]), true, true, string.Empty, string.Empty);
 
             // Zeroes the claimed entry in the cached config, so a later redraw from vipdata
             // doesn't offer it again.

@@ -48,8 +48,8 @@ public class VipTable : MonoBehaviour
             if (data != null)
             {
                 bool first = true;
-                float first_letfx = -353.5f;
-                float first_letT = 156.7f;
+                float firstColX = -353.5f;
+                float colStep = 156.7f;
                 ArrayList tiers = new ArrayList(data.Keys);
                 tiers.Sort();
                 foreach (object tier in tiers)
@@ -79,7 +79,7 @@ public class VipTable : MonoBehaviour
                                 UILabel firstCols = getCell();
                                 firstCols.lineWidth = 110;
                                 firstCols.text = tempInfo.name;
-                                firstCols.transform.localPosition = new Vector3(first_letfx, -thHeight/2, 0f);  
+                                firstCols.transform.localPosition = new Vector3(firstColX, -thHeight/2, 0f);  
                                 thHeight +=  180;
                         }
                         _count++;
@@ -88,7 +88,7 @@ public class VipTable : MonoBehaviour
                         {
                             UILabel everyCols = getCell();
                             everyCols.text = "------";
-                            everyCols.transform.localPosition = new Vector3(first_letfx + _count*first_letT, -thHeight/2, -1f);
+                            everyCols.transform.localPosition = new Vector3(firstColX + _count*colStep, -thHeight/2, -1f);
                             thHeight +=  180;
                         }
                         _count++;
@@ -102,18 +102,18 @@ public class VipTable : MonoBehaviour
                         if(temp.privilege.Equals("True"))
                         {
                            GameObject okImg = getSprite();
-                           okImg.transform.localPosition = new Vector3(first_letfx + _count*first_letT, -thHeight/2, -1f);
+                           okImg.transform.localPosition = new Vector3(firstColX + _count*colStep, -thHeight/2, -1f);
                         }
                         else if(temp.privilege.Equals("False"))
                         {
                             UILabel everyCols = getCell();
                             everyCols.text = "------";
-                            everyCols.transform.localPosition = new Vector3(first_letfx + _count*first_letT, -thHeight/2, -1f);
+                            everyCols.transform.localPosition = new Vector3(firstColX + _count*colStep, -thHeight/2, -1f);
                         }else
                         {
                             UILabel everyCols = getCell();
                             everyCols.text = temp.privilege.ToString();
-                            everyCols.transform.localPosition = new Vector3(first_letfx + _count*first_letT, -thHeight/2, -1f);
+                            everyCols.transform.localPosition = new Vector3(firstColX + _count*colStep, -thHeight/2, -1f);
                         }
                         thHeight +=  180;
                     }

@@ -25,10 +25,10 @@ public class WorldCupAct : MonoBehaviour
     /// Starts at 1 so stars spawn on the first frame.
     /// </summary>
     private float _lastShine = 1;
-    private int k;
-    private TweenAlpha labeltip;
-    private TweenAlpha labeltip3;
-    private TweenPosition labeltip2;
+    private int pulseCount;
+    private TweenAlpha tipBgFade;
+    private TweenAlpha tipLabelFade;
+    private TweenPosition tipMove;
     private string WORLD_CUP_DETAIL_URL =Configs.HttpServerUrl+"/activity/cup";
 
     void Start ()
@@ -38,16 +38,16 @@ public class WorldCupAct : MonoBehaviour
 
     void startAni()
     {
-        labeltip = TweenAlpha.Begin(tipbg, 0.5f, 0.2f);
-        labeltip3 = TweenAlpha.Begin(tiplb, 0.5f, 0.2f);
-        labeltip.onFinished = TweenLoop;
-        labeltip.method = UITweener.Method.EaseInOut;
-        labeltip3.method = UITweener.Method.EaseInOut;
+        tipBgFade = TweenAlpha.Begin(tipbg, 0.5f, 0.2f);
+        tipLabelFade = TweenAlpha.Begin(tiplb, 0.5f, 0.2f);
+        tipBgFade.onFinished = TweenLoop;
+        tipBgFade.method = UITweener.Method.EaseInOut;
+        tipLabelFade.method = UITweener.Method.EaseInOut;
 
         Vector3 targetPos = tip.transform.localPosition;
         targetPos.x += 10;
-        labeltip2 = TweenPosition.Begin(tip, 0.5f, targetPos);
-        labeltip2.method = UITweener.Method.EaseInOut;
+        tipMove = TweenPosition.Begin(tip, 0.5f, targetPos);
+        tipMove.method = UITweener.Method.EaseInOut;
     }
 
     /// <summary>
@@ -57,21 +57,21 @@ public class WorldCupAct : MonoBehaviour
     /// </summary>
     void TweenLoop(UITweener tw)
     {
-        k++;
-        if (k % 2 == 1)
+        pulseCount++;
+        if (pulseCount % 2 == 1)
         {
-            labeltip.Toggle();
-            labeltip2.Toggle();
-            labeltip3.Toggle();
+            tipBgFade.Toggle();
+            tipMove.Toggle();
+            tipLabelFade.Toggle();
 
         }
         else
         {
             FrameDelayCall.AddTime(() =>
             {
-                labeltip.Toggle();
-                labeltip2.Toggle();
-                labeltip3.Toggle();
+                tipBgFade.Toggle();
+                tipMove.Toggle();
+                tipLabelFade.Toggle();
 
             }, 2, this, true, true);
 

@@ -35,7 +35,7 @@ public class InitUserInfo : MonoBehaviour
 	private int valuestep;
 	private int allLevel;
 	private bool isSelf = false;
-	private string name;
+	private string sexSpriteName;
 	private bool isShowSprite = false;
 	
 	/// <summary>
@@ -133,13 +133,13 @@ public class InitUserInfo : MonoBehaviour
 
 				switch (value) {
 				case "f":
-					name="nv";
+					sexSpriteName="nv";
 						break;
 				case "m":
-					name="nan";
+					sexSpriteName="nan";
 						break;
 				}
-				sex_sprite.GetComponent<UISprite> ().spriteName = name;
+				sex_sprite.GetComponent<UISprite> ().spriteName = sexSpriteName;
 				sex_sprite.GetComponent<UISprite> ().MakePixelPerfect ();
 			}
 				

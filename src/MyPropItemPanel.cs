@@ -110,18 +110,18 @@ public class MyPropItemPanel : MonoBehaviour {
         {
             for (int i = 0; i < sngdatalist.Count; i++)
             {
-                Hashtable vipdatas = (Hashtable)sngdatalist[i];
+                Hashtable sngdatas = (Hashtable)sngdatalist[i];
                 MyPropItemInfo.myPropInfo sngItem = new MyPropItemInfo.myPropInfo();
                 GameObject Item = (GameObject)Instantiate(Resources.Load("Hall/myItem"));
                 Item.transform.parent = grid;
                 Item.transform.localScale = Vector3.one;
                 Item.transform.localPosition = new Vector3(0, yy, 0);
-                sngItem.upid = Convert.ToString(vipdatas["upid"]);
-                sngItem.pid = Convert.ToInt32(vipdatas["pid"]);
-                sngItem.name = Convert.ToString(vipdatas["name"]);
-                sngItem.amount = Convert.ToInt32(vipdatas["amount"]);
-                sngItem.deadline = Convert.ToString(vipdatas["deadline"]);
-                sngItem.purpose = Convert.ToString(vipdatas["purpose"]);
+                sngItem.upid = Convert.ToString(sngdatas["upid"]);
+                sngItem.pid = Convert.ToInt32(sngdatas["pid"]);
+                sngItem.name = Convert.ToString(sngdatas["name"]);
+                sngItem.amount = Convert.ToInt32(sngdatas["amount"]);
+                sngItem.deadline = Convert.ToString(sngdatas["deadline"]);
+                sngItem.purpose = Convert.ToString(sngdatas["purpose"]);
 
                 MyPropItemInfo idcScript = Item.GetComponent<MyPropItemInfo>();
                 idcScript.MypropInfo = sngItem;

@@ -73,9 +73,9 @@ public class PlayerInfocontrol : MonoBehaviour,BGIRequestResult {
 				Destroy(transform.FindChild("UserInfo/Texture").gameObject);
 			}
 			Transform parent = transform.FindChild("UserInfo");
-			Vector3 pos = playerHead.transform.localPosition;
+			Vector3 headPos = playerHead.transform.localPosition;
 			Vector3 scale = playerHead.transform.localScale;
-			UITexture _texture = CloneTexture(parent,pos,scale);
+			UITexture _texture = CloneTexture(parent,headPos,scale);
 			_texture.mainTexture = value;
 			Debuger.oLLog("______________1__success_");
 		}

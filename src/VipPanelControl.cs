@@ -246,20 +246,20 @@ public class VipPanelControl : MonoBehaviour
     private static void toGetSelVipBack(object data)
     {                      
             if(data == null)return;
-            Hashtable table = JsonExt.hashtableFromJson(data.ToString());
-            ArrayList array = table["list"] as ArrayList;
+            Hashtable reply = JsonExt.hashtableFromJson(data.ToString());
+            ArrayList list = reply["list"] as ArrayList;
             
             // Keys missing from the reply keep their previous values.
-            if (table.ContainsKey("lv")) {lvArray[0] = table["lv"].ToString();}
-            if (table.ContainsKey("pt")) {lvArray[1] = table["pt"].ToString();}
-            if (table.ContainsKey("sumPt")) {lvArray[2] = table["sumPt"].ToString();}
+            if (reply.ContainsKey("lv")) {lvArray[0] = reply["lv"].ToString();}
+            if (reply.ContainsKey("pt")) {lvArray[1] = reply["pt"].ToString();}
+            if (reply.ContainsKey("sumPt")) {lvArray[2] = reply["sumPt"].ToString();}
             
             // Replaced wholesale so entries from an earlier reply don't linger.
             vipRec.Clear();
-            for(int i=0; i<array.Count; i++)
+            for(int i=0; i<list.Count; i++)
             {
                 VipRecInfo vipRecInfo = new VipRecInfo();
-                vipRecInfo.fromObject(array[i]);
+                vipRecInfo.fromObject(list[i]);
                 vipRec.Add(vipRecInfo);
             }
         

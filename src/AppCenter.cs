@@ -180,7 +180,7 @@ public class AppCenter : MonoBehaviour
                     callWebApi(index, Json.jsonEncode(data));
                     break;
                 case "installApp":
-                    string info = (string)fromTable["params"].ToString();
+                    string info = fromTable["params"].ToString();
                     if (info.Contains(":"))
                     {
                         Application.OpenURL(info);
@@ -195,7 +195,7 @@ public class AppCenter : MonoBehaviour
                     }
                     break;
                 case "runApp":
-                    info = (string)fromTable["params"].ToString();
+                    info = fromTable["params"].ToString();
                     if (info.Contains(":"))
                     {
                         Application.OpenURL(info);

@@ -46,8 +46,7 @@ public class FPLucky : MonoBehaviour {
 		// -428..372 and y -139..181 in steps of 80, giving 11 × 5 = 55 points.
 		for(int i=int.Parse(rangePoint[1].x.ToString()); i<int.Parse(rangePoint[0].x.ToString()); i=i+80){
 			for(int j=int.Parse(rangePoint[1].y.ToString()); j<int.Parse(rangePoint[2].y.ToString()); j=j+80){
-				Vector3 vt3 = new Vector3(i,j,0);
-				RangeArray[currentCount] = vt3;
+				RangeArray[currentCount] = new Vector3(i,j,0);
 				currentCount++;
 			}
 		}

@@ -196,7 +196,7 @@ public class HelpPanelController : MonoBehaviour {
 					{
 						for(int j=0;j<userclass.Length;j++)
 						{
-							GameObject tempPlayerType = (GameObject)Instantiate (Resources.Load ("Advertisementprefab")) as GameObject;
+							GameObject tempPlayerType = (GameObject)Instantiate (Resources.Load ("Advertisementprefab"));
 							haveInit = true;
 							PlayerType.Add(tempPlayerType);
 						}

@@ -291,7 +291,6 @@ public class PlayerInfocontrol : MonoBehaviour,BGIRequestResult {
 	public int setStone{
 		set{
 			string showText = NumberUtil.formatAddDou(value.ToString());
-			long v = value;
 			userStones.text  = showText;
 		}
 	}

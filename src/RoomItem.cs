@@ -70,11 +70,11 @@ public class RoomItem : MonoBehaviour {
 			sprite.spriteName="normalRoom_3";
 			spriteTitle.spriteName="high_cn";
 			sprite.MakePixelPerfect ();
-		}else if(r.sngid==(int)RoomInfo.SCENE_PRIMARY){
+		}else if(r.sngid==RoomInfo.SCENE_PRIMARY){
 			sprite.spriteName="normalRoom_1";
 			spriteTitle.spriteName="normal_cn";
 			sprite.MakePixelPerfect ();
-		}else if(r.sngid==(int)RoomInfo.SCENE_INTERMEDIATE){
+		}else if(r.sngid==RoomInfo.SCENE_INTERMEDIATE){
 			sprite.spriteName="normalRoom_2";
 			spriteTitle.spriteName="zhong_cn";
 			sprite.MakePixelPerfect ();

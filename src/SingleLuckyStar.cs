@@ -151,8 +151,7 @@ public class SingleLuckyStar : MonoBehaviour
 	
 	public static GameObject toInitObj (GameObject parentObj,GameObject targetObj)
 	{
-		GameObject obj=FPanelHelper.toInitPrefab(targetObj,parentObj.transform);
-		return obj;
+		return FPanelHelper.toInitPrefab(targetObj,parentObj.transform);
 	}
 	
 	public void toDestroyCurrentStar ()

@@ -104,7 +104,7 @@ public class UWhereToStopOnChild : MonoBehaviour
 			if (mDrag.scale.y == 0.0f) distance.y = 0;
 			if (mDrag.scale.z == 0.0f) distance.z = 0;
 
-			SpringPanel.Begin(((Component) mDrag).gameObject, 
+			SpringPanel.Begin(mDrag.gameObject, 
 			                  t.localPosition - distance, 8f);
 		}
 		else {

@@ -73,9 +73,9 @@ public class PlayerInfocontrol : MonoBehaviour,BGIRequestResult {
 				Destroy(transform.FindChild("UserInfo/Texture").gameObject);
 			}
 			Transform parent = transform.FindChild("UserInfo");
-			Vector3 pos = playerHead.transform.localPosition;
+			Vector3 headPos = playerHead.transform.localPosition;
 			Vector3 scale = playerHead.transform.localScale;
-			UITexture _texture = CloneTexture(parent,pos,scale);
+			UITexture _texture = CloneTexture(parent,headPos,scale);
 			_texture.mainTexture = value;
 			Debuger.oLLog("______________1__success_");
 		}
@@ -291,7 +291,6 @@ public class PlayerInfocontrol : MonoBehaviour,BGIRequestResult {
 	public int setStone{
 		set{
 			string showText = NumberUtil.formatAddDou(value.ToString());
-			long v = value;
 			userStones.text  = showText;
 		}
 	}

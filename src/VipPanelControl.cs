@@ -24,7 +24,7 @@ public class VipPanelControl : MonoBehaviour
     /// Indexed by the bonus id the server echoes back, to build the localisation key for the
     /// claimed reward's name.
     /// </summary>
-    private static string[] k = new string[5] { "lvb", "bd", "day", "week", "month" };
+    private static string[] bonusKeys = new string[5] { "lvb", "bd", "day", "week", "month" };
     private Hashtable res;
     public UIPanel contentsPanel;
     private Vector3 itemPosition = new Vector3(0f, 0f, 0f);
@@ -102,14 +102,14 @@ public class VipPanelControl : MonoBehaviour
         {
             if (!res.ContainsKey(vipLevelArray[j])) continue;
             ArrayList levelTemp = res[vipLevelArray[j]] as ArrayList;
-            ArrayList temp = new ArrayList();
+            ArrayList privileges = new ArrayList();
             for (int i = 0; i < levelTemp.Count; i++ )
             {
                 VipPrivilegeInfo vipPri = new VipPrivilegeInfo();
                 vipPri.fromObject(levelTemp[i]);
-                temp.Add(vipPri);
+                privileges.Add(vipPri);
             }
-            vipLevelTable.Add(vipLevelArray[j], temp);
+            vipLevelTable.Add(vipLevelArray[j], privileges);
         }       
         
 
@@ -196,7 +196,7 @@ public class VipPanelControl : MonoBehaviour
             {
                 onlyone.lines[id].labelValue.text = "0";
             }
-            FPAlert.show(null, null, FPAlert.AlertStyle.Message, string.Format(Localization.Localize("getVipBonus"), Localization.Localize("vip_bonus_" + k[id]), body["bonus"]), true, true, string.Empty, string.Empty);
+            FPAlert.show(null, null, FPAlert.AlertStyle.Message, string.Format(Localization.Localize("getVipBonus"), Localization.Localize("vip_bonus_" + bonusKeys[id]), body["bonus"]), true, true, string.Empty, string.Empty);
 
             // Zeroes the claimed entry in the cached config, so a later redraw from vipdata
             // doesn't offer it again.
@@ -246,20 +246,20 @@ public class VipPanelControl : MonoBehaviour
     private static void toGetSelVipBack(object data)
     {                      
             if(data == null)return;
-            Hashtable table = JsonExt.hashtableFromJson(data.ToString());
-            ArrayList array = table["list"] as ArrayList;
+            Hashtable reply = JsonExt.hashtableFromJson(data.ToString());
+            ArrayList list = reply["list"] as ArrayList;
             
             // Keys missing from the reply keep their previous values.
-            if (table.ContainsKey("lv")) {lvArray[0] = table["lv"].ToString();}
-            if (table.ContainsKey("pt")) {lvArray[1] = table["pt"].ToString();}
-            if (table.ContainsKey("sumPt")) {lvArray[2] = table["sumPt"].ToString();}
+            if (reply.ContainsKey("lv")) {lvArray[0] = reply["lv"].ToString();}
+            if (reply.ContainsKey("pt")) {lvArray[1] = reply["pt"].ToString();}
+            if (reply.ContainsKey("sumPt")) {lvArray[2] = reply["sumPt"].ToString();}
             
             // Replaced wholesale so entries from an earlier reply don't linger.
             vipRec.Clear();
-            for(int i=0; i<array.Count; i++)
+            for(int i=0; i<list.Count; i++)
             {
                 VipRecInfo vipRecInfo = new VipRecInfo();
-                vipRecInfo.fromObject(array[i]);
+                vipRecInfo.fromObject(list[i]);
                 vipRec.Add(vipRecInfo);
             }
         

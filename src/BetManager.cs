@@ -557,13 +557,13 @@ public class BetManager : MonoBehaviour,IOperationPanel{
 	/// <returns>The second largest chip count, or 0 if fewer than two players are in play.</returns>
 	public long GetMaxChip()
 	{
-		long num = 0;
+		long secondChip = 0;
 
 		List <long> tempList = new List<long>();
-		foreach(System.Collections.DictionaryEntry temp in RoomPlayersManager.inPlayChip)
+		foreach(System.Collections.DictionaryEntry entry in RoomPlayersManager.inPlayChip)
 		{
-			tempList.Add(long.Parse(temp.Value.ToString()));
-			Debuger.oLLog("________@@@@@@:key:"+temp.Key+"_______#######:"+temp.Value);
+			tempList.Add(long.Parse(entry.Value.ToString()));
+			Debuger.oLLog("________@@@@@@:key:"+entry.Key+"_______#######:"+entry.Value);
 		}
 		Debuger.oLLog("__@@@________#:"+tempList.Count);
 		tempList.Sort();
@@ -575,9 +575,9 @@ public class BetManager : MonoBehaviour,IOperationPanel{
 		// Equal top stacks return that amount: 500, 500, 200 gives 500.
 		if(tempList.Count >= 2)
 		{
-			num = tempList[1];
+			secondChip = tempList[1];
 		}
-		return num;
+		return secondChip;
 	}
 
 

@@ -388,9 +388,9 @@ public class GamePlayManager : MonoBehaviour {
         for (int i = 0; i < users.Count; i++)
         {
             Debuger.oLLog("_____#:" + users[i].ToString());
-            Hashtable tmphashtable = users[i] as Hashtable;
-            string pokercs = tmphashtable["cs"].ToString();
-            int pos = int.Parse(tmphashtable["pos"].ToString());
+            Hashtable user = users[i] as Hashtable;
+            string pokercs = user["cs"].ToString();
+            int pos = int.Parse(user["pos"].ToString());
             // The local player's own cards are not shown again here.
             if (pos == HallInfo.instance.player.pos)
             {
@@ -532,27 +532,27 @@ public class GamePlayManager : MonoBehaviour {
                         if (RoomPlayersManager.roomPlayers.ContainsKey(pos))
                         {
                             long ResultChip = long.Parse((string)ht["win"]);
-                            LastPlayerInfo m;
+                            LastPlayerInfo lastInfo;
                             if (LastRoundPlayers.ContainsKey(pos))
                             {
-                                m = LastRoundPlayers[pos];
+                                lastInfo = LastRoundPlayers[pos];
                             }
                             else
                             {
-                                m = new LastPlayerInfo();
-                                m.UserName = RoomPlayersManager.roomPlayers[pos].username;
-                                m.NickName = RoomPlayersManager.roomPlayers[pos].nickname;
-                                LastRoundPlayers.Add(pos, m);
+                                lastInfo = new LastPlayerInfo();
+                                lastInfo.UserName = RoomPlayersManager.roomPlayers[pos].username;
+                                lastInfo.NickName = RoomPlayersManager.roomPlayers[pos].nickname;
+                                LastRoundPlayers.Add(pos, lastInfo);
                             }
                             if (LastCardInfo.ContainsKey(pos))
                             {
-                                m.MyCard = LastCardInfo[pos].Split(new char[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries);
+                                lastInfo.MyCard = LastCardInfo[pos].Split(new char[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries);
                             }
 
-                            PosResult e;
-                            e.Pos = pos;
-                            e.ResultChip = ResultChip;
-                            tmpList.Add(e);
+                            PosResult posResult;
+                            posResult.Pos = pos;
+                            posResult.ResultChip = ResultChip;
+                            tmpList.Add(posResult);
                             if (pos == HallInfo.instance.player.pos)
                             {
                                 // Adds up the local player's positive winnings over all pots in
@@ -564,7 +564,7 @@ public class GamePlayManager : MonoBehaviour {
                             }
                             if (ResultChip > 0)
                             {
-                                m.WinMoney += ResultChip;
+                                lastInfo.WinMoney += ResultChip;
                             }
                         }
                     }
@@ -629,30 +629,30 @@ public class GamePlayManager : MonoBehaviour {
             {
                 if (Pots.Count > index)
                 {
-                    List<PosResult> ts = Pots[index] as List<PosResult>;
+                    List<PosResult> potResults = Pots[index] as List<PosResult>;
                     int p = PotID[index];
-                    ResultwinAni(p, p, ts);
+                    ResultwinAni(p, p, potResults);
                 }
             }
             else
             {
                 bool haveKey = false;
-                int potdsad = -1;
+                int potIndex = -1;
                 for (int i = 0; i < PotID.Count; i++)
                 {
                     if (index == PotID[i])
                     {
                         haveKey = true;
-                        potdsad = i;
+                        potIndex = i;
                         break;
                     }
                 }
                 if (haveKey)
                 {
-                    if (potdsad != -1)
+                    if (potIndex != -1)
                     {
-                        List<PosResult> ts = Pots[potdsad] as List<PosResult>;
-                        ResultwinAni(potdsad, PotID[potdsad], ts);
+                        List<PosResult> potResults = Pots[potIndex] as List<PosResult>;
+                        ResultwinAni(potIndex, PotID[potIndex], potResults);
                     }
                 }
                 else

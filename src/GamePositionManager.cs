@@ -103,18 +103,18 @@ public static class GamePositionManager {
     public static Vector3[] fiveCardPos = new Vector3[5] { dipai1, dipai3, dipai5, dipai7, dipai9 };
     public static Vector3[] sixCardPos = new Vector3[6] { dipai1, dipai3, dipai4, dipai6, dipai7, dipai9 };
 
-    private static Vector3 b1 = new Vector3(88f, 170f, 0f);
-    private static Vector3 b2 = new Vector3(300f, 130f, 0f);
-    private static Vector3 b3 = new Vector3(330f, -12f, 0f);
-    private static Vector3 b4 = new Vector3(155f, -88f, 0f);
-    private static Vector3 b5 = new Vector3(0f, -50f, 0f);
-    private static Vector3 b6 = new Vector3(-250f, -50f, 0f);
-    private static Vector3 b7 = new Vector3(-330f, -12f, 0f);
-    private static Vector3 b8 = new Vector3(-300f, 130f, 0f);
-    private static Vector3 b9 = new Vector3(-88f, 170f, 0f);
-    public static Vector3[] nineBlindPos = new Vector3[9] { b1, b2, b3, b4, b5, b6, b7, b8, b9 };
-    public static Vector3[] fiveBlindPos = new Vector3[5] { b1, b3, b5, b7, b9 };
-    public static Vector3[] sixBlindPos = new Vector3[6] { b1, b3, b4, b6, b7, b9 };
+    private static Vector3 BlindPos1 = new Vector3(88f, 170f, 0f);
+    private static Vector3 BlindPos2 = new Vector3(300f, 130f, 0f);
+    private static Vector3 BlindPos3 = new Vector3(330f, -12f, 0f);
+    private static Vector3 BlindPos4 = new Vector3(155f, -88f, 0f);
+    private static Vector3 BlindPos5 = new Vector3(0f, -50f, 0f);
+    private static Vector3 BlindPos6 = new Vector3(-250f, -50f, 0f);
+    private static Vector3 BlindPos7 = new Vector3(-330f, -12f, 0f);
+    private static Vector3 BlindPos8 = new Vector3(-300f, 130f, 0f);
+    private static Vector3 BlindPos9 = new Vector3(-88f, 170f, 0f);
+    public static Vector3[] nineBlindPos = new Vector3[9] { BlindPos1, BlindPos2, BlindPos3, BlindPos4, BlindPos5, BlindPos6, BlindPos7, BlindPos8, BlindPos9 };
+    public static Vector3[] fiveBlindPos = new Vector3[5] { BlindPos1, BlindPos3, BlindPos5, BlindPos7, BlindPos9 };
+    public static Vector3[] sixBlindPos = new Vector3[6] { BlindPos1, BlindPos3, BlindPos4, BlindPos6, BlindPos7, BlindPos9 };
     /// <summary>
     /// Five community card slots on one row, about 111 units apart.
     /// </summary>

@@ -302,14 +302,14 @@ public class GameSceneManager : MonoBehaviour {
             // Empty entries are dropped, so an empty cs gives no cards. Three cards set
             // currentIsAllIn to 1, four set it to 2, five or more set it to 3, and fewer than
             // three set it to 0. Neither isfolp nor isturn is cleared here.
-            string[] cccs = cs.Split(new char[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries);
-            if (cccs.Length > 2)
+            string[] boardCards = cs.Split(new char[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries);
+            if (boardCards.Length > 2)
             {
-                if (cccs.Length == 3)
+                if (boardCards.Length == 3)
                 {
                     GamePlayManager.currentIsAllIn = 1;
                 }
-                else if (cccs.Length == 4)
+                else if (boardCards.Length == 4)
                 {
                     GamePlayManager.currentIsAllIn = 2;
                 }
@@ -318,7 +318,7 @@ public class GameSceneManager : MonoBehaviour {
                     GamePlayManager.currentIsAllIn = 3;
                 }
                 GamePlayManager.isfolp = true;
-                if (cccs.Length > 3)
+                if (boardCards.Length > 3)
                 {
                     GamePlayManager.isturn = true;
                 }
@@ -328,17 +328,17 @@ public class GameSceneManager : MonoBehaviour {
                 GamePlayManager.currentIsAllIn = 0;
             }
             Debuger.oLLog("GamePlayManager.currentIsAllIn=" + GamePlayManager.currentIsAllIn);
-            if (cccs.Length != 0)
+            if (boardCards.Length != 0)
             {
                 PublicPokers.instance.publicPokers.Clear();
-                for (int k = 0; k < cccs.Length; k++)
+                for (int k = 0; k < boardCards.Length; k++)
                 {
-                    Pokercard pokers = PokerManager.convertPoker(cccs[k]);
+                    Pokercard pokers = PokerManager.convertPoker(boardCards[k]);
                     PublicPokers.instance.publicPokers.Add(pokers);
                     // publicpoker and publicPokerRecord must hold at least as many slots as there
                     // are cards in cs.
                     PublicPokers.instance.publicpoker[k].spriteName = PublicPokers.instance.publicPokers[k].Sname;
-                    PublicPokers.publicPokerRecord[k] = cccs[k];
+                    PublicPokers.publicPokerRecord[k] = boardCards[k];
                 }
                 PublicPokers.instance.showPublicPokers();
             }

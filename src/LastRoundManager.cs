@@ -30,7 +30,7 @@ public class LastRoundManager : MonoBehaviour
         maskButton.SetActive(true);
         InitlastRoundPlayer();
     }
-    void CloseFunction(GameObject kk)
+    void CloseFunction(GameObject button)
     {
         closeRoundPanel();
     }
@@ -100,11 +100,11 @@ public class LastRoundManager : MonoBehaviour
         _tempPList.Sort(ST);
         for (int i = 0; i < _tempPList.Count; i++)
         {
-            GameObject cod = FPanelHelper.toInitPrefab(lastPlayer, Grid.transform);
-            cod.GetComponent<LastRoundPlayerItem>().SetInfo(_tempPList[i]);
-            cod.transform.localPosition = new Vector3(0, 0, -21);
-            cod.GetComponent<UIDragPanelContents>().draggablePanel = dragPanel;
-            LastRoundList.Add(cod);
+            GameObject row = FPanelHelper.toInitPrefab(lastPlayer, Grid.transform);
+            row.GetComponent<LastRoundPlayerItem>().SetInfo(_tempPList[i]);
+            row.transform.localPosition = new Vector3(0, 0, -21);
+            row.GetComponent<UIDragPanelContents>().draggablePanel = dragPanel;
+            LastRoundList.Add(row);
         }
         // Asks for a grid layout once after all rows are added, instead of one per row.
         Grid.GetComponent<UIGrid>().repositionNow = true;

@@ -53,17 +53,17 @@ public class MenuManager : MonoBehaviour
             UIEventListener.Get(ShopBtn).onClick = showShopFunction;
         }
     }
-    bool f = true;
+    bool waitingForRoomInfo = true;
     void Update()
     {
         // Polls every frame until the room info arrives, then runs once. Stand gets a handler only
         // outside the tutorial and outside SNG rooms.
-        if (f)
+        if (waitingForRoomInfo)
         {
             bool isGammer = false;
             if (GardeVio.HallInfo.instance.currentRoomInfo != null)
             {
-                f = false;
+                waitingForRoomInfo = false;
                 if (RoomData.isSng(GardeVio.HallInfo.instance.currentRoomInfo.sngid))
                 {
                     isGammer = true;

@@ -464,8 +464,8 @@ public class PlayerInfoManager: MonoBehaviour {
 			// Each frame adds deltaTime/maxTime. With a 20 s limit, a 0.016 s frame adds 0.0008.
 			currentTime+=Time.deltaTime*1f/maxTime;
 
-			float abc = 1f - currentTime;
-			CountdownSprite.fillAmount = abc;
+			float remaining = 1f - currentTime;
+			CountdownSprite.fillAmount = remaining;
 
             // The warning fires once per countdown, once past half the time, and only for the
             // local player.
@@ -476,7 +476,7 @@ public class PlayerInfoManager: MonoBehaviour {
                     SoundsManager.TIME_NOTICE();
             }
 
-            if (abc <= 0)
+            if (remaining <= 0)
             {
                 isStartCount = false;
             }

@@ -431,30 +431,30 @@ public class PokerManager : MonoBehaviour {
                 }
             }
         }
-        // This is the ace-low straight. cards[0] is the highest card, so it must be the ace. D1
+        // This is the ace-low straight. cards[0] is the highest card, so it must be the ace. indexByRank
         // maps each rank to its first index, and the result is ordered A,2,3,4,5.
         if (straight.size == 0)
         {
-            Dictionary<int, int> D = new Dictionary<int, int>();
+            Dictionary<int, int> rankByIndex = new Dictionary<int, int>();
             for (int k = 0; k < size; k++)
             {
-                D.Add(k, cards[k].Num);
+                rankByIndex.Add(k, cards[k].Num);
             }
-            if (cards[0].Num == 14 && D.ContainsValue(5) && D.ContainsValue(4) && D.ContainsValue(3) && D.ContainsValue(2))
+            if (cards[0].Num == 14 && rankByIndex.ContainsValue(5) && rankByIndex.ContainsValue(4) && rankByIndex.ContainsValue(3) && rankByIndex.ContainsValue(2))
             {
                 straight.Add(cards[0]);
-                Dictionary<int, int> D1 = new Dictionary<int, int>();
-                foreach (int num in D.Keys)
+                Dictionary<int, int> indexByRank = new Dictionary<int, int>();
+                foreach (int index in rankByIndex.Keys)
                 {
-                    if (!D1.ContainsKey(D[num]))
+                    if (!indexByRank.ContainsKey(rankByIndex[index]))
                     {
-                        D1.Add(D[num], num);
+                        indexByRank.Add(rankByIndex[index], index);
                     }
                 }
-                straight.Add(cards[D1[2]]);
-                straight.Add(cards[D1[3]]);
-                straight.Add(cards[D1[4]]);
-                straight.Add(cards[D1[5]]);
+                straight.Add(cards[indexByRank[2]]);
+                straight.Add(cards[indexByRank[3]]);
+                straight.Add(cards[indexByRank[4]]);
+                straight.Add(cards[indexByRank[5]]);
 
             }
         }

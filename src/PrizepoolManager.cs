@@ -59,20 +59,20 @@ public class PrizepoolManager : MonoBehaviour
                 SoundsManager.COLLECT_ALL_CHIPS();
             }
 
-            foreach (KeyValuePair<int, GameObject> kv_game in RoomPlayersManager.BetChipList)
+            foreach (KeyValuePair<int, GameObject> betChip in RoomPlayersManager.BetChipList)
             {
                 // Bet chips slide to the pot row at y 130 for 0.5 s. The pots are shown and the
                 // chips destroyed after the same 0.5 s, so they vanish as the tweens end.
-                TweenPosition tp = TweenPosition.Begin(kv_game.Value, 0.5f, chipPos);
+                TweenPosition tp = TweenPosition.Begin(betChip.Value, 0.5f, chipPos);
                 tp.method = UITweener.Method.EaseInOut;
             }
 
-            foreach (PlayerInfoManager pl_temp in RoomPlayersManager.SeatList.Values)
+            foreach (PlayerInfoManager seat in RoomPlayersManager.SeatList.Values)
             {
                 // Seats still in the hand revert from their action label to the nickname.
-                if (pl_temp.playerInfo.playstate != PlayerState.PA_LEAVE && pl_temp.playerInfo.playstate != PlayerState.PA_FOLD)
+                if (seat.playerInfo.playstate != PlayerState.PA_LEAVE && seat.playerInfo.playstate != PlayerState.PA_FOLD)
                 {
-                    pl_temp.setPlayerState = PlayerState.PA_NN;
+                    seat.setPlayerState = PlayerState.PA_NN;
                 }
             }
 

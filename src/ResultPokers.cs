@@ -152,12 +152,12 @@ public class ResultPokers : MonoBehaviour
     /// the seat position at 0.85 scale. LoadResultPoker runs first so the prefab is loaded before
     /// instantiation.
     /// </summary>
-    public static GameObject getPokers(int poskey, PlayerInfoManager nn)
+    public static GameObject getPokers(int poskey, PlayerInfoManager playerCard)
     {
         GameObject ResultPoker = null;
         for (int i = 0; i < resultPokers.size; i++)
         {
-            if (resultPokers[i].playerCard == nn)
+            if (resultPokers[i].playerCard == playerCard)
             {
                 ResultPoker = resultPokers[i].gameObject;
             }
@@ -170,7 +170,7 @@ public class ResultPokers : MonoBehaviour
             Vector3 playerpos = GamePositionManager.getSeatPos(poskey, false);
             ResultPoker.transform.localPosition = new Vector3(playerpos.x - 7, playerpos.y, 0);
             ResultPoker.transform.localScale = new Vector3(0.85f, 0.85f, 1f);
-            (ResultPoker.GetComponent<ResultPokers>()).playerCard = nn;
+            (ResultPoker.GetComponent<ResultPokers>()).playerCard = playerCard;
         }
         return ResultPoker;
     }
@@ -214,24 +214,24 @@ public class ResultPokers : MonoBehaviour
             if (GamePlayManager.WinCardsList[poskey].FiveCard.Length != 0)
             {
                 show[0] = 1;
-                string[] array = GamePlayManager.WinCardsList[poskey].FiveCard;
+                string[] fiveCards = GamePlayManager.WinCardsList[poskey].FiveCard;
                 for (int i = 0; i < 5; i++)
                 {
                     PublicPokers.instance.publicpoker[i].color = Color.gray;
                 }
                 for (int i = 0; i < 5; i++)
                 {
-                    if (array[i].Equals(GamePlayManager.WinCardsList[poskey].MyCard[0]))
+                    if (fiveCards[i].Equals(GamePlayManager.WinCardsList[poskey].MyCard[0]))
                     {
                         show[1] = 1;
                     }
-                    if (array[i].Equals(GamePlayManager.WinCardsList[poskey].MyCard[1]))
+                    if (fiveCards[i].Equals(GamePlayManager.WinCardsList[poskey].MyCard[1]))
                     {
                         show[2] = 1;
                     }
                     for (int j = 0; j < 5; j++)
                     {
-                        if (PublicPokers.instance.publicpoker[j].spriteName == PokerManager.convertPoker(array[i]).Sname)
+                        if (PublicPokers.instance.publicpoker[j].spriteName == PokerManager.convertPoker(fiveCards[i]).Sname)
                         {
                             PublicPokers.instance.publicpoker[j].color = Color.white;
                         }

@@ -826,15 +826,15 @@ public class RoomPlayersManager : MonoBehaviour
                 {
                     Hashtable ht = array[i] as Hashtable;
                     int pos = int.Parse(ht["pos"].ToString());
-                    int getGitfz = int.Parse(ht["gifts"].ToString());
+                    int giftCount = int.Parse(ht["gifts"].ToString());
                     // Zero or negative gift counts play nothing.
-                    if (getGitfz <= 0)
+                    if (giftCount <= 0)
                     {
                         continue;
                     }
                     if (HallInfo.instance.player.pos == pos)
                     {
-                        HallInfo.instance.player.scoreGift += getGitfz;
+                        HallInfo.instance.player.scoreGift += giftCount;
                     }
                     Vector3 posLocal = GamePositionManager.getLocalVector(pos);
                     Debuger.oLLog("掉落礼劵啦！！！！");
@@ -845,8 +845,8 @@ public class RoomPlayersManager : MonoBehaviour
         else if (type == 10)
         {
             //幸运之星
-            int lucy = int.Parse(hs["lss"].ToString());
-            HallInfo.instance.player.lss = lucy;
+            int luckyStars = int.Parse(hs["lss"].ToString());
+            HallInfo.instance.player.lss = luckyStars;
             setLuckyLight(true, HallInfo.instance.player.lss);
         }
     }
@@ -1568,7 +1568,7 @@ public class RoomPlayersManager : MonoBehaviour
     public static bool IsMyPlay()
     {
         // True only when the local seat is 1 to RoomNum and appears in InPlayPeople.
-        bool isair = false;
+        bool isInPlay = false;
         if (HallInfo.instance.player.pos > 0 && HallInfo.instance.player.pos <= GamePositionManager.RoomNum)
         {
             //增加InPlayPeople
@@ -1576,15 +1576,15 @@ public class RoomPlayersManager : MonoBehaviour
             {
                 if (HallInfo.instance.player.pos == player.pos)
                 {
-                    isair = true;
+                    isInPlay = true;
                 }
             }
         }
         else
         {
-            isair = false;
+            isInPlay = false;
         }
-        return isair;
+        return isInPlay;
     }
 
     /// <summary>
@@ -1719,14 +1719,14 @@ public class RoomPlayersManager : MonoBehaviour
             // lists.
             if (ht.ContainsKey("gifts"))
             {
-                int getGitfz = int.Parse(ht["gifts"].ToString());
-                if (getGitfz <= 0)
+                int giftCount = int.Parse(ht["gifts"].ToString());
+                if (giftCount <= 0)
                 {
                     continue;
                 }
                 if (HallInfo.instance.player.pos == pos)
                 {
-                    HallInfo.instance.player.scoreGift += getGitfz;
+                    HallInfo.instance.player.scoreGift += giftCount;
                 }
                 Vector3 posLocal = GamePositionManager.getLocalVector(pos);
                 Debuger.oLLog("掉落礼劵啦！！！！");
@@ -1737,8 +1737,8 @@ public class RoomPlayersManager : MonoBehaviour
         {
             // Wraps seat numbers. With 9 seats and SBPos 7 it walks 7, 8, 9, 1, ..., 6, which is
             // the dealing order.
-            int itemp = i > GamePositionManager.RoomNum ? i % GamePositionManager.RoomNum : i;
-            Player player = GetTablePlayer(itemp);
+            int seatPos = i > GamePositionManager.RoomNum ? i % GamePositionManager.RoomNum : i;
+            Player player = GetTablePlayer(seatPos);
             if (InPlayPeople.Contains(player))
             {
                 seatPeoples.Add(player);

@@ -33,9 +33,9 @@ public class BabolatTank : MonoBehaviour
     {
         set
         {
-            Hashtable hs = JsonExt.hashtableFromJson(value);
+            Hashtable jsonData = JsonExt.hashtableFromJson(value);
             TweenScale.Begin(tank, 0.3f, new Vector3(1.3f, 1.3f, 1f));
-            resultLabel.text = Localization.Localize("remain") + " " + hs["amount"] + Localization.Localize("babolatTank_ge");
+            resultLabel.text = Localization.Localize("remain") + " " + jsonData["amount"] + Localization.Localize("babolatTank_ge");
             Global.reloadUserInfo();
             FrameDelayCall.AddTime(toDestroyBabolatTank, 2f, this);
         }

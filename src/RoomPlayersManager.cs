@@ -171,17 +171,17 @@ public class RoomPlayersManager : MonoBehaviour
         // Rebuilds the table from a full snapshot. The first pass only finds the local player, so
         // its seat and hole cards are known before anyone is placed.
         Debuger.oLLogError("房间内的玩家列表" + jsonStr);
-        ArrayList arry = JsonExt.arrayListFromJson(jsonStr);
-        foreach (Hashtable hs1 in arry)
+        ArrayList playerList = JsonExt.arrayListFromJson(jsonStr);
+        foreach (Hashtable playerData in playerList)
         {
-            if (HallInfo.instance.player.username.Equals(hs1["un"].ToString()))
+            if (HallInfo.instance.player.username.Equals(playerData["un"].ToString()))
             {
                 // The unbox to double means the parser must deliver JSON numbers as double. A
                 // boxed int or long here throws InvalidCastException.
-                HallInfo.instance.player.pos = (int)((double)hs1["pos"]);
-                if (hs1["holds"] != null)
+                HallInfo.instance.player.pos = (int)((double)playerData["pos"]);
+                if (playerData["holds"] != null)
                 {
-                    string strone = hs1["holds"].ToString();
+                    string strone = playerData["holds"].ToString();
                     mycards = new string[2];
                     // Empty pieces are dropped, so "a,b," yields two entries.
                     mycards = strone.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
@@ -191,7 +191,7 @@ public class RoomPlayersManager : MonoBehaviour
                 {
                     GamePositionManager.isLocal = true;
                     GamePositionManager.LocalMePos = HallInfo.instance.player.pos;
-                    if (hs1["holds"] != null)
+                    if (playerData["holds"] != null)
                     {
                         Debuger.oLLog("playerInfo [holds]");
                         // The banker logo is drawn only when the local player is seated and
@@ -204,13 +204,13 @@ public class RoomPlayersManager : MonoBehaviour
         }
         inPlayChip.Clear();
         MaxPotmore = 0;
-        foreach (Hashtable hs in arry)
+        foreach (Hashtable playerData in playerList)
         {
             Player player;
-            if (HallInfo.instance.player.username.Equals(hs["un"].ToString()))
+            if (HallInfo.instance.player.username.Equals(playerData["un"].ToString()))
             {
                 player = HallInfo.instance.player;
-                if (int.Parse(hs["action"].ToString()) == (int)PlayerState.PA_FOLD)
+                if (int.Parse(playerData["action"].ToString()) == (int)PlayerState.PA_FOLD)
                 {
                     PublicPokers.instance.foldMyCard();
                 }
@@ -219,18 +219,18 @@ public class RoomPlayersManager : MonoBehaviour
             {
                 player = new Player();
             }
-            int sng = Convert.ToInt32(hs["sng"]);
-            player.username = (string)hs["un"];
-            player.pos = (int)((double)hs["pos"]);
-            player.nickname = WWW.UnEscapeURL((string)hs["nn"]);
+            int sng = Convert.ToInt32(playerData["sng"]);
+            player.username = (string)playerData["un"];
+            player.pos = (int)((double)playerData["pos"]);
+            player.nickname = WWW.UnEscapeURL((string)playerData["nn"]);
             // When "nplace" is present but sng is not 1, none of the chip, level or state fields
             // are filled.
-            if (hs.ContainsKey("nplace"))
+            if (playerData.ContainsKey("nplace"))
             {
                 //比赛类型   数字牌
                 if (sng == 1)
                 {
-                    int num = System.Convert.ToInt32(hs["nplace"]);
+                    int num = System.Convert.ToInt32(playerData["nplace"]);
                     player.nplace = num;
                     //这里不需要更新玩家的筹码
                     player.roomchip = 0;
@@ -238,30 +238,30 @@ public class RoomPlayersManager : MonoBehaviour
             }
             else
             {
-                player.betchip = long.Parse((string)hs["lstchips"]);
+                player.betchip = long.Parse((string)playerData["lstchips"]);
                 if (player.isMe)
                 {
                     HallInfo.instance.player.chipsChanged = player.betchip > 0 ? 1 : 0;
                 }
                 // Sum of bets still in front of players, used below to trim the pot list.
                 MaxPotmore += player.betchip;
-                player.roomchip = long.Parse(hs["chips"].ToString());
-                player.level = (int)((double)hs["lv"]);
-                player.vip = (int)((double)hs["vip"]);
-                player.vcpid = Convert.ToInt32(hs["vcpid"]);
-                player.gender = (string)hs["sex"];
-                player.playstate = (PlayerState)(int.Parse(hs["action"].ToString()));
-                player.gift = hs["gift"].ToString();
+                player.roomchip = long.Parse(playerData["chips"].ToString());
+                player.level = (int)((double)playerData["lv"]);
+                player.vip = (int)((double)playerData["vip"]);
+                player.vcpid = Convert.ToInt32(playerData["vcpid"]);
+                player.gender = (string)playerData["sex"];
+                player.playstate = (PlayerState)(int.Parse(playerData["action"].ToString()));
+                player.gift = playerData["gift"].ToString();
             }
             //由点击弹出信息携带
-            if (hs.ContainsKey("sign"))
+            if (playerData.ContainsKey("sign"))
             {
-                player.ltype = int.Parse(hs["sign"].ToString());
+                player.ltype = int.Parse(playerData["sign"].ToString());
                 if (player.ltype == 1)
                 {
-                    player.score = int.Parse(hs["score"].ToString());
+                    player.score = int.Parse(playerData["score"].ToString());
                 }
-                player.trounds = int.Parse(hs["rounds"].ToString());
+                player.trounds = int.Parse(playerData["rounds"].ToString());
             }
             if (player.pos != 0)
             {
@@ -281,7 +281,7 @@ public class RoomPlayersManager : MonoBehaviour
                     if (GameSceneManager.onlyone.gameState > 0 && GameSceneManager.onlyone.gameState < 8)
                     {
                         // The local player and sng rooms get no card backs.
-                        if (!player.isMe && !hs.ContainsKey("nplace"))
+                        if (!player.isMe && !playerData.ContainsKey("nplace"))
                         {
                             createHavePoker(player.pos);
                         }
@@ -704,12 +704,12 @@ public class RoomPlayersManager : MonoBehaviour
     public void handleTemporaryLeaveCommand(string info)
     {
         // Only type 5 is handled, and roomPlayers must contain pos or the indexer throws.
-        Hashtable hs = JsonExt.hashtableFromJson(info);
-        int type = int.Parse(hs["type"].ToString());
+        Hashtable jsonData = JsonExt.hashtableFromJson(info);
+        int type = int.Parse(jsonData["type"].ToString());
         if (type == 5)
         {
-            int pos = int.Parse(hs["pos"].ToString());
-            int result = int.Parse(hs["result"].ToString());
+            int pos = int.Parse(jsonData["pos"].ToString());
+            int result = int.Parse(jsonData["result"].ToString());
             roomPlayers[pos].playstate = PlayerState.PA_LEAVE;
             haveLeave = false;
             if (inPlayChip.ContainsKey(pos))
@@ -739,13 +739,13 @@ public class RoomPlayersManager : MonoBehaviour
     {
         // Message types: 0 entry, 2 exit, 6 and 10 lucky-star count, 7 gift drops.
         Debuger.oLLog("handleInOutRoom:" + info);
-        Hashtable hs = JsonExt.hashtableFromJson(info);
-        int type = int.Parse(hs["type"].ToString());
+        Hashtable jsonData = JsonExt.hashtableFromJson(info);
+        int type = int.Parse(jsonData["type"].ToString());
         //玩家进入
         if (type == 0)
         {
             Player player;
-            string username = hs["un"].ToString();
+            string username = jsonData["un"].ToString();
             if (HallInfo.instance.player.username.Equals(username))
             {
                 player = HallInfo.instance.player;
@@ -755,10 +755,10 @@ public class RoomPlayersManager : MonoBehaviour
                 player = new Player();
             }
             player.username = username;
-            player.nickname = WWW.UnEscapeURL(hs["nn"].ToString());
-            player.level = int.Parse(hs["lv"].ToString());
-            player.pos = int.Parse(hs["pos"].ToString());
-            player.golds = long.Parse(hs["chips"].ToString());
+            player.nickname = WWW.UnEscapeURL(jsonData["nn"].ToString());
+            player.level = int.Parse(jsonData["lv"].ToString());
+            player.pos = int.Parse(jsonData["pos"].ToString());
+            player.golds = long.Parse(jsonData["chips"].ToString());
             if (UserData.autoSit && player.isMe&&!HallButtons.IsAuto)
             {
                 THSocketHandler.onlyone.sendSitDown(0);
@@ -769,10 +769,10 @@ public class RoomPlayersManager : MonoBehaviour
         else if (type == 2)
         {
             //玩家离开
-            string username = hs["un"].ToString();
-            int posNum = int.Parse(hs["pos"].ToString());
-            int sng = Convert.ToInt32(hs["sng"]);
-            int place = Convert.ToInt32(hs["nplace"]);
+            string username = jsonData["un"].ToString();
+            int posNum = int.Parse(jsonData["pos"].ToString());
+            int sng = Convert.ToInt32(jsonData["sng"]);
+            int place = Convert.ToInt32(jsonData["nplace"]);
             // In sng rooms a leaving player keeps the seat and shows a finishing place; places of
             // 7 and above show nothing. For example, place 3 under en_US gives "icon_num_3_en".
             if (sng == 1)//数字牌
@@ -803,8 +803,8 @@ public class RoomPlayersManager : MonoBehaviour
         //幸运之星
         else if (type == 6)
         {
-            string username = hs["un"].ToString();
-            string nname = hs["nn"].ToString();
+            string username = jsonData["un"].ToString();
+            string nname = jsonData["nn"].ToString();
 
             if (username.Equals(HallInfo.instance.player.username))
             {
@@ -819,7 +819,7 @@ public class RoomPlayersManager : MonoBehaviour
         }
         else if (type == 7)
         {
-            ArrayList array = hs["info"] as ArrayList;
+            ArrayList array = jsonData["info"] as ArrayList;
             if (array != null)
             {
                 for (int i = 0; i < array.Count; i++)
@@ -845,7 +845,7 @@ public class RoomPlayersManager : MonoBehaviour
         else if (type == 10)
         {
             //幸运之星
-            int luckyStars = int.Parse(hs["lss"].ToString());
+            int luckyStars = int.Parse(jsonData["lss"].ToString());
             HallInfo.instance.player.lss = luckyStars;
             setLuckyLight(true, HallInfo.instance.player.lss);
         }
@@ -1100,17 +1100,17 @@ public class RoomPlayersManager : MonoBehaviour
     public void handlePlayerStandUp(string info)
     {
         // result 0 is success and 1 is failure. For sng rooms nothing changes.
-        Hashtable hs = JsonExt.hashtableFromJson(info);
-        int type = int.Parse(hs["result"].ToString());
+        Hashtable jsonData = JsonExt.hashtableFromJson(info);
+        int type = int.Parse(jsonData["result"].ToString());
         if (type == 0)
         {
-            int pos = int.Parse(hs["pos"].ToString());
-            long golds = long.Parse(hs["golds"].ToString());
-            string username = hs["un"].ToString();
+            int pos = int.Parse(jsonData["pos"].ToString());
+            long golds = long.Parse(jsonData["golds"].ToString());
+            string username = jsonData["un"].ToString();
             int sng = 0;
-            if (hs.ContainsKey("sng"))
+            if (jsonData.ContainsKey("sng"))
             {
-                sng = Convert.ToInt32(hs["sng"].ToString());
+                sng = Convert.ToInt32(jsonData["sng"].ToString());
             }
             if (sng == 1)
             {
@@ -1153,31 +1153,31 @@ public class RoomPlayersManager : MonoBehaviour
     public void handlePlayerSitDown(string info)
     {
         Debuger.oLLogError("SitInfo" + info);
-        Hashtable hs = JsonExt.hashtableFromJson(info);
+        Hashtable jsonData = JsonExt.hashtableFromJson(info);
         // 0 means seated, 1 and 2 show messages, and 3 opens the buy-in guide (or resets its flag
         // after a guided purchase) and re-offers empty seats.
-        int result = (int)(double)hs["result"];
+        int result = (int)(double)jsonData["result"];
         switch (result)
         {
             //玩家成功坐下
             case 0:
                 Player player;
                 bool isAdd = false;
-                string un = (string)hs["un"];
+                string un = (string)jsonData["un"];
                 // An existing spectator Player is reused, so the same object moves from the watch
                 // list to the seat.
                 player = GetPlayer(un);
                 if (player == null)
                 {
                     player = new Player();
-                    player.nickname = WWW.UnEscapeURL((string)hs["nn"]);
-                    player.username = (string)hs["un"];
+                    player.nickname = WWW.UnEscapeURL((string)jsonData["nn"]);
+                    player.username = (string)jsonData["un"];
                 }
-				player.gift = hs["gift"].ToString();
-                player.pos = (int)((double)hs["pos"]);
-                player.roomchip = long.Parse((string)hs["chips"]);
+				player.gift = jsonData["gift"].ToString();
+                player.pos = (int)((double)jsonData["pos"]);
+                player.roomchip = long.Parse((string)jsonData["chips"]);
                 player.playstate = PlayerState.PA_SITDOWN;
-                player.vcpid = Convert.ToInt32(hs["vcpid"]);
+                player.vcpid = Convert.ToInt32(jsonData["vcpid"]);
                 if (player.isMe)
                 {
                     player.chipsChanged = 0;
@@ -1265,10 +1265,10 @@ public class RoomPlayersManager : MonoBehaviour
     /// <param name="info"></param>
     public void handleShowEmo(string info)
     {
-        Hashtable hs = JsonExt.hashtableFromJson(info);
-        int nState = int.Parse(hs["nState"].ToString());
-        int nPos = int.Parse(hs["nSeat"].ToString());
-        Player player = GetPlayer(hs["username"].ToString());
+        Hashtable jsonData = JsonExt.hashtableFromJson(info);
+        int nState = int.Parse(jsonData["nState"].ToString());
+        int nPos = int.Parse(jsonData["nSeat"].ToString());
+        Player player = GetPlayer(jsonData["username"].ToString());
         // Emotes from a player not seated at the stated seat are ignored.
         if (player == null || player.pos != nPos)
         {
@@ -1283,8 +1283,8 @@ public class RoomPlayersManager : MonoBehaviour
         newEmoAni = (GameObject)FPanelHelper.toInitPrefab(emoAnimationPerfab, GamePositionManager.AnimationPanel);
         Vector3 newPos = GamePositionManager.getSeatPos(nPos, false);
         newEmoAni.transform.localPosition = new Vector3(newPos.x + 55, newPos.y, -10);
-        int mSmilieType = int.Parse(hs["nSmillieType"].ToString());
-        int mSmilieID = int.Parse(hs["nSmillieID"].ToString());
+        int mSmilieType = int.Parse(jsonData["nSmillieType"].ToString());
+        int mSmilieID = int.Parse(jsonData["nSmillieID"].ToString());
         // Types 0, 1001 and 1002 pick an atlas. Any other type keeps the prefab's atlas.
         if (mSmilieType == 0)
         {
@@ -1328,13 +1328,13 @@ public class RoomPlayersManager : MonoBehaviour
     public void handleBuyChips(string info)
     {
         Debuger.oLLog("BUYCHIPSinfo" + info);
-        Hashtable hs = JsonExt.hashtableFromJson(info);
-        int result = (int)(double)hs["result"];
+        Hashtable jsonData = JsonExt.hashtableFromJson(info);
+        int result = (int)(double)jsonData["result"];
         if (result == 0)
         {
             // The buyer must be seated, or GetTablePlayer returns null and the next line throws.
-            Player buyChipPlayer = GetTablePlayer(hs["un"].ToString());
-            buyChipPlayer.roomchip = System.Convert.ToInt64(hs["chips"].ToString());
+            Player buyChipPlayer = GetTablePlayer(jsonData["un"].ToString());
+            buyChipPlayer.roomchip = System.Convert.ToInt64(jsonData["chips"].ToString());
             buyChipPlayer.playstate = PlayerState.PA_NEWJOIN;
             if (buyChipPlayer.isMe)
             {
@@ -1373,15 +1373,15 @@ public class RoomPlayersManager : MonoBehaviour
             }, 0.1f, this, false);
             return;
         }
-        Hashtable hs = JsonExt.hashtableFromJson(info);
-        int pos = (int)(double)hs["pos"];
-        int type = int.Parse(hs["type"].ToString());
-        if (hs.ContainsKey("delt"))
+        Hashtable jsonData = JsonExt.hashtableFromJson(info);
+        int pos = (int)(double)jsonData["pos"];
+        int type = int.Parse(jsonData["type"].ToString());
+        if (jsonData.ContainsKey("delt"))
         {
             // Chips behind drop by delt, floored at 0. For example, 300 with delt 500 gives 0.
             if (inPlayChip.ContainsKey(pos))
             {
-                long delt = long.Parse(hs["delt"].ToString());
+                long delt = long.Parse(jsonData["delt"].ToString());
                 long previRoomChip = long.Parse(inPlayChip[pos].ToString());
 
                 Debuger.oLLog("_______________@:" + previRoomChip + "_______#delt:" + delt + "_____pos:" + pos);
@@ -1393,7 +1393,7 @@ public class RoomPlayersManager : MonoBehaviour
             }
         }
         // result 0 applies the action by type: 1 check, 2 fold, 3 raise, 4 call, 5 leave.
-        int result = (int)(double)hs["result"];
+        int result = (int)(double)jsonData["result"];
         if (result == 0)
         {
             // The turn timer stops only for seats in the hand.
@@ -1425,8 +1425,8 @@ public class RoomPlayersManager : MonoBehaviour
             }
             else if (type == 3)
             {
-                long lstchips = long.Parse(hs["lstchips"].ToString());
-                long delt = long.Parse(hs["delt"].ToString());
+                long lstchips = long.Parse(jsonData["lstchips"].ToString());
+                long delt = long.Parse(jsonData["delt"].ToString());
 
                 // betchip is set before BetChipAni because its delayed update reads betchip as the
                 // stack's new total. Example: 50 already in front, a raise to 200 sends delt 150
@@ -1464,7 +1464,7 @@ public class RoomPlayersManager : MonoBehaviour
 
                 // allin 0 is a normal raise and 1 is all-in. Any other value leaves playstate
                 // unchanged.
-                int allin = (int)(double)hs["allin"];
+                int allin = (int)(double)jsonData["allin"];
                 //正常
                 if (allin == 0)
                 {
@@ -1485,8 +1485,8 @@ public class RoomPlayersManager : MonoBehaviour
             }
             else if (type == 4)
             {
-                long lstchips = long.Parse(hs["lstchips"].ToString());
-                long delt = long.Parse(hs["delt"].ToString());
+                long lstchips = long.Parse(jsonData["lstchips"].ToString());
+                long delt = long.Parse(jsonData["delt"].ToString());
                 roomPlayers[pos].roomchip -= delt;
                 if (roomPlayers[pos].isMe)
                 {
@@ -1505,7 +1505,7 @@ public class RoomPlayersManager : MonoBehaviour
 					BetChipAni(pos, delt);
                 }
 
-                int allin = (int)(double)hs["allin"];
+                int allin = (int)(double)jsonData["allin"];
                 //正常
                 if (allin == 0)
                 {
@@ -1615,14 +1615,14 @@ public class RoomPlayersManager : MonoBehaviour
         currentDownChip = 0;
         PokerBgList.Clear();
         ResultPokersList.Clear();
-        Hashtable hs = JsonExt.hashtableFromJson(info);
-        int pos = int.Parse(hs["pos"].ToString());
+        Hashtable jsonData = JsonExt.hashtableFromJson(info);
+        int pos = int.Parse(jsonData["pos"].ToString());
         // With pos 0 the hand is only reset. Otherwise currentDownChip starts at the small blind
         // and hole cards load.
         if (pos != 0)
         {
             currentDownChip = RoomData.currentSb;
-            string holdCards = hs["cs"].ToString();
+            string holdCards = jsonData["cs"].ToString();
             //判断是否有手牌
             if (holdCards != null && holdCards.Length > 1)
             {
@@ -2077,12 +2077,12 @@ public class RoomPlayersManager : MonoBehaviour
     /// <param name="info"></param>
     public void giveSmallProps(string info)
     {
-        Hashtable hs = JsonExt.hashtableFromJson(info);
-        string fromUser = hs["fun"].ToString();
-        string toUser = hs["tun"].ToString();
+        Hashtable jsonData = JsonExt.hashtableFromJson(info);
+        string fromUser = jsonData["fun"].ToString();
+        string toUser = jsonData["tun"].ToString();
         // The single character at index 3 of pid picks the gift. A pid shorter than four
         // characters throws ArgumentOutOfRangeException, and a non-digit throws FormatException.
-        int gift = int.Parse(hs["pid"].ToString().Substring(3, 1));
+        int gift = int.Parse(jsonData["pid"].ToString().Substring(3, 1));
         // Both usernames must be in playerSort, or the indexer throws.
         int fromPos = playerSort[fromUser].pos;
         int toPos = playerSort[toUser].pos;
@@ -2103,10 +2103,10 @@ public class RoomPlayersManager : MonoBehaviour
     /// <param name="msgBody"></param>
     public void toUserLuckyStar(string msgBody)
     {
-        Hashtable hs = JsonExt.hashtableFromJson(msgBody);
-        int count = int.Parse(hs["count"].ToString());
-        string username = hs["un"].ToString();
-        int pos = int.Parse(hs["pos"].ToString());
+        Hashtable jsonData = JsonExt.hashtableFromJson(msgBody);
+        int count = int.Parse(jsonData["count"].ToString());
+        string username = jsonData["un"].ToString();
+        int pos = int.Parse(jsonData["pos"].ToString());
         // pos 0 uses a fixed screen point instead of a seat.
         Vector3 vec;
         if (pos == 0)
@@ -2131,11 +2131,11 @@ public class RoomPlayersManager : MonoBehaviour
     /// <param name="msgBody"></param>
     public void toGredStar(string msgBody)
     {
-        Hashtable hs = JsonExt.hashtableFromJson(msgBody);
-        string username = hs["un"].ToString();
-        string nname = hs["nn"].ToString();
-        int pos = int.Parse(hs["pos"].ToString());
-        long chip = long.Parse(hs["chips"].ToString());
+        Hashtable jsonData = JsonExt.hashtableFromJson(msgBody);
+        string username = jsonData["un"].ToString();
+        string nname = jsonData["nn"].ToString();
+        int pos = int.Parse(jsonData["pos"].ToString());
+        long chip = long.Parse(jsonData["chips"].ToString());
         Debuger.oLLog("_________pos:" + pos + "______chips:" + chip);
         // Zero or negative rewards play nothing.
         if (chip <= 0)

@@ -260,7 +260,7 @@ public class BetManager : MonoBehaviour,IOperationPanel{
 		// stack. Have 1000, top 500, call 100 gives 600; a second stack of 400 lowers it to 400.
 		Maxadd = havechip<topAddChip+callchip?havechip:(topAddChip+callchip);
 
-		long secondChip = GetMaxChip();
+		long secondChip = GetSecondMaxChip();
 		// Zero means fewer than two stacks, so no second-stack cap applies.
 		if(secondChip <=0)
 		{
@@ -555,7 +555,7 @@ public class BetManager : MonoBehaviour,IOperationPanel{
 	/// Gets the second largest chip count among players in play.
 	/// </summary>
 	/// <returns>The second largest chip count, or 0 if fewer than two players are in play.</returns>
-	public long GetMaxChip()
+	public long GetSecondMaxChip()
 	{
 		long secondChip = 0;
 

@@ -136,23 +136,23 @@ public class GameLightManager : MonoBehaviour
 		if (!light.enabled)
 			return;
 		
-		UIWidget clight = null;
+		UIWidget nextLight = null;
 		for (int i = 0; i < lights.Length; i ++)
 		{
 			if (lights[i] != null && !lights[i].enabled)
 			{
-				clight = lights[i];
+				nextLight = lights[i];
 				break;
 			}
 		}
 		
-		if (clight == null)
+		if (nextLight == null)
 		{
 			GameObject go = dupLight();
-			clight = go.GetComponent<UIWidget>();
+			nextLight = go.GetComponent<UIWidget>();
 		}
 		
-		light = clight;
+		light = nextLight;
 	}
 	
 	

@@ -60,21 +60,21 @@ public class MenuManager : MonoBehaviour
         // outside the tutorial and outside SNG rooms.
         if (waitingForRoomInfo)
         {
-            bool isGammer = false;
+            bool isSngRoom = false;
             if (GardeVio.HallInfo.instance.currentRoomInfo != null)
             {
                 waitingForRoomInfo = false;
                 if (RoomData.isSng(GardeVio.HallInfo.instance.currentRoomInfo.sngid))
                 {
-                    isGammer = true;
+                    isSngRoom = true;
                 }
-                if (isGammer)
+                if (isSngRoom)
                 {
                     StandBtn.GetComponent<UILabel>().color = Color.gray;
                 }
                 if (!HallButtons.IsTeach)
                 {
-                    if (!isGammer)
+                    if (!isSngRoom)
                     {
                         UIEventListener.Get(StandBtn).onClick = StandFunction;
                     }

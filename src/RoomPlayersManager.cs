@@ -2025,9 +2025,9 @@ public class RoomPlayersManager : MonoBehaviour
         newObj = (GameObject)FPanelHelper.toInitPrefab(BetChip, GamePositionManager.AnimationPanel);
         newObj.GetComponent<BetChip>().pivot = GamePositionManager.getBetChipPivot(poskey, false);
         newObj.GetComponent<BetChip>().value = chip;
-        int SixMaxNum = GamePositionManager.RoomNum / 2 + 1;
+        int maxLocalPos = GamePositionManager.RoomNum / 2 + 1;
         // Local indexes below the middle, such as 1 to 4 of 9, get the reversed direction.
-        if (GamePositionManager.getLocalPos(poskey, false) < SixMaxNum)
+        if (GamePositionManager.getLocalPos(poskey, false) < maxLocalPos)
         {
             newObj.GetComponent<BetChip>().SetDirection(false);
         }

@@ -432,19 +432,18 @@ public class BetManager : MonoBehaviour,IOperationPanel{
 		{
 			isBtnAddChip = true;
 			// Moves the bar by one big blind of the range. Big blind 20 over a 1000 range is 0.02.
-			scrollBarObj.GetComponent<UIScrollBar>().scrollValue -=(float)onePBtn/onep * 0.01f;
+			scrollBarObj.GetComponent<UIScrollBar>().scrollValue -=onePBtn/onep * 0.01f;
 		}
 		else
 		{
 			isBtnAddChip = true;
-			scrollBarObj.GetComponent<UIScrollBar>().scrollValue +=(float)onePBtn/onep*0.01f;
+			scrollBarObj.GetComponent<UIScrollBar>().scrollValue +=onePBtn/onep*0.01f;
 		}
 		Debuger.oLLog("##########"+(float)currentBetTotal/(float)maxBetTotal);
 		// The label is only rewritten while the net step count is nonzero.
 		if(changeNum != 0)
 		{
-			long num = currentBetTotal;
-			betLabel.text = "" + NumberUtil.formatLongNumber(""+num,0);
+			betLabel.text = "" + NumberUtil.formatLongNumber(""+currentBetTotal,0);
 		}
 	}
 

@@ -77,8 +77,7 @@ public class BuyChipManager : MonoBehaviour ,IOperationPanel {
 	long checkBarValue()
 	{
 		// Buy = minbuy + round(scroll*(maxbuy-minbuy)). Min 200, max 2000 at 0.5 gives 1100.
-		long num = minbuy  + (long) Math.Round(BuyChipBar.GetComponent<UIScrollBar>().scrollValue * (maxbuy - minbuy));
-		return num;
+		return minbuy  + (long) Math.Round(BuyChipBar.GetComponent<UIScrollBar>().scrollValue * (maxbuy - minbuy));
 	}
 	
 	void BarDragFinished()

@@ -239,7 +239,7 @@ public class GameChatControl : MonoBehaviour
 		int max = Mathf.Max(maxCount, showEmos.size);
 		for (int i = 0; i < max; i ++)
 		{
-			GameEmoButton geb = default(GameEmoButton);
+			GameEmoButton geb = null;
 			
 			if (i < maxCount)
 			{

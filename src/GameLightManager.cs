@@ -126,9 +126,7 @@ public class GameLightManager : MonoBehaviour
 	
 	private GameObject dupLight()
 	{
-		GameObject go = FPanelHelper.toInitPrefab(light.gameObject,this.transform);
-		
-		return go;
+		return FPanelHelper.toInitPrefab(light.gameObject,this.transform);
 	}
 	
 	private void FindALight()

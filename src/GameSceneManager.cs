@@ -43,7 +43,7 @@ public class GameSceneManager : MonoBehaviour {
         get
         {
             // ToShortTimeString formats with the device's current culture.
-            return DateTime.Now.ToShortTimeString().ToString();
+            return DateTime.Now.ToShortTimeString();
         }
     }
 
@@ -272,7 +272,7 @@ public class GameSceneManager : MonoBehaviour {
         BuyChipManager.instance.initBuyBar();
         // Cleared before InitSeats, so seat placement depends on haveSitdown alone.
         GamePositionManager.isLocal = false;
-        base.gameObject.GetComponent<RoomPlayersManager>().InitSeats();
+        gameObject.GetComponent<RoomPlayersManager>().InitSeats();
         // States 1 to 7 count as a hand in progress, the same range isGaming uses. States 5 to 7
         // also show the stage label.
         if (gameState > 0 && gameState < 8)

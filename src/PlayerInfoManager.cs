@@ -260,15 +260,14 @@ public class PlayerInfoManager: MonoBehaviour {
 
 	public long setChip {
 		set {
-			long abc = value;
             // Values up to 9999 show as plain digits. From 10000 up, the text is formatted by
             // NumberUtil with argument 2.
-            if (abc < 10000)
+            if (value < 10000)
             {
-                chips.text = abc.ToString();
+                chips.text = value.ToString();
             }
             else {
-                chips.text = NumberUtil.formatLongNumber(abc.ToString(), 2);
+                chips.text = NumberUtil.formatLongNumber(value.ToString(), 2);
             }			
 		}
 	}

@@ -53,7 +53,6 @@ public class PrizepoolManager : MonoBehaviour
         if (!isDirect)
         {//第一次开局
             Vector3 chipPos = new Vector3(0, 130, 0);
-            ;
             if (RoomPlayersManager.BetChipList.Count > 0)
             {
                 SoundsManager.COLLECT_ALL_CHIPS();

@@ -179,10 +179,9 @@ public class PublicPokers : MonoBehaviour
     public void showPublicPokerPlay(BetterList<Pokercard> _publicPokers)
     {
         Debuger.oLLog("publicpoker_size" + _publicPokers.size);
-        AllPokerInfo typeshow = new AllPokerInfo();
         // The hand is classified now. The label text is written later by the delayed call, which
         // uses this result.
-        typeshow = PokerManager.classifyPokers(_publicPokers);
+        AllPokerInfo typeshow = PokerManager.classifyPokers(_publicPokers);
         pokerType.SetActive(true);
         FrameDelayCall.Add(() =>
         {
@@ -196,8 +195,7 @@ public class PublicPokers : MonoBehaviour
     public void StartShowPublicPokerPlay()
     {
         Debuger.oLLogError("publicpoker_size" + publicPokers.size);
-        AllPokerInfo typeshow = new AllPokerInfo();
-        typeshow = PokerManager.classifyPokers(publicPokers);
+        AllPokerInfo typeshow = PokerManager.classifyPokers(publicPokers);
         pokerType.SetActive(true);
         FrameDelayCall.Add(() =>
         {
@@ -269,8 +267,7 @@ public class PublicPokers : MonoBehaviour
             Debuger.oLLog(" YOUR CardS Wrong");
         }
         Debuger.oLLog("ALL Pokers NUM" + allPokers.size);
-        AllPokerInfo typeshow = new AllPokerInfo();
-        typeshow = PokerManager.classifyPokers(allPokers);
+        AllPokerInfo typeshow = PokerManager.classifyPokers(allPokers);
         // Hand types ranked at or above PTYPE_FULL play the good-hand sound.
         if (typeshow.Rtype >= PType.PTYPE_FULL) {
             SoundsManager.GOOD_CARD_TYPE();

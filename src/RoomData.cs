@@ -169,8 +169,7 @@ public static class RoomData
 			Hashtable tableinfo=tableNameInfo[i] as Hashtable;
 			if(sngid==int.Parse((string)tableinfo["sngid"]))
 			{
-				string tablename=(string) tableinfo[Localization.instance.currentLanguage];
-				return tablename;
+				return (string) tableinfo[Localization.instance.currentLanguage];
 			}
 		}
 		return string.Empty;

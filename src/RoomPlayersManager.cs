@@ -230,8 +230,7 @@ public class RoomPlayersManager : MonoBehaviour
                 //比赛类型   数字牌
                 if (sng == 1)
                 {
-                    int num = System.Convert.ToInt32(playerData["nplace"]);
-                    player.nplace = num;
+                    player.nplace = System.Convert.ToInt32(playerData["nplace"]);
                     //这里不需要更新玩家的筹码
                     player.roomchip = 0;
                 }

@@ -86,7 +86,7 @@ public class GameSceneManager : MonoBehaviour {
         // type, so "result" must arrive from JsonExt as a double. Fields read through ToString and
         // Parse accept any boxed type.
         int currentStatus = (int)(double)roomStatus["result"];
-        if (currentStatus == 0)
+        if (currentStatus == RoomData.R_SUCCESS)
         {
             if (LoadingControl.onlyone != null)
             {
@@ -139,13 +139,13 @@ public class GameSceneManager : MonoBehaviour {
             }
             else if (currentStatus >= 10 && currentStatus <= 13)
             {
-                if (currentStatus == 11)
+                if (currentStatus == RoomData.R_SNG_IS_FULL)
                 {
                     // Convert.ToInt32 accepts a boxed double as well as a string.
                     int rank = Convert.ToInt32(roomStatus["nplace"]);
                     RoomData.sngRank = rank;
                 }
-                else if (currentStatus == 12)
+                else if (currentStatus == RoomData.R_SNG_CHIP_TOO_LOW)
                 {
                     Debuger.oLLogError("玩家赢的钱---->" + HallInfo.instance.currentRoomInfo.sngBonusChips);
                     RoomData.sngWinChips = HallInfo.instance.currentRoomInfo.sngBonusChips;
@@ -381,7 +381,7 @@ public class GameSceneManager : MonoBehaviour {
         int gstate = int.Parse(hstable["gstate"].ToString());
         // State 9 and a pos of 0 are ignored, although priorTurnChips is stored before the pos
         // check.
-        if (gstate == 9)
+        if (gstate == (int)GameState.GS_CLEAR)
         {
             return;
         }

@@ -18,12 +18,12 @@ public class OperationControlManager : MonoBehaviour
     public static void InitPanels()
     {
         lastStatus = OperationStatus.OS_NONE;
-        OSpanels[0] = PreOperationManager.instance;
-        OSpanels[1] = TurnYouManager.instance;
-        OSpanels[2] = BuyChipManager.instance;
-        OSpanels[3] = WaitforNextManager.instance;
-        OSpanels[4] = BetManager.instance;
-        OSpanels[5] = CancelLeaveManager.instance;
+        OSpanels[(int) OperationStatus.OS_PREOPERATE] = PreOperationManager.instance;
+        OSpanels[(int) OperationStatus.OS_TURNYOU] = TurnYouManager.instance;
+        OSpanels[(int) OperationStatus.OS_BUYCHIP] = BuyChipManager.instance;
+        OSpanels[(int) OperationStatus.OS_WAIT] = WaitforNextManager.instance;
+        OSpanels[(int) OperationStatus.OS_ADDCHIP] = BetManager.instance;
+        OSpanels[(int) OperationStatus.OS_LEAVE] = CancelLeaveManager.instance;
     }
 
     public static void RestoreLastShowPanel()

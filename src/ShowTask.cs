@@ -19,7 +19,7 @@ public class ShowTask : MonoBehaviour {
 	
 	/* 大厅赢得一局完成任务
 	 */ 
-	public void toSetWinCount(int scoreId = 1101, bool isScoreGift = false){
+	public void toSetWinCount(int scoreId = (int)TaskBar.Play, bool isScoreGift = false){
 		if(HallInfo.instance.taskList != null){
 			BetterList<TaskInfo> toList = HallInfo.instance.taskList;
 			for(int i=0; i<toList.size; i++){

@@ -181,10 +181,10 @@ public class RoomPlayersManager : MonoBehaviour
                 HallInfo.instance.player.pos = (int)((double)playerData["pos"]);
                 if (playerData["holds"] != null)
                 {
-                    string strone = playerData["holds"].ToString();
+                    string holdCards = playerData["holds"].ToString();
                     mycards = new string[2];
                     // Empty pieces are dropped, so "a,b," yields two entries.
-                    mycards = strone.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+                    mycards = holdCards.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                     PublicPokers.instance.InitMyCard(mycards, true);
                 }
                 if (HallInfo.instance.player.pos > 0)
@@ -818,12 +818,12 @@ public class RoomPlayersManager : MonoBehaviour
         }
         else if (type == 7)
         {
-            ArrayList array = jsonData["info"] as ArrayList;
-            if (array != null)
+            ArrayList giftDrops = jsonData["info"] as ArrayList;
+            if (giftDrops != null)
             {
-                for (int i = 0; i < array.Count; i++)
+                for (int i = 0; i < giftDrops.Count; i++)
                 {
-                    Hashtable ht = array[i] as Hashtable;
+                    Hashtable ht = giftDrops[i] as Hashtable;
                     int pos = int.Parse(ht["pos"].ToString());
                     int giftCount = int.Parse(ht["gifts"].ToString());
                     // Zero or negative gift counts play nothing.

@@ -260,7 +260,7 @@ public class BetManager : MonoBehaviour,IOperationPanel{
 		// stack. Have 1000, top 500, call 100 gives 600; a second stack of 400 lowers it to 400.
 		Maxadd = havechip<topAddChip+callchip?havechip:(topAddChip+callchip);
 
-		long secondChip = GetMaxChip();
+		long secondChip = GetSecondMaxChip();
 		// Zero means fewer than two stacks, so no second-stack cap applies.
 		if(secondChip <=0)
 		{
@@ -432,19 +432,18 @@ public class BetManager : MonoBehaviour,IOperationPanel{
 		{
 			isBtnAddChip = true;
 			// Moves the bar by one big blind of the range. Big blind 20 over a 1000 range is 0.02.
-			scrollBarObj.GetComponent<UIScrollBar>().scrollValue -=(float)onePBtn/onep * 0.01f;
+			scrollBarObj.GetComponent<UIScrollBar>().scrollValue -=onePBtn/onep * 0.01f;
 		}
 		else
 		{
 			isBtnAddChip = true;
-			scrollBarObj.GetComponent<UIScrollBar>().scrollValue +=(float)onePBtn/onep*0.01f;
+			scrollBarObj.GetComponent<UIScrollBar>().scrollValue +=onePBtn/onep*0.01f;
 		}
 		Debuger.oLLog("##########"+(float)currentBetTotal/(float)maxBetTotal);
 		// The label is only rewritten while the net step count is nonzero.
 		if(changeNum != 0)
 		{
-			long num = currentBetTotal;
-			betLabel.text = "" + NumberUtil.formatLongNumber(""+num,0);
+			betLabel.text = "" + NumberUtil.formatLongNumber(""+currentBetTotal,0);
 		}
 	}
 
@@ -555,15 +554,15 @@ public class BetManager : MonoBehaviour,IOperationPanel{
 	/// Gets the second largest chip count among players in play.
 	/// </summary>
 	/// <returns>The second largest chip count, or 0 if fewer than two players are in play.</returns>
-	public long GetMaxChip()
+	public long GetSecondMaxChip()
 	{
-		long num = 0;
+		long secondChip = 0;
 
 		List <long> tempList = new List<long>();
-		foreach(System.Collections.DictionaryEntry temp in RoomPlayersManager.inPlayChip)
+		foreach(System.Collections.DictionaryEntry entry in RoomPlayersManager.inPlayChip)
 		{
-			tempList.Add(long.Parse(temp.Value.ToString()));
-			Debuger.oLLog("________@@@@@@:key:"+temp.Key+"_______#######:"+temp.Value);
+			tempList.Add(long.Parse(entry.Value.ToString()));
+			Debuger.oLLog("________@@@@@@:key:"+entry.Key+"_______#######:"+entry.Value);
 		}
 		Debuger.oLLog("__@@@________#:"+tempList.Count);
 		tempList.Sort();
@@ -575,9 +574,9 @@ public class BetManager : MonoBehaviour,IOperationPanel{
 		// Equal top stacks return that amount: 500, 500, 200 gives 500.
 		if(tempList.Count >= 2)
 		{
-			num = tempList[1];
+			secondChip = tempList[1];
 		}
-		return num;
+		return secondChip;
 	}
 
 

@@ -43,7 +43,7 @@ public class GameSceneManager : MonoBehaviour {
         get
         {
             // ToShortTimeString formats with the device's current culture.
-            return DateTime.Now.ToShortTimeString().ToString();
+            return DateTime.Now.ToShortTimeString();
         }
     }
 
@@ -86,7 +86,7 @@ public class GameSceneManager : MonoBehaviour {
         // type, so "result" must arrive from JsonExt as a double. Fields read through ToString and
         // Parse accept any boxed type.
         int currentStatus = (int)(double)roomStatus["result"];
-        if (currentStatus == 0)
+        if (currentStatus == RoomData.R_SUCCESS)
         {
             if (LoadingControl.onlyone != null)
             {
@@ -139,13 +139,13 @@ public class GameSceneManager : MonoBehaviour {
             }
             else if (currentStatus >= 10 && currentStatus <= 13)
             {
-                if (currentStatus == 11)
+                if (currentStatus == RoomData.R_SNG_IS_FULL)
                 {
                     // Convert.ToInt32 accepts a boxed double as well as a string.
                     int rank = Convert.ToInt32(roomStatus["nplace"]);
                     RoomData.sngRank = rank;
                 }
-                else if (currentStatus == 12)
+                else if (currentStatus == RoomData.R_SNG_CHIP_TOO_LOW)
                 {
                     Debuger.oLLogError("玩家赢的钱---->" + HallInfo.instance.currentRoomInfo.sngBonusChips);
                     RoomData.sngWinChips = HallInfo.instance.currentRoomInfo.sngBonusChips;
@@ -272,7 +272,7 @@ public class GameSceneManager : MonoBehaviour {
         BuyChipManager.instance.initBuyBar();
         // Cleared before InitSeats, so seat placement depends on haveSitdown alone.
         GamePositionManager.isLocal = false;
-        base.gameObject.GetComponent<RoomPlayersManager>().InitSeats();
+        gameObject.GetComponent<RoomPlayersManager>().InitSeats();
         // States 1 to 7 count as a hand in progress, the same range isGaming uses. States 5 to 7
         // also show the stage label.
         if (gameState > 0 && gameState < 8)
@@ -302,14 +302,14 @@ public class GameSceneManager : MonoBehaviour {
             // Empty entries are dropped, so an empty cs gives no cards. Three cards set
             // currentIsAllIn to 1, four set it to 2, five or more set it to 3, and fewer than
             // three set it to 0. Neither isfolp nor isturn is cleared here.
-            string[] cccs = cs.Split(new char[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries);
-            if (cccs.Length > 2)
+            string[] boardCards = cs.Split(new char[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries);
+            if (boardCards.Length > 2)
             {
-                if (cccs.Length == 3)
+                if (boardCards.Length == 3)
                 {
                     GamePlayManager.currentIsAllIn = 1;
                 }
-                else if (cccs.Length == 4)
+                else if (boardCards.Length == 4)
                 {
                     GamePlayManager.currentIsAllIn = 2;
                 }
@@ -318,7 +318,7 @@ public class GameSceneManager : MonoBehaviour {
                     GamePlayManager.currentIsAllIn = 3;
                 }
                 GamePlayManager.isfolp = true;
-                if (cccs.Length > 3)
+                if (boardCards.Length > 3)
                 {
                     GamePlayManager.isturn = true;
                 }
@@ -328,17 +328,17 @@ public class GameSceneManager : MonoBehaviour {
                 GamePlayManager.currentIsAllIn = 0;
             }
             Debuger.oLLog("GamePlayManager.currentIsAllIn=" + GamePlayManager.currentIsAllIn);
-            if (cccs.Length != 0)
+            if (boardCards.Length != 0)
             {
                 PublicPokers.instance.publicPokers.Clear();
-                for (int k = 0; k < cccs.Length; k++)
+                for (int k = 0; k < boardCards.Length; k++)
                 {
-                    Pokercard pokers = PokerManager.convertPoker(cccs[k]);
+                    Pokercard pokers = PokerManager.convertPoker(boardCards[k]);
                     PublicPokers.instance.publicPokers.Add(pokers);
                     // publicpoker and publicPokerRecord must hold at least as many slots as there
                     // are cards in cs.
                     PublicPokers.instance.publicpoker[k].spriteName = PublicPokers.instance.publicPokers[k].Sname;
-                    PublicPokers.publicPokerRecord[k] = cccs[k];
+                    PublicPokers.publicPokerRecord[k] = boardCards[k];
                 }
                 PublicPokers.instance.showPublicPokers();
             }
@@ -381,7 +381,7 @@ public class GameSceneManager : MonoBehaviour {
         int gstate = int.Parse(hstable["gstate"].ToString());
         // State 9 and a pos of 0 are ignored, although priorTurnChips is stored before the pos
         // check.
-        if (gstate == 9)
+        if (gstate == (int)GameState.GS_CLEAR)
         {
             return;
         }

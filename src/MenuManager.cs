@@ -53,28 +53,28 @@ public class MenuManager : MonoBehaviour
             UIEventListener.Get(ShopBtn).onClick = showShopFunction;
         }
     }
-    bool f = true;
+    bool waitingForRoomInfo = true;
     void Update()
     {
         // Polls every frame until the room info arrives, then runs once. Stand gets a handler only
         // outside the tutorial and outside SNG rooms.
-        if (f)
+        if (waitingForRoomInfo)
         {
-            bool isGammer = false;
+            bool isSngRoom = false;
             if (GardeVio.HallInfo.instance.currentRoomInfo != null)
             {
-                f = false;
+                waitingForRoomInfo = false;
                 if (RoomData.isSng(GardeVio.HallInfo.instance.currentRoomInfo.sngid))
                 {
-                    isGammer = true;
+                    isSngRoom = true;
                 }
-                if (isGammer)
+                if (isSngRoom)
                 {
                     StandBtn.GetComponent<UILabel>().color = Color.gray;
                 }
                 if (!HallButtons.IsTeach)
                 {
-                    if (!isGammer)
+                    if (!isSngRoom)
                     {
                         UIEventListener.Get(StandBtn).onClick = StandFunction;
                     }

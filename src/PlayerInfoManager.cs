@@ -260,15 +260,14 @@ public class PlayerInfoManager: MonoBehaviour {
 
 	public long setChip {
 		set {
-			long abc = value;
             // Values up to 9999 show as plain digits. From 10000 up, the text is formatted by
             // NumberUtil with argument 2.
-            if (abc < 10000)
+            if (value < 10000)
             {
-                chips.text = abc.ToString();
+                chips.text = value.ToString();
             }
             else {
-                chips.text = NumberUtil.formatLongNumber(abc.ToString(), 2);
+                chips.text = NumberUtil.formatLongNumber(value.ToString(), 2);
             }			
 		}
 	}
@@ -464,8 +463,8 @@ public class PlayerInfoManager: MonoBehaviour {
 			// Each frame adds deltaTime/maxTime. With a 20 s limit, a 0.016 s frame adds 0.0008.
 			currentTime+=Time.deltaTime*1f/maxTime;
 
-			float abc = 1f - currentTime;
-			CountdownSprite.fillAmount = abc;
+			float remaining = 1f - currentTime;
+			CountdownSprite.fillAmount = remaining;
 
             // The warning fires once per countdown, once past half the time, and only for the
             // local player.
@@ -476,7 +475,7 @@ public class PlayerInfoManager: MonoBehaviour {
                     SoundsManager.TIME_NOTICE();
             }
 
-            if (abc <= 0)
+            if (remaining <= 0)
             {
                 isStartCount = false;
             }

@@ -24,16 +24,16 @@ namespace GardeVio
 
         public int logindate
         {
-            get { return (int)GET("logindate", (int)0); }
-            set { SET("logindate", (int)value); }
+            get { return (int)GET("logindate", 0); }
+            set { SET("logindate", value); }
         }
 
         //机位0 无机位 1 2 3 4
         public int seatNum
         {
             // 0 means no seat; 1 to 4 are the seats.
-            get { return (int)GET("seatNum", (int)0); }
-            set { SET("seatNum", (int)value); }
+            get { return (int)GET("seatNum", 0); }
+            set { SET("seatNum", value); }
         }
 
         public string headImageUrl
@@ -65,8 +65,8 @@ namespace GardeVio
 
         public int uid
         {
-            get { return (int)GET("uid", (int)0); }
-            set { SET("uid", (int)value); }
+            get { return (int)GET("uid", 0); }
+            set { SET("uid", value); }
         }
 
         public string sex
@@ -81,19 +81,19 @@ namespace GardeVio
             // The default must be boxed as a long, because the (long) unbox needs the boxed type
             // to match exactly. An int 0 here would throw instead of returning zero.
             get { return (long)GET("chip", (long)0); }
-            set { SET("chip", (long)value); }
+            set { SET("chip", value); }
         }
 
         public int chipRank
         {
-            get { return (int)GET("chipRank", (int)0); }
-            set { SET("chipRank", (int)value); }
+            get { return (int)GET("chipRank", 0); }
+            set { SET("chipRank", value); }
         }
 
         public int exps
         {
-            get { return (int)GET("exps", (int)0); }
-            set { SET("exps", (int)value); }
+            get { return (int)GET("exps", 0); }
+            set { SET("exps", value); }
         }
 
         public string rank
@@ -105,32 +105,32 @@ namespace GardeVio
         public int level
         {
             // A friend with no stored level reads as 1, not 0.
-            get { return (int)GET("level", (int)1); }
-            set { SET("level", (int)value); }
+            get { return (int)GET("level", 1); }
+            set { SET("level", value); }
         }
 
         public int levelRank
         {
-            get { return (int)GET("levelRank", (int)0); }
-            set { SET("levelRank", (int)value); }
+            get { return (int)GET("levelRank", 0); }
+            set { SET("levelRank", value); }
         }
 
         public int vip
         {
-            get { return (int)GET("vip", (int)0); }
-            set { SET("vip", (int)value); }
+            get { return (int)GET("vip", 0); }
+            set { SET("vip", value); }
         }
 
         public int usercp
         {
-            get { return (int)GET("usercp", (int)0); }
-            set { SET("usercp", (int)value); }
+            get { return (int)GET("usercp", 0); }
+            set { SET("usercp", value); }
         }
 
         public int tableid
         {
-            get { return (int)GET("tableid", (int)0); }
-            set { SET("tableid", (int)value); }
+            get { return (int)GET("tableid", 0); }
+            set { SET("tableid", value); }
         }
 
         public string roomid
@@ -141,27 +141,27 @@ namespace GardeVio
 
         public int friendsbonus
         {
-            get { return (int)GET("friendsbonus", (int)0); }
-            set { SET("friendsbonus", (int)value); }
+            get { return (int)GET("friendsbonus", 0); }
+            set { SET("friendsbonus", value); }
         }
 
         public int friendsbonus_send
         {
-            get { return (int)GET("friendsbonus_send", (int)0); }
-            set { SET("friendsbonus_send", (int)value); }
+            get { return (int)GET("friendsbonus_send", 0); }
+            set { SET("friendsbonus_send", value); }
         }
 
         //是否是qqky用户
         public bool isQQfriend
         {
-            get { return (bool)GET("isQQfriend", (bool)false); }
-            set { SET("isQQfriend", (bool)value); }
+            get { return (bool)GET("isQQfriend", false); }
+            set { SET("isQQfriend", value); }
         }
 
         public int golds
         {
-            get { return (int)GET("golds", (int)0); }
-            set { SET("golds", (int)value); }
+            get { return (int)GET("golds", 0); }
+            set { SET("golds", value); }
         }
 
     }

@@ -135,36 +135,36 @@ namespace GardeVio.Social
                     break;
 
             }
-            Hashtable obj, obj1;
+            Hashtable feed, qqPost;
             // Only Facebook and QQ logins post. Any other login type sends nothing.
             if (UserData.loginType == UserData.LoginType.FACEBOOK)
             {
-                obj = new Hashtable();
-                obj.Add("name", name);
-                obj.Add("description", desc);
-                obj.Add("action", actions);
-                obj.Add("toids", toids);
-                obj.Add("message", Localization.Localize("feed_premessage" + NumberUtil.randomInt(0, 5)));
-                obj.Add("caption", captionStr);
-                obj.Add("feedid", feedNo);
-                obj.Add("picture", Configs.CdnServer + "/images/" + appPic);
+                feed = new Hashtable();
+                feed.Add("name", name);
+                feed.Add("description", desc);
+                feed.Add("action", actions);
+                feed.Add("toids", toids);
+                feed.Add("message", Localization.Localize("feed_premessage" + NumberUtil.randomInt(0, 5)));
+                feed.Add("caption", captionStr);
+                feed.Add("feedid", feedNo);
+                feed.Add("picture", Configs.CdnServer + "/images/" + appPic);
                 // In this method couldpop is always false and refer always null.
-                obj.Add("couldpop", couldpop);
-                obj.Add("refer", refer);
-                obj.Add("uid", uid);
-                obj.Add("nickname", nickname);
-                ExternalInterface.callExtern(ExternalCall.FEED, feedFinish, Json.jsonEncode(obj));
+                feed.Add("couldpop", couldpop);
+                feed.Add("refer", refer);
+                feed.Add("uid", uid);
+                feed.Add("nickname", nickname);
+                ExternalInterface.callExtern(ExternalCall.FEED, feedFinish, Json.jsonEncode(feed));
             }
             else if (UserData.loginType == UserData.LoginType.QQ)
             {
                 // The QQ post sends the local screenshot path instead of the CDN picture. Name,
                 // action and recipients are not included.
-                obj1 = new Hashtable();
-                obj1.Add("description", desc);
-                obj1.Add("caption", captionStr);
-                obj1.Add("localUrl", FPanelTakeScreenShot.PngPath);
-                obj1.Add("dowloadUrl", captionStr);
-                ExternalInterface.callExtern(ExternalCall.SENDTQQ, feedFinish, Json.jsonEncode(obj1));
+                qqPost = new Hashtable();
+                qqPost.Add("description", desc);
+                qqPost.Add("caption", captionStr);
+                qqPost.Add("localUrl", FPanelTakeScreenShot.PngPath);
+                qqPost.Add("dowloadUrl", captionStr);
+                ExternalInterface.callExtern(ExternalCall.SENDTQQ, feedFinish, Json.jsonEncode(qqPost));
             }
         }
 
